@@ -1,0 +1,28 @@
+using System;
+using SanGuo.Network.Common;
+using SanGuo.Common;
+using SanGuo.GameLogic;
+
+namespace Bralalor.Net.Tcp
+{
+    /// <summary>
+    /// Event payload that hands one MessageBlock to handlers; it is set in the constructor and is
+    /// read-only afterwards.
+    /// </summary>
+    public class MessageBlockArgs : EventArgs
+    {
+        private MessageBlock messageBlock;
+        public MessageBlockArgs(MessageBlock messageBlock)
+        {
+            this.messageBlock = messageBlock;
+        }
+
+        public MessageBlock MessageBlock
+        {
+            get
+            {
+                return messageBlock;
+            }
+        }
+    }
+}

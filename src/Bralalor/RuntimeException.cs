@@ -1,0 +1,13 @@
+using System;
+
+namespace Bralalor
+{
+	public class RuntimeException : ApplicationException
+	{
+		public RuntimeException(string message)
+			:base(message)
+		{
+			
+		}
+	}
+}

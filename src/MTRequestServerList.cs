@@ -1,0 +1,6 @@
+public class MTRequestServerList : MessageObject
+{
+	public MTRequestServerList()
+	{
+	}
+}

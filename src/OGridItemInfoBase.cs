@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty base type with no members.
+/// </summary>
+public class OGridItemInfoBase
+{
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+using SanGuo.Common.NetResult;
+
+/// <summary>
+/// Popup menu whose buttons each open the screen named by their UIShowUIType component.
+/// </summary>
+public class UIMenu : UIPopupBase
+{
+    public GameObject[] buttons;
+	public UITable m_Table;
+
+    void Start()
+    {
+        for (int i = 0; i < buttons.Length; i++)
+        {
+            UIEventListener.Get(buttons[i]).onClick = ButtonUI;
+        }
+    }
+
+    public GameObject m_objectBindUser;
+
+    void OnEnable()
+    {
+        // The bind-user entry is only hidden here, never shown again, so it stays hidden once the
+        // login is no longer a guest.
+        if (!SanGuoC_.loginConfig.IsGetGuestState())
+        {
+            m_objectBindUser.SetActive(false);
+        }
+
+		if(m_Table != null)
+		{
+			// Asks NGUI to relay out the table on each enable, since children may have been
+			// toggled while hidden.
+			m_Table.repositionNow = true;
+		}
+    }
+
+    void ButtonUI(GameObject obj)
+    {
+        Assets.Script.Controls.NewUICode.Main.UIShowUIType ss = obj.GetComponent<Assets.Script.Controls.NewUICode.Main.UIShowUIType>();
+        // Every button must carry UIShowUIType; a NoneType button falls back to the home page.
+        if (ss.uiType != SanGuo.Common.GameUIType.NoneType)
+        {
+            UIManager.GetIns().ShowUI(ss.uiType, null);
+        }
+        else
+        {
+            UIManager.GetIns().ShowUI(SanGuo.Common.GameUIType.HomePage, null);
+        }
+    }
+}
