@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Script.Common;
-using CharacterManager = Assets.Script.Character.CharacterManager;
 using System.Collections.Generic;
 using CardGame.Enums;
 

@@ -1,10 +1,8 @@
 using Assets.Script.Common;
 
-using NewResourceSolution;
 
 using SanGuo.Common;
 
-using Assets.Script.Serialize;
     
 using UnityEngine;
 

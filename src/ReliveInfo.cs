@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SanGuo.GameLogic;
 
 /// <summary>
 /// Revival cost for one stage. Both list properties use the same count test, so their indexes line

@@ -1,5 +1,4 @@
 using SanGuo.Common;
-using SanGuo.GameLogic;
 using Bralalor.Net;
 
 namespace Bralalor.Net.Tcp

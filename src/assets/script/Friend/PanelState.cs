@@ -1,13 +1,5 @@
-using Assets.Script.Account;
 using Assets.Script.Common;
-using Assets.Script.GuideHelp;
-using Assets.Script.MustUpdate;
-using Assets.Script.Protocol.Response;
-using KGFMessage;
-using KGFUtils;
 using UnityEngine;
-using Google2u;
-using Assets.Script.TutorialSystem;
 
 #region namespace Assets.Script.Friend
 
