@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Assets.Script.Controls;
 using Assets.Script.Controls.NewUICode.Fight;
-using Assets.Script.Global;
 using Assets.Script.Common;
 using FightEvent = Assets.Script.Effect.Fight.FightEvent;
 

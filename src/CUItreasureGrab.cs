@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.Script.Global;
 using SanGuo.Common;
-using SanGuoEnums;
-using CardGame.Utilities;
 using CardGame.Enums;
 using LitJson;
 

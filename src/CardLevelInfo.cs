@@ -1,7 +1,5 @@
 using UnityEngine;
 using SanGuo.Common;
-using JaldeLio.Table;
-using KTimeManage;
 
 public class CardLevelInfo
 {

@@ -6,10 +6,6 @@ using CardGame;
 using CardGame.Enums;
 using SanGuo.Common;
 using System.Collections.Generic;
-using Holoville.HOTween.Plugins;
-using CardGame.Wedding;
-using CardGame.All;
-using KTimeManage;
 
 /// <summary>
 /// Holds the signed-in player's profile and raises the refresh events the UI listens to; one shared

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using CardGame.Enums;
 using CardGame;
-using CardGame.Const;
 
 
 //-------------------------------------------------------------------

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Assets.Script.Effect.Fight;
+using FightEvent = Assets.Script.Effect.Fight.FightEvent;
 
 /// <summary>
 /// This is the base for one battle step. Each step gets a running hash code and reports its start

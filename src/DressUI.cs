@@ -1,4 +1,3 @@
-using KGFUtils;
 using SanGuo.Common;
 using System;
 using System.Collections;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Assets.Script.Common;
 using Assets.Script.Controls.NewUICode.UICoumon;
-using Assets.Script.Global;
 using CardGame.Enums;
 using SanGuo.Common;
 using UnityEngine;

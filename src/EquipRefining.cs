@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using Assets.Script.Bag;
 using Assets.Script.Item;
-using Assets.Scripts.Item;
-using Newbie;
-using Newbie.GuideData;
 using UnityEngine;
 using Assets.Script.Controls.NewUICode.Head;
 using Assets.Script.Item.Model;

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Assets.Script.Bag;
 using UnityEngine;
 using ProtoBuf;
-using Newbie;
-using Newbie.GuideData;
 /// <summary>
 /// 关于装备主界面API
 /// </summary>

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Assets.Script.Effect.Fight;
+using FightEvent = Assets.Script.Effect.Fight.FightEvent;
 using Assets.Script.Controls.NewUICode.Fight;
 
 /// <summary>

@@ -1,7 +1,5 @@
 using UnityEngine;
 using CardGame.Enums;
-using CardGame.Protocol;
-using CardGame.Structs;
 using System.Collections.Generic;
 
 

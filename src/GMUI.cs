@@ -1,8 +1,4 @@
 using UnityEngine;
-using KGF.Setting;
-using CardGame.Protocol;
-using CardGame.Structs;
-using KKSG;
 
 
 /// <summary>

@@ -4,9 +4,7 @@ using UnityEngine;
 using Assets.Script.Common;
 using Assets.Script.Controls;
 using Assets.Script.Controls.NewUICode.Fight;
-using Assets.Script.Effect.Fight.FightComponentTools;
 using Assets.Script.Effect.Fight.FightEvent;
-using CSProtocol;
 
 /// <summary>
 /// 统率技的播放

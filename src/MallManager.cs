@@ -8,13 +8,10 @@ using System.Net.Sockets;
 
 using LitJson;
 
-using CardGame.Utility;
 
 using ExitGames.Client.Photon;
-using ExitGames.Logging;
 using ExitGames.Client;
 
-using ALNOTOCodec;
 
 using UnityEngine;
 using Assets.Script.Bag;
@@ -24,8 +21,6 @@ using CardGame.Enums;
 using SanGuo.Common;
 using Assets.Script.Item;
 
-using SanGuo.Share.ToolKit;
-using NetWork;
 
 //访问类:MallManager
 

@@ -4,10 +4,6 @@ using UnityEngine;
 using Assets.Script;
 using LitJson;
 using Assets.Script.Bag;
-using Assets.Script.KGF_Utils;
-using AssemblyCSharp;
-using Assets.Script.Form.ExploreAndPk;
-using Assets.Script.Form;
 using Assets.Script.Strength;
 
 public class NewCardInstanceInfo

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Xml;
-using CardGame.Utils;
-using SanGuo.GameLogic;
 
 
 /// <summary>

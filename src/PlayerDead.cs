@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using Assets.Script.Effect.Fight.FightEnum;
 using Assets.Script.Effect.Fight.FightEvent;
-using Assets.Script.Effect.Fight.Play;
 
 using Assets.Script.Controls.Controls;
 

@@ -1,16 +1,10 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Assets.Script.Battle.Logic;
 using SanGuo.Common;
-using CardGame.Data;
 using CardGame.Enums;
-using SanGuo.Common.Base;
 using Assets.Script.Item;
 using Assets.Script.Item.Model;
-using CardGame.Core;
-using Assets.Script.Buff;
-using GameEvent;
 using Assets.Script.Controls.NewUICode.Head;
 /// <summary>
 /// One ladder entry. Every field comes from the same index i of the parallel arrays in

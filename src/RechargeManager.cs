@@ -8,13 +8,10 @@ using System.Net.Sockets;
 
 using LitJson;
 
-using CardGame.Utility;
 
 using ExitGames.Client.Photon;
-using ExitGames.Logging;
 using ExitGames.Client;
 
-using ALNOTOCodec;
 
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Xml;
 using System.Collections.Generic;
-using SanGuo.GameLogic;
 
 /// <summary>
 /// One row of the relation table. Any field whose element is missing from the row stays -1.

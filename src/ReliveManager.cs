@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using CardGame.Enums;
-using CardGame.Utils;
-using SanGuo.GameLogic;
 using SanGuo.Common;
 
 /// <summary>

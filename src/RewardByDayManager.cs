@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
 using System.IO;
-using XSDDataClass;
 using CardGame.Enums;
 using CardGame;
 

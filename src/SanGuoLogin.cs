@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Security.Cryptography;
-using CardGame.Api;
 using CardGame.Enums;
 using SanGuo.Common;
 

@@ -1,5 +1,3 @@
-using ConstInCSharp;
-using DataCenter;
 
 public class StoveEquipItem : UnityEngine.MonoBehaviour
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using ConstInCSharp;
-using Event;
-using DataCenter;
 using CardGame;
+using Enums = CardGame.Enums;
 public class StoveEquipManager 
 {
     private StoveEquipManager() { }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using CardGame.Enums;
-using ProtoTypeBattleField;
 using System.Collections.Generic;
 
 public class SuperGMManager

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Assets.Script.Effect.Fight;
+using FightEvent = Assets.Script.Effect.Fight.FightEvent;
 
 public class HandleHelp
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.Script.Team;
 using Assets.Script.Bag;
 using System;
 

@@ -1,7 +1,6 @@
 using Assets.Script.Bag;
 using Assets.Script.Controls.NewUICode.UICoumon;
 using assets.script.bag;
-using Photon;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using SanGuo.Common;
-using SanGuo.DataMgr;
 
 /// <summary>
 /// Activity panel with two daily time slots, index 0 shown on the noon labels and index 1 on the

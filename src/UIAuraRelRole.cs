@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using SanGuo.Common;
-using CardGame.Consts;
-using PelvaVio;
 using Assets.Script.Controls.NewUICode.UICoumon;
 
 /// <summary>

@@ -2,11 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using SanGuo.Common;
-using CardGame.Consts;
-using PelvaVio;
 using UnityEngine;
 using SanGuo.Common;
-using PelvaVio;
 using Assets.Script.Controls.NewUICode.UICoumon;
 using Assets.Script.Controls.NewUICode.Head;
 using Assets.Script.Friend;
@@ -14,11 +11,7 @@ using CardGame.Enums;
 using Assets.Script.Bag;
 using Assets.Script.Item;
 using Assets.Script.Item.Model;
-using Assets.Script.Controls.NewUICode.Store;
-using Assets.Script.MessageCenter;
-using MessageInfo.GameProto;
 using Assets.Script.Common;
-using StoryAndBattle;
 //说明：战斗开始界面
     //	来自战役和PVP
 public class UIBattleStoryFightStart : UIPopupBase

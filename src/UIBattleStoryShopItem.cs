@@ -1,9 +1,6 @@
 using Assets.Script.Common;
 using Assets.Script.Controls.NewUICode.Head;
-using Assets.Script.Item.Barrack;
 using Assets.Script.Item.Model;
-using Cartoon;
-using SanGuo.rpc;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using CardGame.Enums;
-using CardGame.Utilities;
 using SanGuo.Common;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using Assets.Script.Friend;
 using Assets.Script.Controls.NewUICode.Head;
-using CardGame.Utilities;
 using UnityEngine;
 
 /// <summary>

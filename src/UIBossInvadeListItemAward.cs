@@ -1,5 +1,3 @@
-using CardGame.Duplicate;
-using SanGuo.Duplicate;
 using UnityEngine;
 
 /// <summary>

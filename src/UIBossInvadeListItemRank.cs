@@ -1,7 +1,5 @@
 using Assets.Script.Controls.NewUICode.Head;
 using Assets.Script.Friend;
-using CardGame.Duplicate;
-using SanGuo.Duplicate;
 using UnityEngine;
 
 

@@ -1,11 +1,7 @@
 using UnityEngine;
 
 using CardGame;
-using CardGame.Data;
 using SanGuo.Common;
-using SanGuo.Data;
-using SanGuo.Duplicate;
-using CardGame.Duplicate;
 
 /// <summary>
 /// Popup shown before attacking an invading boss. SetParam must receive a BIBossInfo, which drives

@@ -1,17 +1,12 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Main.Msg;
 
-using Assets.Script.BaseSys;
-using Assets.Script.NetWorkModule;
 using Assets.Script.Common;
 using Assets.Script.Controls.NewUICode.Head;
 using Assets.Script.Controls.NewUICode.UICoumon;
-using Assets.Script.UI;
 
 using CardGame.Enums;
-using Assets.Script.NetWorkModule.NetMessage.Battle;
 
 using Assets.Script.Friend;
 using Assets.Script.Bag;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.Script.Coustom_Lib.WarFogOfWar;
 
 public class UICardScale : MonoBehaviour {
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Script.GameFramework;
-using Assets.Script.Util;
 
 /// <summary>
 /// Base for popup dialogs: fits its height to the content text, scales open and closed, and reports

@@ -6,16 +6,12 @@ using System.Xml;
 using LitJson;
 using Assets.Script.Item;
 using Assets.Script.Bag;
-using KGFUtils.Settings;
 using UnityEngine;
 using SanGuo.Common;
-using Assets.Script.RequestAssistant;
 using Assets.Script.Controls.NewUICode.Head;
 using Assets.Script.Friend;
 using Assets.Script.Controls.NewUICode.Fight;
-using Assets.Script.SkillModel;
 using Assets.Script.Item.Model;
-using Assets.Script.Controls.NewUICode.Pop;
 using Object = UnityEngine.Object;
 
 

@@ -1,8 +1,6 @@
 using System;
-using Assets.Scripts.Common.UI;
 using Assets.Script.Friend;
 using SanGuo.Common;
-using SanGuoCommand;
 using UnityEngine;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using SanGuoClient.LH;
-using SanGuo.Utility;
 using SanGuo.Common;
 
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SanGuo.Common.NetResult;
 
 /// <summary>
 /// Popup menu whose buttons each open the screen named by their UIShowUIType component.

@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KGFMobileLib.Tutorial;
 using Assets.Script.Bag;
 using Assets.Script.Strength;
-using Assets.Script.Character;
 
 /// <summary>
 /// Shard-compose reveal: fades in three head clips one by one, flies copies to the centre, plays a

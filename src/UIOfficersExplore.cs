@@ -1,10 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Assets.Script.Bag;
-using Assets.Script.Try;
-using Assets.Script.TravelTry;
-using KGFMobileLib.Net;
-using Assets.Script.Copymap;
 using Assets.Script.Strength;
 
 public class UIOfficersExplore : MonoBehaviour

@@ -4,7 +4,6 @@ using CardGame.Enums;
 using CardGame;
 using System.Collections;
 using Assets.Script.Common;
-using SanGuo.rpc;
 
 /// <summary>
 /// Result panel for arena fights (fightType 5) and treasure-raid fights. It shows stars, rewards

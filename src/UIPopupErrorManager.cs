@@ -1,16 +1,10 @@
 using Assets.Script.Common;
-using Assets.Script.Controls.Dialog;
-using Assets.Script.CustomData;
-using Assets.Script.GameData;
 using Assets.Script.Item;
-using Assets.Script.NetWork;
-using Assets.Script.Serialization;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Assets.Script.Item.Model;
-using Assets.Script.FriendManageSystem;
 public class UIPopupErrorManager : MonoBehaviour
 {
     //正常弹出面板

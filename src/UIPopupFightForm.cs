@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Assets.Script.KTMessageCenter; 
 using UnityEngine;
-using Assets.Script.Controls.NewUICode.Data;
 using Assets.Script.Common;
 using Assets.Script.Controls.Controls;
 using Assets.Script.Controls.NewUICode.Fight;
-using ResData;
 using CardGame;
 
 /// <summary>

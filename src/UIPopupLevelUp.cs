@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ResData;
 
 /// <summary>
 /// Level-up popup. It shows the old and new values, slides between StartPos and EndPos on unscaled

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using CardGame;
-using CardGame.Api;      
 using CardGame.Enums;
 using SanGuo.Common;
 using ExitGames.Client.Photon;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using CardGame;
 using CardGame.Enums;
-using CardGame.Api;   
 using SanGuo.Common;
 
 

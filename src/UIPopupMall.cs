@@ -1,7 +1,6 @@
 using UnityEngine;
 using SanGuo.Common;
 using CardGame;
-using CardGame.Api;
 using CardGame.Enums;
 
 /// <summary>

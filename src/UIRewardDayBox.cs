@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using KGFMobile;
 /// <summary>
 /// One chest on the daily progress bar. Its state decides what a click does: preview, claim, or an
 /// "already received" message.

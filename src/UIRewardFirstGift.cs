@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using KGFMobile;
 /// <summary>
 /// Lazy singleton, not thread-safe, that holds the last first-purchase gift response.
 /// </summary>

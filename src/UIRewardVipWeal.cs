@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using KGFMobile;
 /// <summary>
 /// Lazy singleton that sends VIP level gift claims and holds the last response.
 /// </summary>

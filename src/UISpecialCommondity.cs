@@ -2,10 +2,7 @@ using Assets.Script.Common;
 using Assets.Script.Controls.NewUICode.Head;
 using Assets.Script.Item.Model;
 using UnityEngine;
-using SanGuo.rpc;
-using SimpleJSON;
 using Assets.Script.Item;
-using Assets.Script.Item.Barrack;
 
 /// <summary>
 /// Special reward entry showing its item, its claimed state and progress toward its goal.

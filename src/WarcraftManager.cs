@@ -6,7 +6,6 @@ using System.Xml;
 using System.Collections;
 using Assets.Script.Item;
 using UnityEngine;
-using Assets.Script.Task;
 using Assets.Script.Common;
 
 public class WarcraftManager : MonoBehaviour

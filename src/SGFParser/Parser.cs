@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Collections;
 using Assets.Script.Effect;
 using UnityEngine;
-using Assets.Script.Task.BattleTask;
 using Assets.Script.Effect.Fight.FightEvent;
 
 namespace SGFParser

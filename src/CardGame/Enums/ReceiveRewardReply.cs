@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using CardGame.Enums;
-using GameCommon;
 
 namespace CardGame.Enums
 {

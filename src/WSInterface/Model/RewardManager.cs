@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml;
 using System.IO;
 using CardGame.Enums;
-using CardGame.Sanguo.Logic;
 
 public class RewardManager
 {

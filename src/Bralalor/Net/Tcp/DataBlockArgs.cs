@@ -1,6 +1,4 @@
 using System;
-using SanGuo.Network.Common;
-using SanGuo.GameLogic;
 using SanGuo.Common;
 
 namespace Bralalor.Net.Tcp

@@ -1,7 +1,5 @@
 using System;
-using SanGuo.Network.Common;
 using SanGuo.Common;
-using SanGuo.GameLogic;
 
 namespace Bralalor.Net.Tcp
 {

@@ -1,12 +1,9 @@
 using UnityEngine;
 using CardGame.Enums;
-using KGFMessageBox;
 using System.Collections.Generic;
 using System;
 using Assets.Script.Bag;
 using CardGame;
-using com.kx.sanguo.ui.element;
-using com.kx.mobile.exception;
 
 namespace Assets.Script.CombatSystem
 {

@@ -1,7 +1,5 @@
 using Assets.Script.Item.Model;
 using CardGame.Enums;
-using Engine.Object;
-using KGFUtils;
 using SanGuo.Common;
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,7 @@
 using Assets.Script.Bag;
 using Assets.Script.Controls.NewUICode.Head;
 using Assets.Script.Item;
-using Assets.Script.Skill;
 using Assets.Script.Strength;
-using Assets.Script.User;
 using SanGuo.Common;
 using System;
 using System.Collections.Generic;

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Collections;
 using Assets.Script.Bag;
 using UnityEngine;
-using Engine;
 using SanGuo.Common;
 using Assets.Script.Common;
-using SanGuo.Contexts;
 
 namespace Assets.Script.Controls.NewUICode.Bag
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Assets.Script.Common;
 using Assets.Script.Bag;
-using Assets.Script.CustomData;
 using Assets.Script.Item;
 
 namespace Assets.Script.Controls.NewUICode.Fight

@@ -1,4 +1,3 @@
-using Assets.Script.Unit.Card;
 using UnityEngine;
 
 namespace Assets.Script.Controls.NewUICode.TeamContent

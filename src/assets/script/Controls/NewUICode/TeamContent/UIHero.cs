@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Script.Unit.Card;
 using SanGuo.Common;
 using UnityEngine;
 

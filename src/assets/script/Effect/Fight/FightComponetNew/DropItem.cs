@@ -1,5 +1,4 @@
 using System;
-using CSProtocol;
 using UnityEngine;
 using Assets.Script.Common;
 using Assets.Script.Effect.Fight.FightEvent;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Assets.Script.Common;
 using Assets.Script.Effect.Fight.FightEvent;
-using CSProtocol;
 using UnityEngine;
 
 namespace Assets.Script.Effect.Fight.FightComponetNew

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Assets.Script.Common;
 using Assets.Script.Controls;
 using Assets.Script.Controls.Controls;
-using CSProtocol;
 using UnityEngine;
 using Assets.Script.Effect.Fight.FightEvent;
 using Assets.Script.Controls.NewUICode.Fight;

@@ -1,10 +1,6 @@
 using System;
 using Assets.Script.Common;
 using Assets.Script.Effect.Fight.FightEvent;
-using Assets.Script.Effect.Fight.SceneEffect;
-using Assets.Script.FightScene;
-using Assets.Script.Serialization;
-using KXSGCodec;
 using UnityEngine;
 
 namespace Assets.Script.Effect.Fight.FightComponetNew

@@ -1,6 +1,4 @@
 using Assets.Script.Effect.Fight.FightEvent;
-using Assets.Script.FightScene;
-using KXSGCodec;
 using UnityEngine;
 
 namespace Assets.Script.Effect.Fight.FightComponetNew

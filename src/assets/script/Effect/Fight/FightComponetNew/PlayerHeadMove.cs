@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Assets.Script.Effect.Fight.FightEvent;
-using Assets.Script.Effect.Fight.SceneEffect;
-using Assets.Script.FightScene;
 using UnityEngine;
 
 namespace Assets.Script.Effect.Fight.FightComponetNew

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Assets.Script.Common.WarCraftDataConst;
 using Assets.Script.Effect.Fight.FightEffect;
 using Assets.Script.Effect.Fight.FightEnum;
-using Assets.Script.Fight.FightFormula;
 using Assets.Script.Controls.NewUICode.Fight;
 using Assets.Script.Controls.NewUICode.UICoumon;
-using Assets.Script.Common.BattleActiveData;
 using Assets.Script.Controls.Controls;
 using UnityEngine;
 

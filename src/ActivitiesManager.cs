@@ -1,0 +1,4 @@
+public class ActivitiesManager
+{
+    public enum E_ActicitiesType { }
+}

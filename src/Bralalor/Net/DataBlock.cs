@@ -1,0 +1,6 @@
+namespace Bralalor.Net
+{
+    public class DataBlock
+    {
+    }
+}

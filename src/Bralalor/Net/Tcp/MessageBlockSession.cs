@@ -1,0 +1,6 @@
+namespace Bralalor.Net.Tcp
+{
+    public class MessageBlockSession
+    {
+    }
+}

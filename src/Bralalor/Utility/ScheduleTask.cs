@@ -1,0 +1,6 @@
+namespace Bralalor.Utility
+{
+    public class Task
+    {
+    }
+}

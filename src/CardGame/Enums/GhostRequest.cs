@@ -1,0 +1,7 @@
+namespace CardGame.Enums
+{
+    public class GhostRequest
+    {
+        public enum RequestType { }
+    }
+}

@@ -1,0 +1,5 @@
+public class FightEnum
+{
+    public enum EffectType { }
+    public enum BufferAction { }
+}
