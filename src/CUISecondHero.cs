@@ -7,6 +7,7 @@ using Assets.Script.Item;
 using Assets.Script.Bag;
 using UnityEngine;
 using System.Collections.Generic;
+using Assets.Script.CombatSystem;
 
 /// <summary>
 /// Popup where the player assigns up to three secondary heroes to the current main hero, one per

@@ -3,6 +3,7 @@ using UnityEngine;
 using SanGuo.Common;
 using CardGame.Enums;
 using LitJson;
+using Assets.Script.CombatSystem;
 
 public class CUITreasureGrab : UIPopupBase
 {

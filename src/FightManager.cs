@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using Assets.Script.Effect.Fight.FightComponetNew;
 using Assets.Script.Controls.NewUICode.Fight;
 using Assets.Script.Friend;
+using FightEvent = Assets.Script.Effect.Fight.FightEvent;
+using FightEnum = Assets.Script.Effect.Fight.FightEnum;
 
 public class FightManager : MonoBehaviour
 {

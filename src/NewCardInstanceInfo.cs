@@ -5,6 +5,7 @@ using Assets.Script;
 using LitJson;
 using Assets.Script.Bag;
 using Assets.Script.Strength;
+using Assets.Script.CombatSystem;
 
 public class NewCardInstanceInfo
 {

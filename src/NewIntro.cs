@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using Assets.Script;
 
 /// <summary>
 /// Tutorial overlay: four sprites darken the screen around one hot rectangle while a label shows

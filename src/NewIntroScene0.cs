@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using Assets.Script;
 
 /// <summary>
 /// First-scene copy of NewIntro: driven by registration and message events from UIPopupLogin, with

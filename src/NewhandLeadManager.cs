@@ -7,6 +7,7 @@ using Assets.Script.Controls.NewUICode.Main;
 using Assets.Script.Friend;
 using UnityEngine;
 using SanGuo.Common;
+using CardGame.Enums;
 
 public class NewhandLeadManager
 {

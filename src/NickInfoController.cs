@@ -1,4 +1,5 @@
 using UnityEngine;
+using CardGame.Enums;
 
 /// <summary>
 /// Popup for creating a character: the player picks one of three factions, rolls or types a

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.Script;
 
 /// <summary>
 /// One inventory slot in an OBagGrid; child widgets are found by name on first use, so renaming

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.Script;
 
 /// <summary>
 /// One entry of the bag list. Child widgets are found by name on first use, so renaming a child in

@@ -3,6 +3,7 @@ using Assets.Script.Effect.Fight;
 using Assets.Script.Effect.Fight.FightComponetNew;
 using Assets.Script.Effect.Fight.FightEvent;
 using Assets.Script.Effect.Fight.FightEvent.SmallEvent;
+using FightEnum = Assets.Script.Effect.Fight.FightEnum;
 
 /// <summary>
 /// This plays every buff in the batch that matches the phase given in parameter 0. Parameter 1 is

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Assets.Script.Effect.Fight;
 using Assets.Script.Common;
+using FightEnum = Assets.Script.Effect.Fight.FightEnum;
 
 //更新Buff
 public class PlayUpdateBuffEffect : PlayBuffEffect {

@@ -6,6 +6,7 @@ using CardGame.Enums;
 using Assets.Script.Item;
 using Assets.Script.Item.Model;
 using Assets.Script.Controls.NewUICode.Head;
+using Assets.Script.CombatSystem;
 /// <summary>
 /// One ladder entry. Every field comes from the same index i of the parallel arrays in
 /// LadderListRequest.

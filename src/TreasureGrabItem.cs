@@ -5,6 +5,7 @@ using Assets.Script.Item;
 using CardGame.Enums;
 using SanGuo.Common;
 using UnityEngine;
+using Assets.Script.CombatSystem;
 
 public class TreasureGrabItem : MonoBehaviour
 {

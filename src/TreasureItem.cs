@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Assets.Script.Bag;
 using System;
+using Assets.Script.CombatSystem;
 
 /// <summary>
 /// List row for one treasure: shows its bonuses, how many light slots are open out of its quality's

@@ -8,6 +8,7 @@ using SanGuo.Common;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Assets.Script.CombatSystem;
 
 public class UIBattleStory : UIPopupBase
 {

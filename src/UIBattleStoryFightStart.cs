@@ -12,6 +12,7 @@ using Assets.Script.Bag;
 using Assets.Script.Item;
 using Assets.Script.Item.Model;
 using Assets.Script.Common;
+using Assets.Script.CombatSystem;
 //说明：战斗开始界面
     //	来自战役和PVP
 public class UIBattleStoryFightStart : UIPopupBase

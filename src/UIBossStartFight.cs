@@ -11,6 +11,7 @@ using CardGame.Enums;
 using Assets.Script.Friend;
 using Assets.Script.Bag;
 using SanGuo.Common;
+using Assets.Script.CombatSystem;
 
 /// <summary>
 /// Pre-battle popup for a boss raid: shows the boss state and the team, and lets cards and tactic

@@ -1,4 +1,5 @@
 using UnityEngine;
+using SanGuo.Common;
 
 /// <summary>
 /// 装备图标

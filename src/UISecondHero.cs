@@ -7,6 +7,7 @@ using Assets.Script.Controls.NewUICode.Bag;
 using assets.script.bag;
 using Assets.Script.Controls.NewUICode;
 using Assets.Script.Controls.NewUICode.TeamContent;
+using Assets.Script.CombatSystem;
 
 /// <summary>
 /// Screen for assigning up to three deputies to a main hero, showing its stats, relation bonuses

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Assets.Script.Item;
 using SanGuo.Common;
 using UnityEngine;
+using Assets.Script.CombatSystem;
 
 public class UITaskLev : UIPopupBase
 {

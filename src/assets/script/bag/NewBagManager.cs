@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using CardGame.Enums;
 using assets.script.bag;
+using Assets.Script.CombatSystem;
 
 namespace Assets.Script.Bag
 {

@@ -6,6 +6,7 @@ using SanGuo.Common;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Assets.Script.CombatSystem;
 namespace Assets.Script.Controls.NewUICode.Bag
 {
     class UIItem : MonoBehaviour

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Assets.Script.Item;
 using Assets.Script.Controls.NewUICode.Head;
 using SanGuo.Common;
+using Assets.Script.CombatSystem;
 
 // 强化背包		武将强化/道具强化/武将碎片强化; 技能研究
 namespace Assets.Script.Controls.NewUICode.Bag

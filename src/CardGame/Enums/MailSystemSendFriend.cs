@@ -1,0 +1,6 @@
+namespace CardGame.Enums
+{
+    public class MailSystemSendFriend
+    {
+    }
+}

@@ -1,0 +1,3 @@
+public class FIGHT_EFFECT_BASE_TYPE
+{
+}

@@ -1,5 +1,0 @@
-public class FightEnum
-{
-    public enum EffectType { }
-    public enum BufferAction { }
-}

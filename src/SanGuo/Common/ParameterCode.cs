@@ -1,0 +1,6 @@
+namespace SanGuo.Common
+{
+    public class ParameterCode
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Assets.Script.Controls.NewUICode.Bag
+{
+    public class UIBagSort : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Assets.Script.Friend
+{
+    public class FriendMgr
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace assets.script.bag
+{
+    public class BagCardSort
+    {
+    }
+}
