@@ -42,7 +42,7 @@ public class CTableStoryPictureInfo : MonoBehaviour
             // {0} placeholder.
             if (m_iStep == 0)
             { 
-                return string.Format(m_strText,KGFUtils.Settings.SanGuoNick.Nickname);
+                return string.Format(m_strText,SanGuoNick.Nickname);
             }
             return m_strText;
         }

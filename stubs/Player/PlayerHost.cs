@@ -1,0 +1,117 @@
+// The host: plays Unity's part for the game's scripts. It builds the levels, runs frames, prints the
+// object tree (the screen) and clicks and types (the player's hand) through NGUI's UICamera.
+using System;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+namespace Player
+{
+    public static class PlayerHost
+    {
+        public const float FrameTime = 1f / 30f;
+
+        /// <summary>Root objects of each level: "path: Script, Script" lines as in a view file.</summary>
+        static readonly Dictionary<string, string[][]> Levels = new Dictionary<string, string[][]>
+        {
+            { "Splash", new[] { new[] { "SplashScreen", "Texture: UITexture" } } },
+        };
+
+        /// <summary>Sets the engine up: the level list and the level builder. Loads nothing.</summary>
+        public static void Install()
+        {
+            EngineHost.LevelNames.Clear();
+            EngineHost.LevelNames.AddRange(new[] { "Splash", "Level_0", "Level_1" });
+            EngineHost.LevelBuilder = BuildLevel;
+        }
+
+        /// <summary>Builds the named level's root objects (as the engine asks on Application.LoadLevel).</summary>
+        public static void BuildLevel(string name)
+        {
+            string[][] roots;
+            if (!Levels.TryGetValue(name, out roots)) { Debug.LogError("Unknown level " + name); return; }
+            foreach (string[] lines in roots)
+            {
+                string rootName = lines[0].Split(',')[0].Trim();
+                ViewBuilder.Build(lines, rootName, false);
+            }
+        }
+
+        /// <summary>Starts the first level, as the player does on launch.</summary>
+        public static void Start()
+        {
+            Install();
+            Application.LoadLevel(EngineHost.LevelNames[0]);
+            EngineHost.Step(0f);
+        }
+
+        public static void Wait(float seconds)
+        {
+            for (float t = 0f; t < seconds; t += FrameTime) EngineHost.Step(FrameTime);
+        }
+
+        /// <summary>A press and release on the object, delivered through NGUI's UICamera as a touch.</summary>
+        public static bool Click(string path)
+        {
+            GameObject target = GameObject.Find(path);
+            if (target == null) { Console.WriteLine("no active object " + path); return false; }
+            // The views carry no authored colliders; a button in the real view has one.
+            if (target.GetComponent<Collider>() == null) target.AddComponent<BoxCollider>();
+            Camera cam = UICamera.mainCamera;
+            if (cam != null) Input.SimulateMouse(cam.WorldToScreenPoint(target.transform.position));
+            EngineHost.PointerTarget = target;
+            Input.SimulateKeyDown(KeyCode.Mouse0);
+            EngineHost.Step(FrameTime);
+            Input.SimulateKeyUp(KeyCode.Mouse0);
+            EngineHost.Step(FrameTime);
+            EngineHost.PointerTarget = null;
+            return true;
+        }
+
+        /// <summary>Sets an input field's text (or a label's, where the field is a bare label).</summary>
+        public static bool Type(string path, string text)
+        {
+            GameObject target = GameObject.Find(path);
+            if (target == null) { Console.WriteLine("no active object " + path); return false; }
+            UIInput input = target.GetComponent<UIInput>() ?? target.GetComponentInChildren<UIInput>();
+            if (input != null) input.text = text;
+            else
+            {
+                UILabel label = target.GetComponent<UILabel>() ?? target.GetComponentInChildren<UILabel>();
+                if (label == null) { Console.WriteLine("no input at " + path); return false; }
+                label.text = text;
+            }
+            EngineHost.Step(FrameTime);
+            return true;
+        }
+
+        /// <summary>The active object tree, with each label's text, each sprite's name and each input's value.</summary>
+        public static string Tree(string path)
+        {
+            StringBuilder sb = new StringBuilder();
+            if (string.IsNullOrEmpty(path))
+                foreach (GameObject root in EngineHost.Roots()) Print(root.transform, 0, sb);
+            else
+            {
+                GameObject go = GameObject.Find(path);
+                if (go == null) return "no active object " + path + "\n";
+                Print(go.transform, 0, sb);
+            }
+            return sb.ToString();
+        }
+
+        static void Print(Transform t, int depth, StringBuilder sb)
+        {
+            if (!t.gameObject.activeInHierarchy) return;
+            sb.Append(' ', depth * 2).Append(t.name);
+            UIInput input = t.GetComponent<UIInput>();
+            if (input != null) sb.Append(" [input \"").Append(input.text).Append("\"]");
+            UILabel label = t.GetComponent<UILabel>();
+            if (label != null && label.enabled) sb.Append(" [label \"").Append(label.text.Replace("\n", "\\n")).Append("\"]");
+            UISprite sprite = t.GetComponent<UISprite>();
+            if (sprite != null && sprite.enabled && sprite.spriteName.Length > 0) sb.Append(" [sprite ").Append(sprite.spriteName).Append(']');
+            sb.Append('\n');
+            foreach (Transform child in t) Print(child, depth + 1, sb);
+        }
+    }
+}

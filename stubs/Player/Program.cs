@@ -1,0 +1,71 @@
+// The program's start: starts the server stand-in on loopback, builds the first level and runs
+// frames in real time, reading the player's commands from standard input:
+//   tree [path] | click <path> | type <path> <text> | wait <seconds> | quit
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+
+namespace Player
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string data = args.Length > 1 && args[0] == "--data" ? args[1] : Path.Combine(AppContext.BaseDirectory, "PlayerData");
+            Directory.CreateDirectory(data);
+            EnginePaths.PersistentDataPath = data;
+
+            BlockingCollection<string> commands = new BlockingCollection<string>();
+            Thread reader = new Thread(() =>
+            {
+                string line;
+                while ((line = Console.In.ReadLine()) != null) commands.Add(line);
+                commands.CompleteAdding();
+            }) { IsBackground = true };
+            reader.Start();
+
+            PlayerHost.Start();
+            Stopwatch clock = Stopwatch.StartNew();
+            double last = 0;
+            while (!EngineHost.QuitRequested)
+            {
+                string command;
+                if (commands.TryTake(out command))
+                {
+                    if (!Run(command.Trim())) break;
+                    last = clock.Elapsed.TotalSeconds;
+                    continue;
+                }
+                if (commands.IsCompleted) break;
+                double now = clock.Elapsed.TotalSeconds;
+                if (now - last >= PlayerHost.FrameTime)
+                {
+                    EngineHost.Step((float)Math.Min(now - last, 0.1));
+                    last = now;
+                }
+                else Thread.Sleep(5);
+            }
+            return 0;
+        }
+
+        static bool Run(string command)
+        {
+            if (command.Length == 0) return true;
+            string[] parts = command.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            switch (parts[0])
+            {
+                case "tree": Console.Write(PlayerHost.Tree(parts.Length > 1 ? command.Substring(5).Trim() : null)); break;
+                case "click": if (parts.Length > 1) PlayerHost.Click(command.Substring(6).Trim()); break;
+                case "type": if (parts.Length > 1) PlayerHost.Type(parts[1], parts.Length > 2 ? parts[2] : string.Empty); break;
+                case "wait": PlayerHost.Wait(parts.Length > 1 ? float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) : 1f); break;
+                case "quit": return false;
+                default: Console.WriteLine("commands: tree [path] | click <path> | type <path> <text> | wait <seconds> | quit"); break;
+            }
+            Console.Out.Flush();
+            return true;
+        }
+    }
+}
