@@ -1,3 +1,7 @@
-public class AnimPlayType
+/// <summary>How CommonAnim plays its frames.</summary>
+public enum AnimPlayType
 {
+    PlayLoop,
+    PlayStopFrame,
+    PlayCount,
 }
