@@ -11,11 +11,14 @@ public class UIManager : MonoBehaviour
     const string VIEW_PATH = "NewUIPrefab/";
 
     /// <summary>
-    /// Types whose screen lives in a view not named after the type: the big views ResourceManager
-    /// preloads, and the tabs that live in their parent screen's view.
+    /// Types whose screen lives in a view not named after the type: views the game's code names
+    /// (CgPanel, ChatManager's chat_system, the big views ResourceManager preloads) and the tabs
+    /// that live in their parent screen's view.
     /// </summary>
     static readonly Dictionary<GameUIType, string> m_dicViewName = new Dictionary<GameUIType, string>
     {
+        { GameUIType.CGPanel, "CgPanel" },
+        { GameUIType.ChatWindow, "chat_system" },
         { GameUIType.Activities, "Activities_Main" },
         { GameUIType.RewardLogin, "Activities_Main" },
         { GameUIType.RewardMonth, "Activities_Main" },
@@ -294,7 +297,6 @@ public class UIManager : MonoBehaviour
             if (prefab != null)
             {
                 view = Instantiate(prefab) as GameObject;
-                view.name = prefab.name;
             }
         }
         if (view == null)

@@ -171,9 +171,7 @@ public class UIPopupBase : IgnoreTimeScale
 
     void AddListItem(List<GameObject> list, Transform parent, GameObject prefab)
     {
-        GameObject go = NGUITools.AddChild(parent.gameObject, prefab);
-        go.name = prefab.name;
-        list.Add(go);
+        list.Add(NGUITools.AddChild(parent.gameObject, prefab));
         mNowCount++;
     }
 }
