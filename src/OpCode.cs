@@ -1,3 +1,7 @@
-public class OpCode
+/// <summary>
+/// Operation codes of the player profile requests (same bytes as CardGame.Enums.OperationCode).
+/// </summary>
+public enum OpCode : byte
 {
+    CharacterInfo = 100,
 }

@@ -1,3 +1,33 @@
-public class PARMS
+/// <summary>
+/// Generic parameter keys of the game messages: the type, then numbered fields, and the session key at 200.
+/// </summary>
+public enum PARMS : byte
 {
+    ATTRIBUTE_TYPE = 0,
+    ATTRIBUTE_PARM1 = 1,
+    ATTRIBUTE_PARM2 = 2,
+    ATTRIBUTE_PARM3 = 3,
+    ATTRIBUTE_PARM4 = 4,
+    ATTRIBUTE_PARM5 = 5,
+    ATTRIBUTE_PARM6 = 6,
+    ATTRIBUTE_PARM7 = 7,
+    ATTRIBUTE_PARM8 = 8,
+    ATTRIBUTE_PARM9 = 9,
+    ATTRIBUTE_PARM10 = 10,
+    ATTRIBUTE_PARM11 = 11,
+    ATTRIBUTE_PARM12 = 12,
+    ATTRIBUTE_PARM13 = 13,
+    ATTRIBUTE_PARM14 = 14,
+    ATTRIBUTE_PARM15 = 15,
+    ATTRIBUTE_PARM16 = 16,
+    ATTRIBUTE_PARM17 = 17,
+    ATTRIBUTE_PARM18 = 18,
+    ATTRIBUTE_PARM19 = 19,
+    ATTRIBUTE_PARM20 = 20,
+    ATTRIBUTE_PARM21 = 21,
+    ATTRIBUTE_PARM22 = 22,
+    ATTRIBUTE_PARM23 = 23,
+    ATTRIBUTE_PARM24 = 24,
+    ATTRIBUTE_PARM25 = 25,
+    ATTRIBUTE_KEY = 200,
 }

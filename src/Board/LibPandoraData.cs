@@ -765,6 +765,18 @@ namespace CardGame.Enums
 		TalkRoleResult = 205,
 		TalkRoleMessage = 206,
 		LadderLuckyRank = 207,
+		//调用处使用的别名
+		HeroCardRelive = Relive,
+		HotUpdate = HotUpTable,
+		VerifyNick = VerifyNickName,
+		NEWBIE_STEP = NewIntroValue,
+		GetMailList = MailPage,
+		ManipulateMail = COpMail,
+		MailSendFriend = CSendMail,
+		VIPBoxBuy = VIPGiftBuy,
+		ShopPropBuy = CPropShopBuy,
+		Ladder = LadderInfo,
+		LadderRequest = LadderInfo,
 	}
 
 	public enum PVPRequestEnum : int

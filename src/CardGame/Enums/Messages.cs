@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Script.Common;
+using ParameterCode = SanGuo.Common.ParameterCode;
 namespace CardGame.Enums
 {
 

@@ -1,6 +1,10 @@
 namespace CardGame.Enums
 {
-    public class RequestCode
+    /// <summary>
+    /// Operation codes of the ladder screens (same bytes as OperationCode).
+    /// </summary>
+    public enum RequestCode : byte
     {
+        RequestCode_ShowPVPCard = 198,
     }
 }
