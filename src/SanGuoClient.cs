@@ -180,7 +180,8 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
 
     public UIPopupCombine GetCombineControl()
     {
-        return GetComponentInChildren<UIPopupCombine>();
+        UIPopupCombine[] combines = GetComponentsInChildren<UIPopupCombine>(true);
+        return combines.Length > 0 ? combines[0] : null;
     }
 
     public OGrid GetGridControl(string name)
@@ -323,6 +324,35 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
                 }
                 break;
 
+            case OperationCode.SetNickInfo:
+                {
+                    // 1: 角色创建成功, 随后以新ID做登陆验证
+                    int nResult = Convert.ToInt32(dict[(byte)0]);
+                    if (nResult == 1)
+                    {
+                        SanGuoLogin.UserID = (long)dict[(byte)1];
+                        if (UIPopupLogin.GetActiveInst() != null)
+                        {
+                            UIPopupLogin.GetActiveInst().RequestPlayerLogin(SanGuoLogin.UserName, SanGuoLogin.UserID, SanGuoLogin.Key, peer);
+                        }
+                    }
+                    else
+                    {
+                        UIPopupErrorManager.GetInst().ShowClientError((ErrCodeEnum)nResult);
+                    }
+                }
+                break;
+
+            case OperationCode.VerifyNickName:
+                {
+                    int nResult = Convert.ToInt32(dict[(byte)0]);
+                    if (nResult != 1)
+                    {
+                        UIPopupErrorManager.GetInst().ShowClientError((ErrCodeEnum)nResult);
+                    }
+                }
+                break;
+
             case OperationCode.PlayerInfo:
                 CharacterManager.GetInst().UpdateCharacterInfo(dict);
                 break;
@@ -366,6 +396,26 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
 
             case OperationCode.TalentTransfer:
                 TalentManager.getInstance().TalentChangeSuc(new TalentTransRequestInfo(dict));
+                break;
+
+            case OperationCode.ChiefSkillRandom:
+            case OperationCode.ChiefSkillStudy:
+                {
+                    int nError = dict.ContainsKey((byte)ChiefSkillRandomResult.ErrorCode) ? Convert.ToInt32(dict[(byte)ChiefSkillRandomResult.ErrorCode]) : 0;
+                    if (nError != 0)
+                    {
+                        UIPopupErrorManager.GetInst().ShowClientError(nError);
+                    }
+                    else if (code == OperationCode.ChiefSkillRandom)
+                    {
+                        NewSkillManager.GetInst().ResetStudyLeadSkillSuc(Convert.ToInt32(dict[(byte)ChiefSkillRandomResult.ChiefSkillId]));
+                    }
+                    else
+                    {
+                        NewSkillManager.GetInst().StudyLeadSkillSuc();
+                    }
+                    BroadCast(MsgEvent.UIMsg_Skill_Ref, null);
+                }
                 break;
 
             case OperationCode.ChangePiecesCard:
