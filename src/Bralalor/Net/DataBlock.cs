@@ -14,11 +14,6 @@ namespace Bralalor.Net
             mData = data != null ? data : new byte[0];
         }
 
-        public int Length
-        {
-            get { return mData.Length; }
-        }
-
         /// <summary>
         /// 复制出数据
         /// </summary>

@@ -25,11 +25,6 @@ namespace Bralalor.Utility
             set { mJob = value; }
         }
 
-        public ISchedule Schedule
-        {
-            get { return mSchedule; }
-        }
-
         /// <summary>
         /// 任务内容
         /// </summary>
