@@ -1,3 +1,4 @@
+using ChatMessageListEnum = CardGame.Enums.chatMessageListEnum;
 using System.Collections.Generic;
 
 namespace CardGame.Enums

@@ -1,0 +1,9 @@
+namespace CardGame.Enums
+{
+    public enum LadderRecordRequestEnum : byte
+    {
+        errorCode = 0,
+        //战报Id
+        RecordID,
+    };
+}
