@@ -5,6 +5,7 @@ using Assets.Script.Effect.Fight.FightEvent;
 using Assets.Script.Effect.Fight.FightEvent.SmallEvent;
 using Assets.Script.Controls.Controls;
 using UnityEngine;
+using Object = System.Object;
 
 namespace Assets.Script.Effect.Fight.FightComponetNew
 {
