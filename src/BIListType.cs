@@ -1,3 +1,8 @@
-public class BIListType
+/// <summary> Which boss invade list a page belongs to. </summary>
+public enum BIListType
 {
+    Boss,
+    Award,
+    Rank,
+    Shop,
 }

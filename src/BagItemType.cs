@@ -1,3 +1,5 @@
-public class BagItemType
+/// <summary> Kind of an old hero bag item. </summary>
+public enum BagItemType
 {
+    BIT_Unknown,
 }

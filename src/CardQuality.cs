@@ -1,3 +1,8 @@
-public class CardQuality
+/// <summary> Card quality by star band (UIHelper.GetQualityFromStar). </summary>
+public enum CardQuality
 {
+    White,
+    Green,
+    Blue,
+    Violet,
 }

@@ -1,3 +1,5 @@
-public class E_TeamType
+/// <summary> Task difficulty; the value is the CharacterInfo.TaskProgressInfo slot + 1. </summary>
+public enum E_TeamType
 {
+    Normal = 1,
 }

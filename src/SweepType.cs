@@ -1,3 +1,6 @@
-public class SweepType
+/// <summary> Kind of boss attack: common or double (twice the cost, DuobleAttackConst). </summary>
+public enum SweepType
 {
+    CommonAR,
+    DuobleCom,
 }
