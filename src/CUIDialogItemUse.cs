@@ -45,6 +45,10 @@ public class CUIDialogItemUse : UIDialogBase
         if (item != null)
         {
             if (mLblItemName != null) mLblItemName.text = item.name;
+            if ((mItemType == EItemType.TypeJunHao || mItemType == EItemType.TypeZhanGu) && !string.IsNullOrEmpty(item.sDes))
+            {
+                SetContent(item.sDes);
+            }
             UIHelper.SetHeadIconSprite(mItemIcon, item.nImage);
         }
         if (mLblItemCount != null)

@@ -108,6 +108,8 @@ public class UIFightResult : MonoBehaviour
         TweenAlpha tween = slot.GetComponent<TweenAlpha>();
         if (tween != null)
         {
+            // Disabled at once: Destroy only takes effect at the end of the frame.
+            tween.enabled = false;
             Destroy(tween);
         }
     }

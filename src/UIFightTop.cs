@@ -12,30 +12,31 @@ public class UIFightTop : MonoBehaviour
     private int mDropCard = 0;
     private int mDropItem = 0;
     private int mDropMoney = 0;
+    private BattleQueueInfo mBattle = null;
 
-    // Each fight opens the bar again, so the counters start from zero.
     void OnEnable()
     {
-        mDropCard = 0;
-        mDropItem = 0;
-        mDropMoney = 0;
+        CheckBattle();
         RefreshLabels();
     }
 
     public void addDropCard(int nCount)
     {
+        CheckBattle();
         mDropCard += nCount;
         RefreshLabels();
     }
 
     public void addDropItem(int nCount)
     {
+        CheckBattle();
         mDropItem += nCount;
         RefreshLabels();
     }
 
     public void addDropMoney(int nMoney)
     {
+        CheckBattle();
         mDropMoney += nMoney;
         RefreshLabels();
     }
@@ -54,6 +55,19 @@ public class UIFightTop : MonoBehaviour
         for (int i = 0; i < trans.childCount; i++)
         {
             SetLayer(trans.GetChild(i), layer);
+        }
+    }
+
+    // The counters start from zero in each new battle; the bar itself is hidden and shown during one.
+    private void CheckBattle()
+    {
+        BattleQueueInfo battle = BattleManager.GetInst().GetCurrentBattle();
+        if (battle != mBattle)
+        {
+            mBattle = battle;
+            mDropCard = 0;
+            mDropItem = 0;
+            mDropMoney = 0;
         }
     }
 

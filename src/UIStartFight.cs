@@ -20,6 +20,7 @@ public class UIStartFight : UIPopupBase
     public override void ShowControls()
     {
         base.ShowControls();
+        // ShowControls runs on every show, so each handler is removed before it is attached.
         for (int i = 0; i < mHeadList.Count; i++)
         {
             UIUserData data = mHeadList[i].UserData;
@@ -29,6 +30,7 @@ public class UIStartFight : UIPopupBase
             }
             data.Index = i;
             mHeadList[i].IsDragable = true;
+            mHeadList[i].EvnDragItemDrop -= OnDropHead;
             mHeadList[i].EvnDragItemDrop += OnDropHead;
         }
         UIEventListener.Get(mBtnStart).onClick = OnClickStart;

@@ -33,15 +33,19 @@ public class UITeamFormation : UIPopupBase
     public override void ShowControls()
     {
         base.ShowControls();
+        // ShowControls runs on every show, so each handler is removed before it is attached.
         for (int i = 0; i < mHeadList.Count; i++)
         {
             InitDragItem(mHeadList[i], i);
+            mHeadList[i].EvnClickItem -= OnClickHead;
             mHeadList[i].EvnClickItem += OnClickHead;
+            mHeadList[i].EvnDragItemDrop -= OnDropHead;
             mHeadList[i].EvnDragItemDrop += OnDropHead;
         }
         for (int i = 0; i < mBinFaList.Count; i++)
         {
             InitDragItem(mBinFaList[i], i);
+            mBinFaList[i].EvnDragItemDrop -= OnDropBinFa;
             mBinFaList[i].EvnDragItemDrop += OnDropBinFa;
         }
     }

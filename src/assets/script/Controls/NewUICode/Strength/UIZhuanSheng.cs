@@ -27,13 +27,13 @@ namespace Assets.Script.Controls.NewUICode.Strength
             UIEventListener.Get(mBtnZhuanSheng).onClick = OnClickZhuanSheng;
         }
 
-        protected override void OnEnable()
+        void OnEnable()
         {
             base.OnEnable();
             MsgEventCenter.GetIns().RegisterEvent(MsgEvent.UIMsg_ReliveSuc, OnReliveSuc);
         }
 
-        protected override void OnDisable()
+        void OnDisable()
         {
             base.OnDisable();
             MsgEventCenter.GetIns().UnRegisterEvent(MsgEvent.UIMsg_ReliveSuc, OnReliveSuc);
