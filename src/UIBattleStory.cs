@@ -490,7 +490,7 @@ public class UIBattleStory : UIPopupBase
         if (mBuyCountIndex == index)
         {
             UIPopupErrorManager.GetInst().RemoveOnDialogSelect(OnDialogBuyCount);
-            if (type == SelectType.Enter1)
+            if (type == SelectType.Enter)
             {
                 PVPManager.GetIns().RequestFightCount(1);
             }
@@ -557,7 +557,7 @@ public class UIBattleStory : UIPopupBase
         if (mOnSelectIndex == index)
         {
             UIPopupErrorManager.GetInst().RemoveOnDialogSelect(OnDialogSelect);
-            if (type == SelectType.Enter1)
+            if (type == SelectType.Enter)
             {
                 PVPManager.GetIns().RequestRefreshPVPList();
             }

@@ -437,7 +437,7 @@ public class UIBattleStoryFightStart : UIPopupBase
         if (mDialogIndex == index)
         {
             UIPopupErrorManager.GetInst().RemoveOnDialogSelect(OnDialogSelect);
-            if (selectType == SelectType.TYPE_OK)
+            if (selectType == SelectType.Enter)
             {
                 ItemManager.getInstance().RequestUseItem(m_ItemInfo);
             }

@@ -215,7 +215,7 @@ public class UIBossInvadeEnd : UIPopupBase
 		if (mDialogIndex2 == index)
 		{
 			UIPopupErrorManager.GetInst().RemoveOnDialogSelect(OnDialogSelect2);
-			if (selectType == SelectType.Sure)
+			if (selectType == SelectType.Enter)
 			{
 				UIManager.GetIns().ShowUI(GameUIType.BossInvadeList, BIListType.Award);
 			}

@@ -168,7 +168,7 @@ public class UIBossInvadeReady : UIPopupBase
         {
             UIPopupErrorManager.GetInst().RemoveOnDialogSelect(OnDialogSelect);
 
-            if (selectType == SelectType.SELECT_OK)
+            if (selectType == SelectType.Enter)
             {
                 // With too little gold to buy stamina, this shows a select dialog instead of
                 // sending the purchase request.

@@ -117,7 +117,7 @@ public class UIDialogBagFull : UIDialogBase
             // purchase.
             mDialogIndex = -1;
             UIPopupErrorManager.GetInst().RemoveOnDialogSelect(OnDialogBuy);
-            if (selectType == SelectType.Yes)
+            if (selectType == SelectType.Enter)
             {
                 MallManager.GetInst().RequestBuyBagLimit();
             }

@@ -845,7 +845,7 @@ public class UIHelper : MonoBehaviour
     #endregion
 
     #region 取得固定字符串
-    public static string GetString(ErrCodeEnum codeEnum, string[] strParam = null)
+    public static string GetString(ErrCodeEnum codeEnum, params string[] strParam)
     {
         int nCodeID = (int)codeEnum;
         return GetString(nCodeID, strParam);
@@ -857,7 +857,7 @@ public class UIHelper : MonoBehaviour
     /// <param name="codeEnum">本地表ID值</param>
     /// <param name="strParam">替换参数</param>
     /// <returns>替换后的字符串</returns>
-    public static string GetString(int codeEnum, string[] strParam = null)
+    public static string GetString(int codeEnum, params string[] strParam)
     {
 
         // Placeholders are numbered from %1, and each one is replaced by the matching array entry.
@@ -2030,7 +2030,7 @@ public class UIHelper : MonoBehaviour
         if (mDialogIndex == index)
         {
             UIPopupErrorManager.GetInst().RemoveOnDialogSelect(OnDialogSelect);
-            if (selectType == SelectType.Ok)
+            if (selectType == SelectType.Enter)
             {
                 if (EvnRecharge != null)
                 {
@@ -2059,7 +2059,7 @@ public class UIHelper : MonoBehaviour
         if (mPowerDialogIndex == index)
         {
             UIPopupErrorManager.GetInst().RemoveOnDialogSelect(OnPowerDialogSelect);
-            if (selectType == SelectType.Ok)
+            if (selectType == SelectType.Enter)
             {
                 MallManager.GetInst().RequestBuyPower();
             }
@@ -2117,7 +2117,7 @@ public class UIHelper : MonoBehaviour
         if (mTaskDialogIndex == index)
         {
             UIPopupErrorManager.GetInst().RemoveOnDialogSelect(OnTaskDialogSelect);
-            if (selectType == SelectType.Ok)
+            if (selectType == SelectType.Enter)
             {
                 MallManager.GetInst().RequestBuyTaskNum(mTaskID);
             }

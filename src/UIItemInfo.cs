@@ -169,7 +169,7 @@ public class UIItemInfo : MonoBehaviour
             return;
         }
         UIPopupErrorManager.GetInst().RemoveOnDialogSelect(OnDialogSelect);
-        if (selectType == SelectType.Ok)
+        if (selectType == SelectType.Enter)
         {
             MailManager.GetInstance().DeleteMail(currentMailInfo.SId, currentMailInfo.NFromId > 0 ? (byte)1 : (byte)0);
         }

@@ -375,7 +375,7 @@ public class UIOfficersPiece : MonoBehaviour
         if (mChangeDialogIndex == index)
         {
             UIPopupErrorManager.GetInst().RemoveOnDialogSelect(OnDialogSelectChange);
-            if (selectType == SelectType.SELECT_OK)
+            if (selectType == SelectType.Enter)
             {
                 OfficersManger.GetInstance().RequestChangeClip(GetClipID(mMaxIndex), GetClipID(mMinIndex));
             }

@@ -62,7 +62,7 @@ public class UIRechargeInfo : MonoBehaviour
         if (result == index)
         {
             UIPopupErrorManager.GetInst().RemoveOnDialogSelect(OnDialogSelect);
-            if (type == SelectType.Confirm && this.Evn_Recharge != null && mRechargeInfo != null)
+            if (type == SelectType.Enter && this.Evn_Recharge != null && mRechargeInfo != null)
             {
                 this.Evn_Recharge(mRechargeInfo);
             }

@@ -180,7 +180,7 @@ public class UIShop : UIChildPopup
             mDialogIndex = -1;
             UIPopupErrorManager.GetInst().RemoveOnDialogSelect(OnDialogBuy);
             CharacterManager.CharacterInfo info = CharacterManager.GetInst().GetCharacterInfo();
-            if (selectType == SelectType.Confirm)
+            if (selectType == SelectType.Enter)
             {
                 switch (mPrompt)
                 {

@@ -566,7 +566,7 @@ public class UITaskLev : UIPopupBase
     {
         // Only the dialog this screen opened, matched by its index, may trigger a claim. The
         // handler is removed after any answer so it does not build up across clicks.
-        if (mDialogIndex == index && selectType == SelectType.SELECT_OK)
+        if (mDialogIndex == index && selectType == SelectType.Enter)
         {
             if (IsCanTakeBox(m_nCurSelectBoxRewardId))
             {
@@ -957,7 +957,7 @@ public class UITaskLev : UIPopupBase
         {
             UIPopupErrorManager.GetInst().RemoveOnDialogSelect(OnSelect);
 
-            if (selectType == SelectType.SELECT_OK)
+            if (selectType == SelectType.Enter)
             {
                 UIManager.GetIns().ShowUI(GameUIType.XunBao);
             }

@@ -296,7 +296,7 @@ public class UICheckbox : MonoBehaviour
 
     [HideInInspector] [SerializeField] bool option = false;
 
-    bool mChecked = true;
+    public bool mChecked = true;
     bool mStarted = false;
 
     public bool isChecked
@@ -582,6 +582,9 @@ public class UIImageButton : MonoBehaviour
     public string pressedSprite;
     public string disabledSprite;
 
+    /// <summary>The project's addition: the same as isEnabled.</summary>
+    public bool isEnable { get { return isEnabled; } set { isEnabled = value; } }
+
     public bool isEnabled
     {
         get { Collider col = GetComponent<Collider>(); return col == null || col.enabled; }
@@ -600,6 +603,12 @@ public class UIImageButton : MonoBehaviour
     {
         if (target == null) return;
         target.spriteName = isEnabled ? normalSprite : (string.IsNullOrEmpty(disabledSprite) ? normalSprite : disabledSprite);
+    }
+
+    /// <summary>The project's addition: shows the normal image, or the pressed one.</summary>
+    public void UpdateImage(bool normal)
+    {
+        if (target != null) target.spriteName = normal ? normalSprite : pressedSprite;
     }
 
     void OnHover(bool isOver)
@@ -622,6 +631,8 @@ public class UIButtonScale : MonoBehaviour
     public Vector3 hover = new Vector3(1.1f, 1.1f, 1.1f);
     public Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
     public float duration = 0.2f;
+    /// <summary>The project's addition: the owner scales the target itself, so presses and hovers leave it alone.</summary>
+    public bool isBig = false;
 
     Vector3 mScale;
     bool mStarted = false;
@@ -645,14 +656,14 @@ public class UIButtonScale : MonoBehaviour
 
     void OnPress(bool isPressed)
     {
-        if (!enabled) return;
+        if (!enabled || isBig) return;
         if (!mStarted) Start();
         TweenScale.Begin(tweenTarget.gameObject, duration, isPressed ? Vector3.Scale(mScale, pressed) : (UICamera.IsHighlighted(gameObject) ? Vector3.Scale(mScale, hover) : mScale)).method = UITweener.Method.EaseInOut;
     }
 
     void OnHover(bool isOver)
     {
-        if (!enabled) return;
+        if (!enabled || isBig) return;
         if (!mStarted) Start();
         TweenScale.Begin(tweenTarget.gameObject, duration, isOver ? Vector3.Scale(mScale, hover) : mScale).method = UITweener.Method.EaseInOut;
     }

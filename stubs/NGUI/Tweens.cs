@@ -338,26 +338,50 @@ public class TweenColor : UITweener
     }
 }
 
-/// <summary>Shows a label's text one character at a time.</summary>
+/// <summary>
+/// Shows a label's text one character at a time. The project's version: it can be restarted
+/// (SetStartUpdate), finished at once, and tells LabelFinish when the text is complete.
+/// </summary>
 [RequireComponent(typeof(UILabel))]
 [AddComponentMenu("NGUI/Examples/Typewriter Effect")]
 public class TypewriterEffect : MonoBehaviour
 {
+    public delegate void OnLabelFinish();
+
     public int charsPerSecond = 40;
+    public OnLabelFinish LabelFinish;
+    public bool m_bUdpateEffect = true;
+    public bool m_bIsAtOnceFinishEffect = false;
+    public bool m_isEnd = false;
 
     UILabel mLabel;
     string mText;
     int mOffset = 0;
     float mNextChar = 0f;
+    bool mStart = true;
+
+    /// <summary>Starts typing the label's current text from the beginning, or stops.</summary>
+    public void SetStartUpdate(bool start)
+    {
+        mStart = start;
+        if (!start) return;
+        mLabel = null;
+        mOffset = 0;
+        mNextChar = 0f;
+        m_isEnd = false;
+        m_bIsAtOnceFinishEffect = false;
+    }
 
     void Update()
     {
+        if (!mStart || !m_bUdpateEffect || m_isEnd) return;
         if (mLabel == null)
         {
             mLabel = GetComponent<UILabel>();
             mLabel.supportEncoding = false;
             mText = mLabel.text;
         }
+        if (m_bIsAtOnceFinishEffect) mOffset = mText.Length;
         if (mOffset < mText.Length)
         {
             if (mNextChar <= Time.time)
@@ -369,7 +393,10 @@ public class TypewriterEffect : MonoBehaviour
                 mNextChar = Time.time + delay;
                 mLabel.text = mText.Substring(0, ++mOffset);
             }
+            return;
         }
-        else Destroy(this);
+        mLabel.text = mText;
+        m_isEnd = true;
+        if (LabelFinish != null) LabelFinish();
     }
 }

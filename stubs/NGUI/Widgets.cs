@@ -113,6 +113,9 @@ public class UILabel : UIWidget
 
     public UIFont font { get { return mFont; } set { mFont = value; MarkAsChanged(); } }
 
+    /// <summary>The project's addition: the font's size in pixels.</summary>
+    public int mFontSize { get { return mFont != null ? mFont.size : 16; } }
+
     public string text
     {
         get { return mText; }
@@ -188,6 +191,7 @@ public class UISprite : UIWidget
     }
 
     public bool isValid { get { return GetAtlasSprite() != null; } }
+    public UIAtlas.Sprite sprite { get { return GetAtlasSprite(); } }
     public bool fillCenter { get { return mFillCenter; } set { mFillCenter = value; MarkAsChanged(); } }
     public FillDirection fillDirection { get { return mFillDirection; } set { mFillDirection = value; MarkAsChanged(); } }
     public float fillAmount { get { return mFillAmount; } set { float v = Mathf.Clamp01(value); if (mFillAmount != v) { mFillAmount = v; MarkAsChanged(); } } }
@@ -226,6 +230,15 @@ public class UITexture : UIWidget
     [SerializeField] Shader mShader;
 
     public Rect uvRect { get { return mRect; } set { mRect = value; MarkAsChanged(); } }
+
+    Vector2[] mUVs = { new Vector2(1f, 1f), new Vector2(1f, 0f), new Vector2(0f, 0f), new Vector2(0f, 1f) };
+
+    /// <summary>The project's addition: the texture coordinates of the four corners.</summary>
+    public void ChangeUVS(Vector2 rightTop, Vector2 rightBottom, Vector2 leftBottom, Vector2 leftTop)
+    {
+        mUVs = new[] { rightTop, rightBottom, leftBottom, leftTop };
+        MarkAsChanged();
+    }
     public Shader shader { get { return mShader; } set { mShader = value; MarkAsChanged(); } }
 
     public override void MakePixelPerfect()

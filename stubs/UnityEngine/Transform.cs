@@ -69,6 +69,9 @@ namespace UnityEngine
 
         public int childCount { get { return m_Children.Count; } }
 
+        [System.Obsolete("use Transform.childCount instead.")]
+        public int GetChildCount() { return m_Children.Count; }
+
         public Transform GetChild(int index)
         {
             if (index < 0 || index >= m_Children.Count) throw new UnityException("Transform child out of bounds");

@@ -49,85 +49,85 @@ namespace CardGame.Enums
         public LadderCardListResponseInfo(Dictionary<byte, object> dict)
             : base(dict)
         {
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nRoleId))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.RoleId))
             {
                 // nRoleId must arrive boxed as long; the rest of the scalars as int.
-                nRoleId = (long)dict[(byte)LadderCardListResponseInfoEnum.nRoleId];
+                nRoleId = (long)dict[(byte)LadderCardListResponseInfoEnum.RoleId];
             }
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nLeadCard))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.LeadCard))
             {
-                nLeadCard = (int)dict[(byte)LadderCardListResponseInfoEnum.nLeadCard];
+                nLeadCard = (int)dict[(byte)LadderCardListResponseInfoEnum.LeadCard];
             }
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nRank))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.Rank))
             {
-                nRank = (int)dict[(byte)LadderCardListResponseInfoEnum.nRank];
+                nRank = (int)dict[(byte)LadderCardListResponseInfoEnum.Rank];
             }
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nTroopCurrentLeadership))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.TroopCurrentLeadership))
             {
-                nTroopCurrentLeadership = (int)dict[(byte)LadderCardListResponseInfoEnum.nTroopCurrentLeadership];
+                nTroopCurrentLeadership = (int)dict[(byte)LadderCardListResponseInfoEnum.TroopCurrentLeadership];
             }
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nFightPower))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.FightPower))
             {
-                nFightPower = (int)dict[(byte)LadderCardListResponseInfoEnum.nFightPower];
+                nFightPower = (int)dict[(byte)LadderCardListResponseInfoEnum.FightPower];
             }
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nUserName))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.UserName))
             {
                 // A key present with a null value sets nUserName to null, not empty.
-                nUserName = (string)dict[(byte)LadderCardListResponseInfoEnum.nUserName];
+                nUserName = (string)dict[(byte)LadderCardListResponseInfoEnum.UserName];
             }
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nRoleImageID))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.RoleImageID))
             {
                 // From here the arrays run parallel, with one entry per card in the line-up.
-                nRoleImageID = (int[])dict[(byte)LadderCardListResponseInfoEnum.nRoleImageID];
+                nRoleImageID = (int[])dict[(byte)LadderCardListResponseInfoEnum.RoleImageID];
             }
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nRoleTroopHeadID))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.RoleTroopHeadID))
             {
-                nRoleTroopHeadID = (int[])dict[(byte)LadderCardListResponseInfoEnum.nRoleTroopHeadID];
+                nRoleTroopHeadID = (int[])dict[(byte)LadderCardListResponseInfoEnum.RoleTroopHeadID];
             }
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nLevel))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.Level))
             {
-                nLevel = (int[])dict[(byte)LadderCardListResponseInfoEnum.nLevel];
+                nLevel = (int[])dict[(byte)LadderCardListResponseInfoEnum.Level];
             }
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nHp))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.Hp))
             {
-                nHp = (int[])dict[(byte)LadderCardListResponseInfoEnum.nHp];
+                nHp = (int[])dict[(byte)LadderCardListResponseInfoEnum.Hp];
             }
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nSp))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.Sp))
             {
-                nSp = (int[])dict[(byte)LadderCardListResponseInfoEnum.nSp];
+                nSp = (int[])dict[(byte)LadderCardListResponseInfoEnum.Sp];
             }
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nName))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.Name))
             {
-                nName = (string[])dict[(byte)LadderCardListResponseInfoEnum.nName];
+                nName = (string[])dict[(byte)LadderCardListResponseInfoEnum.Name];
             }
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nStar))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.Star))
             {
-                nStar = (int[])dict[(byte)LadderCardListResponseInfoEnum.nStar];
+                nStar = (int[])dict[(byte)LadderCardListResponseInfoEnum.Star];
             }
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nMaxStarAndQuality))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.MaxStarAndQuality))
             {
-                nMaxStarAndQuality = (int[])dict[(byte)LadderCardListResponseInfoEnum.nMaxStarAndQuality];
+                nMaxStarAndQuality = (int[])dict[(byte)LadderCardListResponseInfoEnum.MaxStarAndQuality];
             }
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nVocation))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.Vocation))
             {
-                nVocation = (int[])dict[(byte)LadderCardListResponseInfoEnum.nVocation];
+                nVocation = (int[])dict[(byte)LadderCardListResponseInfoEnum.Vocation];
             }
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nCountryCode))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.CountryCode))
             {
-                nCountryCode = (int[])dict[(byte)LadderCardListResponseInfoEnum.nCountryCode];
+                nCountryCode = (int[])dict[(byte)LadderCardListResponseInfoEnum.CountryCode];
             }
 
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nCardFightPower))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.CardFightPower))
             {
-                nCardFightPower = (int[])dict[(byte)LadderCardListResponseInfoEnum.nCardFightPower];
+                nCardFightPower = (int[])dict[(byte)LadderCardListResponseInfoEnum.CardFightPower];
             }
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nChiefSkill))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.ChiefSkill))
             {
-                nChiefSkill = (int[])dict[(byte)LadderCardListResponseInfoEnum.nChiefSkill];
+                nChiefSkill = (int[])dict[(byte)LadderCardListResponseInfoEnum.ChiefSkill];
             }
-            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.nPartner))
+            if (dict.ContainsKey((int)LadderCardListResponseInfoEnum.Partner))
             {
-                nPartner = (int[])dict[(byte)LadderCardListResponseInfoEnum.nPartner];
+                nPartner = (int[])dict[(byte)LadderCardListResponseInfoEnum.Partner];
             }
         }
 
@@ -200,27 +200,27 @@ namespace CardGame.Enums
         /// </summary>
         public void ToDictionary(ref Dictionary<byte, object> dict)
         {
-            dict[(byte)LadderCardListResponseInfoEnum.nRoleId] = nRoleId;
-            dict[(byte)LadderCardListResponseInfoEnum.nLeadCard] = nLeadCard;
-            dict[(byte)LadderCardListResponseInfoEnum.nRank] = nRank;
-            dict[(byte)LadderCardListResponseInfoEnum.nTroopCurrentLeadership] = nTroopCurrentLeadership;
-            dict[(byte)LadderCardListResponseInfoEnum.nFightPower] = nFightPower;
-            dict[(byte)LadderCardListResponseInfoEnum.nUserName] = nUserName;
-            dict[(byte)LadderCardListResponseInfoEnum.nRoleImageID] = nRoleImageID;
-            dict[(byte)LadderCardListResponseInfoEnum.nRoleTroopHeadID] = nRoleTroopHeadID;
-            dict[(byte)LadderCardListResponseInfoEnum.nLevel] = nLevel;
-            dict[(byte)LadderCardListResponseInfoEnum.nHp] = nHp;
-            dict[(byte)LadderCardListResponseInfoEnum.nSp] = nSp;
+            dict[(byte)LadderCardListResponseInfoEnum.RoleId] = nRoleId;
+            dict[(byte)LadderCardListResponseInfoEnum.LeadCard] = nLeadCard;
+            dict[(byte)LadderCardListResponseInfoEnum.Rank] = nRank;
+            dict[(byte)LadderCardListResponseInfoEnum.TroopCurrentLeadership] = nTroopCurrentLeadership;
+            dict[(byte)LadderCardListResponseInfoEnum.FightPower] = nFightPower;
+            dict[(byte)LadderCardListResponseInfoEnum.UserName] = nUserName;
+            dict[(byte)LadderCardListResponseInfoEnum.RoleImageID] = nRoleImageID;
+            dict[(byte)LadderCardListResponseInfoEnum.RoleTroopHeadID] = nRoleTroopHeadID;
+            dict[(byte)LadderCardListResponseInfoEnum.Level] = nLevel;
+            dict[(byte)LadderCardListResponseInfoEnum.Hp] = nHp;
+            dict[(byte)LadderCardListResponseInfoEnum.Sp] = nSp;
             // Assigns nHp again with the same value, so the map ends the same.
-            dict[(byte)LadderCardListResponseInfoEnum.nHp] = nHp;
-            dict[(byte)LadderCardListResponseInfoEnum.nName] = nName;
-            dict[(byte)LadderCardListResponseInfoEnum.nStar] = nStar;
-            dict[(byte)LadderCardListResponseInfoEnum.nMaxStarAndQuality] = nMaxStarAndQuality;
-            dict[(byte)LadderCardListResponseInfoEnum.nVocation] = nVocation;
-            dict[(byte)LadderCardListResponseInfoEnum.nCountryCode] = nCountryCode;
-            dict[(byte)LadderCardListResponseInfoEnum.nCardFightPower] = nCardFightPower;
-            dict[(byte)LadderCardListResponseInfoEnum.nChiefSkill] = nChiefSkill;
-            dict[(byte)LadderCardListResponseInfoEnum.nPartner] = nPartner;
+            dict[(byte)LadderCardListResponseInfoEnum.Hp] = nHp;
+            dict[(byte)LadderCardListResponseInfoEnum.Name] = nName;
+            dict[(byte)LadderCardListResponseInfoEnum.Star] = nStar;
+            dict[(byte)LadderCardListResponseInfoEnum.MaxStarAndQuality] = nMaxStarAndQuality;
+            dict[(byte)LadderCardListResponseInfoEnum.Vocation] = nVocation;
+            dict[(byte)LadderCardListResponseInfoEnum.CountryCode] = nCountryCode;
+            dict[(byte)LadderCardListResponseInfoEnum.CardFightPower] = nCardFightPower;
+            dict[(byte)LadderCardListResponseInfoEnum.ChiefSkill] = nChiefSkill;
+            dict[(byte)LadderCardListResponseInfoEnum.Partner] = nPartner;
         }
     }
 }

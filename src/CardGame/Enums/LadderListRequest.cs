@@ -20,59 +20,59 @@ namespace CardGame.Enums
         public LadderListRequest(IDictionary<byte, object> dict)
             : base(dict)
         {
-            if (dict.ContainsKey((int)LadderListRequestEnum.nRoleid))
+            if (dict.ContainsKey((int)LadderListRequestEnum.RoleID))
             {
-                this.nRoleid = (long[])dict[(byte)LadderListRequestEnum.nRoleid];
+                this.nRoleid = (long[])dict[(byte)LadderListRequestEnum.RoleID];
             }
-            if (dict.ContainsKey((int)LadderListRequestEnum.sUsername))
+            if (dict.ContainsKey((int)LadderListRequestEnum.UserName))
             {
-                this.sUsername = (string[])dict[(byte)LadderListRequestEnum.sUsername];
+                this.sUsername = (string[])dict[(byte)LadderListRequestEnum.UserName];
             }
-            if (dict.ContainsKey((int)LadderListRequestEnum.nLevel))
+            if (dict.ContainsKey((int)LadderListRequestEnum.Level))
             {
-                this.nLevel = (int[])dict[(byte)LadderListRequestEnum.nLevel];
+                this.nLevel = (int[])dict[(byte)LadderListRequestEnum.Level];
             }
-            if (dict.ContainsKey((int)LadderListRequestEnum.nLeader))
+            if (dict.ContainsKey((int)LadderListRequestEnum.Leader))
             {
-                this.nLeader = (int[])dict[(byte)LadderListRequestEnum.nLeader];
+                this.nLeader = (int[])dict[(byte)LadderListRequestEnum.Leader];
             }
-            if (dict.ContainsKey((int)LadderListRequestEnum.nFightPower))
+            if (dict.ContainsKey((int)LadderListRequestEnum.FightPower))
             {
-                this.nFightPower = (int[])dict[(byte)LadderListRequestEnum.nFightPower];
+                this.nFightPower = (int[])dict[(byte)LadderListRequestEnum.FightPower];
             }
             // Unlike PVPSystemReply, slot types here unbox as int[], not short[].
-            if (dict.ContainsKey((int)LadderListRequestEnum.nSlotType))
+            if (dict.ContainsKey((int)LadderListRequestEnum.SlotType))
             {
-                this.nSlotType = (int[])dict[(byte)LadderListRequestEnum.nSlotType];
+                this.nSlotType = (int[])dict[(byte)LadderListRequestEnum.SlotType];
             }
             // Marks come as byte[]; the unbox fails if another array type is sent.
-            if (dict.ContainsKey((int)LadderListRequestEnum.bFightMark))
+            if (dict.ContainsKey((int)LadderListRequestEnum.FightMark))
             {
-                this.bFightMark = (byte[])dict[(byte)LadderListRequestEnum.bFightMark];
+                this.bFightMark = (byte[])dict[(byte)LadderListRequestEnum.FightMark];
             }
-            if (dict.ContainsKey((int)LadderListRequestEnum.nRank))
+            if (dict.ContainsKey((int)LadderListRequestEnum.Rank))
             {
-                this.nRank = (int[])dict[(byte)LadderListRequestEnum.nRank];
+                this.nRank = (int[])dict[(byte)LadderListRequestEnum.Rank];
             }
-            if (dict.ContainsKey((int)LadderListRequestEnum.nRankPoint))
+            if (dict.ContainsKey((int)LadderListRequestEnum.RankPoint))
             {
-                this.nRankPoint = (int[])dict[(byte)LadderListRequestEnum.nRankPoint];
+                this.nRankPoint = (int[])dict[(byte)LadderListRequestEnum.RankPoint];
             }
-            if (dict.ContainsKey((int)LadderListRequestEnum.nWinPoint))
+            if (dict.ContainsKey((int)LadderListRequestEnum.WinPoint))
             {
-                this.nWinPoint = (int[])dict[(byte)LadderListRequestEnum.nWinPoint];
+                this.nWinPoint = (int[])dict[(byte)LadderListRequestEnum.WinPoint];
             }
-            if (dict.ContainsKey((int)LadderListRequestEnum.bEnemyMark))
+            if (dict.ContainsKey((int)LadderListRequestEnum.EnemyMark))
             {
-                this.bEnemyMark = (byte[])dict[(byte)LadderListRequestEnum.bEnemyMark];
+                this.bEnemyMark = (byte[])dict[(byte)LadderListRequestEnum.EnemyMark];
             }
-            if (dict.ContainsKey((int)LadderListRequestEnum.nTroop))
+            if (dict.ContainsKey((int)LadderListRequestEnum.Troop))
             {
-                this.nTroop = (int[])dict[(byte)LadderListRequestEnum.nTroop];
+                this.nTroop = (int[])dict[(byte)LadderListRequestEnum.Troop];
             }
-            if (dict.ContainsKey((int)LadderListRequestEnum.nLadderPoint))
+            if (dict.ContainsKey((int)LadderListRequestEnum.LadderPoint))
             {
-                this.nLadderPoint = (int[])dict[(byte)LadderListRequestEnum.nLadderPoint];
+                this.nLadderPoint = (int[])dict[(byte)LadderListRequestEnum.LadderPoint];
             }
         }
 
@@ -98,19 +98,19 @@ namespace CardGame.Enums
         /// </summary>
         public void ToDictionary(ref Dictionary<byte, Object> dict)
         {
-            dict[(byte)LadderListRequestEnum.nRoleid] = this.nRoleid;
-            dict[(byte)LadderListRequestEnum.sUsername] = this.sUsername;
-            dict[(byte)LadderListRequestEnum.nLevel] = this.nLevel;
-            dict[(byte)LadderListRequestEnum.nLeader] = this.nLeader;
-            dict[(byte)LadderListRequestEnum.nFightPower] = this.nFightPower;
-            dict[(byte)LadderListRequestEnum.nSlotType] = this.nSlotType;
-            dict[(byte)LadderListRequestEnum.bFightMark] = this.bFightMark;
-            dict[(byte)LadderListRequestEnum.nRank] = this.nRank;
-            dict[(byte)LadderListRequestEnum.nRankPoint] = this.nRankPoint;
-            dict[(byte)LadderListRequestEnum.nWinPoint] = this.nWinPoint;
-            dict[(byte)LadderListRequestEnum.bEnemyMark] = this.bEnemyMark;
-            dict[(byte)LadderListRequestEnum.nTroop] = this.nTroop;
-            dict[(byte)LadderListRequestEnum.nLadderPoint] = this.nLadderPoint;
+            dict[(byte)LadderListRequestEnum.RoleID] = this.nRoleid;
+            dict[(byte)LadderListRequestEnum.UserName] = this.sUsername;
+            dict[(byte)LadderListRequestEnum.Level] = this.nLevel;
+            dict[(byte)LadderListRequestEnum.Leader] = this.nLeader;
+            dict[(byte)LadderListRequestEnum.FightPower] = this.nFightPower;
+            dict[(byte)LadderListRequestEnum.SlotType] = this.nSlotType;
+            dict[(byte)LadderListRequestEnum.FightMark] = this.bFightMark;
+            dict[(byte)LadderListRequestEnum.Rank] = this.nRank;
+            dict[(byte)LadderListRequestEnum.RankPoint] = this.nRankPoint;
+            dict[(byte)LadderListRequestEnum.WinPoint] = this.nWinPoint;
+            dict[(byte)LadderListRequestEnum.EnemyMark] = this.bEnemyMark;
+            dict[(byte)LadderListRequestEnum.Troop] = this.nTroop;
+            dict[(byte)LadderListRequestEnum.LadderPoint] = this.nLadderPoint;
             dict[200] = this.secretKey;
         }
     }

@@ -26,55 +26,55 @@ namespace CardGame.Enums
         {
             // The int cast is a constant that converts back to the byte key, so the check and the
             // read use the same key.
-            if (dict.ContainsKey((int)PVPSystemReplyEnum.nChallengeCount))
+            if (dict.ContainsKey((int)PVPSystemReplyEnum.ChallengeCount))
             {
-                nChallengeCount = (int) dict[(byte) PVPSystemReplyEnum.nChallengeCount];
+                nChallengeCount = (int) dict[(byte) PVPSystemReplyEnum.ChallengeCount];
             }
-            if (dict.ContainsKey((int)PVPSystemReplyEnum.mCoolDown))
+            if (dict.ContainsKey((int)PVPSystemReplyEnum.CoolDown))
             {
                 // Unboxing to long means a boxed int under this key throws rather than widening.
-                mCoolDown = (long)dict[(byte)PVPSystemReplyEnum.mCoolDown];
+                mCoolDown = (long)dict[(byte)PVPSystemReplyEnum.CoolDown];
             }
-            if (dict.ContainsKey((int)PVPSystemReplyEnum.nIndex))
+            if (dict.ContainsKey((int)PVPSystemReplyEnum.Index))
             {
-                nIndex = (int[])dict[(byte)PVPSystemReplyEnum.nIndex];
+                nIndex = (int[])dict[(byte)PVPSystemReplyEnum.Index];
             }
-            if (dict.ContainsKey((int)PVPSystemReplyEnum.nRoleId))
+            if (dict.ContainsKey((int)PVPSystemReplyEnum.RoleId))
             {
-                nRoleId = (long[])dict[(byte)PVPSystemReplyEnum.nRoleId];
+                nRoleId = (long[])dict[(byte)PVPSystemReplyEnum.RoleId];
             }
-            if (dict.ContainsKey((int)PVPSystemReplyEnum.sName))
+            if (dict.ContainsKey((int)PVPSystemReplyEnum.Name))
             {
-                sName = (string[])dict[(byte)PVPSystemReplyEnum.sName];
+                sName = (string[])dict[(byte)PVPSystemReplyEnum.Name];
             }
-            if (dict.ContainsKey((int)PVPSystemReplyEnum.nLevel))
+            if (dict.ContainsKey((int)PVPSystemReplyEnum.Level))
             {
-                nLevel = (int[])dict[(byte)PVPSystemReplyEnum.nLevel];
+                nLevel = (int[])dict[(byte)PVPSystemReplyEnum.Level];
             }
-            if (dict.ContainsKey((int)PVPSystemReplyEnum.nLeadCard))
+            if (dict.ContainsKey((int)PVPSystemReplyEnum.LeadCard))
             {
-                nLeadCard = (int[])dict[(byte)PVPSystemReplyEnum.nLeadCard];
+                nLeadCard = (int[])dict[(byte)PVPSystemReplyEnum.LeadCard];
             }
-            if (dict.ContainsKey((int)PVPSystemReplyEnum.nSlotType))
+            if (dict.ContainsKey((int)PVPSystemReplyEnum.SlotType))
             {
                 // Slot types come as short[]; an int[] under this key fails the cast.
-                nSlotType = (short[])dict[(byte)PVPSystemReplyEnum.nSlotType];
+                nSlotType = (short[])dict[(byte)PVPSystemReplyEnum.SlotType];
             }
-            if (dict.ContainsKey((int)PVPSystemReplyEnum.nFightPower))
+            if (dict.ContainsKey((int)PVPSystemReplyEnum.FightPower))
             {
-                nFightPower = (int[])dict[(byte)PVPSystemReplyEnum.nFightPower];
+                nFightPower = (int[])dict[(byte)PVPSystemReplyEnum.FightPower];
             }
-            if (dict.ContainsKey((int)PVPSystemReplyEnum.nTroop))
+            if (dict.ContainsKey((int)PVPSystemReplyEnum.Troop))
             {
-                nTroop = (int[])dict[(byte)PVPSystemReplyEnum.nTroop];
+                nTroop = (int[])dict[(byte)PVPSystemReplyEnum.Troop];
             }
-            if (dict.ContainsKey((int)PVPSystemReplyEnum.bCanChallenge))
+            if (dict.ContainsKey((int)PVPSystemReplyEnum.CanChallenge))
             {
-                bCanChallenge = (bool[])dict[(byte)PVPSystemReplyEnum.bCanChallenge];
+                bCanChallenge = (bool[])dict[(byte)PVPSystemReplyEnum.CanChallenge];
             }
-            if (dict.ContainsKey((int)PVPSystemReplyEnum.bFightTimes))
+            if (dict.ContainsKey((int)PVPSystemReplyEnum.FightTimes))
             {
-                bFightTimes = (byte[])dict[(byte)PVPSystemReplyEnum.bFightTimes];
+                bFightTimes = (byte[])dict[(byte)PVPSystemReplyEnum.FightTimes];
             }
         }
 
@@ -128,18 +128,18 @@ namespace CardGame.Enums
         /// </summary>
         public void ToDictionary(ref Dictionary<byte, Object> dict)
         {
-            dict[(byte)PVPSystemReplyEnum.nChallengeCount] = nChallengeCount;
-            dict[(byte)PVPSystemReplyEnum.mCoolDown] = mCoolDown;
-            dict[(byte)PVPSystemReplyEnum.nIndex] = nIndex;
-            dict[(byte)PVPSystemReplyEnum.nRoleId] = nRoleId;
-            dict[(byte)PVPSystemReplyEnum.sName] = sName;
-            dict[(byte)PVPSystemReplyEnum.nLevel] = nLevel;
-            dict[(byte)PVPSystemReplyEnum.nLeadCard] = nLeadCard;
-            dict[(byte)PVPSystemReplyEnum.nSlotType] = nSlotType;
-            dict[(byte)PVPSystemReplyEnum.nFightPower] = nFightPower;
-            dict[(byte)PVPSystemReplyEnum.nTroop] = nTroop;
-            dict[(byte)PVPSystemReplyEnum.bCanChallenge] = bCanChallenge;
-            dict[(byte)PVPSystemReplyEnum.bFightTimes] = bFightTimes;
+            dict[(byte)PVPSystemReplyEnum.ChallengeCount] = nChallengeCount;
+            dict[(byte)PVPSystemReplyEnum.CoolDown] = mCoolDown;
+            dict[(byte)PVPSystemReplyEnum.Index] = nIndex;
+            dict[(byte)PVPSystemReplyEnum.RoleId] = nRoleId;
+            dict[(byte)PVPSystemReplyEnum.Name] = sName;
+            dict[(byte)PVPSystemReplyEnum.Level] = nLevel;
+            dict[(byte)PVPSystemReplyEnum.LeadCard] = nLeadCard;
+            dict[(byte)PVPSystemReplyEnum.SlotType] = nSlotType;
+            dict[(byte)PVPSystemReplyEnum.FightPower] = nFightPower;
+            dict[(byte)PVPSystemReplyEnum.Troop] = nTroop;
+            dict[(byte)PVPSystemReplyEnum.CanChallenge] = bCanChallenge;
+            dict[(byte)PVPSystemReplyEnum.FightTimes] = bFightTimes;
             // Key 200 carries the secret key, so no field enum may use 200.
             dict[200] = this.secretKey;
         }

@@ -636,7 +636,7 @@ namespace Assets.Script.Item
             if (index == mDialogIndex)
             {
                 UIPopupErrorManager.GetInst().RemoveOnDialogSelect(OnSelectDialog);
-                if (selectType == SelectType.SelectSure)
+                if (selectType == SelectType.Enter)
                 {
                     RequestUseItem(mUseItem);
                 }
@@ -707,7 +707,7 @@ namespace Assets.Script.Item
             if (index == mDialogBossIndex)
             {
                 UIPopupErrorManager.GetInst().RemoveOnDialogSelect(OnDialogSelectBoss);
-                if (selectType == SelectType.SelectSure)
+                if (selectType == SelectType.Enter)
                 {
                     BIBossInfo boss = BossInvadeManager.GetInstance().GetBossInfo(mBossID);
                     if (boss != null)

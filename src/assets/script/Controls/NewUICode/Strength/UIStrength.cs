@@ -388,7 +388,7 @@ namespace Assets.Script.Controls.NewUICode.Strength
 
             UIPopupErrorManager.GetInst().RemoveOnDialogSelect(OnSelectDialog);
             // 如果是经验溢出，但是选择是的话，就能继续执行下面的强化板块
-            if (SelectType.SelectOK == selectType)
+            if (SelectType.Enter == selectType)
             {
                 // 加完经验之后判断玩家银币是否足够
                 if (cost > CharacterManager.GetInst().GetCharacterInfo().mSliver)
