@@ -131,7 +131,7 @@ public class BossInvadeManager
     }
 
     /// <summary> 新的请求，测试增加PVE战报部分的数据 </summary>
-    public void RequestList(GhostRequest.RequestType type, int intParam, string strParam)
+    public void RequestList(GhostRequest.RequestType type, int intParam, string strParam = "")
     {
         Dictionary<byte, object> dicData = new Dictionary<byte, object>();
         GhostRequest ghostRequest = new GhostRequest(SanGuoLogin.UserName, intParam, strParam, type, SanGuoLogin.SSECRET_KEY);
@@ -305,7 +305,7 @@ public class BossInvadeManager
     {
         rankCount = rankReply.nCount;
         List<BIRankInfo> riList = new List<BIRankInfo>();
-        string[] roleIDList = rankReply.nRoleId;
+        long[] roleIDList = rankReply.nRoleId;
         // Rank entries are not stored; each reply is built into a fresh list and handed straight
         // to the page callback.
         int len = roleIDList.Length;
@@ -375,7 +375,7 @@ public class BossInvadeManager
     public List<BIFriendAttackInfo> RefFriendAttackList(GhostFriendAttackReply faReply)
     {
         List<BIFriendAttackInfo> tempList = new List<BIFriendAttackInfo>();
-        string[] roleListID = faReply.nRoleId;
+        long[] roleListID = faReply.nRoleId;
         int len = roleListID.Length;
         for (int i = 0; i < len; i++)
         {

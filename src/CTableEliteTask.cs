@@ -82,7 +82,7 @@ public class CTableEliteTask : MonoBehaviour
             String str = String.Empty;
 
             UIDialogAwardItem DialogItem = GetAwardItemScript(null);
-            DialogItem.InitContent(new DialogAwardInfo((AwardType)TypeID, AwardID), AwardStyle.None);
+            DialogItem.InitContent(new DialogAwardInfo((AwardType)TypeID, AwardID, 0), AwardStyle.None);
 
             str = DialogItem.GetName();
             str = str + "x" + GetNum();

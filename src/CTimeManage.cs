@@ -8,6 +8,10 @@ using System;
 /// </summary>
 public class CTimeManage : MonoBehaviour
 {
+	public enum ETimeStyle
+	{
+		ET_MinToSec = 1,
+	}
 	public enum ETimeType
 	{
         TypeTreasureGrab = 0,       //宝物抢夺时间

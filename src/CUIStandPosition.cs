@@ -26,7 +26,7 @@ public class CUIStandPosition : UIPopupBase
         this.m_LabelCurrentLevel.text = info.m_iStandPositionID.ToString();
         this.m_LabelMaxLevel.text = MaxLevel.ToString();
         this.m_LabelCurrentPercent.text = info.GetCurrentEffect(type).ToString() + "%";
-        if (type == CUISecondHero.ESecondHeroType.AddAttack)
+        if (type == CUISecondHero.ESecondHeroType.TypeAttack)
         {
             this.m_LabelEffect.text = UIHelper.GetString(ErrCodeEnum.AddAtttack, null);
         }

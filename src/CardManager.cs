@@ -47,7 +47,7 @@ public class CardManager
     public void GetAllCardList(AllCardListRequestInfo.TypeValue type)
     {
         Dictionary<byte, object> dicData = new Dictionary<byte, object>();
-        AllCardListRequestInfo request = new AllCardListRequestInfo(SanGuoLogin.UserName, type, SanGuoLogin.SSECRET_KEY);
+        AllCardListRequestInfo request = new AllCardListRequestInfo(type, SanGuoLogin.SSECRET_KEY);
         request.ToDictionary(ref dicData);
         SanGuoClient.GetActiveInst().Request((int)OperationCode.AllCardList, dicData, true, 0, false, false);
     }

@@ -206,7 +206,7 @@ public class CharacterManager
         //获得购买次数最大上限。
         public int GetTaskBuyMaxCount(E_PowerType privilegeType)
         {
-            if (privilegeType == E_PowerType.E_PowerType_Task)
+            if (privilegeType == E_PowerType.NONO)
             {
                 return 5;
             }
@@ -257,7 +257,7 @@ public class CharacterManager
                 for (int i = 0; i < vipFuncInfo.VIPPowerID.Length; ++i)
                 {
                     VipPowerInfo vipPowerInfo = VipManager.GetInstance().GetVipPowerInfo(vipFuncInfo.VIPPowerID[i]);
-                    if (vipPowerInfo != null && vipPowerInfo.PowerType == (int)E_PowerType.E_PowerType_BuyAP)
+                    if (vipPowerInfo != null && vipPowerInfo.PowerType == (int)E_PowerType.BuyPhysicalPower)
                     {
                         return vipPowerInfo.PowerNum1;
                     }

@@ -747,6 +747,16 @@ public class DressUI : UIPopupBase
         }
     }
 
+    /// <summary>
+    /// Marks the kept selection (and sell selection) again on the page now shown.
+    /// </summary>
+    public void SetSelectCard()
+    {
+        EquipUIBase scr = currUIType == EquipUIType.Treasure ? (EquipUIBase)scrTreasure : scrEquip;
+        foreach (long rid in scr.selectList.Keys) scr.AddSelectCardBefore(rid, true);
+        foreach (long rid in mSellSelectList) scr.AddSelectCardBefore(rid, true);
+    }
+
     public void ClearSelect(bool isClearInfo,bool isClearList)
     {
         if (currUIType == EquipUIType.Equip)

@@ -26,6 +26,12 @@ using Assets.Script.Item;
 
 public class MallManager
 {
+    public enum EmMallIndex
+    {
+        ShopPanel = 0,
+        RechargePanel = 1,
+    }
+
     public class TaskBuyPriceItem
     {
         public int m_iTaskID;

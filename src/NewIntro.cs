@@ -325,7 +325,7 @@ public class NewIntro : IgnoreTimeScale
         NewIntroMgr.GetInst().mCurID = mNow.mID;
 
         // Entries with do-type 0 and no server wait are ended at once, chaining to the next one.
-        if (mNext.mDoType == 0 && mNow.mServer == 0)
+        if (mNext.mDoType == 0 && mNow.mServerAgree == 0)
         {
 			EndOneStep(idAreaEnd,0);
         }

@@ -245,7 +245,7 @@ public class NewIntroScene0 : IgnoreTimeScale
         NewIntroMgr.GetInst().mCurID = mNow.mID;
 
         // Do-type 0 with no server wait ends the entry immediately.
-        if (mNext.mDoType == 0 && mNow.mServer == 0)
+        if (mNext.mDoType == 0 && mNow.mServerAgree == 0)
         {
 			EndOneStep(idAreaEnd,0);
         }

@@ -24,7 +24,7 @@ public class SendCommandUpward : MonoBehaviour
     {
         if (!bPressed)
         {
-            if (type != GameUIType.Unknown)
+            if (type != GameUIType.Unknow)
             {
                 // With no active AnimPanel the group does not change, no handler is attached, and
                 // the parent is never told.

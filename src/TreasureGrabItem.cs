@@ -113,21 +113,21 @@ public class TreasureGrabItem : MonoBehaviour
         int large = TeamConfigManager.GetIns().GetTeamFightAfterAdd();
 
         string str = string.Empty;
-        switch ((SlotType)attackForce)
+        switch ((CardGame.Enums.SlotType)attackForce)
         {
-            case SlotType.HighOdds:
+            case CardGame.Enums.SlotType.HighOdds:
                 m_strCurrentColor = mColorStr[0];
                 str += m_strCurrentColor;
                 str += UIHelper.GetString(ErrCodeEnum.TreasureHighProbability);
                 break;
 
-            case SlotType.NormalOdds:
+            case CardGame.Enums.SlotType.NormalOdds:
                 m_strCurrentColor = mColorStr[1];
                 str += m_strCurrentColor;
                 str += UIHelper.GetString(ErrCodeEnum.TreasureCommonProbability);
                 break;
 
-            case SlotType.LowOdds:
+            case CardGame.Enums.SlotType.LowOdds:
                 m_strCurrentColor = mColorStr[2];
                 str += m_strCurrentColor;
                 str += UIHelper.GetString(ErrCodeEnum.TreasureLowProbability);

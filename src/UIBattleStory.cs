@@ -833,7 +833,7 @@ public class UIBattleStory : UIPopupBase
         for (int i = 0; i < list.Count; ++i)
         {
             //未完成或者可领取的显示
-            if (list[i].GetState() == RewardState.Unfinished || list[i].GetState() == RewardState.Finish)
+            if (list[i].GetState() == RewardState.Doing || list[i].GetState() == RewardState.Finish)
             {
                 UIHelper.SetBtnEnable(rewardUIScript.btnGetReward, list[i].GetState() == RewardState.Finish, false, false, false);
                 CommonToolScript.SetGameObjectActive(rewardUIScript.btnGetReward, list[i].GetState() != RewardState.Done);

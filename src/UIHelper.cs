@@ -2664,7 +2664,7 @@ public class UIHelper : MonoBehaviour
     public static E_CardReliveMax ConvertIndexToQuality(StoneIndexEnum index)
     {
         // Any index other than the three listed maps to S.
-        if (index == StoneIndexEnum.Origiral)
+        if (index == StoneIndexEnum.White)
         {
             return E_CardReliveMax.C;
         }

@@ -38,8 +38,8 @@ public class UIMenu : UIPopupBase
     void ButtonUI(GameObject obj)
     {
         Assets.Script.Controls.NewUICode.Main.UIShowUIType ss = obj.GetComponent<Assets.Script.Controls.NewUICode.Main.UIShowUIType>();
-        // Every button must carry UIShowUIType; a NoneType button falls back to the home page.
-        if (ss.uiType != SanGuo.Common.GameUIType.NoneType)
+        // Every button must carry UIShowUIType; a button left at Unknow opens nothing.
+        if (ss.uiType != SanGuo.Common.GameUIType.Unknow)
         {
             UIManager.GetIns().ShowUI(ss.uiType, null);
         }

@@ -371,6 +371,6 @@ public class UIRankroleInfo : UIDialogTopBase
         // Unsubscribes first so a later UIMsg_enemyBattle for another row does not open a second
         // dialog from this one.
         MsgEventCenter.GetIns().UnRegisterEvent(MsgEvent.UIMsg_enemyBattle, SetbattleValue);
-        UIPopupErrorManager.GetInst().ShowTopDialog(DialogType.EnemyCardDetail, roleinfo, param);
+        UIPopupErrorManager.GetInst().ShowTopDialog(DialogType.EnemyCardDetail, new object[] { roleinfo, param });
     }
 }

@@ -530,7 +530,7 @@ public class UITaskLev : UIPopupBase
             {
                 UIPopupErrorManager.GetInst().RegisterOnDialogSelect(OnDialogSelectBox);
                 string[] strButton = { btnText };
-                mDialogIndex = UIPopupErrorManager.GetInst().ShowClientError(reward.m_szDesc, DialogType.Award, strButton, dialogList: (object)dialoglist, eCardType: CardType.NONE);
+                mDialogIndex = UIPopupErrorManager.GetInst().ShowClientError(reward.m_szDesc, DialogType.Award, strButton, objectParam: (object)dialoglist);
             }
         }
         else
@@ -672,7 +672,7 @@ public class UITaskLev : UIPopupBase
         }
         else
         {
-            UIHelper.SetBtnEnable(mGObjSaoDangBtn);
+            UIHelper.SetBtnEnable(mGObjSaoDangBtn, true);
             UIHelper.SetBtnEnable(mGObjMoreTimesSaoDangBtn, CharacterManager.GetInst().GetCharacterInfo().IsOpenDuoCiSaoDang);
 
             // This branch is reached only when itemInfo is non-null with a non-zero count, so the

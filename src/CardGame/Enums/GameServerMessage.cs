@@ -389,6 +389,7 @@ namespace CardGame.Enums
 
 	public class FightResult
 	{
+		public const byte eRedWin = 1;	//  红方胜
 		public byte result;				//  战斗结果
 		public byte fightSource;		//  战斗来源地
 

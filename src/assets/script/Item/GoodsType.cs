@@ -16,5 +16,6 @@ namespace Assets.Script.Item
 
         DP_Medic_AP,    //精力药剂
         DP_Medic_HP,    //体力药剂
+        DP_SanguoJiang,
     }
 }

@@ -165,8 +165,8 @@ namespace Assets.Script.Bag
                 bcs.addSortParam(SortType.SortType_Select);
             }
 
-            // With SortType.Invalid and no selection the comparer has no keys.
-            if (sortType != SortType.Invalid)
+            // With SortType.SortType_Nono and no selection the comparer has no keys.
+            if (sortType != SortType.SortType_Nono)
             {
                 bcs.addSortParam(sortType);
             }

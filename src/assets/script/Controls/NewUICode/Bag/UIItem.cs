@@ -153,7 +153,7 @@ namespace Assets.Script.Controls.NewUICode.Bag
             this.mLblHp.color = UnityEngine.Color.white;
             ErrCodeEnum errCodeEnum = ErrCodeEnum.Error;
             ErrCodeEnum errCodeEnum2 = ErrCodeEnum.Error;
-            if (this.strengthScript.secondType == CUISecondHero.ESecondHeroType.TypeAtk)
+            if (this.strengthScript.secondType == CUISecondHero.ESecondHeroType.TypeAttack)
             {
                 this.mLblAttack.color = UnityEngine.Color.green;
                 errCodeEnum = ErrCodeEnum.Knife;

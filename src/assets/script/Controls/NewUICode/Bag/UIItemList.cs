@@ -59,7 +59,7 @@ namespace Assets.Script.Controls.NewUICode.Bag
             // coroutine, so only one waits at a time.
             if (itemListObj.Count < PageMaxNum)
             {
-                yield return new WaitForSeconds(UIHelper.GetWaitTime(PageMaxNum, itemListObj.Count));
+                yield return new WaitForSeconds(UIHelper.GetWaitTime(PageMaxNum, itemListObj.Count, GameCommonData.WAIT_TIME));
                 Awake();
             }
             else

@@ -423,7 +423,7 @@ namespace Assets.Script.Controls.NewUICode.Bag
         {
             // The request takes the list before it is cleared; the cancel then destroys the head
             // objects and SetSellInfo shows zero.
-            NewBagManager.getInstance().ReqestCardSale(mSellSelectList);
+            NewBagManager.getInstance().ReqestCardSale(mSellSelectList, false);
             mSellSelectList.Clear();
 
             // 点击取消，清空物品,回出售状态
