@@ -87,7 +87,7 @@ public class FightEffectManager
         Time.timeScale = fSpeed;
     }
 	//==========================================================================
-    public FightEffectBase AddEffect(FightEffectType type, GameObject targetObject, Dictionary<byte, object> parameters, bool startImmediate, bool bSpeedScaleEnable = true)
+    public FightEffectBase AddEffect(FightEffectType type, GameObject targetObject, Dictionary<byte, object> parameters, bool startImmediate = true, bool bSpeedScaleEnable = true)
     {
 		FightEffectBase effect = null;
 		Component component = null;

@@ -192,7 +192,7 @@ public class FightManager : MonoBehaviour
     {
         if (mFightForm != null)
         {
-            mFightForm.SetVisible(bVisible);
+            mFightForm.gameObject.SetActive(bVisible);
         }
     }
 

@@ -60,7 +60,7 @@ public class FightResPreloader : MonoBehaviour
             }
             else
             {
-                if (preloadResList[i].resType == ResourceManager.ResInfo.ResType.EPT_Prefab)
+                if (preloadResList[i].resType == ResType.EmSrcouceRes)
                 {
                     ResourceManager.GetIns().LoadBundleRes_Object(
 						preloadResList[i].Name,

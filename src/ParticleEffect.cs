@@ -416,11 +416,11 @@ public class ParticleEffect : FightEffectBase
             mEffectTimer = 0.0f;
         }
 
-        // EE_TimeDone can fire on every frame after the effect time, since nothing here marks it
-        // as sent.
+        // EE_EffectTimeout can fire on every frame after the effect time, since nothing here marks
+        // it as sent.
         if (Active && mEffectTime > 0 && (mDeltaTime - mEffectTime) >= 0.0001f)
         {
-            ActiveEventEffect((int)FightEffectBase.EffectEvent.EE_TimeDone);
+            ActiveEventEffect((int)FightEffectBase.EffectEvent.EE_EffectTimeout);
         }
     }
 }

@@ -41,7 +41,7 @@ public class PlayNormalAttackBegin : PlayBase
                 AudioPlayer.GetIns().PlayEffectSound("Media/Sound/Fight_normal_sowar");
                 // The rider dashes 200 units toward the enemy while shrinking to zero scale over
                 // 0.2 s. The blur is on for the dash, and RiderAfterMove runs once it lands.
-                HandleMgr.getInstance().MoveObject(mPlayer, mPlayer.transform.localPosition, bRedToBlue ? mPlayer.transform.localPosition + new Vector3(200.0f, 0.0f, 0.0f) : mPlayer.transform.localPosition - new Vector3(200.0f, 0.0f, 0.0f), 0.2f, onstart:OpenBlur, ondone:RiderAfterMove);
+                HandleMgr.getInstance().MoveObject(mPlayer, mPlayer.transform.localPosition, bRedToBlue ? mPlayer.transform.localPosition + new Vector3(200.0f, 0.0f, 0.0f) : mPlayer.transform.localPosition - new Vector3(200.0f, 0.0f, 0.0f), 0.2f, mPlayStart: OpenBlur, mPlayDone: RiderAfterMove);
                 HandleMgr.getInstance().ScaleObject(mPlayer, mPlayer.transform.localScale, Vector3.zero, 0.2f);
                 break;
             case 2:       //步兵
@@ -50,7 +50,7 @@ public class PlayNormalAttackBegin : PlayBase
 
                 // The footman runs 885 units in 0.3 s. Its strike animation starts after 0.2 s,
                 // before the run finishes.
-                HandleMgr.getInstance().MoveObject(mPlayer, mPlayer.transform.localPosition, bRedToBlue ? mPlayer.transform.localPosition + new Vector3(885.0f, 0.0f, 0.0f) : mPlayer.transform.localPosition - new Vector3(885.0f, 0.0f, 0.0f), 0.3f, onstart:OpenBlur, ondone:CloseBlur);
+                HandleMgr.getInstance().MoveObject(mPlayer, mPlayer.transform.localPosition, bRedToBlue ? mPlayer.transform.localPosition + new Vector3(885.0f, 0.0f, 0.0f) : mPlayer.transform.localPosition - new Vector3(885.0f, 0.0f, 0.0f), 0.3f, mPlayStart: OpenBlur, mPlayDone: CloseBlur);
                 HandleMgr.getInstance().WaitTimes(0.2f, FooterAni);
                 break;
             case 4:       //谋士
@@ -109,7 +109,7 @@ public class PlayNormalAttackBegin : PlayBase
     {
         mPlayer.transform.localPosition = bRedToBlue ? mPlayOriPos - new Vector3(500.0f, 0.0f, 0.0f) : mPlayOriPos + new Vector3(500.0f, 0.0f, 0.0f);
         mPlayer.transform.localScale = mPlayOriScale;
-        HandleMgr.getInstance().MoveObject(mPlayer, mPlayer.transform.localPosition, mPlayOriPos, 0.2f, onstart: OpenBlur, ondone: CloseBlur);
+        HandleMgr.getInstance().MoveObject(mPlayer, mPlayer.transform.localPosition, mPlayOriPos, 0.2f, mPlayStart: OpenBlur, mPlayDone: CloseBlur);
     }
 
     private void FooterAni()
@@ -124,7 +124,7 @@ public class PlayNormalAttackBegin : PlayBase
     private void FooterAfterAni()
     {
         mPlayer.transform.localPosition = bRedToBlue ? mPlayOriPos - new Vector3(500.0f, 0.0f, 0.0f) : mPlayOriPos + new Vector3(500.0f, 0.0f, 0.0f);
-        HandleMgr.getInstance().MoveObject(mPlayer, mPlayer.transform.localPosition, mPlayOriPos, 0.2f, onstart: OpenBlur, ondone: CloseBlur);
+        HandleMgr.getInstance().MoveObject(mPlayer, mPlayer.transform.localPosition, mPlayOriPos, 0.2f, mPlayStart: OpenBlur, mPlayDone: CloseBlur);
     }
 
     /// <summary>

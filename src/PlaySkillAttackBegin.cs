@@ -74,7 +74,7 @@ public class PlaySkillAttackBegin : PlayBase
     {
         mPlayer.transform.localPosition = bRedToBlue ? mPlayOriPos - new Vector3(500.0f, 0.0f, 0.0f) : mPlayOriPos + new Vector3(500.0f, 0.0f, 0.0f);
         mPlayer.transform.localScale = mPlayOriScale;
-        HandleMgr.getInstance().MoveObject(mPlayer, mPlayer.transform.localPosition, mPlayOriPos, 0.2f, onstart: OpenBlur, ondone: CloseBlur);
+        HandleMgr.getInstance().MoveObject(mPlayer, mPlayer.transform.localPosition, mPlayOriPos, 0.2f, mPlayStart: OpenBlur, mPlayDone: CloseBlur);
     }
 
     private void FooterAni()
@@ -86,7 +86,7 @@ public class PlaySkillAttackBegin : PlayBase
     private void FooterAfterAni()
     {
         mPlayer.transform.localPosition = bRedToBlue ? mPlayOriPos - new Vector3(500.0f, 0.0f, 0.0f) : mPlayOriPos + new Vector3(500.0f, 0.0f, 0.0f);
-        HandleMgr.getInstance().MoveObject(mPlayer, mPlayer.transform.localPosition, mPlayOriPos, 0.2f, onstart: OpenBlur, ondone: CloseBlur);
+        HandleMgr.getInstance().MoveObject(mPlayer, mPlayer.transform.localPosition, mPlayOriPos, 0.2f, mPlayStart: OpenBlur, mPlayDone: CloseBlur);
     }
 
     private void OpenBlur()

@@ -25,8 +25,8 @@ public class PlayUpdateBuffEffect : PlayBuffEffect {
             HandleMgr.getInstance().ShakeEffect(10, 0.1f, 5, 0, null);
         } 
 
-        // MP changes are not reported to OnEffectChanged here; every other effect type is.
-        if ((FightEnum.EffectType)mEffectInfo.effectType != FightEnum.EffectType.EFFECT_TYPE_MP)
+        // EffectType_AttackMp changes are not reported to OnEffectChanged; every other type is.
+        if ((FightEnum.EffectType)mEffectInfo.effectType != FightEnum.EffectType.EffectType_AttackMp)
         {
             FightManager.GetInst().OnEffectChanged(mBuffEvent.nTargetId, mBuffEvent.nValue
                 , (FightEnum.EffectType)mEffectInfo.effectType);
@@ -36,7 +36,7 @@ public class PlayUpdateBuffEffect : PlayBuffEffect {
 		var goParent = GetEffectPos();
         // Only HP increase and decrease pop up a number; the pop-up is placed under the "Number"
         // child of the node chosen by GetEffectPos.
-        if ((FightEnum.EffectType)mEffectInfo.effectType == FightEnum.EffectType.EFFECT_TYPE_HP_INCREASE || (FightEnum.EffectType)mEffectInfo.effectType == FightEnum.EffectType.EFFECT_TYPE_HP_DREASE)
+        if ((FightEnum.EffectType)mEffectInfo.effectType == FightEnum.EffectType.EffectType_AttackHp || (FightEnum.EffectType)mEffectInfo.effectType == FightEnum.EffectType.EffectType_TargetHp)
         {
             var goWordJumpParent = UIHelper.GetChildByName(goParent, "Number");
             HandleMgr.getInstance().JumpWord(goWordJumpParent, mBuffEvent.nValue, "Buff_Jump_Word", 10, 0, null);

@@ -22,7 +22,7 @@ public class PlayWait : PlayBase
     protected override void PlayEffect()
     {
         Dictionary<byte, object> parameters = new Dictionary<byte, object>();
-        parameters[(byte)FightEffectBase.WaitEffectParameters.duration] = fDuration;
+        parameters[(byte)WaitEffect.WaitEffectParameters.WaitTime] = fDuration;
         FightEffectBase waitEffect = FightEffectManager.GetInst().
                               AddEffect(FightEffectManager.FightEffectType.FET_Wait,
                               HandleHelp.getInstance().GetEffectPos(),

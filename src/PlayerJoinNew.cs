@@ -122,7 +122,7 @@ public class PlayerJoinNew : ComponentBase
         //第四段：停0.2秒，机缩放到1.3倍，然后再缩放到1倍,最后是曲线移动到目的地
         Dictionary<byte, object> waitArgDic = new Dictionary<byte, object>();
         waitArgDic[2] = 0.2f;
-        FightEffectBase WaitEffect = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Wait, mTargetPlayer, waitArgDic);
+        FightEffectBase WaitEffect = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Wait, mTargetPlayer, waitArgDic, false);
 
         // The 0.2 second pause hangs off the second curve leg, so the settle steps only begin once
         // the card has come in.
@@ -135,7 +135,7 @@ public class PlayerJoinNew : ComponentBase
         scaleArgDic2[3] = new Vector3(1.3f, 1.3f, 1.3f);
         scaleArgDic2[5] = 1;
         scaleArgDic2[6] = 0.15f;
-        FightEffectBase scaleEffect2 = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Scale, mTargetPlayer, scaleArgDic2);
+        FightEffectBase scaleEffect2 = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Scale, mTargetPlayer, scaleArgDic2, false);
         scaleEffect2.EvnFightEffectDone += OnPlayerScaleStop;
         // Each later step is chained by registration on the previous one: pause, pop to 1.3x,
         // pause, then shrink to 1x and the final move together.
@@ -143,7 +143,7 @@ public class PlayerJoinNew : ComponentBase
 
         Dictionary<byte, object> waitArgDic2 = new Dictionary<byte, object>();
         waitArgDic2[2] = 0.2f;
-        FightEffectBase WaitEffect2 = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Wait, mTargetPlayer, waitArgDic2);
+        FightEffectBase WaitEffect2 = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Wait, mTargetPlayer, waitArgDic2, false);
         scaleEffect2.RegisterEvent((int)EventType.ET_Update, WaitEffect2.HashCode);
 
 
@@ -152,7 +152,7 @@ public class PlayerJoinNew : ComponentBase
         scaleArgDic3[3] = new Vector3(1.0f, 1.0f, 1.0f);
         scaleArgDic3[5] = 1;
         scaleArgDic3[6] = 0.12f;
-        FightEffectBase scaleEffect3 = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Scale, mTargetPlayer, scaleArgDic3);
+        FightEffectBase scaleEffect3 = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Scale, mTargetPlayer, scaleArgDic3, false);
 
         // argDic is reused here; every key the final leg needs is set again, so values from the
         // earlier legs do not carry over.
@@ -161,7 +161,7 @@ public class PlayerJoinNew : ComponentBase
         argDic[7] = true;
         argDic[9] = false;
         argDic[8] = 0.12f;
-        FightEffectBase linepathEffect3 = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_LinePath, mTargetPlayer, argDic);
+        FightEffectBase linepathEffect3 = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_LinePath, mTargetPlayer, argDic, false);
 
         WaitEffect2.RegisterEvent((int)EventType.ET_Update, scaleEffect3.HashCode);
         WaitEffect2.RegisterEvent((int)EventType.ET_Update, linepathEffect3.HashCode);

@@ -89,7 +89,7 @@ public class RotateEffect : FightEffectBase
                         {
                             Active = false;
                             FightEffectDone(mHashCode);
-                            ActiveEventEffect((int)FightEffectBase.EffectEvent.EE_TimeDone);
+                            ActiveEventEffect((int)FightEffectBase.EffectEvent.EE_EffectTimeout);
                             return;
                         }
                     }
@@ -116,7 +116,7 @@ public class RotateEffect : FightEffectBase
                     {
                         Active = false;
                         FightEffectDone(mHashCode);
-                        ActiveEventEffect((int)FightEffectBase.EffectEvent.EE_TimeDone);
+                        ActiveEventEffect((int)FightEffectBase.EffectEvent.EE_EffectTimeout);
                         return;
                     }
                 }
@@ -145,7 +145,7 @@ public class RotateEffect : FightEffectBase
                         {
                             Active = false;
                             FightEffectDone(mHashCode);
-                            ActiveEventEffect((int)FightEffectBase.EffectEvent.EE_TimeDone);
+                            ActiveEventEffect((int)FightEffectBase.EffectEvent.EE_EffectTimeout);
                             return;
                         }
                     }
@@ -167,7 +167,7 @@ public class RotateEffect : FightEffectBase
                     {
                         Active = false;
                         FightEffectDone(mHashCode);
-                        ActiveEventEffect((int)FightEffectBase.EffectEvent.EE_TimeDone);
+                        ActiveEventEffect((int)FightEffectBase.EffectEvent.EE_EffectTimeout);
                         return;
                     }
                 }
@@ -178,7 +178,7 @@ public class RotateEffect : FightEffectBase
 
         if (Active && mEffectTime > 0 && (mDeltaTime - mEffectTime) >= 0.0001f)
         {
-            ActiveEventEffect((int)FightEffectBase.EffectEvent.EE_TimeDone);
+            ActiveEventEffect((int)FightEffectBase.EffectEvent.EE_EffectTimeout);
         }
     }
 

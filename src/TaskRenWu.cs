@@ -277,7 +277,7 @@ public class HandleMgr
     }
 
     //攻击开始
-    public void NormalAttackBegin(FightEvent.FightEventData eventData, GameObject mObj, int nJob, bool bRedToBule, float fWaitTime,
+    public void NormalAttackBegin(FightEvent.FightEventData eventData, GameObject mObj, int nJob, bool bRedToBule, float fWaitTime = 0,
         PlayBase.Delegate_PlayDone mPlayDone = null)
     {
         PlayBase mTemp = FindAndCheckPlayEffect(HanldeType.HT_BeginNormalAttack, mPlayDone);

@@ -126,9 +126,9 @@ public class TextEffect : IgnoreTimeScale
                         {
                             if(hc != -1)
                             {
-                                // Links the scale effect's Stop state to the wait effect by its
-                                // hash code, so the two run in sequence.
-                                testEffect.RegisterEvent(FightEffectBase.EffectState.Stop, hc);
+                                // The wait effect starts when the scale effect is done (EE_ScaleDone),
+                                // so the two run in sequence.
+                                testEffect.RegisterEvent((byte)ScaleEffect.EffectEvent.EE_ScaleDone, hc);
                             }
                         }
                     }

@@ -60,7 +60,7 @@ namespace Assets.Script.Controls.Controls
 
         }
 
-        public void initHp(int nCurHp, int nMaxHp, string szDebug)
+        public void initHp(int nCurHp, int nMaxHp, string szDebug = "")
         {
             SetMaxHp(nMaxHp);
             SetCurHp(nCurHp, szDebug);

@@ -292,8 +292,8 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
         }
         private void PlaySelfAttack()
         {
-            float f1; float time2;
-            NormalAttackNew.GetHitEffectTime(4, out f1, out time2);
+            float f1 = 0; float time2 = 0;
+            NormalAttackNew.GetHitEffectTime(4, ref f1, ref time2);
 
             FightEventAttackNormal fightEvent = (this.eventData as FightEventAttackNormal);
             // Player ids up to 6 are on side A, the red side. The same split is used in
@@ -368,8 +368,8 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
 
         private void PlayProcessEffect(int nJob)
         {
-            float f1; float time2;
-            NormalAttackNew.GetHitEffectTime(4, out f1, out time2);
+            float f1 = 0; float time2 = 0;
+            NormalAttackNew.GetHitEffectTime(4, ref f1, ref time2);
             // The extra 0.1s delays the particle hit slightly past the attack's own hit time.
             time2 += 0.1f;
 

@@ -435,7 +435,7 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
         {
             
             // Key 2 of the wait effect is its duration. The particle is started when the wait
-            // sends EVENT_DONE.
+            // sends EE_TimeOut.
             Dictionary<byte, object> initParams = new Dictionary<byte, object>();
             initParams[2] = this.mEffectInfo.triggerStartTime;
             FightEffectBase waitBase = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Wait, this.mTargetPlayerA, initParams, true);
@@ -444,9 +444,9 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
             initParams[3] = this.mEffectInfo.triggerEffect;
             initParams[2] = this.mEffectPosA;
             initParams[4] = this.mEffectInfo.triggerTime;
-            FightEffectBase skillEffect = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Particle, this.mEffectPosA, initParams);
+            FightEffectBase skillEffect = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Particle, this.mEffectPosA, initParams, false);
 
-            waitBase.RegisterEvent(FightEffectBase.EVENT_DONE, skillEffect.HashCode);
+            waitBase.RegisterEvent((byte)WaitEffect.EffectEvent.EE_TimeOut, skillEffect.HashCode);
             skillEffect.EvnFightEffectDone += OnTriggerEffectDone;
             ((ParticleEffect)skillEffect).EvnParticleEffectLoad += OnTriggerEffectStart;
             // The bit is set after both effects are created, so CheckResult cannot run to the end
@@ -498,9 +498,9 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
             initParams[3] = this.mEffectInfo.triggerDodgeEffect;
             initParams[2] = this.mEffectPosA;
             initParams[4] = this.mEffectInfo.triggerDodgeTime;
-            FightEffectBase skillEffect = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Particle, this.mEffectPosA, initParams);
+            FightEffectBase skillEffect = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Particle, this.mEffectPosA, initParams, false);
 
-            waitBase.RegisterEvent(FightEffectBase.EVENT_DONE, skillEffect.HashCode);
+            waitBase.RegisterEvent((byte)WaitEffect.EffectEvent.EE_TimeOut, skillEffect.HashCode);
             skillEffect.EvnFightEffectDone += OnTriggerDodgeEffectDone;
             ((ParticleEffect)skillEffect).EvnParticleEffectLoad += OnTriggerDodgeEffectStart;
             this.nPlayLogo |= (PlayLogo_TriggerDodge); 
@@ -557,7 +557,7 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
                 initParams[5] = !IsRToB();
                 initParams[6] = true;
                 initParams[7] = ResUse.EmFight_NormalAttack;
-                skillEffect = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_TextureAni, mEffectPosB, initParams);
+                skillEffect = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_TextureAni, mEffectPosB, initParams, false);
             }
 
             // Only a created effect is started and counted. Otherwise no Attack bit is set, so
@@ -627,7 +627,7 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
                         // the slot's bit and its start and done callbacks.
                         Dictionary<byte, object> _initParams = new Dictionary<byte, object>();
                         _initParams[2] = fTime;
-                        FightEffectBase _fightWait = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Wait, mEffectPosB, _initParams);
+                        FightEffectBase _fightWait = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Wait, mEffectPosB, _initParams, false);
                         return _fightWait;
                     }
                 }
@@ -646,7 +646,7 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
             initParams[3] = sEffect;
             initParams[2] = mEffectPosB;
             initParams[4] = fTime;
-            FightEffectBase skillEffect = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Particle, mEffectPosB, initParams);
+            FightEffectBase skillEffect = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Particle, mEffectPosB, initParams, false);
             // 播放受伤音效
             PlaySound("Media/Music/Fitht_Dead");
 
@@ -732,7 +732,7 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
 					initParams = new Dictionary<byte, object>();
 					initParams[2] = _fTime;
 					
-					skillEffectBase = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Wait, this.mTargetPlayerA, initParams);
+					skillEffectBase = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Wait, this.mTargetPlayerA, initParams, false);
 					this.AddEffectHandle(skillEffectBase, index);
 					break;
 				case EffectType.EffectType_AttackMpNeedle:
@@ -757,7 +757,7 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
 					initParams = new Dictionary<byte, object>();
 					initParams[2] = _fTime;
 					
-					skillEffectBase = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Wait, this.mTargetPlayerA, initParams);
+					skillEffectBase = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Wait, this.mTargetPlayerA, initParams, false);
 					this.AddEffectHandle(skillEffectBase, index);
 					
 					break;
@@ -776,7 +776,7 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
 					
 					skillEffectBase = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Particle,
 					                                                         _effectPos,
-					                                                         initParams);
+					                                                         initParams, false);
 					
 					
 					this.AddEffectHandle(skillEffectBase, index);
@@ -785,7 +785,7 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
 			
 			if (skillEffectBase != null)
 			{
-				waitBase.RegisterEvent(FightEffectBase.EVENT_DONE, skillEffectBase.HashCode);
+				waitBase.RegisterEvent((byte)WaitEffect.EffectEvent.EE_TimeOut, skillEffectBase.HashCode);
 			}
 			return skillEffectBase;
 		}
@@ -1092,10 +1092,10 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
             initParams[3] = this.mEffectInfo.selfEffect;
             initParams[2] = this.mEffectPosA;
             initParams[4] = this.mEffectInfo.selfTime;
-            FightEffectBase skillEffect = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Particle, this.mEffectPosA, initParams);
+            FightEffectBase skillEffect = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Particle, this.mEffectPosA, initParams, false);
             
             
-            waitBase.RegisterEvent(FightEffectBase.EVENT_DONE, skillEffect.HashCode);
+            waitBase.RegisterEvent((byte)WaitEffect.EffectEvent.EE_TimeOut, skillEffect.HashCode);
         }
 
 		/**
@@ -1311,9 +1311,9 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
             initParams[9] = false;
             FightEffectBase skillEffect = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_LinePath,
                                                                                  mTargetPlayerB,
-                                                                                 initParams);
+                                                                                 initParams, false);
             
-            wait.RegisterEvent(FightEffectBase.EVENT_DONE, skillEffect.HashCode);
+            wait.RegisterEvent((byte)WaitEffect.EffectEvent.EE_TimeOut, skillEffect.HashCode);
             
             initParams = new Dictionary<byte, object>();
             initParams[3] = "Effect/TX_JN_buff_shanbi";
@@ -1324,8 +1324,8 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
             {
                 initParams[16] = true;
             }
-            FightEffectBase skeEffect = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Particle, mEffectPosB, initParams);
-            wait.RegisterEvent(FightEffectBase.EVENT_DONE, skeEffect.HashCode);
+            FightEffectBase skeEffect = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Particle, mEffectPosB, initParams, false);
+            wait.RegisterEvent((byte)WaitEffect.EffectEvent.EE_TimeOut, skeEffect.HashCode);
             skeEffect.EvnFightEffectStart += this.OnEscapeStart;
             skeEffect.EvnFightEffectDone += this.OnEscapeFinish;
             

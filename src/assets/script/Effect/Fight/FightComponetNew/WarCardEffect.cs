@@ -58,14 +58,14 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
                 }
             }
 
-            mParamsPlayer[(byte)FightEffectManager.FightEffectManagerParameters.EffectResName] = "Effect/" + effectName;
-            mParamsPlayer[(byte)FightEffectManager.FightEffectManagerParameters.EffectParent] = mEffectNode;
-            mParamsPlayer[(byte)FightEffectManager.FightEffectManagerParameters.EffectTime] = 2.0f;
-            mParamsPlayer[(byte)FightEffectManager.FightEffectManagerParameters.Param_Tag1] = "bingfa_font";
-            mParamsPlayer[(byte)FightEffectManager.FightEffectManagerParameters.Param_Value1] = "bingfa/" + warCardText1;
-            mParamsPlayer[(byte)FightEffectManager.FightEffectManagerParameters.Param_Tag2] = "bingfa_font2";
-            mParamsPlayer[(byte)FightEffectManager.FightEffectManagerParameters.Param_Value2] = "bingfa/" + warCardText2;
-            mParamsPlayer[(byte)FightEffectManager.FightEffectManagerParameters.Param_Tag3] = "bingfa/" + sAttEffectName;
+            mParamsPlayer[(byte)ParticleEffect.ParticleEffectParameters.ParticleName] = "Effect/" + effectName;
+            mParamsPlayer[(byte)ParticleEffect.ParticleEffectParameters.ParticleParent] = mEffectNode;
+            mParamsPlayer[(byte)ParticleEffect.ParticleEffectParameters.ParticleTime] = 2.0f;
+            mParamsPlayer[(byte)ParticleEffect.ParticleEffectParameters.ParticleChangeMatrial1] = "bingfa_font";
+            mParamsPlayer[(byte)ParticleEffect.ParticleEffectParameters.ParticleChangeTexture1] = "bingfa/" + warCardText1;
+            mParamsPlayer[(byte)ParticleEffect.ParticleEffectParameters.ParticleChangeMatrial2] = "bingfa_font2";
+            mParamsPlayer[(byte)ParticleEffect.ParticleEffectParameters.ParticleChangeTexture2] = "bingfa/" + warCardText2;
+            mParamsPlayer[(byte)ParticleEffect.ParticleEffectParameters.ParticleLoadPar1] = "bingfa/" + sAttEffectName;
 
             var particleEffect = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Particle,
                                                                         mEffectNode, mParamsPlayer, true,
@@ -116,15 +116,15 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
                 {
                     soldierEffectName = effectName + "_xiao";
                 }
-                mParams[(byte)FightEffectManager.FightEffectManagerParameters.EffectResName] = "Effect/" + soldierEffectName;
-                mParams[(byte)FightEffectManager.FightEffectManagerParameters.EffectParent] = so;
-                mParams[(byte)FightEffectManager.FightEffectManagerParameters.EffectTime] = 2.0f;
-                mParams[(byte)FightEffectManager.FightEffectManagerParameters.Param_Tag1] = "bingfa_font";
-                mParams[(byte)FightEffectManager.FightEffectManagerParameters.Param_Value1] = "bingfa/" + warCardText1;
-                mParams[(byte)FightEffectManager.FightEffectManagerParameters.Param_Tag2] = "bingfa_font2";
-                mParams[(byte)FightEffectManager.FightEffectManagerParameters.Param_Value2] = "bingfa/" + warCardText2;
+                mParams[(byte)ParticleEffect.ParticleEffectParameters.ParticleName] = "Effect/" + soldierEffectName;
+                mParams[(byte)ParticleEffect.ParticleEffectParameters.ParticleParent] = so;
+                mParams[(byte)ParticleEffect.ParticleEffectParameters.ParticleTime] = 2.0f;
+                mParams[(byte)ParticleEffect.ParticleEffectParameters.ParticleChangeMatrial1] = "bingfa_font";
+                mParams[(byte)ParticleEffect.ParticleEffectParameters.ParticleChangeTexture1] = "bingfa/" + warCardText1;
+                mParams[(byte)ParticleEffect.ParticleEffectParameters.ParticleChangeMatrial2] = "bingfa_font2";
+                mParams[(byte)ParticleEffect.ParticleEffectParameters.ParticleChangeTexture2] = "bingfa/" + warCardText2;
 
-                // The small effect is attached under mEffectNode, while EffectParent points at the
+                // The small effect is attached under mEffectNode, while ParticleParent points at the
                 // unit's node.
                 var soldierParticle = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Particle,
                                                                             mEffectNode, mParams, true,

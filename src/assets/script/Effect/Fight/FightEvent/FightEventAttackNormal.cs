@@ -13,6 +13,9 @@ namespace Assets.Script.Effect.Fight.FightEvent
 	{
 		public int nSkillId = 0;    //技能
 		public int nState = 0;      //==>为0则是普通攻击 为1则是攻击技能
+		/// <summary>nState values as NormalAttackNew reads them: 0 is the plain attack; the others follow
+		/// in the order NormalAttackNew tests them (the data carries no names).</summary>
+		public class AttackNormal { public enum State { Normal = 0, ForbidAttack, Death, Dizz, Sleep } }
 
 		public int mResult = 0;	    //==>1:miss, 2:暴击, 3:格挡
 		public List<int> mValueList = new List<int> ();
