@@ -391,7 +391,6 @@ namespace CardGame.Enums
 	{
 		public const byte eRedWin = 1;	//  红方胜
 		public byte result;				//  战斗结果
-		public const byte eRedWin = 1;	//  result when red (the player) wins
 		public byte fightSource;		//  战斗来源地
 
 		public byte redLearderPos;		//  红方统帅位置
