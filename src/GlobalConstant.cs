@@ -433,15 +433,14 @@ public class StringManager
 
                 while (xmlChild != null)
                 {
-                    // Child tag names are matched literally as "id" and "content" here.
-                    switch (xmlChild.Name)
+                    // Child tag names are the id and content names the caller passes.
+                    if (xmlChild.Name == id)
                     {
-                        case "id":
-                            nCardId = System.Convert.ToInt32(xmlChild.InnerText);
-                            break;
-                        case "content":
-                            strCardContent = System.Convert.ToString(xmlChild.InnerText);
-                            break;
+                        nCardId = System.Convert.ToInt32(xmlChild.InnerText);
+                    }
+                    else if (xmlChild.Name == content)
+                    {
+                        strCardContent = System.Convert.ToString(xmlChild.InnerText);
                     }
 
                     xmlChild = xmlChild.NextSibling;

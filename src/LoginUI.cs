@@ -89,10 +89,6 @@ public class LoginUI : MonoBehaviour
         // AssignLoginConfig runs, because AssignLoginConfig reads what LoadLoginConfig stored.
         LoginServer.getInstance().LoadLoginConfig("Data/LoginConfig");
         LoadServerState("Data/ServerState");
-        // IP and Port are set after the config load, so these values replace any address the
-        // config provided.
-        LoginServer.getInstance().IP = "203.0.113.10";
-        LoginServer.getInstance().Port = 10010;
         AssignLoginConfig();
         m_LoginState = ELoginState.Reboot;
         m_ComplateLoginUI.SetActive(false);
@@ -183,6 +179,8 @@ public class LoginUI : MonoBehaviour
         {
             return;
         }
+        LoginServer.getInstance().DoLogin(mInputCtrl_UserName.text, mInputCtrl_PassWord.text, m_IsNewUser);
+        WaitForStart();
     }
 
     void WaitForStart()
@@ -266,6 +264,8 @@ public class LoginUI : MonoBehaviour
         {
             return;
         }
+        mLoginPart.SetActive(false);
+        m_ComplateLoginUI.SetActive(true);
     }
 
     #endregion
@@ -681,14 +681,15 @@ public class LoginUI : MonoBehaviour
     }
 
     /// <summary>
-    /// The first-name label always shows the new-user text. The saved name and password go into the
-    /// full login form. The server list is loaded last, because it connects at once.
+    /// The first-name label shows the saved name, or the new-user text when there is none. The saved
+    /// name and password go into the full login form. The server list is loaded last, because it
+    /// connects at once.
     /// </summary>
     void OnLoadSettingDone(string userName, string passWord, string szServerName,string IsNewUser)
     {
         if (mInputCtrl_UserName_First != null)
         {
-            mInputCtrl_UserName_First.text = UIHelper.GetString(ErrCodeEnum.NewUserName);
+            mInputCtrl_UserName_First.text = string.IsNullOrEmpty(userName) ? UIHelper.GetString(ErrCodeEnum.NewUserName) : userName;
         }
         if (mInputCtrl_UserName != null)
         {

@@ -87,9 +87,10 @@ public class SanGuoLogin
 
     public static bool IsAndroidNetwork()
     {
-        // Addresses in the 192.168 private range are treated as a local network; every other
-        // address, including an empty one, counts as mobile network.
-        if (LoginServer.getInstance().IP.StartsWith("192.168"))
+        // Off Android there is no sign-in SDK. On Android, addresses in the 192.168 private range are
+        // treated as a local network; every other address, including an empty one, counts as
+        // mobile network.
+        if (Application.platform != RuntimePlatform.Android || LoginServer.getInstance().IP.StartsWith("192.168"))
         {
             return false;
         }

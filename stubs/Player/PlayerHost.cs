@@ -2,6 +2,7 @@
 // object tree (the screen) and clicks and types (the player's hand) through NGUI's UICamera.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Text;
 using UnityEngine;
 
@@ -11,11 +12,26 @@ namespace Player
     {
         public const float FrameTime = 1f / 30f;
 
-        /// <summary>Root objects of each level: "path: Script, Script" lines as in a view file.</summary>
-        static readonly Dictionary<string, string[][]> Levels = new Dictionary<string, string[][]>
+        /// <summary>
+        /// The root objects of a level, from the level's description (Levels/&lt;name&gt;.txt): each
+        /// "== Name" starts a root, described as a view (ViewBuilder).
+        /// </summary>
+        static List<KeyValuePair<string, List<string>>> LevelRoots(string name)
         {
-            { "Splash", new[] { new[] { "SplashScreen", "Texture: UITexture" } } },
-        };
+            Stream stream = typeof(PlayerHost).Assembly.GetManifestResourceStream("Levels." + name + ".txt");
+            if (stream == null) return null;
+            List<KeyValuePair<string, List<string>>> roots = new List<KeyValuePair<string, List<string>>>();
+            using (StreamReader reader = new StreamReader(stream))
+            {
+                string line;
+                while ((line = reader.ReadLine()) != null)
+                {
+                    if (line.StartsWith("== ")) roots.Add(new KeyValuePair<string, List<string>>(line.Substring(3).Trim(), new List<string>()));
+                    else if (roots.Count > 0) roots[roots.Count - 1].Value.Add(line);
+                }
+            }
+            return roots;
+        }
 
         /// <summary>Sets the engine up: the level list and the level builder. Loads nothing.</summary>
         public static void Install()
@@ -28,13 +44,10 @@ namespace Player
         /// <summary>Builds the named level's root objects (as the engine asks on Application.LoadLevel).</summary>
         public static void BuildLevel(string name)
         {
-            string[][] roots;
-            if (!Levels.TryGetValue(name, out roots)) { Debug.LogError("Unknown level " + name); return; }
-            foreach (string[] lines in roots)
-            {
-                string rootName = lines[0].Split(',')[0].Trim();
-                ViewBuilder.Build(lines, rootName, false);
-            }
+            List<KeyValuePair<string, List<string>>> roots = LevelRoots(name);
+            if (roots == null) { Debug.LogError("Unknown level " + name); return; }
+            foreach (KeyValuePair<string, List<string>> root in roots) ViewBuilder.Build(root.Value, root.Key, false);
+            foreach (Camera cam in UnityEngine.Object.FindObjectsOfType<Camera>()) cam.tag = "MainCamera";
         }
 
         /// <summary>Starts the first level, as the player does on launch.</summary>

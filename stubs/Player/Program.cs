@@ -1,4 +1,4 @@
-// The program's start: starts the server stand-in on loopback, builds the first level and runs
+// The program's start: starts the server stand-in on loopback (ports from Data/LoginConfig.xml), builds the first level and runs
 // frames in real time, reading the player's commands from standard input:
 //   tree [path] | click <path> | type <path> <text> | wait <seconds> | quit
 using System;
@@ -27,6 +27,8 @@ namespace Player
             }) { IsBackground = true };
             reader.Start();
 
+            Server.StandInServer server = Server.StandInServer.Start();
+            Console.WriteLine("server stand-in: login port " + server.Login.Port + ", game port " + server.Game.Port);
             PlayerHost.Start();
             Stopwatch clock = Stopwatch.StartNew();
             double last = 0;

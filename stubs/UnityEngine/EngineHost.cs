@@ -64,8 +64,19 @@ namespace UnityEngine
             Application.s_LoadedLevelName = string.Empty;
         }
 
+        static bool s_ReferencesLoaded;
+
         internal static Type FindType(string name)
         {
+            if (!s_ReferencesLoaded)
+            {
+                // Scripts are named by text before their assembly may have been loaded.
+                s_ReferencesLoaded = true;
+                Assembly entry = Assembly.GetEntryAssembly();
+                if (entry != null)
+                    foreach (AssemblyName reference in entry.GetReferencedAssemblies())
+                        try { Assembly.Load(reference); } catch (Exception) { }
+            }
             foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
                 Type t = a.GetType(name, false);

@@ -1,0 +1,39 @@
+// Server stand-in: starts the login part and the game part on loopback. The login port, the game
+// port and the list of game servers come from src/Resources/Data/LoginConfig.xml, the file the
+// client reads its login address from.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
+using UnityEngine;
+
+namespace Server
+{
+    public class StandInServer
+    {
+        public readonly Accounts Accounts = new Accounts();
+        public LoginPart Login { get; private set; }
+        public GamePart Game { get; private set; }
+
+        /// <summary>Starts both parts; a port of 0 takes a free one, null takes the settings'.</summary>
+        public static StandInServer Start(int? loginPort = null, int? gamePort = null)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(Path.Combine(EnginePaths.ResourcesPath, "Data", "LoginConfig.xml"));
+            XmlElement root = doc.DocumentElement;
+            List<GameServerEntry> servers = new List<GameServerEntry>();
+            foreach (XmlElement e in root.GetElementsByTagName("GameServer"))
+                servers.Add(new GameServerEntry { Id = int.Parse(e.GetAttribute("Id")), Name = e.GetAttribute("Name"), State = int.Parse(e.GetAttribute("State")), IsNew = e.GetAttribute("New") == "1" });
+            StandInServer server = new StandInServer();
+            server.Game = new GamePart(gamePort ?? int.Parse(root["GamePort"].InnerText), server.Accounts);
+            server.Login = new LoginPart(loginPort ?? int.Parse(root["GameIP"]["Port"].InnerText), server.Accounts, servers, () => server.Game.Port);
+            return server;
+        }
+
+        public void Stop()
+        {
+            Login.Stop();
+            Game.Stop();
+        }
+    }
+}
