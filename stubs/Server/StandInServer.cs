@@ -14,6 +14,7 @@ namespace Server
         public readonly Accounts Accounts = new Accounts();
         public LoginPart Login { get; private set; }
         public GamePart Game { get; private set; }
+        public GameRules Rules { get; private set; }
 
         /// <summary>Starts both parts; a port of 0 takes a free one, null takes the settings'.</summary>
         public static StandInServer Start(int? loginPort = null, int? gamePort = null)
@@ -26,6 +27,7 @@ namespace Server
                 servers.Add(new GameServerEntry { Id = int.Parse(e.GetAttribute("Id")), Name = e.GetAttribute("Name"), State = int.Parse(e.GetAttribute("State")), IsNew = e.GetAttribute("New") == "1" });
             StandInServer server = new StandInServer();
             server.Game = new GamePart(gamePort ?? int.Parse(root["GamePort"].InnerText), server.Accounts);
+            server.Rules = new GameRules(server.Game);
             server.Login = new LoginPart(loginPort ?? int.Parse(root["GameIP"]["Port"].InnerText), server.Accounts, servers, () => server.Game.Port);
             return server;
         }

@@ -1,0 +1,151 @@
+// Server stand-in, the game part's answers: each operation the client sends is answered, as an
+// event with the operation's code, with the fields the client's handler reads (UIPopupLogin.OnEvent
+// in the login scene, SanGuoClient's dispatch in the game scene), computed from the request and the
+// player.
+using System;
+using System.Collections.Generic;
+using CardGame.Enums;
+
+namespace Server
+{
+    public class GameRules
+    {
+        readonly GamePart m_Game;
+        readonly Players m_Players = new Players();
+        readonly Random m_Random = new Random();
+        static readonly string[] NameFirst = { "Li", "Wang", "Zhao", "Chen", "Sun", "Ma", "Huang", "Zhou" };
+        static readonly string[] NameLast = { "Feng", "Yun", "Shan", "Long", "Hu", "Jian", "Ming", "Tao" };
+
+        public GameRules(GamePart game)
+        {
+            m_Game = game;
+            On(OperationCode.PlayerLogin, PlayerLogin);
+            On(OperationCode.SetNickInfo, SetNickInfo);
+            On(OperationCode.GetNickInfo, GetNickInfo);
+            On(OperationCode.VerifyNickName, VerifyNick);
+            On(OperationCode.PlayerInfo, PlayerInfo);
+            On(OperationCode.GetQueueInfo, QueueInfo);
+        }
+
+        public Players Players { get { return m_Players; } }
+
+        void On(OperationCode code, Action<GameSession, Dictionary<byte, object>> handler)
+        {
+            lock (m_Game.Handlers) m_Game.Handlers[(byte)code] = handler;
+        }
+
+        PlayerState Player(GameSession s) { return s.Account == null ? null : m_Players.Get(s.Account); }
+
+        /// <summary>Login check: the key from the login server must match. Keys as PlayerLoginP.</summary>
+        void PlayerLogin(GameSession s, Dictionary<byte, object> d)
+        {
+            PlayerLoginRequestInfo req = new PlayerLoginRequestInfo(d);
+            Account a = m_Game.Accounts.FindById(req.userId);
+            Dictionary<byte, object> reply = new Dictionary<byte, object>();
+            if (a == null || a.Key != req.secretKey)
+            {
+                reply[0] = 0;
+                reply[2] = (long)(a == null ? ErrCodeEnum.NameNoMatch : ErrCodeEnum.PassWordError);
+                reply[7] = false;
+                reply[8] = false;
+            }
+            else
+            {
+                s.Account = a;
+                PlayerState p = m_Players.Get(a);
+                bool isNew = p.Nick.Length == 0;
+                reply[0] = 1;
+                reply[2] = a.UserId;
+                reply[5] = RandomNames(5);
+                reply[6] = m_Random.Next(1, 100);
+                reply[7] = isNew;
+                reply[8] = isNew;
+            }
+            s.SendEvent((byte)OperationCode.PlayerLogin, reply);
+        }
+
+        string[] RandomNames(int count)
+        {
+            List<string> names = new List<string>();
+            for (int guard = 0; names.Count < count && guard < 200; guard++)
+            {
+                string name = NameFirst[m_Random.Next(NameFirst.Length)] + NameLast[m_Random.Next(NameLast.Length)];
+                if (!names.Contains(name) && !m_Players.NickTaken(name)) names.Add(name);
+            }
+            return names.ToArray();
+        }
+
+        /// <summary>Keys 0 user id, 1 user name, 2 nickname, 3 country, 4 hero, 5 name table.</summary>
+        void SetNickInfo(GameSession s, Dictionary<byte, object> d)
+        {
+            PlayerState p = Player(s);
+            string nick = d.ContainsKey(2) ? (string)d[2] : string.Empty;
+            int result;
+            if (p == null) result = (int)ErrCodeEnum.NameNoMatch;
+            else if (string.IsNullOrEmpty(nick)) result = (int)ErrCodeEnum.NameLength;
+            else if (m_Players.NickTaken(nick)) result = (int)ErrCodeEnum.NickHaveExist;
+            else
+            {
+                p.Nick = nick;
+                p.Country = Convert.ToInt32(d[3]);
+                p.Icon = Convert.ToInt32(d[4]);
+                p.Account.IsNewUser = false;
+                if (p.Country >= 1 && p.Country <= Players.ChiefCards.Length)
+                    p.Lineup[2] = m_Players.AddCard(p, Players.ChiefCards[p.Country - 1]).Rid;
+                result = 1;
+            }
+            s.SendEvent((byte)OperationCode.SetNickInfo, new Dictionary<byte, object> { { 0, result }, { 1, s.Account == null ? 0L : s.Account.UserId } });
+        }
+
+        void GetNickInfo(GameSession s, Dictionary<byte, object> d)
+        {
+            PlayerState p = Player(s);
+            if (p == null) return;
+            s.SendEvent((byte)OperationCode.GetNickInfo, new Dictionary<byte, object> { { 0, p.Account.UserId }, { 2, p.Nick }, { 3, p.Country }, { 4, p.Icon } });
+        }
+
+        void VerifyNick(GameSession s, Dictionary<byte, object> d)
+        {
+            string nick = d.ContainsKey(2) ? (string)d[2] : string.Empty;
+            int result = string.IsNullOrEmpty(nick) ? (int)ErrCodeEnum.NameLength : (m_Players.NickTaken(nick) ? (int)ErrCodeEnum.NickHaveExist : 1);
+            s.SendEvent((byte)OperationCode.VerifyNickName, new Dictionary<byte, object> { { 0, result } });
+        }
+
+        /// <summary>The profile, keyed by ParameterSubCode, with the types UpdateCharacterInfo reads.</summary>
+        void PlayerInfo(GameSession s, Dictionary<byte, object> d)
+        {
+            PlayerState p = Player(s);
+            if (p == null) return;
+            Dictionary<byte, object> r = new Dictionary<byte, object>();
+            r[(byte)ParameterSubCode.UserName] = p.Nick;
+            r[(byte)ParameterSubCode.UserID] = p.Account.UserId;
+            r[(byte)ParameterSubCode.TotalGoldnum] = p.Gold;
+            r[(byte)ParameterSubCode.TotalSilvernum] = p.Silver;
+            r[(byte)ParameterSubCode.Exp] = p.Exp;
+            r[(byte)ParameterSubCode.MaxExp] = p.MaxExp;
+            r[(byte)ParameterSubCode.SingleHealthpoint] = p.MaxHp;
+            r[(byte)ParameterSubCode.CurrentHealthpoint] = p.Hp;
+            r[(byte)ParameterSubCode.CurrentPower] = p.Ap;
+            r[(byte)ParameterSubCode.SinglePower] = p.MaxAp;
+            r[(byte)ParameterSubCode.Level] = p.Level;
+            r[(byte)ParameterSubCode.TaskProgress1] = p.TaskProgress1;
+            r[(byte)ParameterSubCode.TaskProgress2] = p.TaskProgress2;
+            r[(byte)ParameterSubCode.NewIntro] = 0;
+            r[(byte)ParameterSubCode.Protect] = 0;
+            r[(byte)ParameterSubCode.MaxRolePack] = 50;
+            r[(byte)ParameterSubCode.MaxEquipPack] = 50;
+            s.SendEvent((byte)OperationCode.PlayerInfo, r);
+        }
+
+        void QueueInfo(GameSession s, Dictionary<byte, object> d)
+        {
+            PlayerState p = Player(s);
+            if (p == null) return;
+            TroopInfoRequest troop = new TroopInfoRequest(new[] { 0, 0, 0, 0 }, new[] { 0, 0 }, 30, p.Lineup[2], s.Account.Key);
+            Array.Copy(p.Lineup, troop.MajorList, Math.Min(p.Lineup.Length, troop.MajorList.Length));
+            Dictionary<byte, object> r = new Dictionary<byte, object>();
+            troop.ToDictionary(ref r);
+            s.SendEvent((byte)OperationCode.GetQueueInfo, r);
+        }
+    }
+}

@@ -1,0 +1,78 @@
+// Server stand-in: one player per account, made on the first login as a new user with a starting
+// set of cards, equipment, items, gold and stamina whose ids are in the data tables.
+using System.Collections.Generic;
+
+namespace Server
+{
+    public class OwnedCard
+    {
+        public long Rid;
+        public int CardId;
+        public int Level = 1;
+    }
+
+    public class PlayerState
+    {
+        public Account Account;
+        public string Nick = string.Empty;
+        public int Country;
+        public int Icon;
+        public int Level = 1;
+        public long Exp;
+        public long MaxExp = 100;
+        public long Gold = 200;
+        public long Silver = 10000;
+        public int Ap = 60, MaxAp = 60, Hp = 20, MaxHp = 20;
+        public int TaskProgress1, TaskProgress2;
+        public readonly List<OwnedCard> Cards = new List<OwnedCard>();
+        public readonly Dictionary<int, int> Items = new Dictionary<int, int>();
+        /// <summary>The lineup: card instance ids by slot, 0 for an empty slot.</summary>
+        public readonly long[] Lineup = new long[6];
+    }
+
+    public class Players
+    {
+        // Cards (Data/NewCardInfo), equipment (Data/EquipInfo) and items (Data/ItemTable) a new player owns.
+        static readonly int[] StartCards = { 1410010, 1320010, 1210010, 1260010 };
+        static readonly int[] StartEquipment = { 2010003, 2020003, 2030003 };
+        static readonly int[,] StartItems = { { 4200001, 5 }, { 4200004, 10 }, { 5400032, 2 } };
+        /// <summary>The chief card of each country (1 Wei, 2 Shu, 3 Wu), given when the country is chosen.</summary>
+        public static readonly int[] ChiefCards = { 1510080, 1520080, 1530070 };
+
+        readonly Dictionary<long, PlayerState> m_Players = new Dictionary<long, PlayerState>();
+        long m_NextRid = 1000001;
+
+        public PlayerState Get(Account account)
+        {
+            lock (m_Players)
+            {
+                PlayerState p;
+                if (m_Players.TryGetValue(account.UserId, out p)) return p;
+                p = new PlayerState { Account = account };
+                foreach (int id in StartCards) AddCard(p, id);
+                foreach (int id in StartEquipment) AddCard(p, id);
+                for (int i = 0; i < StartItems.GetLength(0); i++) p.Items[StartItems[i, 0]] = StartItems[i, 1];
+                p.Lineup[0] = p.Cards[0].Rid;
+                p.Lineup[1] = p.Cards[1].Rid;
+                m_Players[account.UserId] = p;
+                return p;
+            }
+        }
+
+        public OwnedCard AddCard(PlayerState p, int cardId)
+        {
+            OwnedCard c = new OwnedCard { Rid = m_NextRid++, CardId = cardId };
+            p.Cards.Add(c);
+            return c;
+        }
+
+        public bool NickTaken(string nick)
+        {
+            lock (m_Players)
+            {
+                foreach (PlayerState p in m_Players.Values) if (p.Nick == nick) return true;
+                return false;
+            }
+        }
+    }
+}
