@@ -721,13 +721,24 @@ public class CharacterManager
         // Marks the profile as changed for whoever polls Dirty.
         mCharacterInfo.Dirty = true;
 
-        // Invoked without a null check, so a handler must be subscribed before a profile reply
-        // arrives.
-        EvnRefreshCharInfoForTask();
+        // The task screen's handler is not subscribed before the first profile reply arrives.
+        if (EvnRefreshCharInfoForTask != null)
+        {
+            EvnRefreshCharInfoForTask();
+        }
 
         NewTaskManager taskMgr = NewTaskManager.GetInst();
 
         int iconID = SanGuoNick.PlayerIconID;
+
+        // The player info bar's labels, found by the names VariableNameManager gives them.
+        SetPlayerInfoLabel(VariableNameManager.VerNameType.Label_PlayerInfo_Name, SanGuoNick.Nickname);
+        SetPlayerInfoLabel(VariableNameManager.VerNameType.Label_PlayerInfo_Level, level.ToString());
+        SetPlayerInfoLabel(VariableNameManager.VerNameType.Label_PlayerInfo_Gold, gold.ToString());
+        SetPlayerInfoLabel(VariableNameManager.VerNameType.Label_PlayerInfo_Money, sliver.ToString());
+        SetPlayerInfoLabel(VariableNameManager.VerNameType.Label_PlayerInfo_Exp, exp + "/" + expMax);
+        SetPlayerInfoLabel(VariableNameManager.VerNameType.Label_PlayerInfo_Ap, ap + "/" + apMax);
+        SetPlayerInfoLabel(VariableNameManager.VerNameType.Label_PlayerInfo_Hp, hp + "/" + hpMax);
 
         // An exception from a UI listener is swallowed so it cannot undo the profile update above.
         try
@@ -737,6 +748,15 @@ public class CharacterManager
         catch (System.Exception)
         {
 
+        }
+    }
+
+    private void SetPlayerInfoLabel(VariableNameManager.VerNameType type, string text)
+    {
+        GameObject label = GameObject.Find(mVarNameMgr.GetVarName(type));
+        if (label != null)
+        {
+            label.GetComponent<UILabel>().text = text;
         }
     }
 

@@ -36,8 +36,9 @@ namespace Player
         /// <summary>Sets the engine up: the level list and the level builder. Loads nothing.</summary>
         public static void Install()
         {
+            // Numbered as the scripts number them: NickInfoController takes level 1 for the game scene.
             EngineHost.LevelNames.Clear();
-            EngineHost.LevelNames.AddRange(new[] { "Splash", "Level_0", "Level_1" });
+            EngineHost.LevelNames.AddRange(new[] { "Level_0", "Level_1", "Splash" });
             EngineHost.LevelBuilder = BuildLevel;
         }
 
@@ -54,13 +55,20 @@ namespace Player
         public static void Start()
         {
             Install();
-            Application.LoadLevel(EngineHost.LevelNames[0]);
+            Application.LoadLevel("Splash");
             EngineHost.Step(0f);
         }
 
+        /// <summary>Runs frames for that long, in real time, so that replies from the network arrive meanwhile.</summary>
         public static void Wait(float seconds)
         {
-            for (float t = 0f; t < seconds; t += FrameTime) EngineHost.Step(FrameTime);
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            for (float t = 0f; t < seconds; t += FrameTime)
+            {
+                EngineHost.Step(FrameTime);
+                int ahead = (int)((t + FrameTime) * 1000 - clock.ElapsedMilliseconds);
+                if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+            }
         }
 
         /// <summary>A press and release on the object, delivered through NGUI's UICamera as a touch.</summary>

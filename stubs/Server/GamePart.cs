@@ -90,7 +90,15 @@ namespace Server
                         lock (Received) Received.Add(request.OperationCode);
                         Action<GameSession, Dictionary<byte, object>> handler;
                         lock (Handlers) Handlers.TryGetValue(request.OperationCode, out handler);
-                        if (handler != null) handler(session, request.Parameters ?? new Dictionary<byte, object>());
+                        try
+                        {
+                            if (handler != null) handler(session, request.Parameters ?? new Dictionary<byte, object>());
+                        }
+                        catch (Exception e)
+                        {
+                            // A request the stand-in cannot read is dropped, as a server would drop it.
+                            Console.WriteLine("game server stand-in: operation " + request.OperationCode + " failed: " + e.Message);
+                        }
                     }
                 }
                 catch (IOException) { }
