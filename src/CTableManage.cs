@@ -91,6 +91,7 @@ public class CTableManage : MonoBehaviour
         {
             m_bLoadTable = true;
             StartCoroutine_Auto(LoadOtherTable());
+            LoadBigTableFile();
         }
     }
 
@@ -190,7 +191,7 @@ public class CTableManage : MonoBehaviour
     }
 
     /// <summary>
-    /// Loads the larger tables only when LoadBigTableFile is called, not during the startup load.
+    /// Loads the larger tables; LoadBigTableFile starts it after the startup load.
     /// </summary>
     IEnumerator LoadBigTable()
     {

@@ -35,6 +35,7 @@ public class CoreRulesTests
     [Fact]
     public void FightSimulatorPlaysEachStepAfterThePreviousIsDone()
     {
+        Harness.Fresh();
         List<string> log = new List<string>();
         FightSimulator sim = FightSimulator.GetInstance();
         sim.ClearAllComponents();

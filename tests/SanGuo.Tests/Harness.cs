@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Player;
@@ -15,16 +16,36 @@ static class Harness
         get { return s_Server ?? (s_Server = StandInServer.Start(0, 0)); }
     }
 
+    /// <summary>
+    /// Exceptions of the first table load, done once before any test's scene: the managers keep
+    /// their tables for the process, as in the game, so a later game scene loads them again.
+    /// </summary>
+    public static readonly List<Exception> TableLoadErrors = new List<Exception>();
+    static bool s_TablesLoaded;
+
     /// <summary>A fresh engine and data folder, with the login singletons the scene fills renewed.</summary>
     public static string Fresh()
     {
+        if (!s_TablesLoaded)
+        {
+            s_TablesLoaded = true;
+            EngineHost.Reset();
+            new GameObject("CTableManage").AddComponent<CTableManage>();
+            for (int i = 0; i < 10; i++) EngineHost.Step(PlayerHost.FrameTime);
+            TableLoadErrors.AddRange(EngineHost.Exceptions);
+        }
         EngineHost.Reset();
         string data = Path.Combine(Path.GetTempPath(), "sanguo-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(data);
         EnginePaths.PersistentDataPath = data;
         MessageMgr.sMessageMgr = new MessageMgr();
+        // Event handlers of the previous test's destroyed objects go with the old event centre.
+        typeof(MsgEventCenter).GetField("ins", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new MsgEventCenter());
+        typeof(FightSimulator).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         typeof(LoginServer).GetField("sLoginServer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new LoginServer());
         SanGuoC_.loginConfig = new SanGuoLoginConfig();
+        SanGuoLogin.UserID = -1;
+        SanGuoLogin.UserName = SanGuoLogin.Key = SanGuoLogin.IPAddress = string.Empty;
         PlayerHost.Install();
         return data;
     }
@@ -37,16 +58,26 @@ static class Harness
         LoginServer.getInstance().Port = Server.Login.Port;
     }
 
-    /// <summary>Runs frames until the condition holds (or the time is up); returns whether it held.</summary>
+    /// <summary>Runs frames until the condition holds, or until that many real seconds have passed.</summary>
     public static bool RunUntil(Func<bool> condition, float seconds = 5f)
     {
-        for (float t = 0f; t < seconds; t += PlayerHost.FrameTime)
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        while (clock.Elapsed.TotalSeconds < seconds)
         {
             if (condition()) return true;
             EngineHost.Step(PlayerHost.FrameTime);
-            System.Threading.Thread.Sleep(2);
+            System.Threading.Thread.Sleep(1);
         }
         return condition();
+    }
+
+    /// <summary>Whether an error dialog with that text is on screen.</summary>
+    public static bool ErrorShown(string text)
+    {
+        GameObject manager = GameObject.Find("UIPopupErrorManager");
+        foreach (Transform dialog in manager.transform)
+            if (dialog.name.StartsWith("inObject_Error_") && dialog.gameObject.activeInHierarchy && dialog.Find("mLblContent").GetComponent<UILabel>().text == text) return true;
+        return false;
     }
 
     public static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }

@@ -18,11 +18,6 @@ public class LoginJobsTests
         PlayerHost.Click(Reg + "mBtnRegAndBinding");
     }
 
-    static string ErrorShown()
-    {
-        GameObject dialog = GameObject.Find("UIPopupErrorManager/inObject_Error_0");
-        return dialog == null ? null : dialog.transform.Find("mLblContent").GetComponent<UILabel>().text;
-    }
 
     [Fact]
     public void StartShowsTheLoginPartWithTheRememberedName()
@@ -32,7 +27,7 @@ public class LoginJobsTests
             "<SanGuoLoginConfig><LoginConfig UserName_Rem=\"liubei01\" PassWord_Rem=\"secret1\" IPAddress=\"\" DeviceID=\"\" IsNewUser=\"0\" /></SanGuoLoginConfig>");
         Harness.Load("Splash");
         Assert.True(Harness.RunUntil(() => GameObject.Find("LoginUI/mLoginPart") != null, 4f));
-        Harness.RunUntil(() => false, 0.1f);
+        Harness.RunUntil(() => false, 0.05f);
         Assert.Equal("liubei01", Harness.Label("LoginUI/mLoginPart/mLoginPanel/mInputCtrl_UserName_First"));
         Assert.Empty(EngineHost.Exceptions);
     }
@@ -42,10 +37,10 @@ public class LoginJobsTests
     {
         string data = Harness.Fresh();
         Harness.Load("Level_0");
-        Harness.RunUntil(() => false, 0.2f);
+        Harness.RunUntil(() => false, 0.1f);
 
         Register("abc", "secret1");
-        Assert.Equal("A name has 6 to 18 letters or digits", ErrorShown());
+        Assert.True(Harness.ErrorShown("A name has 6 to 18 letters or digits"));
 
         Register("zhangfei01", "secret1");
         Assert.True(Harness.RunUntil(() => SanGuoLogin.UserID > 0));
@@ -53,7 +48,7 @@ public class LoginJobsTests
         Assert.Contains("UserName_Rem=\"zhangfei01\"", File.ReadAllText(Path.Combine(data, "SanGuoLoginConfig.xml")));
 
         Register("zhangfei01", "other11");
-        Assert.True(Harness.RunUntil(() => ErrorShown() == "This name is taken"));
+        Assert.True(Harness.RunUntil(() => Harness.ErrorShown("This name is taken")));
     }
 
     [Fact]
@@ -62,12 +57,12 @@ public class LoginJobsTests
         Harness.Server.Accounts.Register("guanyu001", "secret1");
         Harness.Fresh();
         Harness.Load("Level_0");
-        Harness.RunUntil(() => false, 0.2f);
+        Harness.RunUntil(() => false, 0.1f);
         PlayerHost.Click("LoginUI/mLoginPart/mLoginPanel/mInputCtrl_UserName_First");
         PlayerHost.Type(Form + "mInputCtrl_UserName", "guanyu001");
         PlayerHost.Type(Form + "mInputCtrl_PassWord", "wrong11");
         PlayerHost.Click(Form + "m_btnLogin");
-        Assert.True(Harness.RunUntil(() => ErrorShown() == "Wrong password"));
+        Assert.True(Harness.RunUntil(() => Harness.ErrorShown("Wrong password")));
 
         PlayerHost.Type(Form + "mInputCtrl_PassWord", "secret1");
         PlayerHost.Click(Form + "m_btnLogin");
@@ -79,7 +74,7 @@ public class LoginJobsTests
     {
         Harness.Fresh();
         Harness.Load("Level_0");
-        Harness.RunUntil(() => false, 0.2f);
+        Harness.RunUntil(() => false, 0.1f);
         PlayerHost.Click("LoginUI/mLoginPart/mLoginPanel/Area/mInputCtrl_Area");
         Assert.True(Harness.RunUntil(() => GameObject.Find("UIGrid/Login_ServerInfo2") != null));
         Assert.Equal("Chengdu", Harness.Label("UIGrid/Login_ServerInfo1/mServerName"));

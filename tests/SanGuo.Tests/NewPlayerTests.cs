@@ -1,0 +1,99 @@
+using Player;
+using Server;
+using UnityEngine;
+using Xunit;
+
+public class NewPlayerTests
+{
+    const string Panel = "SelectCountryAndHero/";
+
+    /// <summary>The login scene with the first listed server chosen, as the player does it.</summary>
+    static void LoginSceneWithServer()
+    {
+        Harness.Fresh();
+        Harness.Load("Level_0");
+        Harness.RunUntil(() => false, 0.1f);
+        PlayerHost.Click("LoginUI/mLoginPart/mLoginPanel/Area/mInputCtrl_Area");
+        Assert.True(Harness.RunUntil(() => GameObject.Find("UIGrid/Login_ServerInfo0") != null));
+        PlayerHost.Click("UIGrid/Login_ServerInfo0");
+        Assert.True(Harness.RunUntil(() => UIPopupLogin.GetActiveInst().GetPeer().PeerState == ExitGames.Client.Photon.PeerStateValue.Connected));
+    }
+
+
+    static void LogIn(string name, string password)
+    {
+        PlayerHost.Click("LoginUI/mLoginPart/mLoginPanel/mInputCtrl_UserName_First");
+        PlayerHost.Type("LoginUI/m_ComplateLoginUI/mInputCtrl_UserName", name);
+        PlayerHost.Type("LoginUI/m_ComplateLoginUI/mInputCtrl_PassWord", password);
+        PlayerHost.Click("LoginUI/m_ComplateLoginUI/m_btnLogin");
+    }
+
+    static PlayerState Returning(string name, string nick)
+    {
+        Account a = Harness.Server.Accounts.Register(name, "secret1");
+        PlayerState p = Harness.Server.Rules.Players.Get(a);
+        p.Nick = nick;
+        p.Country = 3;
+        p.Icon = 2;
+        a.IsNewUser = false;
+        return p;
+    }
+
+    [Fact]
+    public void NewPlayerChoosesCountryHeroAndNicknameThenEntersTheGame()
+    {
+        Returning("sunquan001", "Guanyu");
+        LoginSceneWithServer();
+        PlayerHost.Click("LoginUI/mLoginPart/mLoginPanel/mInputCtrl_UserName_First");
+        PlayerHost.Click("LoginUI/m_ComplateLoginUI/m_btnReg");
+        PlayerHost.Type("LoginUI/mRegPart/mLbUserName", "liubei002");
+        PlayerHost.Type("LoginUI/mRegPart/mLbPassword", "secret1");
+        PlayerHost.Type("LoginUI/mRegPart/m_labelPasswordTwo", "secret1");
+        PlayerHost.Click("LoginUI/mRegPart/mBtnRegAndBinding");
+        Assert.True(Harness.RunUntil(() => GameObject.Find("SelectCountryAndHero") != null));
+
+        PlayerHost.Click(Panel + "m_countrys1");
+        PlayerHost.Click(Panel + "Hero2");
+        PlayerHost.Type(Panel + "mNickInputCtrl", "Guanyu");
+        PlayerHost.Click(Panel + "Confirm");
+        Assert.True(Harness.RunUntil(() => Harness.ErrorShown("This nickname is taken")));
+        PlayerHost.Type(Panel + "mNickInputCtrl", "");
+        PlayerHost.Click(Panel + "Confirm");
+        Assert.True(Harness.RunUntil(() => Harness.ErrorShown("A name has 3 to 8 characters")));
+
+        PlayerHost.Type(Panel + "mNickInputCtrl", "Zhuge");
+        PlayerHost.Click(Panel + "Confirm");
+        Assert.True(Harness.RunUntil(() => Application.loadedLevelName == "Level_1", 20f));
+        Assert.Equal("Zhuge", SanGuoNick.Nickname);
+        Assert.Equal(2, SanGuoNick.CountryID);
+        Assert.Equal(1000002, SanGuoNick.PlayerIconID);
+    }
+
+    [Fact]
+    public void ReturningPlayerGoesStraightIntoTheGameAsBefore()
+    {
+        Returning("caocao002", "Mengde");
+        LoginSceneWithServer();
+        LogIn("caocao002", "secret1");
+        Assert.True(Harness.RunUntil(() => Application.loadedLevelName == "Level_1", 20f));
+        Assert.Equal(new object[] { "Mengde", 3, 1000004 }, new object[] { SanGuoNick.Nickname, SanGuoNick.CountryID, SanGuoNick.PlayerIconID });
+    }
+
+    [Fact]
+    public void GameSceneConnectsLoadsTablesAndShowsThePlayerInfo()
+    {
+        PlayerState p = Returning("zhaoyun003", "Zilong");
+        p.Gold = 321;
+        p.Ap = 42;
+        LoginSceneWithServer();
+        LogIn("zhaoyun003", "secret1");
+        Assert.True(Harness.RunUntil(() => Application.loadedLevelName == "Level_1", 20f));
+        Assert.True(Harness.RunUntil(() => Harness.Label("UIManager/m_gbMainInfoUI/Label_PlayerInfo_Name") == "Zilong"));
+        Assert.Equal("321", Harness.Label("UIManager/m_gbMainInfoUI/Label_PlayerInfo_Gold"));
+        Assert.Equal("1", Harness.Label("UIManager/m_gbMainInfoUI/Label_PlayerInfo_Level"));
+        Assert.Equal("42/60", Harness.Label("UIManager/m_gbMainInfoUI/Label_PlayerInfo_Ap"));
+        Assert.True(SanGuoClient.GetActiveInst().Request(CardGame.Enums.OperationCode.PlayerInfo, new System.Collections.Generic.Dictionary<byte, object>()));
+        Assert.NotNull(CTableManage.GetTableMng());
+        Assert.NotNull(NewCardManager.GetInst().GetCard(1520080));
+    }
+}
