@@ -536,6 +536,7 @@ public class UIPopupLogin : MonoBehaviour, IPhotonPeerListener
 
                     if (bSuccess)
                     {
+                        if (bShowStory && EventShowStory != null) EventShowStory();
                         if (bSelectCountry)
                         {
                             if (EvnSelectCounty != null)

@@ -51,6 +51,7 @@ public class NewPlayerTests
         PlayerHost.Type("LoginUI/mRegPart/m_labelPasswordTwo", "secret1");
         PlayerHost.Click("LoginUI/mRegPart/mBtnRegAndBinding");
         Assert.True(Harness.RunUntil(() => GameObject.Find("SelectCountryAndHero") != null));
+        Assert.NotNull(GameObject.Find("ShowStory"));
 
         PlayerHost.Click(Panel + "m_countrys1");
         PlayerHost.Click(Panel + "Hero2");
