@@ -25,8 +25,9 @@ public class PlayUpdateBuffEffect : PlayBuffEffect {
             HandleMgr.getInstance().ShakeEffect(10, 0.1f, 5, 0, null);
         } 
 
-        // EffectType_AttackMp changes are not reported to OnEffectChanged; every other type is.
-        if ((FightEnum.EffectType)mEffectInfo.effectType != FightEnum.EffectType.EffectType_AttackMp)
+        // MP changes are not reported to OnEffectChanged here; every other effect type is.
+        if ((FightEnum.EffectType)mEffectInfo.effectType != FightEnum.EffectType.EffectType_AttackMp
+            && (FightEnum.EffectType)mEffectInfo.effectType != FightEnum.EffectType.EffectType_TargetMp)
         {
             FightManager.GetInst().OnEffectChanged(mBuffEvent.nTargetId, mBuffEvent.nValue
                 , (FightEnum.EffectType)mEffectInfo.effectType);

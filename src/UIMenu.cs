@@ -38,7 +38,7 @@ public class UIMenu : UIPopupBase
     void ButtonUI(GameObject obj)
     {
         Assets.Script.Controls.NewUICode.Main.UIShowUIType ss = obj.GetComponent<Assets.Script.Controls.NewUICode.Main.UIShowUIType>();
-        // Every button must carry UIShowUIType; a button left at Unknow opens nothing.
+        // Every button must carry UIShowUIType; an Unknow button falls back to the home page.
         if (ss.uiType != SanGuo.Common.GameUIType.Unknow)
         {
             UIManager.GetIns().ShowUI(ss.uiType, null);
