@@ -105,12 +105,6 @@ public static class NGUITools
         foreach (Transform child in go.transform) child.gameObject.SetActive(state);
     }
 
-    public static bool IsChild(Transform parent, Transform child)
-    {
-        for (Transform t = child; t != null; t = t.parent) if (t == parent) return true;
-        return false;
-    }
-
     public static int CalculateNextDepth(GameObject go)
     {
         int depth = -1;

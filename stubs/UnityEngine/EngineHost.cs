@@ -13,7 +13,7 @@ namespace UnityEngine
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> s_PendingDestroy = new List<KeyValuePair<Object, float>>();
-        static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string), (MethodInfo method, int parameters)> s_Methods = new Dictionary<(Type, string), (MethodInfo method, int parameters)>();
         static string s_PendingLevel;
         static AsyncOperation s_PendingLevelOperation;
 
@@ -93,24 +93,30 @@ namespace UnityEngine
 
         // ---- messages ----
 
-        internal static MethodInfo FindMethod(Type type, string name)
+        /// <summary>The message method of that name (with no parameter or one), or null; parameters is its parameter count.</summary>
+        internal static MethodInfo FindMethod(Type type, string name, out int parameters)
         {
-            string key = type.AssemblyQualifiedName + ":" + name;
-            MethodInfo found;
-            if (s_Methods.TryGetValue(key, out found)) return found;
-            for (Type t = type; t != null && found == null; t = t.BaseType)
-                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition) { found = m; break; }
-            s_Methods[key] = found;
-            return found;
+            (MethodInfo method, int parameters) cached;
+            if (!s_Methods.TryGetValue((type, name), out cached))
+            {
+                MethodInfo found = null;
+                for (Type t = type; t != null && found == null; t = t.BaseType)
+                    foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition) { found = m; break; }
+                cached = (found, found == null ? 0 : found.GetParameters().Length);
+                s_Methods[(type, name)] = cached;
+            }
+            parameters = cached.parameters;
+            return cached.method;
         }
 
         /// <summary>Calls a message method on one component; returns whether it has one.</summary>
         internal static bool Send(Component c, string name, object arg = null)
         {
-            MethodInfo m = FindMethod(c.GetType(), name);
+            int parameters;
+            MethodInfo m = FindMethod(c.GetType(), name, out parameters);
             if (m == null) return false;
-            object result = Call(c, m, m.GetParameters().Length == 1 ? new[] { arg } : null);
+            object result = Call(c, m, parameters == 1 ? new[] { arg } : null);
             IEnumerator routine = result as IEnumerator;
             MonoBehaviour mb = c as MonoBehaviour;
             if (routine != null && mb != null && name != "OnDestroy" && name != "OnDisable") mb.StartCoroutine(routine);
@@ -160,11 +166,23 @@ namespace UnityEngine
                 if (c.m_Destroyed || !c.gameObject.IsLive) return;
             }
             Behaviour b = c as Behaviour;
-            if (b != null && b.m_Enabled && !b.m_EnabledSent)
-            {
-                b.m_EnabledSent = true;
-                if (b is MonoBehaviour) Send(b, "OnEnable");
-            }
+            if (b != null) Enable(b);
+        }
+
+        /// <summary>OnEnable to an enabled behaviour not yet told (only scripts have the message).</summary>
+        internal static void Enable(Behaviour b)
+        {
+            if (!b.m_Enabled || b.m_EnabledSent) return;
+            b.m_EnabledSent = true;
+            if (b is MonoBehaviour) Send(b, "OnEnable");
+        }
+
+        /// <summary>OnDisable to a behaviour told OnEnable before (only scripts have the message).</summary>
+        internal static void Disable(Behaviour b)
+        {
+            if (!b.m_EnabledSent) return;
+            b.m_EnabledSent = false;
+            if (b is MonoBehaviour) Send(b, "OnDisable");
         }
 
         // ---- the frame ----
@@ -225,7 +243,7 @@ namespace UnityEngine
         static void ForEachLive(string message)
         {
             foreach (MonoBehaviour mb in LiveBehaviours())
-                if (mb.m_Started && mb.m_Enabled && mb.gameObject.IsLive) Send(mb, message);
+                if (mb.m_Started) Send(mb, message);
         }
 
         static void RunInvokes()
@@ -288,14 +306,14 @@ namespace UnityEngine
                 c.m_EndOfFrame = false;
                 c.m_ResumeFrame = Time.frameCount + 1;
                 c.m_ResumeTime = 0f;
-                if (current is IEnumerator && !(current is CustomYieldInstruction))
+                if (current is IEnumerator)
                 {
                     c.m_Stack.Push((IEnumerator)current);
                     continue;
                 }
                 if (current is WaitForSeconds) c.m_ResumeTime = Time.time + ((WaitForSeconds)current).m_Seconds;
                 else if (current is WaitForEndOfFrame) { c.m_EndOfFrame = true; c.m_ResumeFrame = Time.frameCount; }
-                else if (current is Coroutine || current is WWW || current is AsyncOperation || current is CustomYieldInstruction) c.m_Wait = current;
+                else if (current is Coroutine || current is WWW || current is AsyncOperation) c.m_Wait = current;
                 return;
             }
         }
@@ -308,7 +326,6 @@ namespace UnityEngine
             if (w is Coroutine) return ((Coroutine)w).m_Done;
             if (w is WWW) return ((WWW)w).isDone;
             if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
-            if (w is CustomYieldInstruction) return !((CustomYieldInstruction)w).keepWaiting;
             return true;
         }
 
@@ -369,8 +386,8 @@ namespace UnityEngine
         {
             if (c.m_Destroyed) return;
             Behaviour b = c as Behaviour;
+            if (live && b != null) Disable(b);
             MonoBehaviour mb = c as MonoBehaviour;
-            if (live && b != null && b.m_EnabledSent) { b.m_EnabledSent = false; if (mb != null) Send(mb, "OnDisable"); }
             if (mb != null)
             {
                 mb.StopAllCoroutines();
@@ -398,7 +415,6 @@ namespace UnityEngine
             s_PendingLevelOperation = null;
             foreach (GameObject go in Roots()) if (!go.m_DontDestroyOnLoad) DestroyNow(go);
             Application.s_LoadedLevelName = name;
-            Time.s_LevelLoadTime = Time.time;
             if (LevelBuilder != null) LevelBuilder(name);
             else Debug.LogError("Level '" + name + "' couldn't be loaded: no level builder is set.");
             foreach (GameObject go in Roots()) go.BroadcastMessage("OnLevelWasLoaded", Application.loadedLevel, SendMessageOptions.DontRequireReceiver);

@@ -7,8 +7,6 @@ namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
-    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> m_Components = new List<Component>();
@@ -21,11 +19,6 @@ namespace UnityEngine
         public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, false) { }
-
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
 
         internal GameObject(string name, bool asset)
         {
@@ -103,7 +96,7 @@ namespace UnityEngine
             foreach (Component c in m_Components.ToArray())
             {
                 Behaviour b = c as Behaviour;
-                if (b != null && b.m_Enabled && b.m_EnabledSent) { b.m_EnabledSent = false; EngineHost.Send(b, "OnDisable"); }
+                if (b != null && b.m_Enabled) EngineHost.Disable(b);
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb != null) mb.StopAllCoroutines();
             }
@@ -126,13 +119,6 @@ namespace UnityEngine
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-
-        public Component AddComponent(string className)
-        {
-            Type t = EngineHost.FindType(className);
-            if (t == null) { Debug.LogError("AddComponent: class " + className + " not found"); return null; }
-            return AddComponent(t);
-        }
 
         public Component GetComponent(Type type)
         {
@@ -207,13 +193,6 @@ namespace UnityEngine
             for (Transform t = m_Transform; t != null; t = t.m_Parent)
                 if (includeInactive || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.GetComponents(typeof(T)));
             return Cast<T>(list.ToArray());
-        }
-
-        internal static T[] Cast<T>(Component[] items) where T : Component
-        {
-            T[] result = new T[items.Length];
-            for (int i = 0; i < items.Length; i++) result[i] = (T)items[i];
-            return result;
         }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -295,14 +274,6 @@ namespace UnityEngine
                 if (go.activeInHierarchy && go.m_Tag == tag) list.Add(go);
             return list.ToArray();
         }
-
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            GameObject go = new GameObject(type.ToString());
-            go.AddComponent<MeshRenderer>();
-            go.AddComponent<BoxCollider>();
-            return go;
-        }
     }
 
     public class Component : Object
@@ -366,8 +337,8 @@ namespace UnityEngine
                 if (m_Enabled == value) return;
                 m_Enabled = value;
                 if (m_GameObject == null || !m_GameObject.IsLive || !m_Awoken) return;
-                if (value && !m_EnabledSent) { m_EnabledSent = true; EngineHost.Send(this, "OnEnable"); }
-                else if (!value && m_EnabledSent) { m_EnabledSent = false; EngineHost.Send(this, "OnDisable"); }
+                if (value) EngineHost.Enable(this);
+                else EngineHost.Disable(this);
             }
         }
 

@@ -26,11 +26,8 @@ namespace UnityEngine
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static float Min(params float[] values) { float m = values[0]; foreach (float v in values) if (v < m) m = v; return m; }
         public static int Min(int a, int b) { return a < b ? a : b; }
-        public static int Min(params int[] values) { int m = values[0]; foreach (int v in values) if (v < m) m = v; return m; }
         public static float Max(float a, float b) { return a > b ? a : b; }
-        public static float Max(params float[] values) { float m = values[0]; foreach (float v in values) if (v > m) m = v; return m; }
         public static int Max(int a, int b) { return a > b ? a : b; }
-        public static int Max(params int[] values) { int m = values[0]; foreach (int v in values) if (v > m) m = v; return m; }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Exp(float p) { return (float)Math.Exp(p); }
         public static float Log(float f) { return (float)Math.Log(f); }
@@ -47,44 +44,13 @@ namespace UnityEngine
         public static int Clamp(int value, int min, int max) { return value < min ? min : (value > max ? max : value); }
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-        public static float LerpAngle(float a, float b, float t)
-        {
-            float delta = Repeat(b - a, 360f);
-            if (delta > 180f) delta -= 360f;
-            return a + delta * Clamp01(t);
-        }
         public static float InverseLerp(float a, float b, float value) { return a != b ? Clamp01((value - a) / (b - a)) : 0f; }
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            if (Abs(target - current) <= maxDelta) return target;
-            return current + Sign(target - current) * maxDelta;
-        }
-        public static float SmoothStep(float from, float to, float t)
-        {
-            t = Clamp01(t);
-            t = -2f * t * t * t + 3f * t * t;
-            return to * t + from * (1f - t);
-        }
         public static float Repeat(float t, float length) { return t - Floor(t / length) * length; }
-        public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Abs(t - length); }
-        public static float DeltaAngle(float current, float target)
-        {
-            float delta = Repeat(target - current, 360f);
-            if (delta > 180f) delta -= 360f;
-            return delta;
-        }
         public static bool Approximately(float a, float b)
         {
             return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), float.Epsilon * 8f);
         }
         public static bool IsPowerOfTwo(int value) { return value > 0 && (value & (value - 1)) == 0; }
-        public static int NextPowerOfTwo(int value) { int p = 1; while (p < value) p <<= 1; return p; }
-        public static int ClosestPowerOfTwo(int value)
-        {
-            int next = NextPowerOfTwo(value);
-            int prev = next >> 1;
-            return (value - prev < next - value) ? prev : next;
-        }
     }
 
     public struct Vector2
@@ -120,12 +86,6 @@ namespace UnityEngine
         public static float Angle(Vector2 from, Vector2 to)
         {
             return Mathf.Acos(Mathf.Clamp(Dot(from.normalized, to.normalized), -1f, 1f)) * Mathf.Rad2Deg;
-        }
-        public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
-        {
-            Vector2 d = target - current;
-            float m = d.magnitude;
-            return (m <= maxDistanceDelta || m == 0f) ? target : current + d / m * maxDistanceDelta;
         }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
@@ -184,19 +144,6 @@ namespace UnityEngine
         public static Vector3 Normalize(Vector3 value) { float m = value.magnitude; return m > 1E-05f ? value / m : zero; }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t); }
         public static Vector3 Slerp(Vector3 a, Vector3 b, float t) { return Lerp(a, b, t); }
-        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-        {
-            Vector3 d = target - current;
-            float m = d.magnitude;
-            return (m <= maxDistanceDelta || m == 0f) ? target : current + d / m * maxDistanceDelta;
-        }
-        public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
-        {
-            float t = Time.deltaTime / Mathf.Max(0.0001f, smoothTime);
-            Vector3 result = Lerp(current, target, t);
-            currentVelocity = (result - current) / Mathf.Max(0.0001f, Time.deltaTime);
-            return result;
-        }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
         public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
         public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
@@ -208,11 +155,6 @@ namespace UnityEngine
         public static float Angle(Vector3 from, Vector3 to)
         {
             return Mathf.Acos(Mathf.Clamp(Dot(from.normalized, to.normalized), -1f, 1f)) * Mathf.Rad2Deg;
-        }
-        public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-        {
-            float d = Dot(onNormal, onNormal);
-            return d < Mathf.Epsilon ? zero : onNormal * Dot(vector, onNormal) / d;
         }
         public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
         {
@@ -388,18 +330,6 @@ namespace UnityEngine
 
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return Slerp(a, b, t); }
 
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float d = Mathf.Min(Mathf.Abs(Dot(a, b)), 1f);
-            return d > 0.999999f ? 0f : Mathf.Acos(d) * 2f * Mathf.Rad2Deg;
-        }
-
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            return angle == 0f ? to : Slerp(from, to, Mathf.Min(1f, maxDegreesDelta / angle));
-        }
-
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 
         public static Quaternion LookRotation(Vector3 forward, Vector3 up)
@@ -545,16 +475,6 @@ namespace UnityEngine
         {
             return new Vector4(m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w, m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
                 m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w, m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
-        }
-
-        public Vector3 MultiplyPoint(Vector3 v)
-        {
-            float px = m00 * v.x + m01 * v.y + m02 * v.z + m03;
-            float py = m10 * v.x + m11 * v.y + m12 * v.z + m13;
-            float pz = m20 * v.x + m21 * v.y + m22 * v.z + m23;
-            float pw = m30 * v.x + m31 * v.y + m32 * v.z + m33;
-            if (pw != 0f && pw != 1f) { px /= pw; py /= pw; pz /= pw; }
-            return new Vector3(px, py, pz);
         }
 
         public Vector3 MultiplyPoint3x4(Vector3 v)
@@ -731,16 +651,6 @@ namespace UnityEngine
         public void Encapsulate(Bounds bounds) { Encapsulate(bounds.center - bounds.extents); Encapsulate(bounds.center + bounds.extents); }
         public void Expand(float amount) { m_Extents += new Vector3(amount, amount, amount) * 0.5f; }
         public void Expand(Vector3 amount) { m_Extents += amount * 0.5f; }
-        public bool Contains(Vector3 point)
-        {
-            Vector3 a = min, b = max;
-            return point.x >= a.x && point.x <= b.x && point.y >= a.y && point.y <= b.y && point.z >= a.z && point.z <= b.z;
-        }
-        public bool Intersects(Bounds bounds)
-        {
-            Vector3 a = min, b = max, c = bounds.min, d = bounds.max;
-            return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
-        }
         public override string ToString() { return string.Format("Center: {0}, Extents: {1}", m_Center, m_Extents); }
     }
 
@@ -764,7 +674,6 @@ namespace UnityEngine
 
         public Plane(Vector3 inNormal, Vector3 inPoint) { m_Normal = inNormal.normalized; m_Distance = -Vector3.Dot(m_Normal, inPoint); }
         public Plane(Vector3 inNormal, float d) { m_Normal = inNormal.normalized; m_Distance = d; }
-        public Plane(Vector3 a, Vector3 b, Vector3 c) { m_Normal = Vector3.Normalize(Vector3.Cross(b - a, c - a)); m_Distance = -Vector3.Dot(m_Normal, a); }
 
         public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
         public float distance { get { return m_Distance; } set { m_Distance = value; } }
@@ -806,16 +715,6 @@ namespace UnityEngine
         public int length { get { return keys.Length; } }
         public Keyframe this[int index] { get { return keys[index]; } }
 
-        public int AddKey(float time, float value)
-        {
-            Keyframe[] k = new Keyframe[keys.Length + 1];
-            keys.CopyTo(k, 0);
-            k[keys.Length] = new Keyframe(time, value);
-            Array.Sort(k, (a, b) => a.time.CompareTo(b.time));
-            keys = k;
-            return Array.FindIndex(keys, x => x.time == time);
-        }
-
         /// <summary>Hermite interpolation between the keys, clamped at both ends.</summary>
         public float Evaluate(float time)
         {
@@ -838,12 +737,6 @@ namespace UnityEngine
             return keys[keys.Length - 1].value;
         }
 
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float tangent = (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
-        }
-
         public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
@@ -862,19 +755,6 @@ namespace UnityEngine
         public static float RandomRange(float min, float max) { return Range(min, max); }
         [Obsolete("Use Random.Range instead")]
         public static int RandomRange(int min, int max) { return Range(min, max); }
-        public static Vector2 insideUnitCircle
-        {
-            get { float a = value * 2f * Mathf.PI, r = Mathf.Sqrt(value); return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); }
-        }
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                Vector3 v;
-                do { v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); } while (v.sqrMagnitude > 1f);
-                return v;
-            }
-        }
         public static Quaternion rotation { get { return Quaternion.Euler(value * 360f, value * 360f, value * 360f); } }
     }
 

@@ -16,21 +16,10 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
-        internal IEnumerator m_Root;
         internal string m_MethodName;
         internal bool m_Done;
         // What the coroutine waits for before its next step.
@@ -71,9 +60,10 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            MethodInfo m = EngineHost.FindMethod(GetType(), methodName);
+            int parameters;
+            MethodInfo m = EngineHost.FindMethod(GetType(), methodName, out parameters);
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            object[] args = m.GetParameters().Length == 1 ? new[] { value } : null;
+            object[] args = parameters == 1 ? new[] { value } : null;
             IEnumerator routine = m.Invoke(this, args) as IEnumerator;
             return routine == null ? null : StartCoroutineNamed(routine, methodName);
         }
@@ -88,7 +78,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { m_Owner = this, m_Root = routine, m_MethodName = methodName };
+            Coroutine c = new Coroutine { m_Owner = this, m_MethodName = methodName };
             c.m_Stack.Push(routine);
             m_Coroutines.Add(c);
             EngineHost.AddCoroutine(c);
@@ -99,11 +89,6 @@ namespace UnityEngine
         public void StopCoroutine(string methodName)
         {
             foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_MethodName == methodName) EngineHost.Stop(c);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_Root == routine) EngineHost.Stop(c);
         }
 
         public void StopCoroutine(Coroutine routine)

@@ -47,14 +47,14 @@ namespace UnityEngine
         public static Object Instantiate(Object original)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            return Cloner.Clone(original, null);
+            return Cloner.Clone(original);
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             Object clone = Instantiate(original);
-            Transform t = clone is GameObject ? ((GameObject)clone).transform : (clone is Component ? ((Component)clone).transform : null);
-            if (t != null) { t.position = position; t.rotation = rotation; }
+            GameObject go = GameObjectOf(clone);
+            if (go != null) { go.transform.position = position; go.transform.rotation = rotation; }
             return clone;
         }
 
@@ -84,8 +84,14 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
+            GameObject go = GameObjectOf(target);
             if (go != null) go.transform.root.gameObject.m_DontDestroyOnLoad = true;
+        }
+
+        /// <summary>The object itself when a GameObject, a component's object, or else null.</summary>
+        internal static GameObject GameObjectOf(Object o)
+        {
+            return o as GameObject ?? (o is Component ? ((Component)o).gameObject : null);
         }
 
         // ---- Find ----
@@ -111,11 +117,12 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
-        public static T[] FindObjectsOfType<T>() where T : Object
+        public static T[] FindObjectsOfType<T>() where T : Object { return Cast<T>(FindObjectsOfType(typeof(T))); }
+
+        internal static T[] Cast<T>(Object[] items) where T : Object
         {
-            Object[] all = FindObjectsOfType(typeof(T));
-            T[] result = new T[all.Length];
-            for (int i = 0; i < all.Length; i++) result[i] = (T)all[i];
+            T[] result = new T[items.Length];
+            for (int i = 0; i < items.Length; i++) result[i] = (T)items[i];
             return result;
         }
     }
@@ -123,9 +130,9 @@ namespace UnityEngine
     /// <summary>Copies a tree of objects as Unity's Instantiate does: serialized fields are copied, and references into the tree point at the copies.</summary>
     static class Cloner
     {
-        public static Object Clone(Object original, Transform parent)
+        public static Object Clone(Object original)
         {
-            GameObject sourceGo = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
+            GameObject sourceGo = Object.GameObjectOf(original);
             if (sourceGo == null)
             {
                 Object copy = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
@@ -135,7 +142,7 @@ namespace UnityEngine
             }
 
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceComparer.Instance);
-            GameObject root = CopyTree(sourceGo, parent, map);
+            GameObject root = CopyTree(sourceGo, null, map);
             root.name = sourceGo.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in map)
             {

@@ -14,17 +14,13 @@ namespace UnityEngine
 
     public static class Time
     {
-        static float s_Time, s_DeltaTime, s_Unscaled, s_UnscaledDelta, s_Realtime;
+        static float s_Time, s_DeltaTime, s_Realtime;
         static int s_FrameCount;
-        internal static float s_LevelLoadTime;
 
         public static float time { get { return s_Time; } }
         public static float deltaTime { get { return s_DeltaTime; } }
         public static float smoothDeltaTime { get { return s_DeltaTime; } }
-        public static float unscaledTime { get { return s_Unscaled; } }
-        public static float unscaledDeltaTime { get { return s_UnscaledDelta; } }
         public static float realtimeSinceStartup { get { return s_Realtime; } }
-        public static float timeSinceLevelLoad { get { return s_Time - s_LevelLoadTime; } }
         public static int frameCount { get { return s_FrameCount; } }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -35,8 +31,6 @@ namespace UnityEngine
         internal static void Advance(float realDelta)
         {
             s_FrameCount++;
-            s_UnscaledDelta = realDelta;
-            s_Unscaled += realDelta;
             s_Realtime += realDelta;
             s_DeltaTime = Mathf.Min(realDelta, maximumDeltaTime) * timeScale;
             s_Time += s_DeltaTime;
@@ -44,7 +38,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            s_Time = s_DeltaTime = s_Unscaled = s_UnscaledDelta = s_LevelLoadTime = 0f;
+            s_Time = s_DeltaTime = 0f;
             s_FrameCount = 0;
             timeScale = 1f;
         }
@@ -95,9 +89,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
-        public static bool GetKey(string name) { return GetKey(ParseKey(name)); }
-        public static bool GetKeyDown(string name) { return GetKeyDown(ParseKey(name)); }
-        public static bool GetKeyUp(string name) { return GetKeyUp(ParseKey(name)); }
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
@@ -106,12 +97,6 @@ namespace UnityEngine
         public static bool GetButton(string buttonName) { return false; }
         public static bool GetButtonDown(string buttonName) { return false; }
         public static bool GetButtonUp(string buttonName) { return false; }
-
-        static KeyCode ParseKey(string name)
-        {
-            KeyCode k;
-            return Enum.TryParse(name, true, out k) ? k : KeyCode.None;
-        }
 
         /// <summary>Host: a key (or mouse button) goes down at the next frame.</summary>
         public static void SimulateKeyDown(KeyCode key) { s_QueuedDown.Add(key); }
@@ -142,10 +127,6 @@ namespace UnityEngine
     }
 
     public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-
-    public enum SystemLanguage { Chinese = 6, English = 10, Unknown = 42 }
-
-    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
 
     public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
 
@@ -190,8 +171,6 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static string version { get { return "1.0"; } }
         public static string unityVersion { get { return "4.6.0"; } }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.Chinese; } }
-        public static ThreadPriority backgroundLoadingPriority { get; set; }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static string loadedLevelName { get { return s_LoadedLevelName; } }
         public static int loadedLevel { get { return EngineHost.LevelNames.IndexOf(s_LoadedLevelName); } }
@@ -245,18 +224,10 @@ namespace UnityEngine
     {
         public static bool isDebugBuild { get { return true; } }
 
-        /// <summary>Lines written, kept for the host and the tests.</summary>
-        public static readonly List<string> Lines = new List<string>();
-
         static void Write(LogType type, object message)
         {
             string text = message == null ? "Null" : message.ToString();
             string line = (type == LogType.Log ? "" : type + ": ") + text.Replace("\r", "").Replace("\n", " ");
-            lock (Lines)
-            {
-                Lines.Add(line);
-                if (Lines.Count > 2000) Lines.RemoveAt(0);
-            }
             Console.WriteLine(line);
             foreach (Application.LogCallback cb in Application.s_LogCallbacks.ToArray()) cb(text, string.Empty, type);
         }
@@ -278,12 +249,6 @@ namespace UnityEngine
     }
 
     public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
-
-    public sealed class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
-    }
 
     public static class Screen
     {
@@ -358,12 +323,6 @@ namespace UnityEngine
         {
             string v; int r;
             return Values.TryGetValue(key, out v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out r) ? r : defaultValue;
-        }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue)
-        {
-            string v; float r;
-            return Values.TryGetValue(key, out v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out r) ? r : defaultValue;
         }
         public static string GetString(string key) { return GetString(key, string.Empty); }
         public static string GetString(string key, string defaultValue) { string v; return Values.TryGetValue(key, out v) ? v : defaultValue; }
