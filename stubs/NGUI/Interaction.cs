@@ -16,18 +16,13 @@ public class UICamera : MonoBehaviour
         public Vector2 pos;
         public Vector2 delta;
         public Vector2 totalDelta;
-        public Camera pressedCam;
         public GameObject current;
         public GameObject pressed;
         public GameObject dragged;
         public float clickTime = 0f;
         public ClickNotification clickNotification = ClickNotification.Always;
-        public bool touchBegan = true;
-        public bool pressStarted = false;
         public bool dragStarted = false;
     }
-
-    public delegate void OnCustomInput();
 
     static readonly List<UICamera> mList = new List<UICamera>();
     static readonly MouseOrTouch[] mMouse = { new MouseOrTouch(), new MouseOrTouch(), new MouseOrTouch() };
@@ -41,9 +36,6 @@ public class UICamera : MonoBehaviour
     public static int currentTouchID = -1;
     public static MouseOrTouch currentTouch;
     public static bool inputHasFocus = false;
-    public static GameObject genericEventHandler;
-    public static GameObject fallThrough;
-    public static OnCustomInput onCustomInput;
 
     public bool useMouse = true;
     public bool useTouch = true;
@@ -111,15 +103,10 @@ public class UICamera : MonoBehaviour
         return null;
     }
 
-    /// <summary>Sends a message to an object (and the generic handler), as NGUI does.</summary>
+    /// <summary>Sends a message to an object, as NGUI does.</summary>
     public static void Notify(GameObject go, string funcName, object obj)
     {
-        if (go != null)
-        {
-            go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
-            if (genericEventHandler != null && genericEventHandler != go)
-                genericEventHandler.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
-        }
+        if (go != null) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
     }
 
     /// <summary>The object under a screen position: a collider the ray through the camera hits.</summary>
@@ -149,7 +136,6 @@ public class UICamera : MonoBehaviour
         if (eventHandler != this) return;
         current = this;
         if (useMouse) ProcessMouse();
-        if (onCustomInput != null) onCustomInput();
         current = null;
     }
 
@@ -164,7 +150,7 @@ public class UICamera : MonoBehaviour
         touch.delta = pos - touch.pos;
         touch.pos = pos;
 
-        GameObject under = Raycast(Input.mousePosition, ref lastHit) ? lastHit.collider.gameObject : fallThrough;
+        GameObject under = Raycast(Input.mousePosition, ref lastHit) ? lastHit.collider.gameObject : null;
         if (!held && !unpressed && mHover != under)
         {
             if (mHover != null) Notify(mHover, "OnHover", false);
@@ -183,13 +169,11 @@ public class UICamera : MonoBehaviour
     {
         if (pressed)
         {
-            touch.pressStarted = true;
             touch.dragStarted = false;
             touch.pressed = touch.current;
             touch.dragged = touch.current;
             touch.clickNotification = ClickNotification.Always;
             touch.totalDelta = Vector2.zero;
-            touch.pressedCam = currentCamera;
             if (touch.pressed != null)
             {
                 Notify(touch.pressed, "OnPress", true);
@@ -210,7 +194,6 @@ public class UICamera : MonoBehaviour
 
         if (unpressed)
         {
-            touch.pressStarted = false;
             if (touch.pressed != null)
             {
                 Notify(touch.pressed, "OnPress", false);

@@ -246,7 +246,6 @@ public class SpringPosition : IgnoreTimeScale
     public float strength = 10f;
     public bool worldSpace = false;
     public bool ignoreTimeScale = false;
-    public bool ignoreScrollView = false;
     public GameObject eventReceiver;
     public string callWhenFinished;
     public OnFinished onFinished;
@@ -328,7 +327,6 @@ public class UIDraggableCamera : IgnoreTimeScale
 {
     public Transform rootForBounds;
     public Vector2 scale = Vector2.one;
-    public float scrollWheelFactor = 0f;
     public UIDraggablePanel.DragEffect dragEffect = UIDraggablePanel.DragEffect.MomentumAndSpring;
     public float momentumAmount = 35f;
 
@@ -352,7 +350,6 @@ public class UIDraggableCamera : IgnoreTimeScale
     {
         float delta = UpdateRealTimeDelta();
         if (mPressed) return;
-        mMomentum += scale * (-scrollWheelFactor * 0f);
         if (mMomentum.magnitude > 0.01f)
         {
             transform.localPosition += (Vector3)NGUIMath.SpringDampen(ref mMomentum, 9f, delta);

@@ -29,38 +29,26 @@ public static class NGUITools
     public static GameObject AddChild(GameObject parent)
     {
         GameObject go = new GameObject();
-        if (parent != null)
-        {
-            Transform t = go.transform;
-            t.parent = parent.transform;
-            t.localPosition = Vector3.zero;
-            t.localRotation = Quaternion.identity;
-            t.localScale = Vector3.one;
-            go.layer = parent.layer;
-        }
+        if (parent != null) Reparent(go, parent);
         return go;
     }
 
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
         GameObject go = Object.Instantiate(prefab) as GameObject;
-        if (go != null && parent != null)
-        {
-            Transform t = go.transform;
-            t.parent = parent.transform;
-            t.localPosition = Vector3.zero;
-            t.localRotation = Quaternion.identity;
-            t.localScale = Vector3.one;
-            go.layer = parent.layer;
-        }
+        if (go != null && parent != null) Reparent(go, parent);
         return go;
     }
 
-    public static T AddChild<T>(GameObject parent) where T : Component
+    /// <summary>Puts go under parent at its origin, unrotated and unscaled, on the parent's layer.</summary>
+    static void Reparent(GameObject go, GameObject parent)
     {
-        GameObject go = AddChild(parent);
-        go.name = typeof(T).ToString();
-        return go.AddComponent<T>();
+        Transform t = go.transform;
+        t.parent = parent.transform;
+        t.localPosition = Vector3.zero;
+        t.localRotation = Quaternion.identity;
+        t.localScale = Vector3.one;
+        go.layer = parent.layer;
     }
 
     public static T FindInParents<T>(GameObject go) where T : Component
@@ -76,74 +64,12 @@ public static class NGUITools
 
     public static T FindInParents<T>(Transform trans) where T : Component { return trans == null ? null : FindInParents<T>(trans.gameObject); }
 
-    public static void Destroy(Object obj)
-    {
-        if (obj == null) return;
-        GameObject go = obj as GameObject;
-        if (go != null) go.transform.parent = null;
-        Object.Destroy(obj);
-    }
-
-    public static void DestroyImmediate(Object obj) { if (obj != null) Object.DestroyImmediate(obj); }
-
-    public static void Broadcast(string funcName)
-    {
-        foreach (GameObject go in Object.FindObjectsOfType<GameObject>()) go.SendMessage(funcName, SendMessageOptions.DontRequireReceiver);
-    }
-
-    public static void Broadcast(string funcName, object param)
-    {
-        foreach (GameObject go in Object.FindObjectsOfType<GameObject>()) go.SendMessage(funcName, param, SendMessageOptions.DontRequireReceiver);
-    }
-
-    public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
-    public static void SetActive(GameObject go, bool state) { if (go != null) go.SetActive(state); }
     public static void SetActiveSelf(GameObject go, bool state) { if (go != null && go.activeSelf != state) go.SetActive(state); }
-
-    public static void SetActiveChildren(GameObject go, bool state)
-    {
-        foreach (Transform child in go.transform) child.gameObject.SetActive(state);
-    }
 
     public static bool IsChild(Transform parent, Transform child)
     {
         for (Transform t = child; t != null; t = t.parent) if (t == parent) return true;
         return false;
-    }
-
-    public static int CalculateNextDepth(GameObject go)
-    {
-        int depth = -1;
-        foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>()) depth = Mathf.Max(depth, w.depth);
-        return depth + 1;
-    }
-
-    public static void MarkParentAsChanged(GameObject go)
-    {
-        foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>()) w.MarkAsChanged();
-    }
-
-    public static BoxCollider AddWidgetCollider(GameObject go)
-    {
-        BoxCollider box = go.GetComponent<BoxCollider>();
-        if (box == null) box = go.AddComponent<BoxCollider>();
-        return box;
-    }
-
-    public static UISprite AddSprite(GameObject go, UIAtlas atlas, string spriteName)
-    {
-        UISprite sprite = AddWidget<UISprite>(go);
-        sprite.spriteName = spriteName;
-        sprite.atlas = atlas;
-        return sprite;
-    }
-
-    public static T AddWidget<T>(GameObject go) where T : UIWidget
-    {
-        int depth = CalculateNextDepth(go);
-        T widget = AddChild<T>(go);
-        widget.depth = depth;
-        return widget;
     }
 
     /// <summary>The text without NGUI's [rrggbb] and [-] colour codes.</summary>
@@ -166,45 +92,13 @@ public static class NGUITools
 
     static bool IsHex(string s, int start, int count)
     {
-        for (int i = start; i < start + count; i++) if (!Uri.IsHexDigit(s[i])) return false;
+        for (int i = start; i < start + count; i++) if (!System.Uri.IsHexDigit(s[i])) return false;
         return true;
-    }
-
-    public static string EncodeColor(Color c)
-    {
-        Color32 c32 = c;
-        return c32.r.ToString("X2") + c32.g.ToString("X2") + c32.b.ToString("X2");
-    }
-
-    public static Color ParseColor(string text, int offset)
-    {
-        int r = System.Convert.ToInt32(text.Substring(offset, 2), 16);
-        int g = System.Convert.ToInt32(text.Substring(offset + 2, 2), 16);
-        int b = System.Convert.ToInt32(text.Substring(offset + 4, 2), 16);
-        return new Color(r / 255f, g / 255f, b / 255f);
-    }
-
-    public static string clipboard { get; set; }
-
-    sealed class Uri
-    {
-        public static bool IsHexDigit(char c) { return (c >= '0' && c <= '9') || (c >= 'a' && c <= 'f') || (c >= 'A' && c <= 'F'); }
     }
 }
 
 public static class NGUIMath
 {
-    public static float Lerp(float from, float to, float factor) { return from * (1f - factor) + to * factor; }
-    public static int ClampIndex(int val, int max) { return val < 0 ? 0 : (val < max ? val : max - 1); }
-    public static int RepeatIndex(int val, int max) { if (max < 1) return 0; while (val < 0) val += max; while (val >= max) val -= max; return val; }
-
-    public static float WrapAngle(float angle)
-    {
-        while (angle > 180f) angle -= 360f;
-        while (angle < -180f) angle += 360f;
-        return angle;
-    }
-
     /// <summary>The factor that moves a spring of that strength over deltaTime.</summary>
     public static float SpringLerp(float strength, float deltaTime)
     {
@@ -225,9 +119,7 @@ public static class NGUIMath
         return from;
     }
 
-    public static Vector2 SpringLerp(Vector2 from, Vector2 to, float strength, float deltaTime) { return Vector2.Lerp(from, to, SpringLerp(strength, deltaTime)); }
     public static Vector3 SpringLerp(Vector3 from, Vector3 to, float strength, float deltaTime) { return Vector3.Lerp(from, to, SpringLerp(strength, deltaTime)); }
-    public static Quaternion SpringLerp(Quaternion from, Quaternion to, float strength, float deltaTime) { return Quaternion.Slerp(from, to, SpringLerp(strength, deltaTime)); }
 
     /// <summary>Slows the velocity down and returns the distance travelled over deltaTime.</summary>
     public static Vector3 SpringDampen(ref Vector3 velocity, float strength, float deltaTime)
@@ -299,36 +191,11 @@ public static class NGUIMath
         b.Encapsulate(vMax);
         return b;
     }
-
-    public static Bounds CalculateAbsoluteWidgetBounds(Transform trans)
-    {
-        Bounds local = CalculateRelativeWidgetBounds(trans);
-        Bounds b = new Bounds(trans.TransformPoint(local.min), Vector3.zero);
-        b.Encapsulate(trans.TransformPoint(local.max));
-        return b;
-    }
-
-    public static int HexToDecimal(char ch)
-    {
-        if (ch >= '0' && ch <= '9') return ch - '0';
-        if (ch >= 'a' && ch <= 'f') return ch - 'a' + 10;
-        if (ch >= 'A' && ch <= 'F') return ch - 'A' + 10;
-        return 0xF;
-    }
 }
 
 public static class NGUIDebug
 {
-    static readonly List<string> mLines = new List<string>();
-
-    public static void Log(string text)
-    {
-        if (mLines.Count > 20) mLines.RemoveAt(0);
-        mLines.Add(text);
-        Debug.Log(text);
-    }
-
-    public static void Clear() { mLines.Clear(); }
+    public static void Log(string text) { Debug.Log(text); }
 }
 
 /// <summary>
@@ -409,12 +276,6 @@ public class Localization : MonoBehaviour
             if (eq <= 0) continue;
             mDictionary[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim().Replace("\\n", "\n");
         }
-        UIRoot_Broadcast("OnLocalize", this);
-    }
-
-    static void UIRoot_Broadcast(string funcName, object param)
-    {
-        foreach (GameObject go in EngineHost.Roots()) go.BroadcastMessage(funcName, param, SendMessageOptions.DontRequireReceiver);
     }
 
     /// <summary>The text of a key, or the key itself when the language has none.</summary>

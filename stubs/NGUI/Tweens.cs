@@ -267,27 +267,6 @@ public class TweenScale : UITweener
     }
 }
 
-[AddComponentMenu("NGUI/Tween/Rotation")]
-public class TweenRotation : UITweener
-{
-    public Vector3 from;
-    public Vector3 to;
-
-    protected override void OnUpdate(float factor)
-    {
-        transform.localRotation = Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), factor);
-    }
-
-    public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
-    {
-        TweenRotation comp = Begin<TweenRotation>(go, duration);
-        comp.from = go.transform.localRotation.eulerAngles;
-        comp.to = rot.eulerAngles;
-        if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
-        return comp;
-    }
-}
-
 [AddComponentMenu("NGUI/Tween/Color")]
 public class TweenColor : UITweener
 {

@@ -13,14 +13,13 @@ public abstract class UIWidget : MonoBehaviour
     [SerializeField] Pivot mPivot = Pivot.Center;
     [SerializeField] int mDepth = 0;
 
-    protected bool mChanged = true;
-    UIPanel mPanel;
     Transform mTrans;
 
     public Color color
     {
         get { return mColor; }
-        set { if (mColor != value) { mColor = value; mChanged = true; } }
+        // Colours compare approximately (as in Unity): a near-equal colour leaves the old one.
+        set { if (mColor != value) mColor = value; }
     }
 
     public float alpha
@@ -34,7 +33,7 @@ public abstract class UIWidget : MonoBehaviour
 
     public float finalAlpha { get { return mColor.a; } }
 
-    public Pivot pivot { get { return mPivot; } set { if (mPivot != value) { mPivot = value; mChanged = true; } } }
+    public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
 
     public Vector2 pivotOffset
     {
@@ -49,18 +48,12 @@ public abstract class UIWidget : MonoBehaviour
         }
     }
 
-    public int depth { get { return mDepth; } set { if (mDepth != value) { mDepth = value; mChanged = true; } } }
+    public int depth { get { return mDepth; } set { mDepth = value; } }
 
     public Transform cachedTransform { get { if (mTrans == null) mTrans = transform; return mTrans; } }
 
-    public virtual Material material { get { return mMat; } set { mMat = value; mChanged = true; } }
-    public virtual Texture mainTexture { get { return mTex != null ? mTex : (mMat != null ? mMat.mainTexture : null); } set { mTex = value; mChanged = true; } }
-
-    public UIPanel panel
-    {
-        get { if (mPanel == null) mPanel = UIPanel.Find(cachedTransform); return mPanel; }
-        set { mPanel = value; }
-    }
+    public virtual Material material { get { return mMat; } set { mMat = value; } }
+    public virtual Texture mainTexture { get { return mTex != null ? mTex : (mMat != null ? mMat.mainTexture : null); } set { mTex = value; } }
 
     public virtual bool keepMaterial { get { return false; } }
     public virtual bool pixelPerfectAfterResize { get { return false; } }
@@ -73,23 +66,7 @@ public abstract class UIWidget : MonoBehaviour
     public int width { get { return Mathf.RoundToInt(cachedTransform.localScale.x); } set { Vector3 s = cachedTransform.localScale; s.x = value; cachedTransform.localScale = s; } }
     public int height { get { return Mathf.RoundToInt(cachedTransform.localScale.y); } set { Vector3 s = cachedTransform.localScale; s.y = value; cachedTransform.localScale = s; } }
 
-    public bool isVisible { get { return enabled && gameObject.activeInHierarchy && mColor.a > 0.001f; } }
-
-    public void MarkAsChanged() { mChanged = true; }
-    public void MarkAsChangedLite() { mChanged = true; }
     public virtual void MakePixelPerfect() { }
-    public virtual void Update() { }
-    public virtual bool UpdateGeometry(ref Matrix4x4 worldToPanel, bool parentMoved, bool generateNormals) { mChanged = false; return true; }
-
-    protected virtual void OnEnable() { mChanged = true; }
-    protected virtual void OnDisable() { mPanel = null; }
-
-    public static int CompareFunc(UIWidget left, UIWidget right)
-    {
-        if (left.mDepth > right.mDepth) return 1;
-        if (left.mDepth < right.mDepth) return -1;
-        return 0;
-    }
 }
 
 [AddComponentMenu("NGUI/UI/Label")]
@@ -111,7 +88,7 @@ public class UILabel : UIWidget
     [SerializeField] bool mMultiline = true;
     [SerializeField] bool mShrinkToFit = false;
 
-    public UIFont font { get { return mFont; } set { mFont = value; MarkAsChanged(); } }
+    public UIFont font { get { return mFont; } set { mFont = value; } }
 
     /// <summary>The project's addition: the font's size in pixels.</summary>
     public int mFontSize { get { return mFont != null ? mFont.size : 16; } }
@@ -122,7 +99,7 @@ public class UILabel : UIWidget
         set
         {
             string v = value ?? "";
-            if (mText != v) { mText = v; MarkAsChanged(); }
+            mText = v;
         }
     }
 
@@ -177,8 +154,9 @@ public class UISprite : UIWidget
     [SerializeField] float mFillAmount = 1.0f;
     [SerializeField] bool mInvert = false;
 
-    public virtual Type type { get { return mType; } set { if (mType != value) { mType = value; MarkAsChanged(); } } }
-    public UIAtlas atlas { get { return mAtlas; } set { if (mAtlas != value) { mAtlas = value; MarkAsChanged(); } } }
+    public virtual Type type { get { return mType; } set { mType = value; } }
+    /// <summary>A destroyed atlas already equals null, so setting null leaves it in place.</summary>
+    public UIAtlas atlas { get { return mAtlas; } set { if (mAtlas != value) mAtlas = value; } }
 
     public string spriteName
     {
@@ -186,16 +164,16 @@ public class UISprite : UIWidget
         set
         {
             string v = value ?? "";
-            if (mSpriteName != v) { mSpriteName = v; MarkAsChanged(); }
+            mSpriteName = v;
         }
     }
 
     public bool isValid { get { return GetAtlasSprite() != null; } }
     public UIAtlas.Sprite sprite { get { return GetAtlasSprite(); } }
-    public bool fillCenter { get { return mFillCenter; } set { mFillCenter = value; MarkAsChanged(); } }
-    public FillDirection fillDirection { get { return mFillDirection; } set { mFillDirection = value; MarkAsChanged(); } }
-    public float fillAmount { get { return mFillAmount; } set { float v = Mathf.Clamp01(value); if (mFillAmount != v) { mFillAmount = v; MarkAsChanged(); } } }
-    public bool invert { get { return mInvert; } set { mInvert = value; MarkAsChanged(); } }
+    public bool fillCenter { get { return mFillCenter; } set { mFillCenter = value; } }
+    public FillDirection fillDirection { get { return mFillDirection; } set { mFillDirection = value; } }
+    public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
+    public bool invert { get { return mInvert; } set { mInvert = value; } }
     public Flip flip { get; set; }
 
     public override Material material { get { return mAtlas != null ? mAtlas.spriteMaterial : base.material; } set { base.material = value; } }
@@ -217,19 +195,13 @@ public class UIFilledSprite : UISprite
     public override Type type { get { return Type.Filled; } set { } }
 }
 
-[AddComponentMenu("NGUI/UI/Sprite (Tiled)")]
-public class UITiledSprite : UISprite
-{
-    public override Type type { get { return Type.Tiled; } set { } }
-}
-
 [AddComponentMenu("NGUI/UI/Texture")]
 public class UITexture : UIWidget
 {
     [SerializeField] Rect mRect = new Rect(0f, 0f, 1f, 1f);
     [SerializeField] Shader mShader;
 
-    public Rect uvRect { get { return mRect; } set { mRect = value; MarkAsChanged(); } }
+    public Rect uvRect { get { return mRect; } set { mRect = value; } }
 
     Vector2[] mUVs = { new Vector2(1f, 1f), new Vector2(1f, 0f), new Vector2(0f, 0f), new Vector2(0f, 1f) };
 
@@ -237,9 +209,8 @@ public class UITexture : UIWidget
     public void ChangeUVS(Vector2 rightTop, Vector2 rightBottom, Vector2 leftBottom, Vector2 leftTop)
     {
         mUVs = new[] { rightTop, rightBottom, leftBottom, leftTop };
-        MarkAsChanged();
     }
-    public Shader shader { get { return mShader; } set { mShader = value; MarkAsChanged(); } }
+    public Shader shader { get { return mShader; } set { mShader = value; } }
 
     public override void MakePixelPerfect()
     {
@@ -301,23 +272,7 @@ public class UIAtlas : MonoBehaviour
         return null;
     }
 
-    public List<string> GetListOfSprites()
-    {
-        List<string> list = new List<string>();
-        foreach (Sprite s in spriteList) list.Add(s.name);
-        return list;
-    }
-
-    public List<string> GetListOfSprites(string match)
-    {
-        List<string> list = new List<string>();
-        foreach (Sprite s in spriteList) if (string.IsNullOrEmpty(match) || s.name.Contains(match)) list.Add(s.name);
-        return list;
-    }
-
     public void MarkAsDirty() { }
-
-    public static bool CheckIfRelated(UIAtlas a, UIAtlas b) { return a != null && b != null && (a == b || a.replacement == b || b.replacement == a); }
 }
 
 [AddComponentMenu("NGUI/UI/Font")]
@@ -336,18 +291,6 @@ public class UIFont : MonoBehaviour
     public int horizontalSpacing { get; set; }
     public int verticalSpacing { get; set; }
     public string spriteName { get; set; }
-
-    /// <summary>One unit per character and a line per line break, as no glyphs are loaded.</summary>
-    public Vector2 CalculatePrintedSize(string text, bool encoding, UIFont.SymbolStyle symbolStyle)
-    {
-        if (string.IsNullOrEmpty(text)) return Vector2.zero;
-        string[] lines = (encoding ? NGUITools.StripSymbols(text) : text).Split('\n');
-        int longest = 0;
-        foreach (string l in lines) longest = Mathf.Max(longest, l.Length);
-        return new Vector2(longest * mSize, lines.Length * mSize);
-    }
-
-    public enum SymbolStyle { None, Uncolored, Colored }
 }
 
 /// <summary>Holds the widgets below it and its clipping rectangle.</summary>
@@ -377,37 +320,6 @@ public class UIPanel : MonoBehaviour
     public int depth { get; set; }
     public bool changedLastFrame { get { return false; } }
 
-    public List<UIWidget> widgets
-    {
-        get
-        {
-            List<UIWidget> list = new List<UIWidget>();
-            foreach (UIWidget w in GetComponentsInChildren<UIWidget>(true)) if (w.panel == this) list.Add(w);
-            return list;
-        }
-    }
-
-    public static UIPanel Find(Transform trans) { return Find(trans, false); }
-
-    public static UIPanel Find(Transform trans, bool createIfMissing)
-    {
-        for (Transform t = trans; t != null; t = t.parent)
-        {
-            UIPanel p = t.GetComponent<UIPanel>();
-            if (p != null) return p;
-        }
-        return createIfMissing && trans != null ? trans.gameObject.AddComponent<UIPanel>() : null;
-    }
-
-    public bool IsVisible(Vector3 worldPos)
-    {
-        if (mClipping == UIDrawCall.Clipping.None) return true;
-        Vector3 pos = cachedTransform.InverseTransformPoint(worldPos);
-        return Mathf.Abs(pos.x - mClipRange.x) <= mClipRange.z * 0.5f && Mathf.Abs(pos.y - mClipRange.y) <= mClipRange.w * 0.5f;
-    }
-
-    public bool IsVisible(UIWidget w) { return w.isVisible && IsVisible(w.cachedTransform.position); }
-
     public void Refresh() { }
     public void AddWidget(UIWidget w) { }
     public void RemoveWidget(UIWidget w) { }
@@ -435,35 +347,6 @@ public class UIPanel : MonoBehaviour
             maxArea.x -= clipSoftness.x; maxArea.y -= clipSoftness.y;
         }
         return NGUIMath.ConstrainRect(minRect, maxRect, minArea, maxArea);
-    }
-
-    public bool ConstrainTargetToBounds(Transform target, ref Bounds targetBounds, bool immediate)
-    {
-        Vector3 offset = CalculateConstrainOffset(targetBounds.min, targetBounds.max);
-        if (offset.magnitude > 0f)
-        {
-            if (immediate)
-            {
-                target.localPosition += offset;
-                targetBounds.center += offset;
-                SpringPosition sp = target.GetComponent<SpringPosition>();
-                if (sp != null) sp.enabled = false;
-            }
-            else
-            {
-                SpringPosition sp = SpringPosition.Begin(target.gameObject, target.localPosition + offset, 13f);
-                sp.ignoreScrollView = true;
-                sp.worldSpace = false;
-            }
-            return true;
-        }
-        return false;
-    }
-
-    public bool ConstrainTargetToBounds(Transform target, bool immediate)
-    {
-        Bounds bounds = NGUIMath.CalculateRelativeWidgetBounds(cachedTransform, target);
-        return ConstrainTargetToBounds(target, ref bounds, immediate);
     }
 }
 

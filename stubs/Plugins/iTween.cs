@@ -83,10 +83,7 @@ public class iTween : MonoBehaviour
         {
             case Kind.Move:
                 mFrom = mLocal ? t.localPosition : t.position;
-                mTo = mArgs.Contains(Position) ? (Vector3)mArgs[Position] : mFrom;
-                if (mArgs.Contains("x")) mTo.x = Float(mArgs, "x", 0f);
-                if (mArgs.Contains("y")) mTo.y = Float(mArgs, "y", 0f);
-                if (mArgs.Contains("z")) mTo.z = Float(mArgs, "z", 0f);
+                mTo = WithAxes(mArgs.Contains(Position) ? (Vector3)mArgs[Position] : mFrom);
                 break;
             case Kind.Rotate:
                 mFrom = t.localEulerAngles;
@@ -95,13 +92,19 @@ public class iTween : MonoBehaviour
                 break;
             case Kind.Scale:
                 mFrom = t.localScale;
-                mTo = mArgs.Contains("scale") ? (Vector3)mArgs["scale"] : mFrom;
-                if (mArgs.Contains("x")) mTo.x = Float(mArgs, "x", 0f);
-                if (mArgs.Contains("y")) mTo.y = Float(mArgs, "y", 0f);
-                if (mArgs.Contains("z")) mTo.z = Float(mArgs, "z", 0f);
+                mTo = WithAxes(mArgs.Contains("scale") ? (Vector3)mArgs["scale"] : mFrom);
                 break;
         }
         Callback(OnStart, OnStartTarget, OnStartParams);
+    }
+
+    /// <summary>The target with each "x", "y" or "z" argument put in place of that axis.</summary>
+    Vector3 WithAxes(Vector3 v)
+    {
+        if (mArgs.Contains("x")) v.x = Float(mArgs, "x", 0f);
+        if (mArgs.Contains("y")) v.y = Float(mArgs, "y", 0f);
+        if (mArgs.Contains("z")) v.z = Float(mArgs, "z", 0f);
+        return v;
     }
 
     void Update()
