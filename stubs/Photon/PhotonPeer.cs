@@ -96,20 +96,12 @@ namespace ExitGames.Client.Photon
         public PhotonPeer(IPhotonPeerListener listener, ConnectionProtocol protocolType)
         {
             Listener = listener;
-            UsedProtocol = protocolType;
         }
 
         public IPhotonPeerListener Listener { get; protected set; }
-        public ConnectionProtocol UsedProtocol { get; private set; }
         public PeerStateValue PeerState { get; private set; }
         public DebugLevel DebugOut { get; set; } = DebugLevel.ERROR;
         public int DisconnectTimeout { get; set; } = 10000;
-        public int TimePingInterval { get; set; } = 1000;
-        public int SentCountAllowance { get; set; } = 5;
-        public int RoundTripTime { get; private set; }
-        public string ServerAddress { get; private set; }
-        public int QueuedIncomingCommands { get { lock (m_Lock) return m_Incoming.Count; } }
-        public int QueuedOutgoingCommands { get { lock (m_Lock) return m_Outgoing.Count; } }
 
         /// <summary>Starts connecting to "host:port"; the result comes as OnStatusChanged in Service().</summary>
         public virtual bool Connect(string serverAddress, string applicationName)
@@ -124,7 +116,6 @@ namespace ExitGames.Client.Photon
                 if (!int.TryParse(serverAddress.Substring(colon + 1), out port)) return false;
             }
             if (string.IsNullOrEmpty(host)) return false;
-            ServerAddress = serverAddress;
             PeerState = PeerStateValue.Connecting;
             int generation = ++m_Generation;
             Thread t = new Thread(() => Run(host, port, generation)) { IsBackground = true, Name = "PhotonPeer" };
@@ -209,17 +200,10 @@ namespace ExitGames.Client.Photon
             lock (m_Lock) m_Incoming.Enqueue(() => Listener.OnStatusChanged(StatusCode.Disconnect));
         }
 
-        public virtual void StopThread() { Close(); PeerState = PeerStateValue.Disconnected; }
-
         /// <summary>Queues an operation; it is sent by SendOutgoingCommands (or Service).</summary>
         public virtual bool OpCustom(byte customOpCode, Dictionary<byte, object> customOpParameters, bool sendReliable)
         {
             return OpCustom(customOpCode, customOpParameters, sendReliable, 0, false);
-        }
-
-        public virtual bool OpCustom(byte customOpCode, Dictionary<byte, object> customOpParameters, bool sendReliable, byte channelId)
-        {
-            return OpCustom(customOpCode, customOpParameters, sendReliable, channelId, false);
         }
 
         public virtual bool OpCustom(byte customOpCode, Dictionary<byte, object> customOpParameters, bool sendReliable, byte channelId, bool encrypt)
@@ -232,11 +216,6 @@ namespace ExitGames.Client.Photon
             byte[] frame = Protocol.EncodeRequest(new OperationRequest { OperationCode = customOpCode, Parameters = customOpParameters });
             lock (m_Lock) m_Outgoing.Enqueue(frame);
             return true;
-        }
-
-        public virtual bool OpCustom(OperationRequest operationRequest, bool sendReliable, byte channelId, bool encrypt)
-        {
-            return OpCustom(operationRequest.OperationCode, operationRequest.Parameters, sendReliable, channelId, encrypt);
         }
 
         public virtual bool SendOutgoingCommands()

@@ -56,34 +56,21 @@ namespace ExitGames.Client.Photon
 
         public static byte[] EncodeRequest(OperationRequest request)
         {
-            MemoryStream ms = new MemoryStream();
-            BinaryWriter w = new BinaryWriter(ms, Encoding.UTF8);
-            w.Write(KindRequest);
-            w.Write(request.OperationCode);
-            WriteParameters(w, request.Parameters);
-            return Frame(ms);
-        }
-
-        public static byte[] EncodeResponse(OperationResponse response)
-        {
-            MemoryStream ms = new MemoryStream();
-            BinaryWriter w = new BinaryWriter(ms, Encoding.UTF8);
-            w.Write(KindResponse);
-            w.Write(response.OperationCode);
-            w.Write(response.ReturnCode);
-            w.Write(response.DebugMessage != null);
-            if (response.DebugMessage != null) w.Write(response.DebugMessage);
-            WriteParameters(w, response.Parameters);
-            return Frame(ms);
+            return Encode(KindRequest, request.OperationCode, request.Parameters);
         }
 
         public static byte[] EncodeEvent(EventData eventData)
         {
+            return Encode(KindEvent, eventData.Code, eventData.Parameters);
+        }
+
+        static byte[] Encode(byte kind, byte code, Dictionary<byte, object> parameters)
+        {
             MemoryStream ms = new MemoryStream();
             BinaryWriter w = new BinaryWriter(ms, Encoding.UTF8);
-            w.Write(KindEvent);
-            w.Write(eventData.Code);
-            WriteParameters(w, eventData.Parameters);
+            w.Write(kind);
+            w.Write(code);
+            WriteParameters(w, parameters);
             return Frame(ms);
         }
 

@@ -7,7 +7,6 @@ namespace Server
     public class Account
     {
         public long UserId;
-        public string Name;
         public string Password;
         public string Key;
         /// <summary>True until the player has made a role on a game server.</summary>
@@ -24,7 +23,7 @@ namespace Server
             lock (m_ByName)
             {
                 if (m_ByName.ContainsKey(name)) return null;
-                Account a = new Account { UserId = m_NextId++, Name = name, Password = password, Key = Guid.NewGuid().ToString("N") };
+                Account a = new Account { UserId = m_NextId++, Password = password, Key = Guid.NewGuid().ToString("N") };
                 m_ByName[name] = a;
                 return a;
             }

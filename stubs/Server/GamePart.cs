@@ -4,9 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using ExitGames.Client.Photon;
 
 namespace Server
@@ -19,11 +17,6 @@ namespace Server
         public GameSession(NetworkStream stream) { m_Stream = stream; }
 
         public Account Account;
-
-        public void Respond(byte opCode, short returnCode, Dictionary<byte, object> parameters)
-        {
-            Send(Protocol.EncodeResponse(new OperationResponse { OperationCode = opCode, ReturnCode = returnCode, Parameters = parameters }));
-        }
 
         public void SendEvent(byte code, Dictionary<byte, object> parameters)
         {
@@ -38,42 +31,21 @@ namespace Server
 
     public class GamePart
     {
-        readonly TcpListener m_Listener;
-        volatile bool m_Running = true;
+        readonly LoopbackListener m_Listener;
 
         public readonly Accounts Accounts;
         /// <summary>The operations the stand-in answers, by operation code.</summary>
         public readonly Dictionary<byte, Action<GameSession, Dictionary<byte, object>>> Handlers = new Dictionary<byte, Action<GameSession, Dictionary<byte, object>>>();
-        /// <summary>Operation codes received, in order (for the host's log and the tests).</summary>
-        public readonly List<byte> Received = new List<byte>();
 
         public GamePart(int port, Accounts accounts)
         {
             Accounts = accounts;
-            m_Listener = new TcpListener(IPAddress.Loopback, port);
-            m_Listener.Start();
-            new Thread(Accept) { IsBackground = true, Name = "GamePart" }.Start();
+            m_Listener = new LoopbackListener(port, "Game", Serve);
         }
 
-        public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
+        public int Port { get { return m_Listener.Port; } }
 
-        public void Stop()
-        {
-            m_Running = false;
-            m_Listener.Stop();
-        }
-
-        void Accept()
-        {
-            while (m_Running)
-            {
-                TcpClient client;
-                try { client = m_Listener.AcceptTcpClient(); }
-                catch (SocketException) { return; }
-                catch (ObjectDisposedException) { return; }
-                new Thread(() => Serve(client)) { IsBackground = true, Name = "GameClient" }.Start();
-            }
-        }
+        public void Stop() { m_Listener.Stop(); }
 
         void Serve(TcpClient client)
         {
@@ -87,7 +59,6 @@ namespace Server
                     while ((frame = Protocol.ReadFrame(stream)) != null)
                     {
                         OperationRequest request = Protocol.DecodeRequest(frame);
-                        lock (Received) Received.Add(request.OperationCode);
                         Action<GameSession, Dictionary<byte, object>> handler;
                         lock (Handlers) Handlers.TryGetValue(request.OperationCode, out handler);
                         try

@@ -3,9 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using Bralalor.Net;
 using Bralalor.Net.Tcp;
 
@@ -21,41 +19,22 @@ namespace Server
 
     public class LoginPart
     {
-        readonly TcpListener m_Listener;
+        readonly LoopbackListener m_Listener;
         readonly Accounts m_Accounts;
         readonly Func<int> m_GamePort;
         readonly List<GameServerEntry> m_Servers;
-        volatile bool m_Running = true;
 
         public LoginPart(int port, Accounts accounts, List<GameServerEntry> servers, Func<int> gamePort)
         {
             m_Accounts = accounts;
             m_Servers = servers;
             m_GamePort = gamePort;
-            m_Listener = new TcpListener(IPAddress.Loopback, port);
-            m_Listener.Start();
-            new Thread(Accept) { IsBackground = true, Name = "LoginPart" }.Start();
+            m_Listener = new LoopbackListener(port, "Login", Serve);
         }
 
-        public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
+        public int Port { get { return m_Listener.Port; } }
 
-        public void Stop()
-        {
-            m_Running = false;
-            m_Listener.Stop();
-        }
-
-        void Accept()
-        {
-            while (m_Running)
-            {
-                TcpClient client;
-                try { client = m_Listener.AcceptTcpClient(); }
-                catch (SocketException) { return; }
-                catch (ObjectDisposedException) { return; }
-                new Thread(() => Serve(client)) { IsBackground = true, Name = "LoginClient" }.Start();
-            }
-        }
+        public void Stop() { m_Listener.Stop(); }
 
         void Serve(TcpClient client)
         {

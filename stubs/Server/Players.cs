@@ -8,7 +8,6 @@ namespace Server
     {
         public long Rid;
         public int CardId;
-        public int Level = 1;
     }
 
     public class PlayerState

@@ -58,6 +58,35 @@ static class Harness
         LoginServer.getInstance().Port = Server.Login.Port;
     }
 
+    /// <summary>A fresh engine with the login scene loaded and run a moment; returns the data folder.</summary>
+    public static string LoginScene()
+    {
+        string data = Fresh();
+        Load("Level_0");
+        RunUntil(() => false, 0.1f);
+        return data;
+    }
+
+    /// <summary>Fills in the login scene's register form and sends it.</summary>
+    public static void Register(string name, string password)
+    {
+        PlayerHost.Click("LoginUI/mLoginPart/mLoginPanel/mInputCtrl_UserName_First");
+        PlayerHost.Click("LoginUI/m_ComplateLoginUI/m_btnReg");
+        PlayerHost.Type("LoginUI/mRegPart/mLbUserName", name);
+        PlayerHost.Type("LoginUI/mRegPart/mLbPassword", password);
+        PlayerHost.Type("LoginUI/mRegPart/m_labelPasswordTwo", password);
+        PlayerHost.Click("LoginUI/mRegPart/mBtnRegAndBinding");
+    }
+
+    /// <summary>Fills in the login scene's login form and sends it.</summary>
+    public static void LogIn(string name, string password)
+    {
+        PlayerHost.Click("LoginUI/mLoginPart/mLoginPanel/mInputCtrl_UserName_First");
+        PlayerHost.Type("LoginUI/m_ComplateLoginUI/mInputCtrl_UserName", name);
+        PlayerHost.Type("LoginUI/m_ComplateLoginUI/mInputCtrl_PassWord", password);
+        PlayerHost.Click("LoginUI/m_ComplateLoginUI/m_btnLogin");
+    }
+
     /// <summary>Runs frames until the condition holds, or until that many real seconds have passed.</summary>
     public static bool RunUntil(Func<bool> condition, float seconds = 5f)
     {

@@ -6,18 +6,6 @@ using Xunit;
 public class LoginJobsTests
 {
     const string Form = "LoginUI/m_ComplateLoginUI/";
-    const string Reg = "LoginUI/mRegPart/";
-
-    static void Register(string name, string password)
-    {
-        PlayerHost.Click("LoginUI/mLoginPart/mLoginPanel/mInputCtrl_UserName_First");
-        PlayerHost.Click(Form + "m_btnReg");
-        PlayerHost.Type(Reg + "mLbUserName", name);
-        PlayerHost.Type(Reg + "mLbPassword", password);
-        PlayerHost.Type(Reg + "m_labelPasswordTwo", password);
-        PlayerHost.Click(Reg + "mBtnRegAndBinding");
-    }
-
 
     [Fact]
     public void StartShowsTheLoginPartWithTheRememberedName()
@@ -35,19 +23,17 @@ public class LoginJobsTests
     [Fact]
     public void RegisterChecksTheEntryThenGetsAnIdAndRemembersIt()
     {
-        string data = Harness.Fresh();
-        Harness.Load("Level_0");
-        Harness.RunUntil(() => false, 0.1f);
+        string data = Harness.LoginScene();
 
-        Register("abc", "secret1");
+        Harness.Register("abc", "secret1");
         Assert.True(Harness.ErrorShown("A name has 6 to 18 letters or digits"));
 
-        Register("zhangfei01", "secret1");
+        Harness.Register("zhangfei01", "secret1");
         Assert.True(Harness.RunUntil(() => SanGuoLogin.UserID > 0));
         Assert.Equal(Harness.Server.Accounts.Find("zhangfei01").UserId, SanGuoLogin.UserID);
         Assert.Contains("UserName_Rem=\"zhangfei01\"", File.ReadAllText(Path.Combine(data, "SanGuoLoginConfig.xml")));
 
-        Register("zhangfei01", "other11");
+        Harness.Register("zhangfei01", "other11");
         Assert.True(Harness.RunUntil(() => Harness.ErrorShown("This name is taken")));
     }
 
@@ -55,13 +41,8 @@ public class LoginJobsTests
     public void LoginRefusesAWrongPasswordAndAcceptsTheRightOne()
     {
         Harness.Server.Accounts.Register("guanyu001", "secret1");
-        Harness.Fresh();
-        Harness.Load("Level_0");
-        Harness.RunUntil(() => false, 0.1f);
-        PlayerHost.Click("LoginUI/mLoginPart/mLoginPanel/mInputCtrl_UserName_First");
-        PlayerHost.Type(Form + "mInputCtrl_UserName", "guanyu001");
-        PlayerHost.Type(Form + "mInputCtrl_PassWord", "wrong11");
-        PlayerHost.Click(Form + "m_btnLogin");
+        Harness.LoginScene();
+        Harness.LogIn("guanyu001", "wrong11");
         Assert.True(Harness.RunUntil(() => Harness.ErrorShown("Wrong password")));
 
         PlayerHost.Type(Form + "mInputCtrl_PassWord", "secret1");
@@ -72,9 +53,7 @@ public class LoginJobsTests
     [Fact]
     public void ServerListShowsEveryServerAndChoosingOneConnectsToIt()
     {
-        Harness.Fresh();
-        Harness.Load("Level_0");
-        Harness.RunUntil(() => false, 0.1f);
+        Harness.LoginScene();
         PlayerHost.Click("LoginUI/mLoginPart/mLoginPanel/Area/mInputCtrl_Area");
         Assert.True(Harness.RunUntil(() => GameObject.Find("UIGrid/Login_ServerInfo2") != null));
         Assert.Equal("Chengdu", Harness.Label("UIGrid/Login_ServerInfo1/mServerName"));

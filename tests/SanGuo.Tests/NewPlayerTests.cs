@@ -10,22 +10,11 @@ public class NewPlayerTests
     /// <summary>The login scene with the first listed server chosen, as the player does it.</summary>
     static void LoginSceneWithServer()
     {
-        Harness.Fresh();
-        Harness.Load("Level_0");
-        Harness.RunUntil(() => false, 0.1f);
+        Harness.LoginScene();
         PlayerHost.Click("LoginUI/mLoginPart/mLoginPanel/Area/mInputCtrl_Area");
         Assert.True(Harness.RunUntil(() => GameObject.Find("UIGrid/Login_ServerInfo0") != null));
         PlayerHost.Click("UIGrid/Login_ServerInfo0");
         Assert.True(Harness.RunUntil(() => UIPopupLogin.GetActiveInst().GetPeer().PeerState == ExitGames.Client.Photon.PeerStateValue.Connected));
-    }
-
-
-    static void LogIn(string name, string password)
-    {
-        PlayerHost.Click("LoginUI/mLoginPart/mLoginPanel/mInputCtrl_UserName_First");
-        PlayerHost.Type("LoginUI/m_ComplateLoginUI/mInputCtrl_UserName", name);
-        PlayerHost.Type("LoginUI/m_ComplateLoginUI/mInputCtrl_PassWord", password);
-        PlayerHost.Click("LoginUI/m_ComplateLoginUI/m_btnLogin");
     }
 
     static PlayerState Returning(string name, string nick)
@@ -44,12 +33,7 @@ public class NewPlayerTests
     {
         Returning("sunquan001", "Guanyu");
         LoginSceneWithServer();
-        PlayerHost.Click("LoginUI/mLoginPart/mLoginPanel/mInputCtrl_UserName_First");
-        PlayerHost.Click("LoginUI/m_ComplateLoginUI/m_btnReg");
-        PlayerHost.Type("LoginUI/mRegPart/mLbUserName", "liubei002");
-        PlayerHost.Type("LoginUI/mRegPart/mLbPassword", "secret1");
-        PlayerHost.Type("LoginUI/mRegPart/m_labelPasswordTwo", "secret1");
-        PlayerHost.Click("LoginUI/mRegPart/mBtnRegAndBinding");
+        Harness.Register("liubei002", "secret1");
         Assert.True(Harness.RunUntil(() => GameObject.Find("SelectCountryAndHero") != null));
         Assert.NotNull(GameObject.Find("ShowStory"));
 
@@ -75,7 +59,7 @@ public class NewPlayerTests
     {
         Returning("caocao002", "Mengde");
         LoginSceneWithServer();
-        LogIn("caocao002", "secret1");
+        Harness.LogIn("caocao002", "secret1");
         Assert.True(Harness.RunUntil(() => Application.loadedLevelName == "Level_1", 20f));
         Assert.Equal(new object[] { "Mengde", 3, 1000004 }, new object[] { SanGuoNick.Nickname, SanGuoNick.CountryID, SanGuoNick.PlayerIconID });
     }
@@ -87,7 +71,7 @@ public class NewPlayerTests
         p.Gold = 321;
         p.Ap = 42;
         LoginSceneWithServer();
-        LogIn("zhaoyun003", "secret1");
+        Harness.LogIn("zhaoyun003", "secret1");
         Assert.True(Harness.RunUntil(() => Application.loadedLevelName == "Level_1", 20f));
         Assert.True(Harness.RunUntil(() => Harness.Label("UIManager/m_gbMainInfoUI/Label_PlayerInfo_Name") == "Zilong"));
         Assert.Equal("321", Harness.Label("UIManager/m_gbMainInfoUI/Label_PlayerInfo_Gold"));
