@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using UnityEngine;
-using Assets.Script.Bag;
 using Assets.Script.CombatSystem;
 using Assets.Script.Friend;
 
@@ -8,31 +6,13 @@ using Assets.Script.Friend;
 /// Lineup check before a task fight (GameUIType.Fight_StartOK): heads can be dragged to swap
 /// places, and the start button sends the fight with the chosen helper friend.
 /// </summary>
-public class UIStartFight : UIPopupBase
+public class UIStartFight : UILineUpHeadPopup
 {
-    public List<NewDragItem> mHeadList = new List<NewDragItem>();
     public GameObject mBtnStart;
-
-    // Set by the newbie guide: while on, only the named head can be dragged.
-    public bool isNewhandLead = false;
-    public string isNewhandLeadButtonName = string.Empty;
 
     public override void ShowControls()
     {
         base.ShowControls();
-        // ShowControls runs on every show, so each handler is removed before it is attached.
-        for (int i = 0; i < mHeadList.Count; i++)
-        {
-            UIUserData data = mHeadList[i].UserData;
-            if (data == null)
-            {
-                data = mHeadList[i].gameObject.AddComponent<UIUserData>();
-            }
-            data.Index = i;
-            mHeadList[i].IsDragable = true;
-            mHeadList[i].EvnDragItemDrop -= OnDropHead;
-            mHeadList[i].EvnDragItemDrop += OnDropHead;
-        }
         UIEventListener.Get(mBtnStart).onClick = OnClickStart;
     }
 
@@ -47,60 +27,6 @@ public class UIStartFight : UIPopupBase
         {
             FightManager.GetInst().CurFriendInfo = p[0] as FriendInfo;
         }
-    }
-
-    void OnEnable()
-    {
-        TeamConfigManager.Evn_RefLineUp += RefreshLineUp;
-        RefreshLineUp();
-    }
-
-    void OnDisable()
-    {
-        TeamConfigManager.Evn_RefLineUp -= RefreshLineUp;
-    }
-
-    private void RefreshLineUp()
-    {
-        for (int i = 0; i < mHeadList.Count; i++)
-        {
-            NewCardInstanceInfo card = NewBagManager.getInstance().getCard(GetHeroRid(i));
-            mHeadList[i].gameObject.SetActive(card != null);
-            if (card != null)
-            {
-                UIHelper.SetHeadIconSprite(mHeadList[i].gameObject, card.tempelateInfo.mHeadID);
-            }
-        }
-    }
-
-    private long GetHeroRid(int index)
-    {
-        TeamConfigManager.GridInfo[] grids = TeamConfigManager.GetIns().TeamGrids;
-        if (grids == null || index < 0 || index >= grids.Length || grids[index] == null)
-        {
-            return 0;
-        }
-        return grids[index].MajorCardID;
-    }
-
-    private bool OnDropHead(GameObject from, GameObject to)
-    {
-        if (from == null || to == null || to.GetComponent<NewDragItem>() == null)
-        {
-            return false;
-        }
-        if (isNewhandLead && from.name != isNewhandLeadButtonName)
-        {
-            return false;
-        }
-        long fromRid = GetHeroRid(from.GetComponent<UIUserData>().Index);
-        long toRid = GetHeroRid(to.GetComponent<UIUserData>().Index);
-        if (fromRid == 0 || fromRid == toRid)
-        {
-            return false;
-        }
-        TeamConfigManager.GetIns().RequestMajorSwip(fromRid, toRid);
-        return true;
     }
 
     private void OnClickStart(GameObject go)

@@ -7,7 +7,7 @@ using Assets.Script.CombatSystem;
 /// Lineup screen: the six lineup heads (drag one onto another to swap them) and the tactic-book
 /// slots; the selected hero is published to the second-hero panels through Evn_RefSecondRole.
 /// </summary>
-public class UITeamFormation : UIPopupBase
+public class UITeamFormation : UILineUpHeadPopup
 {
     public delegate void Delegate_RefSecondRole(NewCardInstanceInfo cardInfo);
     public static event Delegate_RefSecondRole Evn_RefSecondRole;
@@ -17,12 +17,9 @@ public class UITeamFormation : UIPopupBase
     /// </summary>
     public static GameObject gob;
 
-    public List<NewDragItem> mHeadList = new List<NewDragItem>();
     public List<NewDragItem> mBinFaList = new List<NewDragItem>();
 
-    // Set by the newbie guide: while on, only the named head (or bingfa pair) can be dragged.
-    public bool isNewhandLead = false;
-    public string isNewhandLeadButtonName = string.Empty;
+    // Set by the newbie guide: while on, only the named bingfa pair can be dragged.
     public bool leadBtnBinFaDisable = false;
     public string leadBtnBinFaFrom = string.Empty;
     public string leadBtnBinFaTo = string.Empty;
@@ -36,11 +33,8 @@ public class UITeamFormation : UIPopupBase
         // ShowControls runs on every show, so each handler is removed before it is attached.
         for (int i = 0; i < mHeadList.Count; i++)
         {
-            InitDragItem(mHeadList[i], i);
             mHeadList[i].EvnClickItem -= OnClickHead;
             mHeadList[i].EvnClickItem += OnClickHead;
-            mHeadList[i].EvnDragItemDrop -= OnDropHead;
-            mHeadList[i].EvnDragItemDrop += OnDropHead;
         }
         for (int i = 0; i < mBinFaList.Count; i++)
         {
@@ -48,17 +42,6 @@ public class UITeamFormation : UIPopupBase
             mBinFaList[i].EvnDragItemDrop -= OnDropBinFa;
             mBinFaList[i].EvnDragItemDrop += OnDropBinFa;
         }
-    }
-
-    void OnEnable()
-    {
-        TeamConfigManager.Evn_RefLineUp += RefreshLineUp;
-        RefreshLineUp();
-    }
-
-    void OnDisable()
-    {
-        TeamConfigManager.Evn_RefLineUp -= RefreshLineUp;
     }
 
     /// <summary>
@@ -102,32 +85,9 @@ public class UITeamFormation : UIPopupBase
         }
     }
 
-    private void InitDragItem(NewDragItem item, int index)
+    protected override void RefreshLineUp()
     {
-        UIUserData data = item.UserData;
-        if (data == null)
-        {
-            data = item.gameObject.AddComponent<UIUserData>();
-        }
-        data.Index = index;
-        item.IsDragable = true;
-    }
-
-    private void RefreshLineUp()
-    {
-        for (int i = 0; i < mHeadList.Count; i++)
-        {
-            NewCardInstanceInfo card = NewBagManager.getInstance().getCard(GetHeroRid(i));
-            if (card != null)
-            {
-                mHeadList[i].gameObject.SetActive(true);
-                UIHelper.SetHeadIconSprite(mHeadList[i].gameObject, card.tempelateInfo.mHeadID);
-            }
-            else
-            {
-                mHeadList[i].gameObject.SetActive(false);
-            }
-        }
+        base.RefreshLineUp();
         SelectHero(mSelectIndex);
     }
 
@@ -141,39 +101,9 @@ public class UITeamFormation : UIPopupBase
         }
     }
 
-    private long GetHeroRid(int index)
-    {
-        TeamConfigManager.GridInfo[] grids = TeamConfigManager.GetIns().TeamGrids;
-        if (grids == null || index < 0 || index >= grids.Length || grids[index] == null)
-        {
-            return 0;
-        }
-        return grids[index].MajorCardID;
-    }
-
     private void OnClickHead(GameObject go)
     {
         SelectHero(go.GetComponent<UIUserData>().Index);
-    }
-
-    private bool OnDropHead(GameObject from, GameObject to)
-    {
-        if (from == null || to == null || to.GetComponent<NewDragItem>() == null)
-        {
-            return false;
-        }
-        if (isNewhandLead && from.name != isNewhandLeadButtonName)
-        {
-            return false;
-        }
-        long fromRid = GetHeroRid(from.GetComponent<UIUserData>().Index);
-        long toRid = GetHeroRid(to.GetComponent<UIUserData>().Index);
-        if (fromRid == 0 || fromRid == toRid)
-        {
-            return false;
-        }
-        TeamConfigManager.GetIns().RequestMajorSwip(fromRid, toRid);
-        return true;
     }
 
     private bool OnDropBinFa(GameObject from, GameObject to)
