@@ -43,7 +43,7 @@ public class ActivitiesManager
     /// <summary> Rows with ID, OpenTime and EndTime; the times list the slots, comma separated. </summary>
     public void LoadAConfigInfo(string strFileName)
     {
-        foreach (Dictionary<string, string> row in ReadRows(strFileName))
+        foreach (Dictionary<string, string> row in ReadRows("ActivitiesManager", strFileName))
         {
             AConfigInfo info = new AConfigInfo();
             string value;
@@ -65,17 +65,17 @@ public class ActivitiesManager
 
     public void LoadTreasureHuntGiftTable(string strFileName)
     {
-        mTreasureHuntGiftList = ReadRows(strFileName);
+        mTreasureHuntGiftList = ReadRows("ActivitiesManager", strFileName);
     }
 
     public void LoadExploreSpendTable(string strFileName)
     {
-        mExploreSpendList = ReadRows(strFileName);
+        mExploreSpendList = ReadRows("ActivitiesManager", strFileName);
     }
 
     public void LoadExploreRewardTable(string strFileName)
     {
-        mExploreRewardList = ReadRows(strFileName);
+        mExploreRewardList = ReadRows("ActivitiesManager", strFileName);
     }
 
     public AConfigInfo GetConfigInfo(string id)
@@ -126,14 +126,17 @@ public class ActivitiesManager
         return times;
     }
 
-    /// <summary> The table's rows, each as column name to text. </summary>
-    private static List<Dictionary<string, string>> ReadRows(string strFileName)
+    /// <summary>
+    /// The table's rows, each as column name to text; also read by BossManager and SchoolFieldManger.
+    /// A missing table is logged under owner's name and gives no rows.
+    /// </summary>
+    internal static List<Dictionary<string, string>> ReadRows(string owner, string strFileName)
     {
         List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
         TextAsset textAsset = (TextAsset)Resources.Load(strFileName, typeof(TextAsset));
         if (textAsset == null)
         {
-            Debug.LogError("ActivitiesManager: no table " + strFileName);
+            Debug.LogError(owner + ": no table " + strFileName);
             return rows;
         }
         XmlDocument xmlDoc = new XmlDocument();

@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
-using System.Xml;
-using UnityEngine;
 
 /// <summary> Keeps the rows of the task boss table (Data/103BossInfo), each as column name to text. </summary>
 public class BossManager
@@ -16,23 +13,6 @@ public class BossManager
 
     public void LoadBoss(string strFileName)
     {
-        TextAsset textAsset = (TextAsset)Resources.Load(strFileName, typeof(TextAsset));
-        if (textAsset == null)
-        {
-            Debug.LogError("BossManager: no table " + strFileName);
-            return;
-        }
-        XmlDocument xmlDoc = new XmlDocument();
-        xmlDoc.Load(new StringReader(textAsset.text));
-        mBossList.Clear();
-        for (XmlNode row = xmlDoc.DocumentElement.FirstChild; row != null; row = row.NextSibling)
-        {
-            Dictionary<string, string> boss = new Dictionary<string, string>();
-            for (XmlNode cell = row.FirstChild; cell != null; cell = cell.NextSibling)
-            {
-                boss[cell.Name] = cell.InnerText;
-            }
-            mBossList.Add(boss);
-        }
+        mBossList = ActivitiesManager.ReadRows("BossManager", strFileName);
     }
 }

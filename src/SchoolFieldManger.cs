@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
-using System.Xml;
-using UnityEngine;
 using CardGame.Enums;
 
 /// <summary>
@@ -50,12 +47,12 @@ public class SchoolFieldManger
     /// <summary> Columns are the GameSchoolFieldInfo field names without "m_" (id, group, level_1...). </summary>
     public void LoadSchoolFielTable(string strFileName)
     {
-        foreach (XmlNode row in ReadRows(strFileName))
+        foreach (Dictionary<string, string> row in ActivitiesManager.ReadRows("SchoolFieldManger", strFileName))
         {
             GameSchoolFieldInfo info = new GameSchoolFieldInfo();
-            for (XmlNode cell = row.FirstChild; cell != null; cell = cell.NextSibling)
+            foreach (KeyValuePair<string, string> cell in row)
             {
-                SetField(info, cell.Name, cell.InnerText);
+                SetField(info, cell.Key, cell.Value);
             }
             Dictionary<int, GameSchoolFieldInfo> dic = GetGroupList((SchoolType)info.m_group);
             if (dic != null)
@@ -69,12 +66,12 @@ public class SchoolFieldManger
     public void LoadSchoolLevelTable(string strFileName)
     {
         mSchoolLevelList.Clear();
-        foreach (XmlNode row in ReadRows(strFileName))
+        foreach (Dictionary<string, string> row in ActivitiesManager.ReadRows("SchoolFieldManger", strFileName))
         {
             SchoolLevelInfo info = new SchoolLevelInfo();
-            for (XmlNode cell = row.FirstChild; cell != null; cell = cell.NextSibling)
+            foreach (KeyValuePair<string, string> cell in row)
             {
-                SetField(info, cell.Name, cell.InnerText);
+                SetField(info, cell.Key, cell.Value);
             }
             mSchoolLevelList.Add(info);
         }
@@ -268,23 +265,5 @@ public class SchoolFieldManger
         {
             field.SetValue(target, Convert.ChangeType(text, field.FieldType));
         }
-    }
-
-    private static List<XmlNode> ReadRows(string strFileName)
-    {
-        List<XmlNode> rows = new List<XmlNode>();
-        TextAsset textAsset = (TextAsset)Resources.Load(strFileName, typeof(TextAsset));
-        if (textAsset == null)
-        {
-            Debug.LogError("SchoolFieldManger: no table " + strFileName);
-            return rows;
-        }
-        XmlDocument xmlDoc = new XmlDocument();
-        xmlDoc.Load(new StringReader(textAsset.text));
-        for (XmlNode row = xmlDoc.DocumentElement.FirstChild; row != null; row = row.NextSibling)
-        {
-            rows.Add(row);
-        }
-        return rows;
     }
 }
