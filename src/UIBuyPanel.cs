@@ -26,7 +26,7 @@ public class UIBuyPanel : UIDialogTopBase
     void Start()
     {
         UIEventListener.Get(btnBuy).onClick = OnClickBuy;
-        UIEventListener.Get(btnClose).onClick = OnClickClose;
+        UIEventListener.Get(btnClose).onClick = OnClickCancel;
         foreach (GameObject btn in btnChangeCount)
         {
             UIEventListener.Get(btn).onClick = OnClickChangeCount;
@@ -93,10 +93,5 @@ public class UIBuyPanel : UIDialogTopBase
         {
             mEventBuy(mBuyCount);
         }
-    }
-
-    void OnClickClose(GameObject go)
-    {
-        OnClickCancel(null);
     }
 }
