@@ -146,10 +146,10 @@ namespace Bralalor.Net.Tcp
                 }
             }
             OnBuildDataConnection();
-            Receive(session);
+            Receive(session, generation);
         }
 
-        private void Receive(TSession session)
+        private void Receive(TSession session, int generation)
         {
             try
             {
@@ -168,7 +168,7 @@ namespace Bralalor.Net.Tcp
             }
             catch (SocketException e)
             {
-                if (IsCurrent(session))
+                if (IsCurrent(generation))
                 {
                     OnNetError(e);
                 }
@@ -176,7 +176,7 @@ namespace Bralalor.Net.Tcp
             catch (IOException e)
             {
                 SocketException se = e.InnerException as SocketException;
-                if (se != null && IsCurrent(session))
+                if (se != null && IsCurrent(generation))
                 {
                     OnNetError(se);
                 }
@@ -189,7 +189,7 @@ namespace Bralalor.Net.Tcp
                 NetDebuger.PrintErrorMessage(session, e.Message);
             }
 
-            if (IsCurrent(session))
+            if (IsCurrent(generation))
             {
                 session.Close();
                 OnDropLine();
@@ -199,14 +199,6 @@ namespace Bralalor.Net.Tcp
         /// <summary>
         /// A session or attempt that Stop already let go reports nothing more.
         /// </summary>
-        private bool IsCurrent(TSession session)
-        {
-            lock (mLock)
-            {
-                return mSession == session;
-            }
-        }
-
         private bool IsCurrent(int generation)
         {
             lock (mLock)
