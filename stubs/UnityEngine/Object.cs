@@ -197,6 +197,8 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in Fields(src.GetType(), typeof(Component)))
             {
+                // The copy gets its own Start, OnEnable, coroutines and invokes, as in Unity.
+                if (f.DeclaringType == typeof(Behaviour) || f.DeclaringType == typeof(MonoBehaviour)) continue;
                 if (f.DeclaringType.Assembly == typeof(Object).Assembly) { f.SetValue(dst, CopyValue(f.GetValue(src), map, 0)); continue; }
                 if (!IsSerialized(f)) continue;
                 f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
