@@ -164,6 +164,15 @@ public class LoginUI : MonoBehaviour
         UIDebug.Log("是否播放登录场景的背景音乐：" + SystemManager.GetInstance().IsPlayBgMusic, UIDebugLogType.Debug);
     }
 
+    /// <summary>The static events of the login flow outlive the scene: a login scene loaded again must not reach this one.</summary>
+    void OnDestroy()
+    {
+        SanGuoC_.EvnLoadLoginSettingDone -= OnLoadSettingDone;
+        NickInfoController.EvnStartLoading -= ShowWaitingForm;
+        UIPopupLogin.EvnSelectCounty -= OnSelectCounty;
+        UIPopupLogin.EventShowStory -= OnShowStory;
+    }
+
     private void OnClickLoginLogo(GameObject sender)
     {
         m_LoginState = ELoginState.GuessLogin;

@@ -36,6 +36,8 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
     private bool m_bConnected = false;
     private bool m_bUserDisConnect = false;
     private bool m_bWaitingReply = false;
+    /// <summary>The player's level in the last profile of this game scene; 0 before the first.</summary>
+    private int m_nLevel = 0;
 
     private static SanGuoClient inst = null;
 
@@ -138,6 +140,13 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
     public void LevelGame()
     {
         DisConnect();
+        // The login scene starts anew: it brings its own loading screen and registers its own
+        // login message handlers, so the kept loading screen and the old handlers go.
+        if (SceneLoader.GetIns() != null)
+        {
+            Destroy(SceneLoader.GetIns().gameObject);
+        }
+        MessageMgr.sMessageMgr = new MessageMgr();
         if (SystemUI.Even_LeaveGame != null)
         {
             SystemUI.Even_LeaveGame();
@@ -273,6 +282,21 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
         HandleReply(eventData.Code, eventData.Parameters);
     }
 
+    /// <summary>
+    /// 升级动画: a copy of AnimtionPlayer under Parent when a profile brings a higher level than
+    /// the one before it.
+    /// </summary>
+    private void PlayLevelUp(int nLevel)
+    {
+        if (m_nLevel > 0 && nLevel > m_nLevel && AnimtionPlayer != null)
+        {
+            Transform anim = (Transform)Instantiate(AnimtionPlayer);
+            anim.parent = Parent.transform;
+            anim.gameObject.SetActive(true);
+        }
+        m_nLevel = nLevel;
+    }
+
     private void HideWaiting()
     {
         if (m_bWaitingReply)
@@ -355,6 +379,22 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
 
             case OperationCode.PlayerInfo:
                 CharacterManager.GetInst().UpdateCharacterInfo(dict);
+                PlayLevelUp(CharacterManager.GetInst().GetCharacterInfo().mLevel);
+                break;
+
+            case OperationCode.NEWBIE_STEP:
+                {
+                    // 服务器保存的新手引导步骤: 进入游戏后从这一步开始; 引导已结束的直接进主界面(七日签到、公告)
+                    int nStep = new NewIntroRequest(dict).nStep;
+                    if (NewhandLeadManager.GetInstance().IsStopLead(nStep))
+                    {
+                        CUINewUserGuideManage.GetInstance().LoadNewUserUI(nStep);
+                    }
+                    else
+                    {
+                        NewhandLeadManager.GetInstance().SetNextStep(nStep, true);
+                    }
+                }
                 break;
 
             case OperationCode.GetEquipInfo:

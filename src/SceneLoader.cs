@@ -36,9 +36,6 @@ public class SceneLoader : MonoBehaviour
         m_strObjectName = root.name;
         gameObject.transform.localScale = root.transform.localScale;
 
-        // These handlers are never unregistered with the same delegate instance used here. Each
-        // new delegate is a different object, and whether UnRegisterEvent matches it depends on
-        // MsgEventCenter.
         MsgEventCenter.GetIns().RegisterEvent(MsgEvent.UIMsg_LoadScene, new EventMsg.OnEvent(LoadScene));
         MsgEventCenter.GetIns().RegisterEvent(MsgEvent.UIMsg_NewHandOk, new EventMsg.OnEvent(NewHandOk));
         MsgEventCenter.GetIns().RegisterEvent(MsgEvent.UIMsg_Loading, new EventMsg.OnEvent(ShowLoading));
@@ -46,6 +43,15 @@ public class SceneLoader : MonoBehaviour
 
         texPath.Add("NewUI/Texture/NewhandLead/ReLivePic");
         texPath.Add("NewUI/Texture/NewhandLead/WuDou");
+    }
+
+    /// <summary>A loading screen that goes (leaving the game) no longer answers the loading events.</summary>
+    void OnDestroy()
+    {
+        MsgEventCenter.GetIns().UnRegisterEvent(MsgEvent.UIMsg_LoadScene, new EventMsg.OnEvent(LoadScene));
+        MsgEventCenter.GetIns().UnRegisterEvent(MsgEvent.UIMsg_NewHandOk, new EventMsg.OnEvent(NewHandOk));
+        MsgEventCenter.GetIns().UnRegisterEvent(MsgEvent.UIMsg_Loading, new EventMsg.OnEvent(ShowLoading));
+        MsgEventCenter.GetIns().UnRegisterEvent(MsgEvent.UIMsg_HideLoading, new EventMsg.OnEvent(HideLoading));
     }
 
     /// <summary>

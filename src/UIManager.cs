@@ -12,8 +12,8 @@ public class UIManager : MonoBehaviour
 
     /// <summary>
     /// Types whose screen lives in a view not named after the type: views the game's code names
-    /// (CgPanel, ChatManager's chat_system, the big views ResourceManager preloads) and the tabs
-    /// that live in their parent screen's view.
+    /// (CgPanel, ChatManager's chat_system, the big views ResourceManager preloads), the tabs
+    /// that live in their parent screen's view and the assistant, a popup on the home page.
     /// </summary>
     static readonly Dictionary<GameUIType, string> m_dicViewName = new Dictionary<GameUIType, string>
     {
@@ -46,6 +46,7 @@ public class UIManager : MonoBehaviour
         { GameUIType.HandBookCard, "HandBookMain" },
         { GameUIType.HandBookEquip, "HandBookMain" },
         { GameUIType.HandBookTreasure, "HandBookMain" },
+        { GameUIType.Assistor, "HomePage" },
     };
 
     /// <summary>Views ResourceManager instantiates ahead (StartPreLoadUI).</summary>
@@ -77,6 +78,7 @@ public class UIManager : MonoBehaviour
         {
             m_gbAllUIParent = gameObject;
         }
+        MsgEventCenter.GetIns().RegisterEvent(MsgEvent.UIMsg_NewHandOk, ShowFirstUI);
     }
 
     void OnDestroy()
@@ -84,6 +86,16 @@ public class UIManager : MonoBehaviour
         if (mIns == this)
         {
             mIns = null;
+        }
+        MsgEventCenter.GetIns().UnRegisterEvent(MsgEvent.UIMsg_NewHandOk, ShowFirstUI);
+    }
+
+    /// <summary>Loading has ended (the new-hand lead is ready): the home page, unless a screen is already shown.</summary>
+    void ShowFirstUI(MsgEventParam param)
+    {
+        if (m_CurShowUI == GameUIType.Unknow)
+        {
+            ShowUI(GameUIType.HomePage);
         }
     }
 
@@ -266,6 +278,8 @@ public class UIManager : MonoBehaviour
             if (popup == null)
             {
                 Debug.LogError("UIManager: no screen script on view " + szPath);
+                m_dicView.Remove(szPath);
+                Destroy(view);
                 return null;
             }
             popup.m_UIType = type;

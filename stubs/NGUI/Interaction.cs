@@ -651,3 +651,17 @@ public class UIButtonScale : MonoBehaviour
         TweenScale.Begin(tweenTarget.gameObject, duration, isOver ? Vector3.Scale(mScale, hover) : mScale).method = UITweener.Method.EaseInOut;
     }
 }
+
+/// <summary>Sends its function name to the target (itself when none) when clicked, as a view wires a button to a method.</summary>
+[AddComponentMenu("NGUI/Interaction/Button Message")]
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+
+    void OnClick()
+    {
+        if (!enabled || string.IsNullOrEmpty(functionName)) return;
+        (target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+    }
+}

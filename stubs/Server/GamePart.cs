@@ -17,6 +17,8 @@ namespace Server
         public GameSession(NetworkStream stream) { m_Stream = stream; }
 
         public Account Account;
+        /// <summary>Set once the game scene has asked for the profile: the pushes of entering the game went out.</summary>
+        public bool Entered;
 
         public void SendEvent(byte code, Dictionary<byte, object> parameters)
         {
@@ -36,6 +38,8 @@ namespace Server
         public readonly Accounts Accounts;
         /// <summary>The operations the stand-in answers, by operation code.</summary>
         public readonly Dictionary<byte, Action<GameSession, Dictionary<byte, object>>> Handlers = new Dictionary<byte, Action<GameSession, Dictionary<byte, object>>>();
+        /// <summary>The open connections, for pushes that no request asked for.</summary>
+        public readonly List<GameSession> Sessions = new List<GameSession>();
 
         public GamePart(int port, Accounts accounts)
         {
@@ -53,6 +57,7 @@ namespace Server
             {
                 NetworkStream stream = client.GetStream();
                 GameSession session = new GameSession(stream);
+                lock (Sessions) Sessions.Add(session);
                 try
                 {
                     byte[] frame;
@@ -73,6 +78,7 @@ namespace Server
                     }
                 }
                 catch (IOException) { }
+                lock (Sessions) Sessions.Remove(session);
             }
         }
     }

@@ -4,6 +4,7 @@
 // player.
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using CardGame.Enums;
 
 namespace Server
@@ -15,10 +16,15 @@ namespace Server
         readonly Random m_Random = new Random();
         static readonly string[] NameFirst = { "Li", "Wang", "Zhao", "Chen", "Sun", "Ma", "Huang", "Zhou" };
         static readonly string[] NameLast = { "Feng", "Yun", "Shan", "Long", "Hu", "Jian", "Ming", "Tao" };
+        readonly Timer m_RecoverTimer;
+
+        /// <summary>Seconds in which one point of stamina (Ap) and of force (Hp) comes back.</summary>
+        public int RecoverSeconds = 300;
 
         public GameRules(GamePart game)
         {
             m_Game = game;
+            m_RecoverTimer = new Timer(_ => RecoverOnline(), null, 1000, 1000);
             On(OperationCode.PlayerLogin, PlayerLogin);
             On(OperationCode.SetNickInfo, SetNickInfo);
             On(OperationCode.GetNickInfo, GetNickInfo);
@@ -111,11 +117,29 @@ namespace Server
             s.SendEvent((byte)OperationCode.VerifyNickName, new Dictionary<byte, object> { { 0, result } });
         }
 
-        /// <summary>The profile, keyed by ParameterSubCode, with the types UpdateCharacterInfo reads.</summary>
+        /// <summary>
+        /// The profile; the first time a connection asks (the game scene entering), also the
+        /// recovery timers, the server time, the day's role data and the new-hand lead step.
+        /// </summary>
         void PlayerInfo(GameSession s, Dictionary<byte, object> d)
         {
             PlayerState p = Player(s);
             if (p == null) return;
+            Recover(p);
+            SendProfile(s, p);
+            if (s.Entered) return;
+            s.Entered = true;
+            SendTimers(s, p);
+            s.SendEvent((byte)OperationCode.TimeCheck, new Dictionary<byte, object> { { (byte)PARMS.ATTRIBUTE_TYPE, DateTime.Now.Ticks } });
+            Dictionary<byte, object> day = new Dictionary<byte, object>();
+            new RoleDataDay().ToDictionary(new List<byte> { (byte)ERoleDataDayType.EReplyType_PropShop, (byte)ERoleDataDayType.EReplyType_BuyAPNum, (byte)ERoleDataDayType.EReplyType_LadderShop }, ref day);
+            s.SendEvent((byte)OperationCode.RoleDataDay, day);
+            s.SendEvent((byte)OperationCode.NEWBIE_STEP, new Dictionary<byte, object> { { 0, p.LeadStep }, { 1, 0 } });
+        }
+
+        /// <summary>The profile, keyed by ParameterSubCode, with the types UpdateCharacterInfo reads.</summary>
+        public void SendProfile(GameSession s, PlayerState p)
+        {
             Dictionary<byte, object> r = new Dictionary<byte, object>();
             r[(byte)ParameterSubCode.UserName] = p.Nick;
             r[(byte)ParameterSubCode.UserID] = p.Account.UserId;
@@ -135,6 +159,57 @@ namespace Server
             r[(byte)ParameterSubCode.MaxRolePack] = 50;
             r[(byte)ParameterSubCode.MaxEquipPack] = 50;
             s.SendEvent((byte)OperationCode.PlayerInfo, r);
+        }
+
+        /// <summary>Seconds to the next point of stamina (nAP) and of force (nHP), as GlobalUI counts them down.</summary>
+        void SendTimers(GameSession s, PlayerState p)
+        {
+            TimeToEndInfo t = new TimeToEndInfo();
+            int left = RecoverSeconds - (int)(DateTime.UtcNow - p.RecoverSince).TotalSeconds;
+            t.AddOneTime(ETimeToEnd.ETE_AP, left);
+            t.AddOneTime(ETimeToEnd.ETE_HP, left);
+            t.AddOneTime(ETimeToEnd.ETE_WD, 0);
+            Dictionary<byte, object> r = new Dictionary<byte, object>();
+            t.ToDictionary(ref r);
+            s.SendEvent((byte)OperationCode.TimeToEnd, r);
+        }
+
+        /// <summary>Gives back the points of stamina and force due since the last recovery; true if any came back.</summary>
+        bool Recover(PlayerState p)
+        {
+            lock (p)
+            {
+                DateTime now = DateTime.UtcNow;
+                bool full = p.Ap >= p.MaxAp && p.Hp >= p.MaxHp;
+                int points = (int)((now - p.RecoverSince).TotalSeconds / RecoverSeconds);
+                if (full || points <= 0)
+                {
+                    if (full) p.RecoverSince = now;
+                    return false;
+                }
+                if (p.Ap < p.MaxAp) p.Ap = Math.Min(p.MaxAp, p.Ap + points);
+                if (p.Hp < p.MaxHp) p.Hp = Math.Min(p.MaxHp, p.Hp + points);
+                p.RecoverSince = p.RecoverSince.AddSeconds(points * RecoverSeconds);
+                return true;
+            }
+        }
+
+        /// <summary>Each second: the players in the game whose stamina or force came back get their profile and timers.</summary>
+        void RecoverOnline()
+        {
+            List<GameSession> sessions;
+            lock (m_Game.Sessions) sessions = new List<GameSession>(m_Game.Sessions);
+            foreach (GameSession s in sessions)
+            {
+                PlayerState p = s.Entered ? Player(s) : null;
+                if (p == null || !Recover(p)) continue;
+                try
+                {
+                    SendProfile(s, p);
+                    SendTimers(s, p);
+                }
+                catch (Exception) { }
+            }
         }
 
         void QueueInfo(GameSession s, Dictionary<byte, object> d)

@@ -1,5 +1,6 @@
 // Server stand-in: one player per account, made on the first login as a new user with a starting
 // set of cards, equipment, items, gold and stamina whose ids are in the data tables.
+using System;
 using System.Collections.Generic;
 
 namespace Server
@@ -23,6 +24,10 @@ namespace Server
         public long Silver = 10000;
         public int Ap = 60, MaxAp = 60, Hp = 20, MaxHp = 20;
         public int TaskProgress1, TaskProgress2;
+        /// <summary>When the last point of stamina and force came back (or they were last full).</summary>
+        public DateTime RecoverSince = DateTime.UtcNow;
+        /// <summary>The new-hand lead step the player is at (NEWBIE_STEP); 100000 (the lead's stop step): no lead to run.</summary>
+        public int LeadStep = 100000;
         public readonly List<OwnedCard> Cards = new List<OwnedCard>();
         public readonly Dictionary<int, int> Items = new Dictionary<int, int>();
         /// <summary>The lineup: card instance ids by slot, 0 for an empty slot.</summary>

@@ -47,15 +47,20 @@ static class Harness
         SanGuoLogin.UserID = -1;
         SanGuoLogin.UserName = SanGuoLogin.Key = SanGuoLogin.IPAddress = string.Empty;
         PlayerHost.Install();
+        // Each login scene, however it is loaded, points the login server at the stand-in.
+        EngineHost.LevelBuilder = name =>
+        {
+            PlayerHost.BuildLevel(name);
+            if (name == "Level_0") LoginServer.getInstance().Port = Server.Login.Port;
+        };
         return data;
     }
 
-    /// <summary>Loads a level as Application.LoadLevel does, pointing the login server at the stand-in.</summary>
+    /// <summary>Loads a level as Application.LoadLevel does.</summary>
     public static void Load(string level)
     {
         Application.LoadLevel(level);
         EngineHost.Step(0f);
-        LoginServer.getInstance().Port = Server.Login.Port;
     }
 
     /// <summary>A fresh engine with the login scene loaded and run a moment; returns the data folder.</summary>
@@ -65,6 +70,38 @@ static class Harness
         Load("Level_0");
         RunUntil(() => false, 0.1f);
         return data;
+    }
+
+    /// <summary>The login scene with the first listed server chosen and connected, as the player does it.</summary>
+    public static void LoginSceneWithServer()
+    {
+        LoginScene();
+        PlayerHost.Click("LoginUI/mLoginPart/mLoginPanel/Area/mInputCtrl_Area");
+        Xunit.Assert.True(RunUntil(() => GameObject.Find("UIGrid/Login_ServerInfo0") != null));
+        PlayerHost.Click("UIGrid/Login_ServerInfo0");
+        Xunit.Assert.True(RunUntil(() => UIPopupLogin.GetActiveInst().GetPeer().PeerState == ExitGames.Client.Photon.PeerStateValue.Connected));
+    }
+
+    /// <summary>A player who made his role before and whose new-hand lead is done, as the server stand-in holds him.</summary>
+    public static PlayerState Returning(string name, string nick)
+    {
+        Account a = Server.Accounts.Register(name, "secret1");
+        PlayerState p = Server.Rules.Players.Get(a);
+        p.Nick = nick;
+        p.Country = 3;
+        p.Icon = 2;
+        p.LeadStep = 100000;
+        a.IsNewUser = false;
+        return p;
+    }
+
+    /// <summary>The returning player logs in from the login scene and enters the game scene, onto the home page.</summary>
+    public static void EnterGame(string name)
+    {
+        LoginSceneWithServer();
+        LogIn(name, "secret1");
+        Xunit.Assert.True(RunUntil(() => Application.loadedLevelName == "Level_1", 20f));
+        Xunit.Assert.True(RunUntil(() => UIManager.GetIns() != null && UIManager.GetIns().CurShowUI == SanGuo.Common.GameUIType.HomePage));
     }
 
     /// <summary>Fills in the login scene's register form and sends it.</summary>

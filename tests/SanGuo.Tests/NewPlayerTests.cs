@@ -7,32 +7,11 @@ public class NewPlayerTests
 {
     const string Panel = "SelectCountryAndHero/";
 
-    /// <summary>The login scene with the first listed server chosen, as the player does it.</summary>
-    static void LoginSceneWithServer()
-    {
-        Harness.LoginScene();
-        PlayerHost.Click("LoginUI/mLoginPart/mLoginPanel/Area/mInputCtrl_Area");
-        Assert.True(Harness.RunUntil(() => GameObject.Find("UIGrid/Login_ServerInfo0") != null));
-        PlayerHost.Click("UIGrid/Login_ServerInfo0");
-        Assert.True(Harness.RunUntil(() => UIPopupLogin.GetActiveInst().GetPeer().PeerState == ExitGames.Client.Photon.PeerStateValue.Connected));
-    }
-
-    static PlayerState Returning(string name, string nick)
-    {
-        Account a = Harness.Server.Accounts.Register(name, "secret1");
-        PlayerState p = Harness.Server.Rules.Players.Get(a);
-        p.Nick = nick;
-        p.Country = 3;
-        p.Icon = 2;
-        a.IsNewUser = false;
-        return p;
-    }
-
     [Fact]
     public void NewPlayerChoosesCountryHeroAndNicknameThenEntersTheGame()
     {
-        Returning("sunquan001", "Guanyu");
-        LoginSceneWithServer();
+        Harness.Returning("sunquan001", "Guanyu");
+        Harness.LoginSceneWithServer();
         Harness.Register("liubei002", "secret1");
         Assert.True(Harness.RunUntil(() => GameObject.Find("SelectCountryAndHero") != null));
         Assert.NotNull(GameObject.Find("ShowStory"));
@@ -57,8 +36,8 @@ public class NewPlayerTests
     [Fact]
     public void ReturningPlayerGoesStraightIntoTheGameAsBefore()
     {
-        Returning("caocao002", "Mengde");
-        LoginSceneWithServer();
+        Harness.Returning("caocao002", "Mengde");
+        Harness.LoginSceneWithServer();
         Harness.LogIn("caocao002", "secret1");
         Assert.True(Harness.RunUntil(() => Application.loadedLevelName == "Level_1", 20f));
         Assert.Equal(new object[] { "Mengde", 3, 1000004 }, new object[] { SanGuoNick.Nickname, SanGuoNick.CountryID, SanGuoNick.PlayerIconID });
@@ -67,10 +46,10 @@ public class NewPlayerTests
     [Fact]
     public void GameSceneConnectsLoadsTablesAndShowsThePlayerInfo()
     {
-        PlayerState p = Returning("zhaoyun003", "Zilong");
+        PlayerState p = Harness.Returning("zhaoyun003", "Zilong");
         p.Gold = 321;
         p.Ap = 42;
-        LoginSceneWithServer();
+        Harness.LoginSceneWithServer();
         Harness.LogIn("zhaoyun003", "secret1");
         Assert.True(Harness.RunUntil(() => Application.loadedLevelName == "Level_1", 20f));
         Assert.True(Harness.RunUntil(() => Harness.Label("UIManager/m_gbMainInfoUI/Label_PlayerInfo_Name") == "Zilong"));
