@@ -1,15 +1,25 @@
 // Server stand-in, the game part's answers: each operation the client sends is answered, as an
 // event with the operation's code, with the fields the client's handler reads (UIPopupLogin.OnEvent
 // in the login scene, SanGuoClient's dispatch in the game scene), computed from the request and the
-// player.
+// player. The answers of each area of the game live in their own part of this class (GameRules.*.cs),
+// each method marked with the operation it answers ([Op]).
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Threading;
 using CardGame.Enums;
 
 namespace Server
 {
-    public class GameRules
+    /// <summary>Marks a GameRules method (GameSession, Dictionary&lt;byte, object&gt;) as the answer to an operation.</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public class OpAttribute : Attribute
+    {
+        public readonly OperationCode Code;
+        public OpAttribute(OperationCode code) { Code = code; }
+    }
+
+    public partial class GameRules
     {
         readonly GamePart m_Game;
         readonly Players m_Players = new Players();
@@ -25,24 +35,21 @@ namespace Server
         {
             m_Game = game;
             m_RecoverTimer = new Timer(_ => RecoverOnline(), null, 1000, 1000);
-            On(OperationCode.PlayerLogin, PlayerLogin);
-            On(OperationCode.SetNickInfo, SetNickInfo);
-            On(OperationCode.GetNickInfo, GetNickInfo);
-            On(OperationCode.VerifyNickName, VerifyNick);
-            On(OperationCode.PlayerInfo, PlayerInfo);
-            On(OperationCode.GetQueueInfo, QueueInfo);
+            foreach (MethodInfo m in typeof(GameRules).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                OpAttribute op = m.GetCustomAttribute<OpAttribute>();
+                if (op == null) continue;
+                Action<GameSession, Dictionary<byte, object>> handler = (Action<GameSession, Dictionary<byte, object>>)m.CreateDelegate(typeof(Action<GameSession, Dictionary<byte, object>>), this);
+                lock (m_Game.Handlers) m_Game.Handlers[(byte)op.Code] = handler;
+            }
         }
 
         public Players Players { get { return m_Players; } }
 
-        void On(OperationCode code, Action<GameSession, Dictionary<byte, object>> handler)
-        {
-            lock (m_Game.Handlers) m_Game.Handlers[(byte)code] = handler;
-        }
-
         PlayerState Player(GameSession s) { return s.Account == null ? null : m_Players.Get(s.Account); }
 
         /// <summary>Login check: the key from the login server must match. Keys as PlayerLoginP.</summary>
+        [Op(OperationCode.PlayerLogin)]
         void PlayerLogin(GameSession s, Dictionary<byte, object> d)
         {
             PlayerLoginRequestInfo req = new PlayerLoginRequestInfo(d);
@@ -82,6 +89,7 @@ namespace Server
         }
 
         /// <summary>Keys 0 user id, 1 user name, 2 nickname, 3 country, 4 hero, 5 name table.</summary>
+        [Op(OperationCode.SetNickInfo)]
         void SetNickInfo(GameSession s, Dictionary<byte, object> d)
         {
             PlayerState p = Player(s);
@@ -103,6 +111,7 @@ namespace Server
             s.SendEvent((byte)OperationCode.SetNickInfo, new Dictionary<byte, object> { { 0, result }, { 1, s.Account == null ? 0L : s.Account.UserId } });
         }
 
+        [Op(OperationCode.GetNickInfo)]
         void GetNickInfo(GameSession s, Dictionary<byte, object> d)
         {
             PlayerState p = Player(s);
@@ -110,6 +119,7 @@ namespace Server
             s.SendEvent((byte)OperationCode.GetNickInfo, new Dictionary<byte, object> { { 0, p.Account.UserId }, { 2, p.Nick }, { 3, p.Country }, { 4, p.Icon } });
         }
 
+        [Op(OperationCode.VerifyNickName)]
         void VerifyNick(GameSession s, Dictionary<byte, object> d)
         {
             string nick = d.ContainsKey(2) ? (string)d[2] : string.Empty;
@@ -121,6 +131,7 @@ namespace Server
         /// The profile; the first time a connection asks (the game scene entering), also the
         /// recovery timers, the server time, the day's role data and the new-hand lead step.
         /// </summary>
+        [Op(OperationCode.PlayerInfo)]
         void PlayerInfo(GameSession s, Dictionary<byte, object> d)
         {
             PlayerState p = Player(s);
@@ -212,6 +223,7 @@ namespace Server
             }
         }
 
+        [Op(OperationCode.GetQueueInfo)]
         void QueueInfo(GameSession s, Dictionary<byte, object> d)
         {
             PlayerState p = Player(s);

@@ -1,5 +1,6 @@
 // Server stand-in: one player per account, made on the first login as a new user with a starting
-// set of cards, equipment, items, gold and stamina whose ids are in the data tables.
+// set of cards, equipment, items, gold and stamina whose ids are in the data tables. What an area of
+// the game keeps for the player is added in that area's part of PlayerState (GameRules.*.cs).
 using System;
 using System.Collections.Generic;
 
@@ -11,7 +12,7 @@ namespace Server
         public int CardId;
     }
 
-    public class PlayerState
+    public partial class PlayerState
     {
         public Account Account;
         public string Nick = string.Empty;
