@@ -29,6 +29,29 @@ public class CUINewUserGuideManage : MonoBehaviour{
     private void Awake()
     {
         sInstance = this;
+        MsgEventCenter.GetIns().RegisterEvent(MsgEvent.UIMsg_BattleSettle, OnBattleSettle);
+    }
+
+    private void OnDestroy()
+    {
+        MsgEventCenter.GetIns().UnRegisterEvent(MsgEvent.UIMsg_BattleSettle, OnBattleSettle);
+    }
+
+    /// <summary>
+    /// 片头战斗结束: 显示最后一段对话, 引导从主界面继续
+    /// </summary>
+    private void OnBattleSettle(MsgEventParam param)
+    {
+        if (IsStoryFight())
+        {
+            FinishAttack();
+        }
+    }
+
+    private bool IsStoryFight()
+    {
+        return BattleManager.GetInst().GetBattleReason() == Assets.Script.Common.BattleReason.Battle_ForNewIntro1 ||
+            BattleManager.GetInst().GetBattleReason() == Assets.Script.Common.BattleReason.Battle_ForNewIntro2;
     }
 
     public static CUINewUserGuideManage GetInstance()
@@ -153,8 +176,7 @@ public class CUINewUserGuideManage : MonoBehaviour{
     {
         // A story is only routed to the panel during the two new-intro battle types and after
         // LoadNewUserUI has created the panel; otherwise the caller gets false.
-        if (BattleManager.GetInst().GetBattleReason() == Assets.Script.Common.BattleReason.Battle_ForNewIntro1 ||
-            BattleManager.GetInst().GetBattleReason() == Assets.Script.Common.BattleReason.Battle_ForNewIntro2)
+        if (IsStoryFight())
         {
             if (m_UIStory != null)
             {

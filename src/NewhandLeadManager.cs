@@ -1492,6 +1492,7 @@ public class NewhandLeadManager
     private void BtnSkip(GameObject obj)
     {
         SkipLeadToServer();
+        StopNewhandLead();
         UIManager.GetIns().ShowUI(GameUIType.HomePage, null);
     }
 

@@ -104,6 +104,7 @@ namespace Server
                 p.Country = Convert.ToInt32(d[3]);
                 p.Icon = Convert.ToInt32(d[4]);
                 p.Account.IsNewUser = false;
+                p.LeadStep = 0;
                 if (p.Country >= 1 && p.Country <= Players.ChiefCards.Length)
                     p.Lineup[2] = m_Players.AddCard(p, Players.ChiefCards[p.Country - 1]).Rid;
                 result = 1;

@@ -42,6 +42,15 @@ static class Harness
         // Event handlers of the previous test's destroyed objects go with the old event centre.
         typeof(MsgEventCenter).GetField("ins", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new MsgEventCenter());
         typeof(FightSimulator).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        // The fight's handlers sit in the fight steps' static events; the next battle (BattleManager) adds them again.
+        typeof(BattleManager).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        foreach (Type t in typeof(ComponentBase).Assembly.GetTypes())
+            if (typeof(ComponentBase).IsAssignableFrom(t))
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
+        // The new-hand lead and the notice that continues it keep their state for the game's process: a test starts afresh.
+        typeof(NewhandLeadManager).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        typeof(NoticeManager).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         typeof(LoginServer).GetField("sLoginServer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new LoginServer());
         SanGuoC_.loginConfig = new SanGuoLoginConfig();
         SanGuoLogin.UserID = -1;
