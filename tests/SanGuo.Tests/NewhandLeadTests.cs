@@ -43,7 +43,8 @@ public class NewhandLeadTests
         PlayerHost.Click(Story + "m_UILeadStory");
         Assert.Equal(BattleReason.Battle_ForNewIntro1, BattleManager.GetInst().GetBattleReason());
 
-        // The story fight plays on the fight screen, which broadcasts the settle when it ends.
+        // The story fight plays on the fight screen (not built yet), whose FightManager broadcasts the
+        // settle when the fight ends.
         MsgEventCenter.GetIns().BroadCastEvent(MsgEvent.UIMsg_BattleSettle, null);
         Assert.True(Shows(Story + "m_objectTextContent/m_LabelContent4", "The rebels are beaten. Your city waits for you."));
         // A click while the line still types finishes it; the next one closes the story.
