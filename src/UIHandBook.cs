@@ -8,7 +8,7 @@ using UnityEngine;
 /// of item slots for the current page.
 /// </summary>
 [AddComponentMenu("UI/UIHandBook")]
-public class UIHandBook : UIPopupBase
+public class UIHandBook : UIChildPopup
 {
     public UINumber labelPage;
     public UINumber labelItem;

@@ -30,6 +30,7 @@ public class UIHandBookInfo : UIPopupBase
         userCardsIdHaved = userCardsId;
         currentCardInfo = info;
         UIHelper.SetHeadIconSprite(spriteBase[0].gameObject, currentCardInfo.mHeadID);
+        this.SetHeadIcon();
         labelName.text = currentCardInfo.mCardName;
 
         int cardCounty = UIHelper.GetCardCounty(currentCardInfo);

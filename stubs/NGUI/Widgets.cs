@@ -250,6 +250,8 @@ public class UIAtlas : MonoBehaviour
     [SerializeField] Coordinates mCoordinates = Coordinates.Pixels;
     [SerializeField] float mPixelSize = 1f;
     [SerializeField] UIAtlas mReplacement;
+    /// <summary>Set once a blank atlas has made a sprite for a name: it goes on making one for every name.</summary>
+    bool mPlaceholder;
 
     public Material spriteMaterial { get { return mReplacement != null ? mReplacement.spriteMaterial : material; } set { material = value; } }
     public List<Sprite> spriteList { get { return mReplacement != null ? mReplacement.spriteList : sprites; } set { sprites = value; } }
@@ -263,8 +265,9 @@ public class UIAtlas : MonoBehaviour
     {
         if (string.IsNullOrEmpty(name)) return null;
         foreach (Sprite s in spriteList) if (s.name == name) return s;
-        if (spriteList.Count == 0 && mReplacement == null)
+        if ((spriteList.Count == 0 || mPlaceholder) && mReplacement == null)
         {
+            mPlaceholder = true;
             Sprite placeholder = new Sprite { name = name };
             sprites.Add(placeholder);
             return placeholder;
@@ -316,7 +319,9 @@ public class UIPanel : MonoBehaviour
     public UIDrawCall.Clipping clipping { get { return mClipping; } set { mClipping = value; } }
     public Vector4 clipRange { get { return mClipRange; } set { mClipRange = value; } }
     public Vector2 clipSoftness { get { return mClipSoftness; } set { mClipSoftness = value; } }
-    public float alpha { get; set; } = 1f;
+    float mAlpha = 1f;
+    /// <summary>Kept between 0 and 1, as NGUI does.</summary>
+    public float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
     public int depth { get; set; }
     public bool changedLastFrame { get { return false; } }
 
