@@ -547,6 +547,13 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
                 NoticeManager.GetInstance().receiveBagMsg(new BroadCastRequest(dict));
                 break;
 
+            case OperationCode.GMLogOpen:
+                {
+                    GMLogOpenRequest switches = new GMLogOpenRequest(dict);
+                    SuperGMManager.Instance.SetGMLog(switches.gmOpen, switches.logOpen);
+                }
+                break;
+
             case OperationCode.MailPage:
                 MailManager.GetInstance().RefSeachMailList(new MailSystemReply(dict));
                 break;

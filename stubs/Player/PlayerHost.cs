@@ -89,6 +89,24 @@ namespace Player
             return true;
         }
 
+        /// <summary>
+        /// A stroke of the pointer on the screen, touching nothing: a press at the first point, a
+        /// frame at each point after it and a release at the last, as a finger or the mouse draws it.
+        /// </summary>
+        public static void Swipe(params Vector2[] points)
+        {
+            Input.SimulateMouse(points[0]);
+            Input.SimulateKeyDown(KeyCode.Mouse0);
+            EngineHost.Step(FrameTime);
+            for (int i = 1; i < points.Length; i++)
+            {
+                Input.SimulateMouse(points[i]);
+                EngineHost.Step(FrameTime);
+            }
+            Input.SimulateKeyUp(KeyCode.Mouse0);
+            EngineHost.Step(FrameTime);
+        }
+
         /// <summary>Sets an input field's text (or a label's, where the field is a bare label).</summary>
         public static bool Type(string path, string text)
         {

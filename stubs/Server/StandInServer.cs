@@ -1,6 +1,6 @@
-// Server stand-in: starts the login part and the game part on loopback. The login port, the game
-// port and the list of game servers come from src/Resources/Data/LoginConfig.xml, the file the
-// client reads its login address from.
+// Server stand-in: starts the login part, the game part and the notice web server on loopback. The
+// login port, the game port, the list of game servers and the notice port come from
+// src/Resources/Data/LoginConfig.xml, the file the client reads its login and notice addresses from.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,9 +15,10 @@ namespace Server
         public LoginPart Login { get; private set; }
         public GamePart Game { get; private set; }
         public GameRules Rules { get; private set; }
+        public NoticePart Notice { get; private set; }
 
-        /// <summary>Starts both parts; a port of 0 takes a free one, null takes the settings'.</summary>
-        public static StandInServer Start(int? loginPort = null, int? gamePort = null)
+        /// <summary>Starts the parts; a port of 0 takes a free one, null takes the settings'.</summary>
+        public static StandInServer Start(int? loginPort = null, int? gamePort = null, int? noticePort = null)
         {
             XmlDocument doc = new XmlDocument();
             doc.Load(Path.Combine(EnginePaths.ResourcesPath, "Data", "LoginConfig.xml"));
@@ -29,6 +30,7 @@ namespace Server
             server.Game = new GamePart(gamePort ?? int.Parse(root["GamePort"].InnerText), server.Accounts);
             server.Rules = new GameRules(server.Game);
             server.Login = new LoginPart(loginPort ?? int.Parse(root["GameIP"]["Port"].InnerText), server.Accounts, servers, () => server.Game.Port);
+            server.Notice = new NoticePart(noticePort ?? int.Parse(root["NoticeIP"]["Port"].InnerText));
             return server;
         }
 
@@ -36,6 +38,7 @@ namespace Server
         {
             Login.Stop();
             Game.Stop();
+            Notice.Stop();
         }
     }
 }

@@ -13,7 +13,7 @@ static class Harness
 
     public static StandInServer Server
     {
-        get { return s_Server ?? (s_Server = StandInServer.Start(0, 0)); }
+        get { return s_Server ?? (s_Server = StandInServer.Start(0, 0, 0)); }
     }
 
     /// <summary>
@@ -43,6 +43,9 @@ static class Harness
         typeof(MsgEventCenter).GetField("ins", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new MsgEventCenter());
         typeof(FightSimulator).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         typeof(LoginServer).GetField("sLoginServer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new LoginServer());
+        // A new run's notices, already seen: the game scene opens on the home page (notice tests show them).
+        typeof(NoticeManager).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        NoticeManager.GetInstance().IsFirstShowNoticePanel = false;
         SanGuoC_.loginConfig = new SanGuoLoginConfig();
         SanGuoLogin.UserID = -1;
         SanGuoLogin.UserName = SanGuoLogin.Key = SanGuoLogin.IPAddress = string.Empty;

@@ -1,0 +1,75 @@
+// Server stand-in, the GM tools: on entering the game the player gets the GM and log switches
+// (GMLogOpen; the stand-in is a development server, so the GM tools are open to every player), and
+// each GM command (GMCommand, GmCommandInfo: int slot 0 the command in GMEnum's order, then its
+// arguments) is applied to the player, whose profile or notices show the change.
+using System.Collections.Generic;
+using Assets.Script.Item;
+using CardGame.Enums;
+
+namespace Server
+{
+    public partial class GameRules
+    {
+        void SendGmSwitches(GameSession s)
+        {
+            Dictionary<byte, object> d = new Dictionary<byte, object>();
+            new GMLogOpenRequest(1, 1).ToDictionary(ref d);
+            s.SendEvent((byte)OperationCode.GMLogOpen, d);
+        }
+
+        [Op(OperationCode.GMCommand)]
+        void GmCommand(GameSession s, Dictionary<byte, object> d)
+        {
+            PlayerState p = Player(s);
+            if (p == null) return;
+            GmCommandInfo cmd = new GmCommandInfo(d);
+            int a1 = cmd.intParams[1], a2 = cmd.intParams[2];
+            switch (cmd.intParams[0])
+            {
+                case 0: // Card: a card or a piece of equipment of the tables
+                    if (NewCardManager.GetInst().GetCard(a1) != null || EquipManager.GetInst().GetEquipTemplateInfo(a1) != null) m_Players.AddCard(p, a1);
+                    break;
+                case 12: // Role: that many hero cards
+                    if (NewCardManager.GetInst().GetCard(a1) != null)
+                        for (int i = 0; i < a2; i++) m_Players.AddCard(p, a1);
+                    break;
+                case 6: // LikeProp: that many of an item of the item table
+                    if (ItemManager.getInstance().getItemTemplate(a1) != null && a2 > 0)
+                    {
+                        int have;
+                        p.Items.TryGetValue(a1, out have);
+                        p.Items[a1] = have + a2;
+                    }
+                    break;
+                case 4: // Money: silver
+                    p.Silver = System.Math.Max(0, p.Silver + a1);
+                    break;
+                case 19: // Gold
+                    p.Gold = System.Math.Max(0, p.Gold + a1);
+                    break;
+                case 9: // Exp, levelling up by Data/PlayerInfo's experience per level
+                    AddExp(p, a1);
+                    break;
+                case 22: // BroadCast: a notice to every player
+                    BroadcastNotice(cmd.strParams[0]);
+                    return;
+                default:
+                    return;
+            }
+            SendProfile(s, p);
+        }
+
+        /// <summary>Adds experience; each time it reaches the level's need (MaxExp) the player goes up a level, while the table has a next level.</summary>
+        void AddExp(PlayerState p, long exp)
+        {
+            p.Exp = System.Math.Max(0, p.Exp + exp);
+            LevelConfigInfo next;
+            while (p.Exp >= p.MaxExp && (next = CharacterManager.GetInst().GetLevelConfigInfo(p.Level + 1)) != null)
+            {
+                p.Exp -= p.MaxExp;
+                p.Level++;
+                p.MaxExp = next.mNeedExp;
+            }
+        }
+    }
+}
