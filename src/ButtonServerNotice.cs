@@ -49,11 +49,10 @@ public class ButtonServerNotice : MonoBehaviour {
 			// Drops the first character, which the parser would reject; a file without such a
 			// leading character loses its first real character.
 			reader.Read();      //去掉txt文件最开始不能被正常解析的引导字符。
-			XmlReader xml = XmlReader.Create(reader);
 			XmlDocument doc = new XmlDocument();
 			// No resolver, so external DTDs or entities in the downloaded text are not fetched.
 			doc.XmlResolver = null;
-			// Parses only the remaining text; the XmlReader created above is not used for it.
+			// Parses the remaining text.
 			doc.LoadXml(reader.ReadToEnd());
 			ServerInfoManager.Instance.ParseXML(doc);
 			ServerInfoManager.Instance.ShowUI();

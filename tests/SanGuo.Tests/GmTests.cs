@@ -8,9 +8,10 @@ public class GmTests
     const string Panel = "SuperGMUI(Clone)/";
     const string Info = "UIManager/m_gbMainInfoUI/";
 
-    /// <summary>The GM gesture: a stroke right and down, then up and to the right of its start, within a second.</summary>
+    /// <summary>Once the server has opened the GM tools, the GM gesture: a stroke right and down, then up and to the right of its start, within a second.</summary>
     public static void OpenTheGmPanel()
     {
+        Assert.True(Harness.RunUntil(() => SuperGMManager.Instance.IsOpen(SuperGMManager.OpenType.TypeGM)));
         PlayerHost.Swipe(new Vector2(100, 300), new Vector2(200, 200), new Vector2(300, 400));
         Assert.True(Harness.RunUntil(() => GameObject.Find("SuperGMUI(Clone)") != null));
         // The panel clears its lines a moment after it opens.
@@ -28,7 +29,6 @@ public class GmTests
     {
         PlayerState p = Harness.Returning("dianwei241", "Ewen");
         Harness.EnterGame("dianwei241");
-        Assert.True(Harness.RunUntil(() => SuperGMManager.Instance.IsOpen(SuperGMManager.OpenType.TypeGM)));
         OpenTheGmPanel();
         Assert.True(GameObject.Find("UIManager").transform.localScale.x < 1f);
 
@@ -69,7 +69,6 @@ public class GmTests
     {
         PlayerState p = Harness.Returning("lidian241", "Mancheng");
         Harness.EnterGame("lidian241");
-        Assert.True(Harness.RunUntil(() => SuperGMManager.Instance.IsOpen(SuperGMManager.OpenType.TypeGM)));
         OpenTheGmPanel();
         Send("silver 500");
         Send(string.Empty);

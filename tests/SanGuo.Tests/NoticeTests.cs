@@ -45,7 +45,6 @@ public class NoticeTests
     {
         Harness.Returning("caozhi241", "Zijian");
         Harness.EnterGame("caozhi241");
-        Assert.True(Harness.RunUntil(() => SuperGMManager.Instance.IsOpen(SuperGMManager.OpenType.TypeGM)));
         GmTests.OpenTheGmPanel();
         PlayerHost.Type("SuperGMUI(Clone)/scrInputGM", "broadcast Luoyang_fair");
         PlayerHost.Click("SuperGMUI(Clone)/btnGMSubmit");
