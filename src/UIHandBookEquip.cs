@@ -11,10 +11,10 @@ public class UIHandBookEquip : UIChildPopup
     public GameObject gridObj;
 
     List<GameObject> items;
+    List<EquipTemplateInfo> infos = new List<EquipTemplateInfo>();
 
     public override void LoadResource()
     {
-        List<EquipTemplateInfo> infos = new List<EquipTemplateInfo>();
         foreach (EquipTemplateInfo info in EquipManager.GetInst().AllEquipTemplateInfo.Values)
         {
             bool treasure = info.pos == EquipPosition.Treasure || info.pos == EquipPosition.TreasureNo;
@@ -26,6 +26,11 @@ public class UIHandBookEquip : UIChildPopup
         infos.Sort(delegate(EquipTemplateInfo a, EquipTemplateInfo b) { return a.id.CompareTo(b.id); });
 
         InstantiateList(ref items, gridObj.transform, "NewUIPrefab/HandBookItemEquip", infos.Count);
+    }
+
+    /// <summary>The items are filled once the tab is first shown, so that their icon frames wake up before they are filled.</summary>
+    public override void DoInitUILogic()
+    {
         for (int i = 0; i < items.Count; i++)
         {
             items[i].GetComponent<UIHandBookItemEquip>().InitItem(infos[i]);

@@ -35,6 +35,7 @@ public class HandBookTests
         Transform equipment = GameObject.Find(Book + "objPanels1/gridObj").transform;
         Assert.Equal(9, equipment.childCount);
         Assert.Equal("Dragon Blade", equipment.GetChild(0).Find("labName").GetComponent<UILabel>().text);
+        Assert.Equal("item_01", equipment.GetChild(0).Find("traFather/EquipKuang(Clone)/sprIcon").GetComponent<UISprite>().spriteName);
 
         PlayerHost.Click(Book + "objBtns2");
         Assert.Equal(GameUIType.HandBookTreasure, UIManager.GetIns().CurShowUI);
