@@ -383,18 +383,8 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
                 break;
 
             case OperationCode.NEWBIE_STEP:
-                {
-                    // 服务器保存的新手引导步骤: 进入游戏后从这一步开始; 引导已结束的直接进主界面(七日签到、公告)
-                    int nStep = new NewIntroRequest(dict).nStep;
-                    if (NewhandLeadManager.GetInstance().IsStopLead(nStep))
-                    {
-                        CUINewUserGuideManage.GetInstance().LoadNewUserUI(nStep);
-                    }
-                    else
-                    {
-                        NewhandLeadManager.GetInstance().SetNextStep(nStep, true);
-                    }
-                }
+                // 服务器保存的新手引导步骤: 进入游戏后从这一步开始 (引导已结束的: 七日签到、公告)
+                NewhandLeadManager.GetInstance().SetNextStep(new NewIntroRequest(dict).nStep, true);
                 break;
 
             case OperationCode.GetEquipInfo:
@@ -545,6 +535,13 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
 
             case OperationCode.BroadCast:
                 NoticeManager.GetInstance().receiveBagMsg(new BroadCastRequest(dict));
+                break;
+
+            case OperationCode.GMLogOpen:
+                {
+                    GMLogOpenRequest switches = new GMLogOpenRequest(dict);
+                    SuperGMManager.Instance.SetGMLog(switches.gmOpen, switches.logOpen);
+                }
                 break;
 
             case OperationCode.MailPage:

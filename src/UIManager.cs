@@ -78,7 +78,15 @@ public class UIManager : MonoBehaviour
         {
             m_gbAllUIParent = gameObject;
         }
-        MsgEventCenter.GetIns().RegisterEvent(MsgEvent.UIMsg_NewHandOk, ShowFirstUI);
+    }
+
+    /// <summary>The game scene has loaded: the home page, unless a screen is already shown.</summary>
+    void Start()
+    {
+        if (m_CurShowUI == GameUIType.Unknow)
+        {
+            ShowUI(GameUIType.HomePage);
+        }
     }
 
     void OnDestroy()
@@ -86,16 +94,6 @@ public class UIManager : MonoBehaviour
         if (mIns == this)
         {
             mIns = null;
-        }
-        MsgEventCenter.GetIns().UnRegisterEvent(MsgEvent.UIMsg_NewHandOk, ShowFirstUI);
-    }
-
-    /// <summary>Loading has ended (the new-hand lead is ready): the home page, unless a screen is already shown.</summary>
-    void ShowFirstUI(MsgEventParam param)
-    {
-        if (m_CurShowUI == GameUIType.Unknow)
-        {
-            ShowUI(GameUIType.HomePage);
         }
     }
 

@@ -13,7 +13,7 @@ static class Harness
 
     public static StandInServer Server
     {
-        get { return s_Server ?? (s_Server = StandInServer.Start(0, 0)); }
+        get { return s_Server ?? (s_Server = StandInServer.Start(0, 0, 0)); }
     }
 
     /// <summary>
@@ -50,8 +50,10 @@ static class Harness
                     if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
         // The new-hand lead and the notice that continues it keep their state for the game's process: a test starts afresh.
         typeof(NewhandLeadManager).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        typeof(NoticeManager).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         typeof(LoginServer).GetField("sLoginServer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new LoginServer());
+        // A new run's notices, already seen: the game scene opens on the home page (notice tests show them).
+        typeof(NoticeManager).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        NoticeManager.GetInstance().IsFirstShowNoticePanel = false;
         SanGuoC_.loginConfig = new SanGuoLoginConfig();
         SanGuoLogin.UserID = -1;
         SanGuoLogin.UserName = SanGuoLogin.Key = SanGuoLogin.IPAddress = string.Empty;

@@ -64,9 +64,11 @@ public class NewhandLeadTests
         // A new start of the game: the home page and the notice, whose closing (NoticeUI's enter
         // button) continues the lead from the saved step.
         Harness.LoginSceneWithServer();
+        NoticeManager.GetInstance().IsFirstShowNoticePanel = true;
         Harness.LogIn("zhugeliang021", "secret1");
-        Assert.True(Harness.RunUntil(() => UIManager.GetIns() != null && UIManager.GetIns().CurShowUI == GameUIType.HomePage, 20f));
-        NoticeManager.GetInstance().ContinueLead();
+        Assert.True(Harness.RunUntil(() => UIManager.GetIns() != null && UIManager.GetIns().CurShowUI == GameUIType.Notice, 20f));
+        PlayerHost.Click("UIManager/m_gbAllUIParent/Notice(Clone)/m_BtnEnterGame");
+        Assert.Equal(GameUIType.HomePage, UIManager.GetIns().CurShowUI);
         Assert.Equal(103, NewhandLeadManager.GetInstance().GetCurrStep);
         PlayerHost.Click(Lead + "returnBtn");
         Assert.True(Harness.RunUntil(() => Harness.ErrorShown("This step goes back to the screen you are on")));
