@@ -418,6 +418,11 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
                 BroadCast(MsgEvent.UIMsg_RefUseItem, new UsePropRequestInfo(dict));
                 break;
 
+            case OperationCode.ErrorTishi:
+                // 服务器拒绝请求时的提示
+                UIPopupErrorManager.GetInst().ShowClientError(new ErrorTishiRequest(dict).errorCode);
+                break;
+
             case OperationCode.GetQueueInfo:
                 {
                     TroopInfoRequest info = new TroopInfoRequest(dict);

@@ -76,6 +76,13 @@ namespace Player
         {
             GameObject target = GameObject.Find(path);
             if (target == null) { Console.WriteLine("no active object " + path); return false; }
+            Click(target);
+            return true;
+        }
+
+        /// <summary>A press and release on the object, as Click(path) does.</summary>
+        public static void Click(GameObject target)
+        {
             // The views carry no authored colliders; a button in the real view has one.
             if (target.GetComponent<Collider>() == null) target.AddComponent<BoxCollider>();
             Camera cam = UICamera.mainCamera;
@@ -86,7 +93,6 @@ namespace Player
             Input.SimulateKeyUp(KeyCode.Mouse0);
             EngineHost.Step(FrameTime);
             EngineHost.PointerTarget = null;
-            return true;
         }
 
         /// <summary>Sets an input field's text (or a label's, where the field is a bare label).</summary>

@@ -145,6 +145,7 @@ namespace Server
             Dictionary<byte, object> day = new Dictionary<byte, object>();
             new RoleDataDay().ToDictionary(new List<byte> { (byte)ERoleDataDayType.EReplyType_PropShop, (byte)ERoleDataDayType.EReplyType_BuyAPNum, (byte)ERoleDataDayType.EReplyType_LadderShop }, ref day);
             s.SendEvent((byte)OperationCode.RoleDataDay, day);
+            SendBags(s, p);
             s.SendEvent((byte)OperationCode.NEWBIE_STEP, new Dictionary<byte, object> { { 0, p.LeadStep }, { 1, 0 } });
         }
 

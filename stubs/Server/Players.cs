@@ -10,6 +10,10 @@ namespace Server
     {
         public long Rid;
         public int CardId;
+        public int Level = 1;
+        public long Exp;
+        /// <summary>The card's three talents: TalentInfo ids, 0 for none.</summary>
+        public int[] Talents = new int[3];
     }
 
     public partial class PlayerState
@@ -40,7 +44,7 @@ namespace Server
         // Cards (Data/NewCardInfo), equipment (Data/EquipInfo) and items (Data/ItemTable) a new player owns.
         static readonly int[] StartCards = { 1410010, 1320010, 1210010, 1260010 };
         static readonly int[] StartEquipment = { 2010003, 2020003, 2030003 };
-        static readonly int[,] StartItems = { { 4200001, 5 }, { 4200004, 10 }, { 5400032, 2 } };
+        static readonly int[,] StartItems = { { 4200001, 5 }, { 4200004, 10 }, { 5400032, 2 }, { 5400005, 1 } };
         /// <summary>The chief card of each country (1 Wei, 2 Shu, 3 Wu), given when the country is chosen.</summary>
         public static readonly int[] ChiefCards = { 1510080, 1520080, 1530070 };
 
@@ -66,7 +70,7 @@ namespace Server
 
         public OwnedCard AddCard(PlayerState p, int cardId)
         {
-            OwnedCard c = new OwnedCard { Rid = m_NextRid++, CardId = cardId };
+            OwnedCard c = new OwnedCard { Rid = m_NextRid++, CardId = cardId, Talents = GameRules.NewTalents(cardId) };
             p.Cards.Add(c);
             return c;
         }

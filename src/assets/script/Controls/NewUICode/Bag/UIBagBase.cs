@@ -2,12 +2,13 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using SanGuo.Common;
+using Assets.Script.Bag;
 
 namespace Assets.Script.Controls.NewUICode.Bag
 {
     /// <summary>
     /// Base of the card bags: one page of UIItem cards in itemList, the cards now on the page, the
-    /// page-turn callback and the property/talent view switch.
+    /// page-turn callback, the sort buttons and the property/talent view switch.
     /// </summary>
     internal class UIBagBase : UIPopupBase
     {
@@ -42,6 +43,24 @@ namespace Assets.Script.Controls.NewUICode.Bag
             if (sortPanel != null)
             {
                 sortPanel.SetActive(false);
+            }
+            foreach (UIBagSort sort in GetComponentsInChildren<UIBagSort>(true))
+            {
+                UIEventListener.Get(sort.gameObject).onClick = OnClickSortType;
+            }
+        }
+
+        /// <summary>A sort button of the bag (UIBagSort): the cards in its order, from the first page.</summary>
+        void OnClickSortType(GameObject sender)
+        {
+            NewBagManager.getInstance().bagSort(sender.GetComponent<UIBagSort>().GetSortType, false);
+            if (sortPanel != null)
+            {
+                sortPanel.SetActive(false);
+            }
+            if (mShowPage != null)
+            {
+                mShowPage(1);
             }
         }
 
