@@ -317,9 +317,9 @@ namespace Server
         /// <summary>
         /// Uses one of the player's items: it must be a usable prop of ItemTable that he holds, with
         /// the items its cost names (costID, count and id); it gives its ItemOdds row (randomRange),
-        /// every award of an independent row, else one drawn. A card award with the hero bag full
-        /// refuses the use (BagMaxFull). The counts and gains go out before the reply, which lists
-        /// the awards for the client's award dialog.
+        /// every award of an independent row, else one drawn. An item without a row is refused
+        /// (HaveNoThisTYpeItem), as is a card award with the hero bag full (BagMaxFull). The counts
+        /// and gains go out before the reply, which lists the awards for the client's award dialog.
         /// </summary>
         [Op(OperationCode.UsePropInfo)]
         void UseProp(GameSession s, Dictionary<byte, object> d)
@@ -339,7 +339,7 @@ namespace Server
             lock (p)
             {
                 ErrCodeEnum refusal = ErrCodeEnum.NULL;
-                if (item == null || Tables.Num(item, "useType") != 1) refusal = ErrCodeEnum.HaveNoThisTYpeItem;
+                if (item == null || Tables.Num(item, "useType") != 1 || awards.Count == 0) refusal = ErrCodeEnum.HaveNoThisTYpeItem;
                 foreach (int[] cost in costs) if (ItemCount(p, cost[1]) < cost[0]) refusal = ErrCodeEnum.ItemNoFull;
                 if (awards.Exists(a => a[0] == (long)AwardType.Card) && HeroCount(p) >= HeroBagMax(p)) refusal = ErrCodeEnum.BagMaxFull;
                 if (refusal != ErrCodeEnum.NULL)

@@ -13,6 +13,25 @@ public class BagTests
     const string Bag = Views + "NormalBag(Clone)/";
     const string Detail = "DialogTopObject/武将详情界面(Clone)/";
     const string Dialogs = "UIPopupErrorManager/";
+    const string BagList = "NormalBag(Clone)/mBagObject/itemList";
+
+    /// <summary>The returning player enters the game and opens the card bag from the menu, which shows his four heroes.</summary>
+    static void EnterTheCardBag(string name)
+    {
+        Harness.EnterGame(name);
+        OpenFromMenu("Btn_NormalBag");
+        Assert.Equal(GameUIType.NormalBag, UIManager.GetIns().CurShowUI);
+        Assert.True(Harness.RunUntil(() => Names(BagList).Count == 4));
+    }
+
+    /// <summary>A returning player in the card bag's sell state.</summary>
+    static PlayerState EnterTheSellState(string name, string nick)
+    {
+        PlayerState p = Harness.Returning(name, nick);
+        EnterTheCardBag(name);
+        PlayerHost.Click(Bag + "mBottomObject/mBtnSell");
+        return p;
+    }
 
     static void OpenFromMenu(string button)
     {
@@ -65,24 +84,21 @@ public class BagTests
     {
         PlayerState p = Harness.Returning("bagshow131", "Zilong");
         Owned(p, 1320010).Level = 3;
-        Harness.EnterGame("bagshow131");
-        OpenFromMenu("Btn_NormalBag");
-        Assert.Equal(GameUIType.NormalBag, UIManager.GetIns().CurShowUI);
-        Assert.True(Harness.RunUntil(() => Names("NormalBag(Clone)/mBagObject/itemList").Count == 4));
+        EnterTheCardBag("bagshow131");
         foreach (OwnedCard c in p.Cards)
         {
             if (GameRules.IsEquipment(c.CardId)) continue;
             Dictionary<string, string> row = Tables.Row("NewCardInfo", "cardid", c.CardId);
-            UIItem item = Card("NormalBag(Clone)/mBagObject/itemList", row["cardname"]);
+            UIItem item = Card(BagList, row["cardname"]);
             Assert.Equal(c.Level.ToString(), item.mLblLevel.text);
             Assert.Equal((c.CardId % 10 + 1).ToString(), item.mObjectStar.GetComponentInChildren<UILabel>().text);
             Assert.Equal((int)Tables.Num(row, "headID"), item.mUIHead.mHeadInfo.IconId);
         }
 
         PlayerHost.Click(Bag + "mBottomObject/SortLevel");
-        Assert.True(Harness.RunUntil(() => Names("NormalBag(Clone)/mBagObject/itemList")[0] == "ZhaoYun"));
+        Assert.True(Harness.RunUntil(() => Names(BagList)[0] == "ZhaoYun"));
         PlayerHost.Click(Bag + "mBottomObject/SortHp");
-        Assert.True(Harness.RunUntil(() => Names("NormalBag(Clone)/mBagObject/itemList")[0] == "XuChu"));
+        Assert.True(Harness.RunUntil(() => Names(BagList)[0] == "XuChu"));
     }
 
     [Fact]
@@ -90,10 +106,8 @@ public class BagTests
     {
         PlayerState p = Harness.Returning("bagdetail132", "Zhongkang");
         OwnedCard xuchu = Owned(p, 1410010);
-        Harness.EnterGame("bagdetail132");
-        OpenFromMenu("Btn_NormalBag");
-        Assert.True(Harness.RunUntil(() => Card("NormalBag(Clone)/mBagObject/itemList", "XuChu") != null));
-        PlayerHost.Click(Card("NormalBag(Clone)/mBagObject/itemList", "XuChu").mUIHead.mHead);
+        EnterTheCardBag("bagdetail132");
+        PlayerHost.Click(Card(BagList, "XuChu").mUIHead.mHead);
         Assert.True(Harness.RunUntil(() => GameObject.Find(Detail + "m_LabelName") != null && Harness.Label(Detail + "m_LabelName") == "XuChu"));
         Assert.Equal("100", Harness.Label(Detail + "m_LabelAttack"));
         Assert.Equal("750", Harness.Label(Detail + "m_LabelHp"));
@@ -108,23 +122,19 @@ public class BagTests
     [Fact]
     public void SellingCardsRemovesThemAndCreditsTheSilverOfTheSaleTable()
     {
-        PlayerState p = Harness.Returning("bagsell133", "Mengde");
+        PlayerState p = EnterTheSellState("bagsell133", "Mengde");
         long silver = p.Silver;
-        Harness.EnterGame("bagsell133");
-        OpenFromMenu("Btn_NormalBag");
-        Assert.True(Harness.RunUntil(() => Names("NormalBag(Clone)/mBagObject/itemList").Count == 4));
-        PlayerHost.Click(Bag + "mBottomObject/mBtnSell");
         Assert.NotNull(GameObject.Find(Bag + "mSellInfoObject"));
         Assert.False(UIManager.GetIns().m_gbMainBtnBar.activeSelf);
-        PlayerHost.Click(Card("NormalBag(Clone)/mBagObject/itemList", "WeiArcher").gameObject);
-        PlayerHost.Click(Card("NormalBag(Clone)/mBagObject/itemList", "QunRider").gameObject);
+        PlayerHost.Click(Card(BagList, "WeiArcher").gameObject);
+        PlayerHost.Click(Card(BagList, "QunRider").gameObject);
         // Level 1, first star: OneStarSell of CardSellInfo's first row, 100 each.
         Assert.True(Harness.RunUntil(() => Harness.Label(Bag + "mSellInfoObject/mLblSellSliver") == "200"));
         Assert.Equal("2", Harness.Label(Bag + "mSellInfoObject/mLblSellNum"));
         PlayerHost.Click(Bag + "mSellInfoObject/mBtnSellList");
         PlayerHost.Click(Bag + "mSellListObject/mBtnEnter");
 
-        Assert.True(Harness.RunUntil(() => Names("NormalBag(Clone)/mBagObject/itemList").Count == 2));
+        Assert.True(Harness.RunUntil(() => Names(BagList).Count == 2));
         Assert.Equal(silver + 200, p.Silver);
         Assert.Null(Owned(p, 1210010));
         Assert.True(Harness.RunUntil(() => Harness.Label("UIManager/m_gbMainInfoUI/Label_PlayerInfo_Money") == (silver + 200).ToString()));
@@ -133,19 +143,15 @@ public class BagTests
     [Fact]
     public void SellingACardOfTheLineupIsRefused()
     {
-        PlayerState p = Harness.Returning("bagsellno134", "Wenyuan");
+        PlayerState p = EnterTheSellState("bagsellno134", "Wenyuan");
         long silver = p.Silver;
-        Harness.EnterGame("bagsellno134");
-        OpenFromMenu("Btn_NormalBag");
-        Assert.True(Harness.RunUntil(() => Names("NormalBag(Clone)/mBagObject/itemList").Count == 4));
-        PlayerHost.Click(Bag + "mBottomObject/mBtnSell");
         // The bag does not let a card of the lineup be chosen.
-        PlayerHost.Click(Card("NormalBag(Clone)/mBagObject/itemList", "XuChu").gameObject);
+        PlayerHost.Click(Card(BagList, "XuChu").gameObject);
         Harness.RunUntil(() => false, 0.3f);
         Assert.Equal("0", Harness.Label(Bag + "mSellInfoObject/mLblSellNum"));
 
         // The server refuses a card that went into the lineup after it was chosen.
-        PlayerHost.Click(Card("NormalBag(Clone)/mBagObject/itemList", "WeiArcher").gameObject);
+        PlayerHost.Click(Card(BagList, "WeiArcher").gameObject);
         Assert.True(Harness.RunUntil(() => Harness.Label(Bag + "mSellInfoObject/mLblSellNum") == "1"));
         lock (p) p.Lineup[3] = Owned(p, 1210010).Rid;
         PlayerHost.Click(Bag + "mSellInfoObject/mBtnSellList");
