@@ -1,7 +1,7 @@
 // Server stand-in, the GM tools: on entering the game the player gets the GM and log switches
 // (GMLogOpen; the stand-in is a development server, so the GM tools are open to every player), and
 // each GM command (GMCommand, GmCommandInfo: int slot 0 the command in GMEnum's order, then its
-// arguments) is applied to the player, whose profile or notices show the change.
+// arguments) is applied to the player, whose profile, bag or notices show the change.
 using System.Collections.Generic;
 using Assets.Script.Item;
 using CardGame.Enums;
@@ -24,22 +24,17 @@ namespace Server
             if (p == null) return;
             GmCommandInfo cmd = new GmCommandInfo(d);
             int a1 = cmd.intParams[1], a2 = cmd.intParams[2];
+            Gains gains = new Gains();
             switch (cmd.intParams[0])
             {
                 case 0: // Card: a card or a piece of equipment of the tables
-                    if (NewCardManager.GetInst().GetCard(a1) != null || EquipManager.GetInst().GetEquipTemplateInfo(a1) != null) m_Players.AddCard(p, a1);
+                    if (NewCardManager.GetInst().GetCard(a1) != null || EquipManager.GetInst().GetEquipTemplateInfo(a1) != null) Give(p, IsEquipment(a1) ? AwardType.Equip : AwardType.Card, a1, 1, gains);
                     break;
                 case 12: // Role: that many hero cards
-                    if (NewCardManager.GetInst().GetCard(a1) != null)
-                        for (int i = 0; i < a2; i++) m_Players.AddCard(p, a1);
+                    if (NewCardManager.GetInst().GetCard(a1) != null) Give(p, AwardType.Card, a1, a2, gains);
                     break;
                 case 6: // LikeProp: that many of an item of the item table
-                    if (ItemManager.getInstance().getItemTemplate(a1) != null && a2 > 0)
-                    {
-                        int have;
-                        p.Items.TryGetValue(a1, out have);
-                        p.Items[a1] = have + a2;
-                    }
+                    if (ItemManager.getInstance().getItemTemplate(a1) != null && a2 > 0) Give(p, AwardType.Item, a1, a2, gains);
                     break;
                 case 4: // Money: silver
                     p.Silver = System.Math.Max(0, p.Silver + a1);
@@ -56,6 +51,7 @@ namespace Server
                 default:
                     return;
             }
+            SendGains(s, p, gains);
             SendProfile(s, p);
         }
 

@@ -148,6 +148,7 @@ namespace Server
             s.SendEvent((byte)OperationCode.RoleDataDay, day);
             SendGmSwitches(s);
             SendNotices(s);
+            SendBags(s, p);
             s.SendEvent((byte)OperationCode.NEWBIE_STEP, new Dictionary<byte, object> { { 0, p.LeadStep }, { 1, 0 } });
         }
 

@@ -110,9 +110,12 @@ static class Harness
     public static void EnterGame(string name)
     {
         LoginSceneWithServer();
+        // Entering ends with the new-hand lead's answer (UIMsg_NewHandOk), after the pushes of entering.
+        bool entered = false;
+        MsgEventCenter.GetIns().RegisterEvent(MsgEvent.UIMsg_NewHandOk, param => entered = true);
         LogIn(name, "secret1");
-        Xunit.Assert.True(RunUntil(() => Application.loadedLevelName == "Level_1", 20f));
-        Xunit.Assert.True(RunUntil(() => UIManager.GetIns() != null && UIManager.GetIns().CurShowUI == SanGuo.Common.GameUIType.HomePage));
+        Xunit.Assert.True(RunUntil(() => entered, 20f));
+        Xunit.Assert.Equal(SanGuo.Common.GameUIType.HomePage, UIManager.GetIns().CurShowUI);
     }
 
     /// <summary>Fills in the login scene's register form and sends it.</summary>
