@@ -550,10 +550,11 @@ public class CharacterManager
     }
 
     /// <summary>
-    /// Replaces both shop purchase records with the day's data from the server.
+    /// Replaces both shop purchase records and the stamina bought with the day's data from the server.
     /// </summary>
     public void InitRoleDataDay(RoleDataDay info)
     {
+        mCharacterInfo.mBuyAPCount = info.buyAPNum;
         mCharacterInfo.SetPropShopRecord(ParseShopProp(info.propShopRecord));
         mCharacterInfo.SetRankShopRecord(ParseShopProp(info.ladderShopRecord));
     }

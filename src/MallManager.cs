@@ -251,10 +251,19 @@ public class MallManager
         gambleRequestInfo.ToDictionary(ref dict);
         SanGuoClient.GetActiveInst().Request(165, dict, true, 0, false, true);
     }
-    // 玩家打金卡应答
-    public void ReplyGoldAsk()
+    // 玩家打金卡应答: the drawn cards, already in the bag, shown one by one
+    public void ReplyGoldAsk(GamblingRoleRequest info)
     {
-
+        mAskCardList.Clear();
+        foreach (long rid in info.vCardRid)
+        {
+            NewCardInstanceInfo card = NewBagManager.getInstance().getCard(rid);
+            if (card != null)
+            {
+                mAskCardList.Add(card);
+            }
+        }
+        UIManager.GetIns().ShowUI(GameUIType.AskCardResult);
     }
 
 

@@ -518,8 +518,35 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
                 ItemManager.getInstance().ShowAward(new RewardAgreeRequest(dict));
                 break;
 
+            case OperationCode.GamblingRole:
+                MallManager.GetInst().ReplyGoldAsk(new GamblingRoleRequest(dict));
+                break;
+
+            case OperationCode.GoldShop:
+                {
+                    // 金币购买成功: 记下购买次数 (体力的次数随每日数据而来), 随后的玩家信息刷新商店
+                    CharacterManager.CharacterInfo info = CharacterManager.GetInst().GetCharacterInfo();
+                    switch (new GoldShopRequestInfo(dict).nBuyType)
+                    {
+                        case 2: info.mBuyHPCount++; break;
+                        case 3: info.mBuyBagCount++; break;
+                        case 4: info.mBuyFriendCount++; break;
+                        case 5: info.MMonthCard = 1; break;
+                    }
+                }
+                break;
+
             case OperationCode.RMBtoGold:
                 BroadCast(MsgEvent.UIMsg_Recharge, new RMBRequestInfo(dict));
+                break;
+
+            case OperationCode.VIPGetInfo:
+                {
+                    // 0: 充值累计的现金币 (VIP等级由此而来), 1: VIP礼包的购买记录 (按位)
+                    CharacterManager.CharacterInfo info = CharacterManager.GetInst().GetCharacterInfo();
+                    info.mGoldAll = (long)dict[(byte)0];
+                    UIHelper.ParseVipRecord(ref info.mVIPRecord, (long)dict[(byte)1]);
+                }
                 break;
 
             case OperationCode.VIPGiftBuy:

@@ -45,6 +45,15 @@ public class UIAskCardResult : MonoBehaviour
         UIEventListener.Get(gameObject).onClick = OnClickPanel;
     }
 
+    /// <summary>
+    /// Each showing plays the movie, then reveals the first drawn card.
+    /// </summary>
+    void OnEnable()
+    {
+        PlayMovie();
+        PlayMovieEnd();
+    }
+
     // Update is called once per frame
     void Update()
     {

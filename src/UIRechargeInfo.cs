@@ -51,7 +51,13 @@ public class UIRechargeInfo : MonoBehaviour
         // No payment starts before InitContent has set an offer and a handler is registered.
         if (this.Evn_Recharge != null && mRechargeInfo != null)
         {
-            CSDKManager.GetSDKInstance().GetSDKContent(new CSDKManager.CSDKBaseInfo(CSDKManager.EContentType.TypePay, mRechargeInfo.nPrice.ToString()));
+            // Where no SDK takes the payment, the player confirms it here and the server's
+            // billing answers the recharge request.
+            if (!CSDKManager.GetSDKInstance().GetSDKContent(new CSDKManager.CSDKBaseInfo(CSDKManager.EContentType.TypePay, mRechargeInfo.nPrice.ToString())))
+            {
+                result = UIPopupErrorManager.GetInst().ShowClientError(UIHelper.GetString(ErrCodeEnum.Recharge, mRechargeInfo.sPriceText), DialogType.AskAbout);
+                UIPopupErrorManager.GetInst().RegisterOnDialogSelect(OnDialogSelect);
+            }
         }
     }
 

@@ -83,10 +83,10 @@ public class UIShop : UIChildPopup
         switch (mPrompt)
         {
             case Prompt.Prompt_Power:
-                num = characterEntity.mHp;
+                num = characterEntity.mAp;
                 break;
             case Prompt.Prompt_Energy:
-                num = characterEntity.mAp;
+                num = characterEntity.mHp;
                 break;
             case Prompt.Prompt_BagLimit:
                 num = characterEntity.mBuyBagCount;
@@ -136,8 +136,7 @@ public class UIShop : UIChildPopup
         }
         mPrompt = (Prompt)index;
         CharacterManager.CharacterInfo info = CharacterManager.GetInst().GetCharacterInfo();
-        // The Power check compares mAp, while the Power purchase records and checks mHp; Energy is
-        // the other way round.
+        // Power is the stamina (mAp), Energy the force (mHp).
         if (mPrompt == Prompt.Prompt_Power && info.mAp >= info.mMaxAp)
         {
             UIPopupErrorManager.GetInst().ShowClientError(ErrCodeEnum.PowerEnoughDontBuy);
@@ -187,11 +186,11 @@ public class UIShop : UIChildPopup
                     case Prompt.Prompt_Power:
                         // The value is recorded before the request so the refresh that follows can
                         // compare against it.
-                        mBuyFrontInt = info.mHp;
+                        mBuyFrontInt = info.mAp;
                         MallManager.GetInst().RequestBuyPower();
                         break;
                     case Prompt.Prompt_Energy:
-                        mBuyFrontInt = info.mAp;
+                        mBuyFrontInt = info.mHp;
                         MallManager.GetInst().RequestBuyEnergy();
                         break;
                     case Prompt.Prompt_BagLimit:

@@ -7,6 +7,7 @@
 using System;
 using System.Collections.Generic;
 using Assets.Script.Item;
+using SanGuo.Common;
 using CardGame.Enums;
 
 namespace Server
@@ -52,10 +53,10 @@ namespace Server
             return talents;
         }
 
-        /// <summary>How many hero cards the player may hold: HeroBagMax of his level in PlayerInfo, as CharacterInfo.HeroBagCount counts it.</summary>
+        /// <summary>How many hero cards the player may hold: HeroBagMax of his level in PlayerInfo and the space he bought, as CharacterInfo.HeroBagCount counts it.</summary>
         public static int HeroBagMax(PlayerState p)
         {
-            return (int)Tables.Num(Tables.Row("PlayerInfo", "level", p.Level), "HeroBagMax");
+            return (int)Tables.Num(Tables.Row("PlayerInfo", "level", p.Level), "HeroBagMax") + p.BagBought * GameCommonData.BUYBAGCOUNT;
         }
 
         public static int HeroCount(PlayerState p)
@@ -364,12 +365,18 @@ namespace Server
             s.SendEvent((byte)OperationCode.UsePropInfo, r);
         }
 
-        /// <summary>The awards (type, id, count) of an item's ItemOdds row: all of an independent row, else one drawn; none without a row.</summary>
+        /// <summary>The awards of an item's ItemOdds row (randomRange); none without an item.</summary>
         List<long[]> ItemAwards(Dictionary<string, string> item)
         {
+            return item == null ? new List<long[]>() : OddsAwards((long)Tables.Num(item, "randomRange"));
+        }
+
+        /// <summary>The awards (type, id, count) of an ItemOdds row: all of an independent row, else one drawn; none without a row.</summary>
+        public List<long[]> OddsAwards(long oddsId)
+        {
             List<long[]> awards = new List<long[]>();
-            Dictionary<string, string> row = Tables.Row("ItemOdds", "ID", (long)Tables.Num(item, "randomRange"));
-            if (item == null || row == null) return awards;
+            Dictionary<string, string> row = Tables.Row("ItemOdds", "ID", oddsId);
+            if (row == null) return awards;
             for (int k = 1; k <= 8; k++)
             {
                 // "kind,id,count", as ItemManager.LoadItemRandomTable reads it, with Typek the award type.

@@ -130,7 +130,7 @@ namespace Server
 
         /// <summary>
         /// The profile; the first time a connection asks (the game scene entering), also the
-        /// recovery timers, the server time, the day's role data and the new-hand lead step.
+        /// recovery timers, the server time, the day's role data, the VIP and the new-hand lead step.
         /// </summary>
         [Op(OperationCode.PlayerInfo)]
         void PlayerInfo(GameSession s, Dictionary<byte, object> d)
@@ -143,9 +143,8 @@ namespace Server
             s.Entered = true;
             SendTimers(s, p);
             s.SendEvent((byte)OperationCode.TimeCheck, new Dictionary<byte, object> { { (byte)PARMS.ATTRIBUTE_TYPE, DateTime.Now.Ticks } });
-            Dictionary<byte, object> day = new Dictionary<byte, object>();
-            new RoleDataDay().ToDictionary(new List<byte> { (byte)ERoleDataDayType.EReplyType_PropShop, (byte)ERoleDataDayType.EReplyType_BuyAPNum, (byte)ERoleDataDayType.EReplyType_LadderShop }, ref day);
-            s.SendEvent((byte)OperationCode.RoleDataDay, day);
+            SendDay(s, p);
+            SendVip(s, p);
             SendGmSwitches(s);
             SendNotices(s);
             SendBags(s, p);
