@@ -12,11 +12,12 @@ public class ShopTests
     const string Ask = "UIPopupErrorManager/mDialogList1/";
     const string Gold = "UIManager/m_gbMainInfoUI/Label_PlayerInfo_Gold";
 
-    /// <summary>The returning player enters the game and opens the shop from the main bar.</summary>
-    static PlayerState EnterTheShop(string name, string nick, long gold)
+    /// <summary>The returning player, with that gold and gold recharged before, enters the game and opens the shop from the main bar.</summary>
+    static PlayerState EnterTheShop(string name, string nick, long gold, long goldAll = 0)
     {
         PlayerState p = Harness.Returning(name, nick);
         p.Gold = gold;
+        p.GoldAll = goldAll;
         Harness.EnterGame(name);
         PlayerHost.Click("UIManager/m_gbMainBtnBar/Btn_Shop");
         return p;
@@ -131,5 +132,109 @@ public class ShopTests
         Assert.True(Harness.RunUntil(() => Harness.ErrorShown("No buys left today")));
         Assert.Equal(10, p.Ap);
         Assert.Equal(190, p.Gold);
+    }
+
+    [Fact]
+    public void PropShopSellsTheCountChosenAtTheRoundPayPricesAndCountsTheDay()
+    {
+        PlayerState p = EnterTheShop("shopprop185", "Yuanlong", 200);
+        PlayerHost.Click(Shop + "BtnShopProp");
+        UIItemShopProp potion = null;
+        Assert.True(Harness.RunUntil(() => (potion = Shown<UIItemShopProp>(Shop + "ShopProp/scrDrag/scrGrid").Find(r => r.labName.text == "Stamina Potion")) != null));
+        Assert.Equal("20", potion.labPrice.text);
+        PlayerHost.Click(potion.objBtnBuy);
+        const string Buy = "DialogTopObject/BuyPanel(Clone)/";
+        Assert.True(Harness.RunUntil(() => GameObject.Find(Buy + "btnBuy") != null));
+        PlayerHost.Click(Buy + "btnChangeCount2");
+        Assert.Equal("2", Harness.Label(Buy + "labCount"));
+        Assert.Equal("50", Harness.Label(Buy + "labGoldCost"));
+        PlayerHost.Click(Buy + "btnBuy");
+
+        // RoundPay row 11: the first two buys of the day cost 20 and 30.
+        Assert.True(Harness.RunUntil(() => GameObject.Find("UIPopupErrorManager/mDialogList3/mBtnEnter") != null));
+        Assert.Equal(150, p.Gold);
+        Assert.Equal(4, p.Items[5400032]);
+        Assert.True(Harness.RunUntil(() => potion.labCount.text == "Left today: 3"));
+        Assert.Equal("40", potion.labPrice.text);
+        Assert.Equal("150", Harness.Label(Gold));
+        PlayerHost.Click("UIPopupErrorManager/mDialogList3/mBtnEnter");
+
+        // A count past the day's limit (five at VIP 0) is refused.
+        ShopPropManager.GetInst().RequestBuy(11, 4);
+        Assert.True(Harness.RunUntil(() => Harness.ErrorShown("None left to buy today")));
+        Assert.Equal(150, p.Gold);
+        Assert.Equal(4, p.Items[5400032]);
+    }
+
+    [Fact]
+    public void VipGiftNeedsItsLevelAndIsBoughtOnce()
+    {
+        PlayerState p = EnterTheShop("shopvip186", "Gongren", 300, 100);
+        PlayerHost.Click(Shop + "BtnShopVip");
+        UIItemShopVip gift = null;
+        Assert.True(Harness.RunUntil(() => (gift = Shown<UIItemShopVip>(Shop + "ShopVip/scrDrag/scrGrid").Find(r => r.vipId == 1)) != null));
+        Assert.Equal("100", gift.labPriceNew.text);
+        PlayerHost.Click(gift.objBtnBuy);
+
+        // VIP 1's box (VIP) for its price now.
+        Assert.True(Harness.RunUntil(() => Harness.ErrorShown("Bought")));
+        Assert.Equal(200, p.Gold);
+        Assert.Equal(1, p.Items[5400011]);
+        Assert.True(CharacterManager.GetInst().GetCharacterInfo().mVIPRecord[1]);
+        Assert.True(Harness.RunUntil(() => gift.scrSpriteBtn.spriteName == "已购买"));
+
+        // VIP 2's gift needs VIP 2; a second VIP 1 gift is refused.
+        ShopVipManager.GetInst().RequestBuy(2);
+        Assert.True(Harness.RunUntil(() => Harness.ErrorShown("Your VIP level is too low")));
+        ShopVipManager.GetInst().RequestBuy(1);
+        Assert.True(Harness.RunUntil(() => Harness.ErrorShown("Already bought")));
+        Assert.Equal(200, p.Gold);
+        Assert.Equal(1, p.Items[5400011]);
+    }
+
+    [Fact]
+    public void RechargeIsRefusedUnpaidAndCreditsGoldAndVipOnceThePaymentIsMade()
+    {
+        PlayerState p = EnterTheShop("shoppay187", "Zijing", 200);
+        PlayerHost.Click(Shop + "BtnRecharge");
+        const string Offers = Shop + "Recharge/m_DraggablePanel/mUpUIGrid/";
+        Assert.True(Harness.RunUntil(() => GameObject.Find(Offers + "Recharge2") != null));
+        PlayerHost.Click(Offers + "Recharge2/mRechargeBtn");
+        Assert.True(Harness.RunUntil(() => GameObject.Find(Ask + "mBtnEnter") != null));
+        Assert.Equal("Pay 30 yuan?", Harness.Label(Ask + "mLblContent"));
+        PlayerHost.Click(Ask + "mBtnEnter");
+        Assert.True(Harness.RunUntil(() => Harness.ErrorShown("The payment was not made")));
+        Assert.Equal(200, p.Gold);
+        Assert.Equal(0, p.GoldAll);
+
+        // The test's own mark: one payment of offer 2 made (RechargeInfo: 300 gold and 30 more).
+        Harness.Server.Rules.Billing.MarkPaid(p.Account, 2);
+        PlayerHost.Click(Offers + "Recharge2/mRechargeBtn");
+        Assert.True(Harness.RunUntil(() => GameObject.Find(Ask + "mBtnEnter") != null));
+        PlayerHost.Click(Ask + "mBtnEnter");
+        Assert.True(Harness.RunUntil(() => Harness.ErrorShown("Recharged")));
+        Assert.Equal(530, p.Gold);
+        Assert.Equal(300, p.GoldAll);
+        Assert.Equal("530", Harness.Label(Gold));
+        Assert.Equal("VIP 1", Harness.Label(Shop + "Recharge/m_LabelCurVipLv"));
+        Assert.Equal("200/400", Harness.Label(Shop + "Recharge/m_LabelCurVipTopUpInfo"));
+    }
+
+    [Fact]
+    public void VipPrivilegesShowThePlayersLevelAndWhatEachLevelGives()
+    {
+        EnterTheShop("shopvipinfo188", "Shiyuan", 200, 150);
+        PlayerHost.Click(Shop + "BtnRecharge");
+        PlayerHost.Click(Shop + "Recharge/mBtnVip");
+        const string Panel = "DialogTopObject/VipPrivilege(Clone)/";
+        Assert.True(Harness.RunUntil(() => GameObject.Find(Panel + "m_LabelCurVipLv") != null));
+        Assert.Equal("VIP 1", Harness.Label(Panel + "m_LabelCurVipLv"));
+        Assert.Equal("50/400", Harness.Label(Panel + "m_LabelCurVipTopUpInfo"));
+        Assert.Equal(Tables.Row("VIP", "VIPLV", 1)["PSword"], Harness.Label(Panel + "m_DraggablePanelPrivilegeDes/m_LabelVipPrivilegeDes"));
+
+        PlayerHost.Click(Panel + "m_VipLvButtonInfoList2");
+        Assert.Equal(Tables.Row("VIP", "VIPLV", 2)["PSword"], Harness.Label(Panel + "m_DraggablePanelPrivilegeDes/m_LabelVipPrivilegeDes"));
+        Assert.Equal("Recharge 500 gold in all for VIP 2", Harness.Label(Panel + "m_LabelVipDescription"));
+        Assert.Equal("150", Harness.Label(Panel + "m_LabelPreferentialPrice"));
     }
 }
