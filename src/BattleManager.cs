@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using Assets.Script.Bag;
 using Assets.Script.Common;
 using CardGame.Enums;
 using SanGuo.Common;
+using UnityEngine;
 
 /// <summary>
 /// Holds the battle being played: the server's battle reply, the line-up built from it and the
@@ -47,23 +49,82 @@ public class BattleManager
         m_CurrentBattle = (msg == null) ? null : new BattleQueueInfo(msg);
     }
 
-    private bool m_bFightDelegatesSet = false;
+    /// <summary>The game scene's FightManager whose handlers are added; a new scene brings a new one.</summary>
+    private FightManager m_FightDelegatesOwner = null;
 
     /// <summary>
-    /// Opens the fight screen and plays the reply's fight log.
+    /// Opens the fight screen and plays the reply's fight log; its end (UIMsg_BattleSettle) shows
+    /// the settle panel on the fight screen.
     /// </summary>
     public void PlayBattle(TaskBattleRequest msg)
     {
         SetBattleMsg(msg);
         UIManager.GetIns().ShowUI(GameUIType.FightScene);
-        // FightManager adds its handlers on every call, so they are added once.
-        if (!m_bFightDelegatesSet)
+        // FightManager adds its handlers on every call, so they are added once for each FightManager.
+        if (m_FightDelegatesOwner != FightManager.GetInst())
         {
             FightManager.GetInst().InitDelegates();
-            m_bFightDelegatesSet = true;
+            m_FightDelegatesOwner = FightManager.GetInst();
         }
+        MsgEventCenter.GetIns().UnRegisterEvent(MsgEvent.UIMsg_BattleSettle, OnBattleSettle);
+        MsgEventCenter.GetIns().RegisterEvent(MsgEvent.UIMsg_BattleSettle, OnBattleSettle);
         FightManager.GetInst().ResetFight();
         FightManager.GetInst().Initialize(msg.result == null ? null : msg.result.data);
+    }
+
+    /// <summary>
+    /// The server's answer to a task fight (DoTask, BattleOp): a refusal shows its error; else the
+    /// progress and the level's times move on, and the fight plays on the fight screen or, for a
+    /// sweep (m_bIsSkipBattle), its result shows at once on the level screen.
+    /// </summary>
+    public void ReceiveBattle(Dictionary<byte, object> dict)
+    {
+        TaskBattleRequest msg = new TaskBattleRequest();
+        int nError = TaskBattleRequest.ToFightResult(dict, ref msg);
+        m_bIsSkipBattle = FightManager.GetInst().BIsSaoDang;
+        FightManager.GetInst().BIsSaoDang = false;
+        if (nError != 0)
+        {
+            UIPopupErrorManager.GetInst().ShowClientError(nError);
+            return;
+        }
+        CharacterManager.GetInst().RefreshTaskProgress(msg.fightProgress);
+        TaskLevelMonsterInfo level = TaskManager.GetInst().GetMonsterInfo(TaskManager.GetInst().m_iCurrentTaskID);
+        if (level != null && msg.result.result == FightResult.eRedWin)
+        {
+            level.nCurClearCount += System.Math.Max(1, msg.nQuickCount);
+        }
+        if (m_bIsSkipBattle)
+        {
+            SetBattleMsg(msg);
+            ShowSettle(FightManager.GetInst().GetUITaskLev().GetSettleParent());
+        }
+        else
+        {
+            PlayBattle(msg);
+        }
+    }
+
+    private void OnBattleSettle(MsgEventParam param)
+    {
+        ShowSettle(FightManager.GetInst().GetFightForm().GetSettleParent());
+    }
+
+    /// <summary>
+    /// Shows the settle panel of the battle's kind, found under parent (the fight screen's, or the
+    /// level screen's for a sweep), with the battle's result and rewards.
+    /// </summary>
+    private void ShowSettle(GameObject parent)
+    {
+        switch (GetBattleReason())
+        {
+            case BattleReason.Battle_ForTask:
+            case BattleReason.Battle_ForMasTask:
+                UITaskSettle settle = parent.GetComponentsInChildren<UITaskSettle>(true)[0];
+                settle.gameObject.SetActive(true);
+                settle.UpdateUI(m_BattleMsg);
+                break;
+        }
     }
 
     public TaskBattleRequest GetBattleMsg()

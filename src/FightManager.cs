@@ -135,6 +135,19 @@ public class FightManager : MonoBehaviour
     {
         instance = this;
     }
+
+    /// <summary>
+    /// The handlers InitDelegates added go with the manager, so a destroyed one (the game scene
+    /// left) leaves none on the fight steps' static events.
+    /// </summary>
+    void OnDestroy()
+    {
+        ComponentBase.EvnComponentStart -= new ComponentBase.Delegate_Component_Start(OnComponentStart);
+        ComponentBase.EvnComponentDone -= new ComponentBase.Delegate_Component_Done(OnComponentDone);
+        NormalAttackNew.EvnAttChanged -= new NormalAttackNew.Delegate_AttChanged(OnEffectChanged);
+        SkillAttackEffect.EvnAttChanged -= new SkillAttackEffect.Delegate_AttChanged(OnEffectChanged);
+        AngerSkill.EvnAttChanged -= new AngerSkill.Delegate_AttChanged(OnEffectChanged);
+    }
     
     /// <summary>
     /// Awake stores the scene instance. The fallback constructs the object directly rather than
@@ -283,8 +296,8 @@ public class FightManager : MonoBehaviour
 
     public void InitDelegates()
     {
-        // Handlers are added with += and are never removed in this class, so calling this more
-        // than once makes each event run its handler more than once.
+        // Handlers are added with += and removed only when the manager is destroyed, so calling
+        // this more than once makes each event run its handler more than once.
         ComponentBase.EvnComponentStart += new ComponentBase.Delegate_Component_Start(OnComponentStart);
         ComponentBase.EvnComponentDone += new ComponentBase.Delegate_Component_Done(OnComponentDone);
         NormalAttackNew.EvnAttChanged += new NormalAttackNew.Delegate_AttChanged(OnEffectChanged);

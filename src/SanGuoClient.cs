@@ -490,6 +490,11 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
                 CharacterManager.GetInst().InitRoleDataDay(new RoleDataDay(dict));
                 break;
 
+            case OperationCode.DoTask:
+            case OperationCode.BattleOp:
+                BattleManager.GetInst().ReceiveBattle(dict);
+                break;
+
             case OperationCode.TaskStar:
                 {
                     TaskStarInfo info = new TaskStarInfo(dict);

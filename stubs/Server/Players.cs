@@ -24,7 +24,8 @@ namespace Server
         public long Gold = 200;
         public long Silver = 10000;
         public int Ap = 60, MaxAp = 60, Hp = 20, MaxHp = 20;
-        public int TaskProgress1, TaskProgress2;
+        /// <summary>The story and the elite level to fight next (Data/TaskInfo): a new player starts at the first of each.</summary>
+        public int TaskProgress1 = 1010101, TaskProgress2 = 2010101;
         /// <summary>When the last point of stamina and force came back (or they were last full).</summary>
         public DateTime RecoverSince = DateTime.UtcNow;
         /// <summary>The new-hand lead step the player is at (NEWBIE_STEP); 100000 (the lead's stop step): no lead to run.</summary>

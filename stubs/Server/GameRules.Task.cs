@@ -1,0 +1,257 @@
+// Server stand-in, the tasks: story levels (difficulty 1), elite levels (2) and side stories (3) of
+// Data/TaskInfo, fought with the player's lineup against the level's monsters (GameRules.Fight) or
+// swept, with the stamina, times a day, stars, progress and rewards the tables give.
+using System;
+using System.Collections.Generic;
+using Assets.Script.Common;
+using CardGame.Enums;
+using LitJson;
+
+namespace Server
+{
+    public partial class PlayerState
+    {
+        /// <summary>The best stars won on each task level.</summary>
+        public readonly Dictionary<int, int> TaskStars = new Dictionary<int, int>();
+        /// <summary>The times each task level was won today.</summary>
+        public readonly Dictionary<int, int> TaskClears = new Dictionary<int, int>();
+    }
+
+    public partial class GameRules
+    {
+        /// <summary>The sweep token (Data/ItemTable) a sweep uses up, one a time.</summary>
+        const int SweepItem = 4200004;
+
+        /// <summary>A played fight of a task: key 21 the task, key 16 the player.</summary>
+        [Op(OperationCode.DoTask)]
+        void DoTask(GameSession s, Dictionary<byte, object> d)
+        {
+            PlayerState p = Player(s);
+            if (p == null || !d.ContainsKey(21)) return;
+            AnswerTask(s, p, OperationCode.DoTask, Convert.ToInt32(d[21]), 0);
+        }
+
+        /// <summary>A task fight with a chosen lineup and friend (BattlePVERequest); on a level won with three stars it is a sweep, nQuickCount times (at least once).</summary>
+        [Op(OperationCode.BattleOp)]
+        void BattleOp(GameSession s, Dictionary<byte, object> d)
+        {
+            PlayerState p = Player(s);
+            if (p == null) return;
+            BattlePVERequest req = new BattlePVERequest(d);
+            AnswerTask(s, p, OperationCode.BattleOp, req.nTaskId, req.nQuickCount);
+        }
+
+        void AnswerTask(GameSession s, PlayerState p, OperationCode code, int taskId, int quickCount)
+        {
+            Recover(p);
+            TaskBattleRequest reply;
+            lock (p) reply = ResolveTask(p, taskId, code == OperationCode.BattleOp, quickCount);
+            Dictionary<byte, object> r = new Dictionary<byte, object>();
+            if (reply.errorCode != 0) r[0] = reply.errorCode;
+            else reply.ToDictionary(ref r);
+            s.SendEvent((byte)code, r);
+            if (reply.errorCode != 0) return;
+            SendProfile(s, p);
+            SendTaskStars(s, p);
+        }
+
+        /// <summary>
+        /// Checks the level (known, unlocked: story and elite levels up to the player's progress,
+        /// side stories from their TaskEnterLv level), the times left today (clearNum, 0 for no
+        /// limit), the stamina (power a time) and, for a sweep, the three stars and the sweep
+        /// tokens; then fights once, or each time of a sweep, and pays what was won.
+        /// </summary>
+        TaskBattleRequest ResolveTask(PlayerState p, int taskId, bool mayBeSweep, int quickCount)
+        {
+            TaskBattleRequest reply = new TaskBattleRequest();
+            Dictionary<string, string> level = DataRow("TaskInfo", "ID", taskId);
+            int difficulty = taskId / 1000000;
+            if (level == null) { reply.errorCode = (int)ErrCodeEnum.TaskTypeError; return reply; }
+            Dictionary<string, string> enter = DataRow("TaskEnterLv", "TaskID", taskId);
+            if ((difficulty == 1 && taskId > p.TaskProgress1) || (difficulty == 2 && taskId > p.TaskProgress2)
+                || (enter != null && p.Level < Int(enter, "EnterLV")))
+            {
+                reply.errorCode = (int)ErrCodeEnum.TaskNoOpen;
+                return reply;
+            }
+            int stars;
+            p.TaskStars.TryGetValue(taskId, out stars);
+            bool sweep = mayBeSweep && stars >= TaskManager.Task_Star_Max;
+            int times = sweep ? Math.Max(1, quickCount) : 1;
+            int clears, limit = Int(level, "clearNum"), power = Int(level, "power");
+            p.TaskClears.TryGetValue(taskId, out clears);
+            int tokens;
+            p.Items.TryGetValue(SweepItem, out tokens);
+            if (limit > 0 && clears + times > limit) reply.errorCode = (int)ErrCodeEnum.TaskDayTimesFull;
+            else if (p.Ap < power * times) reply.errorCode = (int)ErrCodeEnum.PowerLessForDo;
+            else if (sweep && tokens < times) reply.errorCode = (int)ErrCodeEnum.SaoDangLing;
+            if (reply.errorCode != 0) return reply;
+
+            Fighter[] red = new Fighter[6];
+            for (int i = 0; i < 6 && i < p.Lineup.Length; i++)
+            {
+                OwnedCard card = p.Cards.Find(c => c.Rid == p.Lineup[i]);
+                if (card != null) red[i] = Fighter.Of(card.CardId, 1);
+            }
+            FightRewardResult reward = new FightRewardResult { rwRole = new int[0], rwEquip = new int[0], strReward = string.Empty, strTreasureBefall = string.Empty, strFirstKillWithThreeStar = string.Empty };
+            List<int> roles = new List<int>(), equips = new List<int>();
+            Dictionary<int, int> props = new Dictionary<int, int>();
+            int expBefore = (int)p.Exp, levelBefore = p.Level, apBefore = p.Ap, maxApBefore = p.MaxAp;
+            for (int t = 0; t < times; t++)
+            {
+                Fighter[] blue = new Fighter[6];
+                int[] drops = new int[6];
+                for (int i = 0; i < 6; i++)
+                {
+                    blue[i] = Fighter.Of(Int(level, "place" + (i + 1)), Int(level, "level" + (i + 1)));
+                    drops[i] = Int(level, "drop" + (i + 1));
+                }
+                int monsters = Array.FindAll(blue, f => f != null).Length;
+                int silver = Int(level, "dropGold");
+                // Each monster drops its share of the level's silver and its own drop when it falls.
+                reply.result = Fight(red, blue, slot =>
+                {
+                    List<int[]> dropped = new List<int[]> { new[] { sCDropItemType.DROP_CASH, 0, silver / Math.Max(1, monsters) } };
+                    reward.rwSilver += silver / Math.Max(1, monsters);
+                    if (drops[slot] > 0)
+                    {
+                        AwardType type = UIHelper.GetAwardTypeByID(drops[slot]);
+                        dropped.Add(new[] { type == AwardType.Card || type == AwardType.Equip ? sCDropItemType.DROP_CARD : sCDropItemType.DROP_SPIRIT, drops[slot], 1 });
+                        if (type == AwardType.Card) roles.Add(drops[slot]);
+                        else if (type == AwardType.Equip) equips.Add(drops[slot]);
+                        else props[drops[slot]] = (props.ContainsKey(drops[slot]) ? props[drops[slot]] : 0) + 1;
+                    }
+                    return dropped;
+                });
+                p.Ap -= power;
+                if (sweep) p.Items[SweepItem] = --tokens;
+                if (reply.result.result != FightResult.eRedWin) continue;
+
+                p.TaskClears[taskId] = ++clears;
+                reward.rwExp += Int(level, "dropExp");
+                int won = reply.result.fightSource;
+                bool firstThreeStars = won >= TaskManager.Task_Star_Max && stars < TaskManager.Task_Star_Max;
+                if (won > stars) p.TaskStars[taskId] = stars = won;
+                if (difficulty == 1 && taskId == p.TaskProgress1)
+                {
+                    reward.rwSilver += Int(level, "firstmoney");
+                    p.TaskProgress1 = NextTask(taskId, 1);
+                }
+                if (difficulty == 2)
+                {
+                    List<Dictionary<string, string>> boxes = DataRows("EliteTaskBox").FindAll(b => Int(b, "TaskID") == taskId);
+                    boxes.Sort((a, b) => Int(a, "BoxID").CompareTo(Int(b, "BoxID")));
+                    // Every win gives the level's boxes but the last; the first three-star win gives the last too.
+                    for (int i = 0; i < boxes.Count - 1; i++) GiveBox(p, boxes[i], reward, roles, equips, props, false);
+                    if (firstThreeStars && boxes.Count > 0) GiveBox(p, boxes[boxes.Count - 1], reward, roles, equips, props, true);
+                    if (taskId == p.TaskProgress2 && DataRow("TaskInfo", "ID", taskId + TaskManager.TASKCHAPT_DIGIT) != null) p.TaskProgress2 = taskId + TaskManager.TASKCHAPT_DIGIT;
+                }
+            }
+
+            p.Silver += reward.rwSilver;
+            foreach (int id in roles) m_Players.AddCard(p, id);
+            foreach (int id in equips) m_Players.AddCard(p, id);
+            foreach (KeyValuePair<int, int> kv in props) p.Items[kv.Key] = (p.Items.ContainsKey(kv.Key) ? p.Items[kv.Key] : 0) + kv.Value;
+            reward.rwRole = roles.ToArray();
+            reward.rwEquip = equips.ToArray();
+            List<IDNum> likeProps = new List<IDNum>();
+            foreach (KeyValuePair<int, int> kv in props) likeProps.Add(new IDNum(kv.Key, kv.Value));
+            reward.rwLikeProp = likeProps.ToArray();
+            GainExp(p, reward.rwExp);
+
+            reply.rewardResult = reward;
+            reply.nQuickCount = sweep ? times : 0;
+            reply.fightType = (byte)(difficulty == 1 ? BattleReason.Battle_ForTask : BattleReason.Battle_ForMasTask);
+            reply.fightProgress = difficulty == 1 ? p.TaskProgress1 : difficulty == 2 ? p.TaskProgress2 : 0;
+            reply.bossID = taskId.ToString();
+            reply.redID = p.Account.UserId;
+            reply.redPlayerName = p.Nick;
+            reply.redPlayerLevel = (short)p.Level;
+            reply.redTotalFightingAbility = Sum(reply.result.redAttacks);
+            reply.bluePlayerName = level.ContainsKey("name") ? level["name"] : string.Empty;
+            reply.bluePlayerLevel = (short)Int(level, "level1");
+            reply.blueTotalFightingAbility = Sum(reply.result.blueAttacks);
+            if (p.Level == levelBefore) reply.levelupResult = null;
+            else reply.levelupResult = new LevelupResult
+            {
+                oldLevel = (short)levelBefore, newLevel = (short)p.Level, oldExp = expBefore, newExp = p.Exp, maxExp = (int)p.MaxExp,
+                oldAP = apBefore, oldMaxAP = maxApBefore, newMaxAP = p.MaxAp, curAP = p.Ap, oldMaxHP = p.MaxHp, newMaxHP = p.MaxHp, curHP = p.Hp,
+            };
+            return reply;
+        }
+
+        /// <summary>One elite box (EliteTaskBox): its award type, id and the count before the '|' of RandNum.</summary>
+        static void GiveBox(PlayerState p, Dictionary<string, string> box, FightRewardResult reward, List<int> roles, List<int> equips, Dictionary<int, int> props, bool firstThreeStars)
+        {
+            AwardType type = (AwardType)Int(box, "TypeID");
+            int id = Int(box, "ItemID");
+            int count = int.Parse(box["RandNum"].Split('|')[0]);
+            if (type == AwardType.Money) reward.rwSilver += count;
+            else if (type == AwardType.Card) for (int i = 0; i < count; i++) roles.Add(id);
+            else if (type == AwardType.Equip) for (int i = 0; i < count; i++) equips.Add(id);
+            else props[id] = (props.ContainsKey(id) ? props[id] : 0) + count;
+            if (!firstThreeStars) return;
+            JsonData list = new JsonData();
+            list.SetJsonType(JsonType.Array);
+            JsonData item = new JsonData();
+            item["Id"] = id; item["LevelPer"] = 0; item["Type"] = (int)type; item["Value"] = count;
+            list.Add(item);
+            reward.strFirstKillWithThreeStar = list.ToJson();
+        }
+
+        /// <summary>The task after one of a difficulty: the next of its chapter, else the first of the next chapter; the same when there is none.</summary>
+        static int NextTask(int taskId, int difficulty)
+        {
+            int chapterFirst = taskId / TaskManager.TASKCHAPT_DIGIT * TaskManager.TASKCHAPT_DIGIT + TaskManager.TASKLEVEL_DIGIT + 1;
+            foreach (int next in new[] { taskId + 1, chapterFirst + TaskManager.TASKCHAPT_DIGIT })
+                if (next / TaskManager.TASK_DIGIT == difficulty && DataRow("TaskInfo", "ID", next) != null) return next;
+            return taskId;
+        }
+
+        /// <summary>Adds exp; each level's NeedEXP (Data/PlayerInfo) of exp passed raises the level, the rest carrying over.</summary>
+        static void GainExp(PlayerState p, int exp)
+        {
+            p.Exp += exp;
+            while (true)
+            {
+                Dictionary<string, string> row = DataRow("PlayerInfo", "level", p.Level);
+                Dictionary<string, string> next = DataRow("PlayerInfo", "level", p.Level + 1);
+                if (row == null || next == null || p.Exp < Int(row, "NeedEXP")) break;
+                p.Exp -= Int(row, "NeedEXP");
+                p.Level++;
+                p.MaxExp = Int(next, "NeedEXP");
+            }
+        }
+
+        static int Sum(int[] values)
+        {
+            int sum = 0;
+            if (values != null) foreach (int v in values) sum += v;
+            return sum;
+        }
+
+        /// <summary>The star masks of each chapter (TaskStarInfo): type 1 story levels, 2 elite; bit n-1 of value[i] set when level n has more than i stars.</summary>
+        void SendTaskStars(GameSession s, PlayerState p)
+        {
+            Dictionary<long, int[]> masks = new Dictionary<long, int[]>();
+            lock (p)
+            {
+                foreach (KeyValuePair<int, int> kv in p.TaskStars)
+                {
+                    int type = kv.Key / TaskManager.TASK_DIGIT;
+                    if (type != 1 && type != 2) continue;
+                    long key = type * 1000L + kv.Key / TaskManager.TASKCHAPT_DIGIT % 100;
+                    int[] value;
+                    if (!masks.TryGetValue(key, out value)) masks[key] = value = new int[TaskManager.Task_Star_Max];
+                    for (int i = 0; i < kv.Value && i < value.Length; i++) value[i] |= 1 << (kv.Key % TaskManager.TASKLEVEL_DIGIT - 1);
+                }
+            }
+            List<TempTaskStar> list = new List<TempTaskStar>();
+            foreach (KeyValuePair<long, int[]> kv in masks)
+                list.Add(new TempTaskStar { nTaskType = (int)(kv.Key / 1000), nChapter = (int)(kv.Key % 1000), nValue = kv.Value });
+            Dictionary<byte, object> r = new Dictionary<byte, object>();
+            new TaskStarInfo(list, s.Account.Key).ToDictionary(ref r);
+            s.SendEvent((byte)OperationCode.TaskStar, r);
+        }
+    }
+}

@@ -1,0 +1,206 @@
+using System.Collections.Generic;
+using Assets.Script.Item;
+using CardGame.Enums;
+using Player;
+using SanGuo.Common;
+using Server;
+using UnityEngine;
+using Xunit;
+
+public class TaskFightTests
+{
+    const string Views = "UIManager/m_gbAllUIParent/";
+    const string Task = Views + "TaskMain(Clone)/";
+    const string Lev = Views + "Task_ChooseLev(Clone)/";
+    const string Frame = Lev + "m_GObjPopupFrame/";
+    const string Fight = Views + "FightScene(Clone)/";
+
+    /// <summary>A returning player whose lineup's front formation is two strong cards of the table.</summary>
+    static PlayerState Player(string name)
+    {
+        PlayerState p = Harness.Returning(name, name);
+        p.Lineup[0] = Harness.Server.Rules.Players.AddCard(p, 1510089).Rid;
+        p.Lineup[1] = Harness.Server.Rules.Players.AddCard(p, 1520089).Rid;
+        return p;
+    }
+
+    /// <summary>The campaign from the main bar, the first chapter's map and its first level's panel.</summary>
+    static void OpenFirstLevel()
+    {
+        PlayerHost.Click("UIManager/m_gbMainBtnBar/Btn_Task");
+        Assert.True(Harness.RunUntil(() => GameObject.Find(Task + "objPanels0/Panel/m_itemParent/Charpter_001(Clone)") != null));
+        PlayerHost.Click(Task + "objPanels0/Panel/m_itemParent/Charpter_001(Clone)");
+        Assert.Equal(GameUIType.Task_ChooseLev, UIManager.GetIns().CurShowUI);
+        string marker = Lev + "mMapLayerParent/Task_1010101(Clone)/m_monsterItemLayer/Task_CheckPoint(Clone)";
+        Assert.True(Harness.RunUntil(() => GameObject.Find(marker) != null));
+        PlayerHost.Click(marker);
+        Assert.True(Harness.RunUntil(() => GameObject.Find(Frame + "m_LabelTitle") != null));
+    }
+
+    static void ClickObject(GameObject target)
+    {
+        if (target.GetComponent<Collider>() == null) target.AddComponent<BoxCollider>();
+        EngineHost.PointerTarget = target;
+        Input.SimulateKeyDown(KeyCode.Mouse0);
+        EngineHost.Step(PlayerHost.FrameTime);
+        Input.SimulateKeyUp(KeyCode.Mouse0);
+        EngineHost.Step(PlayerHost.FrameTime);
+        EngineHost.PointerTarget = null;
+    }
+
+    static bool Active(string path) { return GameObject.Find(path) != null; }
+
+    [Fact]
+    public void ALevelIsFoughtFromTheTaskScreenToTheResultAndTheServerKeepsWhatWasWon()
+    {
+        PlayerState p = Player("taskfight01");
+        long silver = p.Silver;
+        Harness.EnterGame("taskfight01");
+        OpenFirstLevel();
+        Assert.Equal("Village Gate", Harness.Label(Frame + "m_LabelTitle"));
+        Assert.Equal("5", Harness.Label(Frame + "m_LabelUsePower"));
+
+        PlayerHost.Click(Frame + "m_btnStartFight");
+        Assert.True(Harness.RunUntil(() => UIManager.GetIns().CurShowUI == GameUIType.FightScene, 15f));
+        // The fight plays back the server's log, blow by blow, to the settle panel.
+        Assert.True(Harness.RunUntil(() => Active(Fight + "mSettleParent/TaskSettle"), 90f));
+        Assert.True(Active(Fight + "mSettleParent/TaskSettle/mWin"));
+        Assert.True(Active(Fight + "mSettleParent/TaskSettle/mStarList2"));
+        Assert.Equal("300", Harness.Label(Fight + "mSettleParent/TaskSettle/mLblSilver"));
+        Assert.Equal("50", Harness.Label(Fight + "mSettleParent/TaskSettle/mLblExp"));
+        Assert.Equal("100", Harness.Label(Fight + "mFightTop/mLabelDropMoney"));
+
+        Assert.Equal(55, p.Ap);
+        Assert.Equal(silver + 300, p.Silver);
+        Assert.Equal(50, p.Exp);
+        Assert.Equal(1010102, p.TaskProgress1);
+        Assert.Equal(3, p.TaskStars[1010101]);
+        Assert.Equal(3, TaskManager.GetInst().GetTaskStarState(1010101));
+        Assert.Equal(1010102, CharacterManager.GetInst().GetCharacterInfo().TaskProgressInfo[0]);
+
+        PlayerHost.Click(Fight + "mSettleParent/TaskSettle/mBtnClose");
+        Assert.Equal(GameUIType.Task_ChooseLev, UIManager.GetIns().CurShowUI);
+        Assert.True(Harness.RunUntil(() => Harness.Label("UIManager/m_gbMainInfoUI/Label_PlayerInfo_Ap") == "55/60", 15f));
+        Assert.True(Harness.RunUntil(() => Harness.Label(Lev + "m_curStarNum") == "3"));
+        Assert.True(Harness.RunUntil(() => Active(Lev + "mMapLayerParent/Task_1010101(Clone)/m_monsterItemLayer/Task_CheckPoint(Clone)/Star Panel/stars2")));
+    }
+
+    [Fact]
+    public void TooLittleStaminaIsRefusedByTheLevelScreenAndByTheServer()
+    {
+        PlayerState p = Player("taskfight02");
+        p.Ap = 3;
+        Harness.EnterGame("taskfight02");
+        OpenFirstLevel();
+        PlayerHost.Click(Frame + "m_btnStartFight");
+        Assert.Equal(UIHelper.GetString(ErrCodeEnum.ItemNoPowerTi), Harness.Label("UIPopupErrorManager/mDialogList7/mLblTitle"));
+        Assert.NotEqual(GameUIType.FightScene, UIManager.GetIns().CurShowUI);
+        GameObject itemUse = GameObject.Find("UIPopupErrorManager/mDialogList7");
+        PlayerHost.Click("UIPopupErrorManager/mDialogList7/mBtnCancel");
+        Assert.True(Harness.RunUntil(() => !itemUse.activeSelf));
+
+        // A client that counts more stamina than the server holds is refused by the server.
+        CharacterManager.GetInst().GetCharacterInfo().mAp = 60;
+        Harness.RunUntil(() => false, 1.2f);
+        PlayerHost.Click(Frame + "m_btnStartFight");
+        Assert.True(Harness.RunUntil(() => Harness.ErrorShown(UIHelper.GetString(ErrCodeEnum.PowerLessForDo)), 15f));
+        Assert.Equal(3, p.Ap);
+        Assert.Equal(1010101, p.TaskProgress1);
+        Assert.NotEqual(GameUIType.FightScene, UIManager.GetIns().CurShowUI);
+    }
+
+    [Fact]
+    public void AThreeStarLevelIsSweptWithoutPlaybackAndTheRewardsShow()
+    {
+        PlayerState p = Player("taskfight03");
+        p.TaskStars[1010101] = 3;
+        p.TaskProgress1 = 1010102;
+        long silver = p.Silver;
+        Harness.EnterGame("taskfight03");
+        // The bag's items as the server holds them (the item list's push is the bags' job).
+        ItemManager.getInstance().receiveMsg(new LikePropListResponseInfo { doType = 2, idlist = new[] { 4200004 }, numlist = new[] { p.Items[4200004] } });
+        OpenFirstLevel();
+        Assert.Equal("10", Harness.Label(Frame + "m_GObjsSaoDang/m_LabelSaoDangLinNum"));
+
+        PlayerHost.Click(Frame + "m_GObjsSaoDang/mGObjSaoDangBtn");
+        Assert.True(Harness.RunUntil(() => Active(Lev + "m_SettleParent/TaskSettle"), 15f));
+        Assert.Equal(GameUIType.Task_ChooseLev, UIManager.GetIns().CurShowUI);
+        Assert.True(Active(Lev + "m_SettleParent/TaskSettle/mWin"));
+        Assert.Equal("100", Harness.Label(Lev + "m_SettleParent/TaskSettle/mLblSilver"));
+        Assert.Equal(9, p.Items[4200004]);
+        Assert.Equal(55, p.Ap);
+        Assert.Equal(silver + 100, p.Silver);
+        Assert.Equal(1010102, p.TaskProgress1);
+
+        PlayerHost.Click(Lev + "m_SettleParent/TaskSettle/mBtnClose");
+        Assert.False(Active(Lev + "m_SettleParent/TaskSettle"));
+        Assert.Equal(GameUIType.Task_ChooseLev, UIManager.GetIns().CurShowUI);
+    }
+
+    [Fact]
+    public void AnEliteLevelWonWithThreeStarsGivesItsStarBoxAndItsStars()
+    {
+        PlayerState p = Player("taskfight04");
+        p.TaskProgress1 = 1020101;
+        int tokens = p.Items[4200004];
+        Harness.EnterGame("taskfight04");
+        PlayerHost.Click("UIManager/m_gbMainBtnBar/Btn_Task");
+        PlayerHost.Click(Task + "objBtns1");
+        Assert.True(Harness.RunUntil(() => UIManager.GetIns().CurShowUI == GameUIType.TaskAmla));
+        // The newest chapter is listed first: chapter 2's elite level, shut until the story reaches chapter 3.
+        Assert.True(Harness.RunUntil(() => Active(Task + "objPanels1/m_ObjectElitTask/TaskAmla_001(Clone)/mLock")));
+        string row = Task + "objPanels1/m_ObjectElitTask/TaskAmla_002(Clone)";
+        Assert.Null(GameObject.Find(row + "/mLock"));
+        Assert.Equal("3", Harness.Label(row + "/mLblLeaveTimes"));
+        PlayerHost.Click(row);
+        string detail = Task + "objPanels1/m_objectDetailUI/";
+        Assert.True(Active(detail + "mBtnFight"));
+        Assert.Equal("Elite Gate", Harness.Label(detail + "mLblName"));
+
+        PlayerHost.Click(detail + "mBtnFight");
+        Assert.True(Harness.RunUntil(() => Active(Fight + "mSettleParent/TaskSettle"), 90f));
+        Assert.True(Active(Fight + "mSettleParent/TaskSettle/mStarList2"));
+        // The boxes but the last with every win, the last (the first-pass box) with the first three stars.
+        Assert.Equal(tokens + 2, p.Items[4200004]);
+        Assert.Contains(p.Cards, c => c.CardId == 2010003);
+        Assert.Equal(2020101, p.TaskProgress2);
+        Assert.Equal(3, TaskManager.GetInst().GetTaskStarState(2010101));
+        Assert.True(Active(Fight + "mSettleParent/TaskSettle/mRewardRoot/DialogAwardList(Clone)/AwardItem(Clone)_2"));
+
+        PlayerHost.Click(Fight + "mSettleParent/TaskSettle/mBtnClose");
+        Assert.Equal(GameUIType.TaskAmla, UIManager.GetIns().CurShowUI);
+        // The list shows the level's stars and times left; the detail of the level fought opens again.
+        Assert.True(Harness.RunUntil(() => Active(row + "/mLblStar") && Harness.Label(row + "/mLblStar") == "3"));
+        Assert.Equal("2", Harness.Label(row + "/mLblLeaveTimes"));
+        Assert.True(Active(detail + "mBtnFight"));
+    }
+
+    [Fact]
+    public void ASideStoryLevelIsFoughtThroughTheSameFightAndLockedLevelsStayShut()
+    {
+        PlayerState p = Player("taskfight05");
+        Harness.EnterGame("taskfight05");
+        PlayerHost.Click("UIManager/m_gbMainBtnBar/Btn_Task");
+        PlayerHost.Click(Task + "objBtns2");
+        Assert.True(Harness.RunUntil(() => UIManager.GetIns().CurShowUI == GameUIType.Wlvr));
+        UIWlvrChapter wlvr = GameObject.Find(Task + "objPanels2").GetComponent<UIWlvrChapter>();
+        GameObject chapters = wlvr.mChapterGrid.gameObject;
+        Assert.True(Harness.RunUntil(() => chapters.GetComponentsInChildren<UIUserData>().Length == 2 && wlvr.mLevelGrid.transform.childCount == 6));
+        Harness.RunUntil(() => false, 0.2f);
+        // The chapter buttons carry their view's path as their name, so they are clicked as objects.
+        ClickObject(chapters.transform.GetChild(0).gameObject);
+        string levels = Task + "objPanels2/mLevelUIPanel/mLevelGrid/";
+        Assert.True(Harness.RunUntil(() => Active(levels + "Level_3010101")));
+        Assert.Equal("5", Harness.Label(levels + "Level_3010101/Labels/LabelAttackTime"));
+        Assert.Equal("8", Harness.Label(levels + "Level_3010101/Labels/LabelHpNum"));
+        Assert.Null(GameObject.Find(levels + "Level_3010102/Button").GetComponent<UIEventListener>());
+
+        PlayerHost.Click(levels + "Level_3010101/Button");
+        Assert.True(Harness.RunUntil(() => Active(Fight + "mSettleParent/TaskSettle"), 90f));
+        Assert.Equal(1, p.TaskClears[3010101]);
+        Assert.Equal(52, p.Ap);
+        PlayerHost.Click(Fight + "mSettleParent/TaskSettle/mBtnClose");
+        Assert.Equal(GameUIType.Wlvr, UIManager.GetIns().CurShowUI);
+        Assert.Equal(1, TaskManager.GetInst().GetMonsterInfo(3010101).nCurClearCount);
+    }
+}
