@@ -55,6 +55,8 @@ public class TaskFightTests
     {
         PlayerState p = Player("taskfight01");
         long silver = p.Silver;
+        int tokens = p.Items[4200004];
+        p.Exp = 90;
         Harness.EnterGame("taskfight01");
         OpenFirstLevel();
         Assert.Equal("Village Gate", Harness.Label(Frame + "m_LabelTitle"));
@@ -68,11 +70,17 @@ public class TaskFightTests
         Assert.True(Active(Fight + "mSettleParent/TaskSettle/mStarList2"));
         Assert.Equal("300", Harness.Label(Fight + "mSettleParent/TaskSettle/mLblSilver"));
         Assert.Equal("50", Harness.Label(Fight + "mSettleParent/TaskSettle/mLblExp"));
+        // What the monsters dropped as they fell: their silver and the second one's sweep token.
         Assert.Equal("100", Harness.Label(Fight + "mFightTop/mLabelDropMoney"));
+        Assert.Equal("1", Harness.Label(Fight + "mFightTop/mLabelDropItem"));
+        Assert.True(Active(Fight + "mSettleParent/TaskSettle/mRewardRoot/DialogAwardList(Clone)/AwardItem(Clone)_0"));
 
         Assert.Equal(55, p.Ap);
         Assert.Equal(silver + 300, p.Silver);
-        Assert.Equal(50, p.Exp);
+        Assert.Equal(tokens + 1, p.Items[4200004]);
+        // 90 + 50 exp pass level 1's 100: level 2 with 40 over.
+        Assert.Equal(2, p.Level);
+        Assert.Equal(40, p.Exp);
         Assert.Equal(1010102, p.TaskProgress1);
         Assert.Equal(3, p.TaskStars[1010101]);
         Assert.Equal(3, TaskManager.GetInst().GetTaskStarState(1010101));
@@ -81,6 +89,7 @@ public class TaskFightTests
         PlayerHost.Click(Fight + "mSettleParent/TaskSettle/mBtnClose");
         Assert.Equal(GameUIType.Task_ChooseLev, UIManager.GetIns().CurShowUI);
         Assert.True(Harness.RunUntil(() => Harness.Label("UIManager/m_gbMainInfoUI/Label_PlayerInfo_Ap") == "55/60", 15f));
+        Assert.Equal(2, CharacterManager.GetInst().GetCharacterInfo().mLevel);
         Assert.True(Harness.RunUntil(() => Harness.Label(Lev + "m_curStarNum") == "3"));
         Assert.True(Harness.RunUntil(() => Active(Lev + "mMapLayerParent/Task_1010101(Clone)/m_monsterItemLayer/Task_CheckPoint(Clone)/Star Panel/stars2")));
     }
@@ -127,7 +136,8 @@ public class TaskFightTests
         Assert.Equal(GameUIType.Task_ChooseLev, UIManager.GetIns().CurShowUI);
         Assert.True(Active(Lev + "m_SettleParent/TaskSettle/mWin"));
         Assert.Equal("100", Harness.Label(Lev + "m_SettleParent/TaskSettle/mLblSilver"));
-        Assert.Equal(9, p.Items[4200004]);
+        // One token used, one dropped by the level's second monster.
+        Assert.Equal(10, p.Items[4200004]);
         Assert.Equal(55, p.Ap);
         Assert.Equal(silver + 100, p.Silver);
         Assert.Equal(1010102, p.TaskProgress1);
@@ -158,7 +168,15 @@ public class TaskFightTests
         Assert.Equal("Elite Gate", Harness.Label(detail + "mLblName"));
 
         PlayerHost.Click(detail + "mBtnFight");
-        Assert.True(Harness.RunUntil(() => Active(Fight + "mSettleParent/TaskSettle"), 90f));
+        Assert.True(Harness.RunUntil(() => UIManager.GetIns().CurShowUI == GameUIType.FightScene, 15f));
+        // F12 skips the playback to the formations' ends and the result.
+        Harness.RunUntil(() => FightSimulator.GetInstance().mArrayComponents.Count > 0);
+        Input.SimulateKeyDown(KeyCode.F12);
+        EngineHost.Step(PlayerHost.FrameTime);
+        Input.SimulateKeyUp(KeyCode.F12);
+        EngineHost.Step(PlayerHost.FrameTime);
+        Assert.True(FightSimulator.GetInstance().bSkipedFight);
+        Assert.True(Harness.RunUntil(() => Active(Fight + "mSettleParent/TaskSettle"), 30f));
         Assert.True(Active(Fight + "mSettleParent/TaskSettle/mStarList2"));
         // The boxes but the last with every win, the last (the first-pass box) with the first three stars.
         Assert.Equal(tokens + 2, p.Items[4200004]);
@@ -176,9 +194,12 @@ public class TaskFightTests
     }
 
     [Fact]
-    public void ASideStoryLevelIsFoughtThroughTheSameFightAndLockedLevelsStayShut()
+    public void ASideStoryLevelIsFoughtThroughTheSameFightAndTheServerCountsItsTimes()
     {
         PlayerState p = Player("taskfight05");
+        p.Level = 3;
+        // The second level's five times a day were used before this login, which the client does not count.
+        p.TaskClears[3010102] = 5;
         Harness.EnterGame("taskfight05");
         PlayerHost.Click("UIManager/m_gbMainBtnBar/Btn_Task");
         PlayerHost.Click(Task + "objBtns2");
@@ -190,11 +211,16 @@ public class TaskFightTests
         // The chapter buttons carry their view's path as their name, so they are clicked as objects.
         ClickObject(chapters.transform.GetChild(0).gameObject);
         string levels = Task + "objPanels2/mLevelUIPanel/mLevelGrid/";
-        Assert.True(Harness.RunUntil(() => Active(levels + "Level_3010101")));
+        Assert.True(Harness.RunUntil(() => Active(levels + "Level_3010101") && Active(levels + "Level_3010102")));
         Assert.Equal("5", Harness.Label(levels + "Level_3010101/Labels/LabelAttackTime"));
         Assert.Equal("8", Harness.Label(levels + "Level_3010101/Labels/LabelHpNum"));
-        Assert.Null(GameObject.Find(levels + "Level_3010102/Button").GetComponent<UIEventListener>());
 
+        PlayerHost.Click(levels + "Level_3010102/Button");
+        Assert.True(Harness.RunUntil(() => Harness.ErrorShown(UIHelper.GetString(ErrCodeEnum.TaskDayTimesFull)), 15f));
+        Assert.Equal(60, p.Ap);
+
+        // A fight request is not sent again within three seconds of the last.
+        Harness.RunUntil(() => false, 3.2f);
         PlayerHost.Click(levels + "Level_3010101/Button");
         Assert.True(Harness.RunUntil(() => Active(Fight + "mSettleParent/TaskSettle"), 90f));
         Assert.Equal(1, p.TaskClears[3010101]);
