@@ -135,6 +135,18 @@ namespace Server
             return result;
         }
 
+        /// <summary>A player's side: the cards of his lineup (PlayerState.Lineup) by slot, at level 1, as the stand-in holds no card levels.</summary>
+        public static Fighter[] LineupFighters(PlayerState p)
+        {
+            Fighter[] side = new Fighter[6];
+            for (int i = 0; i < side.Length && i < p.Lineup.Length; i++)
+            {
+                OwnedCard card = p.Cards.Find(c => c.Rid == p.Lineup[i]);
+                if (card != null) side[i] = Fighter.Of(card.CardId, 1);
+            }
+            return side;
+        }
+
         /// <summary>One attack: a miss when the roll passes hit rate less dodge rate, else attack less armor (at least 1), doubled on a critical hit (critical rate less toughness).</summary>
         static void Attack(BinaryWriter w, Random rng, int round, int srcId, int tgtId, Fighter src, Fighter tgt)
         {

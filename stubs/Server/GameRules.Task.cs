@@ -87,12 +87,7 @@ namespace Server
             else if (sweep && tokens < times) reply.errorCode = (int)ErrCodeEnum.SaoDangLing;
             if (reply.errorCode != 0) return reply;
 
-            Fighter[] red = new Fighter[6];
-            for (int i = 0; i < 6 && i < p.Lineup.Length; i++)
-            {
-                OwnedCard card = p.Cards.Find(c => c.Rid == p.Lineup[i]);
-                if (card != null) red[i] = Fighter.Of(card.CardId, 1);
-            }
+            Fighter[] red = LineupFighters(p);
             FightRewardResult reward = new FightRewardResult { rwRole = new int[0], rwEquip = new int[0], strReward = string.Empty, strTreasureBefall = string.Empty, strFirstKillWithThreeStar = string.Empty };
             List<int> roles = new List<int>(), equips = new List<int>();
             Dictionary<int, int> props = new Dictionary<int, int>();
@@ -117,9 +112,7 @@ namespace Server
                     {
                         AwardType type = UIHelper.GetAwardTypeByID(drops[slot]);
                         dropped.Add(new[] { type == AwardType.Card || type == AwardType.Equip ? sCDropItemType.DROP_CARD : sCDropItemType.DROP_SPIRIT, drops[slot], 1 });
-                        if (type == AwardType.Card) roles.Add(drops[slot]);
-                        else if (type == AwardType.Equip) equips.Add(drops[slot]);
-                        else props[drops[slot]] = (props.ContainsKey(drops[slot]) ? props[drops[slot]] : 0) + 1;
+                        Won(type, drops[slot], 1, roles, equips, props);
                     }
                     return dropped;
                 });
@@ -151,7 +144,7 @@ namespace Server
             p.Silver += reward.rwSilver;
             foreach (int id in roles) m_Players.AddCard(p, id);
             foreach (int id in equips) m_Players.AddCard(p, id);
-            foreach (KeyValuePair<int, int> kv in props) p.Items[kv.Key] = (p.Items.ContainsKey(kv.Key) ? p.Items[kv.Key] : 0) + kv.Value;
+            foreach (KeyValuePair<int, int> kv in props) Add(p.Items, kv.Key, kv.Value);
             reward.rwRole = roles.ToArray();
             reward.rwEquip = equips.ToArray();
             List<IDNum> likeProps = new List<IDNum>();
@@ -180,23 +173,41 @@ namespace Server
             return reply;
         }
 
-        /// <summary>One elite box (EliteTaskBox): its award type, id and the count before the '|' of RandNum.</summary>
-        static void GiveBox(PlayerState p, Dictionary<string, string> box, FightRewardResult reward, List<int> roles, List<int> equips, Dictionary<int, int> props, bool firstThreeStars)
+        /// <summary>
+        /// One elite box (EliteTaskBox): its award type, id and the count before the '|' of RandNum,
+        /// added to what the fight won; the first-pass box is given at once and told apart
+        /// (strFirstKillWithThreeStar), its silver paid with the rest.
+        /// </summary>
+        void GiveBox(PlayerState p, Dictionary<string, string> box, FightRewardResult reward, List<int> roles, List<int> equips, Dictionary<int, int> props, bool firstPass)
         {
             AwardType type = (AwardType)Int(box, "TypeID");
             int id = Int(box, "ItemID");
             int count = int.Parse(box["RandNum"].Split('|')[0]);
             if (type == AwardType.Money) reward.rwSilver += count;
-            else if (type == AwardType.Card) for (int i = 0; i < count; i++) roles.Add(id);
-            else if (type == AwardType.Equip) for (int i = 0; i < count; i++) equips.Add(id);
-            else props[id] = (props.ContainsKey(id) ? props[id] : 0) + count;
-            if (!firstThreeStars) return;
+            else if (!firstPass) Won(type, id, count, roles, equips, props);
+            else if (type != AwardType.Card && type != AwardType.Equip) Add(p.Items, id, count);
+            else for (int i = 0; i < count; i++) m_Players.AddCard(p, id);
+            if (!firstPass) return;
             JsonData list = new JsonData();
             list.SetJsonType(JsonType.Array);
             JsonData item = new JsonData();
             item["Id"] = id; item["LevelPer"] = 0; item["Type"] = (int)type; item["Value"] = count;
             list.Add(item);
             reward.strFirstKillWithThreeStar = list.ToJson();
+        }
+
+        /// <summary>Counts count of an award won: a card or an equipment each in its list, anything else with the items.</summary>
+        static void Won(AwardType type, int id, int count, List<int> roles, List<int> equips, Dictionary<int, int> props)
+        {
+            if (type == AwardType.Card || type == AwardType.Equip) for (int i = 0; i < count; i++) (type == AwardType.Card ? roles : equips).Add(id);
+            else Add(props, id, count);
+        }
+
+        static void Add(Dictionary<int, int> counts, int id, int count)
+        {
+            int had;
+            counts.TryGetValue(id, out had);
+            counts[id] = had + count;
         }
 
         /// <summary>The task after one of a difficulty: the next of its chapter, else the first of the next chapter; the same when there is none.</summary>

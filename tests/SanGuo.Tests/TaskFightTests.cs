@@ -183,7 +183,9 @@ public class TaskFightTests
         Assert.Contains(p.Cards, c => c.CardId == 2010003);
         Assert.Equal(2020101, p.TaskProgress2);
         Assert.Equal(3, TaskManager.GetInst().GetTaskStarState(2010101));
-        Assert.True(Active(Fight + "mSettleParent/TaskSettle/mRewardRoot/DialogAwardList(Clone)/AwardItem(Clone)_2"));
+        // The settle lists the boxes' tokens and the first-pass box.
+        Assert.True(Active(Fight + "mSettleParent/TaskSettle/mRewardRoot/DialogAwardList(Clone)/AwardItem(Clone)_1"));
+        Assert.Null(GameObject.Find(Fight + "mSettleParent/TaskSettle/mRewardRoot/DialogAwardList(Clone)/AwardItem(Clone)_2"));
 
         PlayerHost.Click(Fight + "mSettleParent/TaskSettle/mBtnClose");
         Assert.Equal(GameUIType.TaskAmla, UIManager.GetIns().CurShowUI);
