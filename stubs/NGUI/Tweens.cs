@@ -1,6 +1,6 @@
 // NGUI stand-in: IgnoreTimeScale, UITweener and the stock tweens. A tween runs over the frames from
 // `from` to `to` in `duration` (Once, Loop, PingPong), applies its value, and when a Once tween ends
-// it calls onFinished and sends callWhenFinished to eventReceiver (its own object when none is set).
+// it calls onFinished and sends callWhenFinished to eventReceiver (or its own object).
 using UnityEngine;
 
 public class IgnoreTimeScale : MonoBehaviour
@@ -57,7 +57,6 @@ public abstract class UITweener : IgnoreTimeScale
     public float duration = 1f;
     public bool steeperCurves = false;
     public int tweenGroup = 0;
-    /// <summary>Target of callWhenFinished, or this game object if none was specified.</summary>
     public GameObject eventReceiver;
     public string callWhenFinished;
 
@@ -126,6 +125,7 @@ public abstract class UITweener : IgnoreTimeScale
             mFactor = Mathf.Clamp01(mFactor);
             Sample(mFactor, true);
             if (onFinished != null) onFinished(this);
+            // Without a receiver the tweened object itself hears of the end (UIDialogBase's close).
             if (!string.IsNullOrEmpty(callWhenFinished))
                 (eventReceiver != null ? eventReceiver : gameObject).SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
             if ((mFactor == 1f && mAmountPerDelta > 0f) || (mFactor == 0f && mAmountPerDelta < 0f)) enabled = false;

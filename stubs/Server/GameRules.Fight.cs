@@ -5,12 +5,9 @@
 // client plays back what was computed here. Tasks, PVP and the boss call Fight with their sides.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
-using System.Xml;
 using Assets.Script.Effect.Fight.FightEvent;
 using CardGame.Enums;
-using EnginePaths = UnityEngine.EnginePaths;
 
 namespace Server
 {
@@ -27,7 +24,7 @@ namespace Server
         /// </summary>
         public static Fighter Of(int cardId, int level)
         {
-            Dictionary<string, string> row = GameRules.DataRow("NewCardInfo", "cardid", cardId);
+            Dictionary<string, string> row = Tables.Row("NewCardInfo", "cardid", cardId);
             if (row == null) return null;
             int maxLevel = Math.Max(2, GameRules.Int(row, "maxLevel"));
             float grow = (float)(Math.Min(Math.Max(level, 1), maxLevel) - 1) / (maxLevel - 1);
@@ -228,46 +225,6 @@ namespace Server
                 speeds[i] = side[i].Speed;
                 attacks[i] = side[i].Attack;
             }
-        }
-
-        static readonly Dictionary<string, List<Dictionary<string, string>>> s_DataRows = new Dictionary<string, List<Dictionary<string, string>>>();
-
-        /// <summary>The rows of a client data table (src/Resources/Data/name.xml), each its elements' names and texts.</summary>
-        internal static List<Dictionary<string, string>> DataRows(string name)
-        {
-            lock (s_DataRows)
-            {
-                List<Dictionary<string, string>> rows;
-                if (s_DataRows.TryGetValue(name, out rows)) return rows;
-                XmlDocument doc = new XmlDocument();
-                doc.Load(Path.Combine(EnginePaths.ResourcesPath, "Data", name + ".xml"));
-                rows = new List<Dictionary<string, string>>();
-                foreach (XmlNode node in doc.DocumentElement.ChildNodes)
-                {
-                    if (node.NodeType != XmlNodeType.Element) continue;
-                    Dictionary<string, string> row = new Dictionary<string, string>();
-                    foreach (XmlNode field in node.ChildNodes)
-                        if (field.NodeType == XmlNodeType.Element) row[field.Name] = field.InnerText;
-                    rows.Add(row);
-                }
-                return s_DataRows[name] = rows;
-            }
-        }
-
-        internal static Dictionary<string, string> DataRow(string name, string key, long id)
-        {
-            foreach (Dictionary<string, string> row in DataRows(name))
-            {
-                string v;
-                if (row.TryGetValue(key, out v) && v.Trim() == id.ToString(CultureInfo.InvariantCulture)) return row;
-            }
-            return null;
-        }
-
-        internal static int Int(Dictionary<string, string> row, string key)
-        {
-            string v;
-            return row != null && row.TryGetValue(key, out v) ? (int)double.Parse(v, CultureInfo.InvariantCulture) : 0;
         }
     }
 }

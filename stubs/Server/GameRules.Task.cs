@@ -64,10 +64,10 @@ namespace Server
         TaskBattleRequest ResolveTask(PlayerState p, int taskId, bool mayBeSweep, int quickCount)
         {
             TaskBattleRequest reply = new TaskBattleRequest();
-            Dictionary<string, string> level = DataRow("TaskInfo", "ID", taskId);
+            Dictionary<string, string> level = Tables.Row("TaskInfo", "ID", taskId);
             int difficulty = taskId / 1000000;
             if (level == null) { reply.errorCode = (int)ErrCodeEnum.TaskTypeError; return reply; }
-            Dictionary<string, string> enter = DataRow("TaskEnterLv", "TaskID", taskId);
+            Dictionary<string, string> enter = Tables.Row("TaskEnterLv", "TaskID", taskId);
             if ((difficulty == 1 && taskId > p.TaskProgress1) || (difficulty == 2 && taskId > p.TaskProgress2)
                 || (enter != null && p.Level < Int(enter, "EnterLV")))
             {
@@ -132,12 +132,12 @@ namespace Server
                 }
                 if (difficulty == 2)
                 {
-                    List<Dictionary<string, string>> boxes = DataRows("EliteTaskBox").FindAll(b => Int(b, "TaskID") == taskId);
+                    List<Dictionary<string, string>> boxes = Tables.Rows("EliteTaskBox").FindAll(b => Int(b, "TaskID") == taskId);
                     boxes.Sort((a, b) => Int(a, "BoxID").CompareTo(Int(b, "BoxID")));
                     // Every win gives the level's boxes but the last; the first three-star win gives the last too.
                     for (int i = 0; i < boxes.Count - 1; i++) GiveBox(p, boxes[i], reward, roles, equips, props, false);
                     if (firstThreeStars && boxes.Count > 0) GiveBox(p, boxes[boxes.Count - 1], reward, roles, equips, props, true);
-                    if (taskId == p.TaskProgress2 && DataRow("TaskInfo", "ID", taskId + TaskManager.TASKCHAPT_DIGIT) != null) p.TaskProgress2 = taskId + TaskManager.TASKCHAPT_DIGIT;
+                    if (taskId == p.TaskProgress2 && Tables.Row("TaskInfo", "ID", taskId + TaskManager.TASKCHAPT_DIGIT) != null) p.TaskProgress2 = taskId + TaskManager.TASKCHAPT_DIGIT;
                 }
             }
 
@@ -161,7 +161,7 @@ namespace Server
             reply.redPlayerName = p.Nick;
             reply.redPlayerLevel = (short)p.Level;
             reply.redTotalFightingAbility = Sum(reply.result.redAttacks);
-            reply.bluePlayerName = level.ContainsKey("name") ? level["name"] : string.Empty;
+            reply.bluePlayerName = Tables.Text(level, "name");
             reply.bluePlayerLevel = (short)Int(level, "level1");
             reply.blueTotalFightingAbility = Sum(reply.result.blueAttacks);
             if (p.Level == levelBefore) reply.levelupResult = null;
@@ -182,7 +182,7 @@ namespace Server
         {
             AwardType type = (AwardType)Int(box, "TypeID");
             int id = Int(box, "ItemID");
-            int count = int.Parse(box["RandNum"].Split('|')[0]);
+            int count = int.Parse(Tables.Text(box, "RandNum").Split('|')[0]);
             if (type == AwardType.Money) reward.rwSilver += count;
             else if (!firstPass) Won(type, id, count, roles, equips, props);
             else if (type != AwardType.Card && type != AwardType.Equip) Add(p.Items, id, count);
@@ -215,7 +215,7 @@ namespace Server
         {
             int chapterFirst = taskId / TaskManager.TASKCHAPT_DIGIT * TaskManager.TASKCHAPT_DIGIT + TaskManager.TASKLEVEL_DIGIT + 1;
             foreach (int next in new[] { taskId + 1, chapterFirst + TaskManager.TASKCHAPT_DIGIT })
-                if (next / TaskManager.TASK_DIGIT == difficulty && DataRow("TaskInfo", "ID", next) != null) return next;
+                if (next / TaskManager.TASK_DIGIT == difficulty && Tables.Row("TaskInfo", "ID", next) != null) return next;
             return taskId;
         }
 
@@ -225,14 +225,17 @@ namespace Server
             p.Exp += exp;
             while (true)
             {
-                Dictionary<string, string> row = DataRow("PlayerInfo", "level", p.Level);
-                Dictionary<string, string> next = DataRow("PlayerInfo", "level", p.Level + 1);
+                Dictionary<string, string> row = Tables.Row("PlayerInfo", "level", p.Level);
+                Dictionary<string, string> next = Tables.Row("PlayerInfo", "level", p.Level + 1);
                 if (row == null || next == null || p.Exp < Int(row, "NeedEXP")) break;
                 p.Exp -= Int(row, "NeedEXP");
                 p.Level++;
                 p.MaxExp = Int(next, "NeedEXP");
             }
         }
+
+        /// <summary>A table row's element as a whole number (Tables.Num).</summary>
+        internal static int Int(Dictionary<string, string> row, string field) { return (int)Tables.Num(row, field); }
 
         static int Sum(int[] values)
         {

@@ -129,7 +129,7 @@ namespace Server
 
         /// <summary>
         /// The profile; the first time a connection asks (the game scene entering), also the
-        /// recovery timers, the server time, the day's role data, the new-hand lead step and the task stars.
+        /// recovery timers, the server time, the day's role data and the new-hand lead step.
         /// </summary>
         [Op(OperationCode.PlayerInfo)]
         void PlayerInfo(GameSession s, Dictionary<byte, object> d)
@@ -141,12 +141,12 @@ namespace Server
             if (s.Entered) return;
             s.Entered = true;
             SendTimers(s, p);
+            SendTaskStars(s, p);
             s.SendEvent((byte)OperationCode.TimeCheck, new Dictionary<byte, object> { { (byte)PARMS.ATTRIBUTE_TYPE, DateTime.Now.Ticks } });
             Dictionary<byte, object> day = new Dictionary<byte, object>();
             new RoleDataDay().ToDictionary(new List<byte> { (byte)ERoleDataDayType.EReplyType_PropShop, (byte)ERoleDataDayType.EReplyType_BuyAPNum, (byte)ERoleDataDayType.EReplyType_LadderShop }, ref day);
             s.SendEvent((byte)OperationCode.RoleDataDay, day);
             s.SendEvent((byte)OperationCode.NEWBIE_STEP, new Dictionary<byte, object> { { 0, p.LeadStep }, { 1, 0 } });
-            SendTaskStars(s, p);
         }
 
         /// <summary>The profile, keyed by ParameterSubCode, with the types UpdateCharacterInfo reads.</summary>

@@ -39,11 +39,11 @@ static class Harness
         Directory.CreateDirectory(data);
         EnginePaths.PersistentDataPath = data;
         MessageMgr.sMessageMgr = new MessageMgr();
+        // A fight request's three-second guard that a destroyed scene never got to clear.
+        typeof(TaskManager).GetField("m_bIsSecondAttack", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(TaskManager.GetInst(), false);
         // Event handlers of the previous test's destroyed objects go with the old event centre.
         typeof(MsgEventCenter).GetField("ins", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new MsgEventCenter());
         typeof(FightSimulator).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        // A fight request's three-second guard that a destroyed scene never got to clear.
-        typeof(TaskManager).GetField("m_bIsSecondAttack", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(TaskManager.GetInst(), false);
         typeof(LoginServer).GetField("sLoginServer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new LoginServer());
         SanGuoC_.loginConfig = new SanGuoLoginConfig();
         SanGuoLogin.UserID = -1;
