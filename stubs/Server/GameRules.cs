@@ -142,6 +142,7 @@ namespace Server
             if (s.Entered) return;
             s.Entered = true;
             SendTimers(s, p);
+            SendTaskStars(s, p);
             s.SendEvent((byte)OperationCode.TimeCheck, new Dictionary<byte, object> { { (byte)PARMS.ATTRIBUTE_TYPE, DateTime.Now.Ticks } });
             SendDay(s, p);
             SendVip(s, p);
