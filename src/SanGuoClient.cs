@@ -429,6 +429,10 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
                 BroadCast(MsgEvent.UIMsg_StrengthSuc, new CardStrengthRequestInfo(dict));
                 break;
 
+            case OperationCode.Relive:
+                ReliveManager.GetInst().ReliveCardSuc(new HeroCardReliveRequestInfo(dict).rid, 0);
+                break;
+
             case OperationCode.TalentTransfer:
                 TalentManager.getInstance().TalentChangeSuc(new TalentTransRequestInfo(dict));
                 break;

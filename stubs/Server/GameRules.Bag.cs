@@ -137,6 +137,8 @@ namespace Server
                     info.basicHPList[i] = c.Talents[0];
                     info.basicSpeedList[i] = c.Talents[1];
                     info.basicAttackList[i] = c.Talents[2];
+                    info.chiefSkilllist[i] = c.ChiefSkill;
+                    info.refineLevelList[i] = c.RefineLevel;
                     info.treasureInfoList[i] = string.Empty;
                 }
             }

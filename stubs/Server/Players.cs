@@ -14,6 +14,10 @@ namespace Server
         public long Exp;
         /// <summary>The card's three talents: TalentInfo ids, 0 for none.</summary>
         public int[] Talents = new int[3];
+        /// <summary>The card's lead skill (NewSkillInfo id, 0 for none).</summary>
+        public int ChiefSkill;
+        /// <summary>The client's refineLevel: equipment's refine level, the lead skill a hero has rolled to learn (UILeadSkill).</summary>
+        public long RefineLevel;
     }
 
     public partial class PlayerState
@@ -70,7 +74,7 @@ namespace Server
 
         public OwnedCard AddCard(PlayerState p, int cardId)
         {
-            OwnedCard c = new OwnedCard { Rid = m_NextRid++, CardId = cardId, Talents = GameRules.NewTalents(cardId) };
+            OwnedCard c = new OwnedCard { Rid = m_NextRid++, CardId = cardId, Talents = GameRules.NewTalents(cardId), ChiefSkill = GameRules.NewChiefSkill(cardId) };
             p.Cards.Add(c);
             return c;
         }
