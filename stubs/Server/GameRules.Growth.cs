@@ -118,6 +118,22 @@ namespace Server
             return Array.IndexOf(p.Lineup, c.Rid) >= 0;
         }
 
+        /// <summary>Sends the refusal's error notice; false when there is none.</summary>
+        bool Refused(GameSession s, ErrCodeEnum refusal)
+        {
+            if (refusal == ErrCodeEnum.NULL) return false;
+            SendError(s, refusal);
+            return true;
+        }
+
+        /// <summary>Pushes the cards that left the bag, the changed card and the profile.</summary>
+        void SendChanged(GameSession s, PlayerState p, List<OwnedCard> gone, OwnedCard card)
+        {
+            SendCards(s, p, gone, CardListResponseInfo.DoTypeValue.CardDel);
+            SendCards(s, p, new[] { card }, CardListResponseInfo.DoTypeValue.CardAdd);
+            SendProfile(s, p);
+        }
+
         /// <summary>
         /// Strengthens a hero with the cards fed to it, as UIStrength shows: their exp, raised by the
         /// hero's exp talents, levels it by its grade's table up to its top level (a level is passed
@@ -151,11 +167,7 @@ namespace Server
                     cost = ByTalents(card, "V_PAY", Math.Min(exp, LevelExp(row, top) - LevelExp(row, card.Level) - card.Exp) / 5);
                     if (p.Silver < cost) refusal = ErrCodeEnum.SilverLow;
                 }
-                if (refusal != ErrCodeEnum.NULL)
-                {
-                    SendError(s, refusal);
-                    return;
-                }
+                if (Refused(s, refusal)) return;
                 p.Silver -= cost;
                 foreach (OwnedCard f in fed) p.Cards.Remove(f);
                 card.Exp += ByTalents(card, "V_CARDEXP", exp);
@@ -166,9 +178,7 @@ namespace Server
                 }
                 if (card.Level >= top) card.Exp = 0;
             }
-            SendCards(s, p, fed, CardListResponseInfo.DoTypeValue.CardDel);
-            SendCards(s, p, new[] { card }, CardListResponseInfo.DoTypeValue.CardAdd);
-            SendProfile(s, p);
+            SendChanged(s, p, fed, card);
             Dictionary<byte, object> r = new Dictionary<byte, object>();
             new CardStrengthRequestInfo(req.indexSource, req.indexDeath, req.strengthType, s.Account.Key).ToDictionaryParams(ref r);
             s.SendEvent((byte)OperationCode.Strength, r);
@@ -205,11 +215,7 @@ namespace Server
                 else if (given.Contains(card)) refusal = ErrCodeEnum.ReliveNoEatMe;
                 else if (given.Exists(m => InLineup(p, m))) refusal = ErrCodeEnum.CardTroopNoReliveEat;
                 else if (given.Count < Tables.Num(need, "NeedCardNum") || given.Exists(m => m.CardId % 10 != Tables.Num(need, "NeedCardStage"))) refusal = ErrCodeEnum.ReliveEatStarError;
-                if (refusal != ErrCodeEnum.NULL)
-                {
-                    SendError(s, refusal);
-                    return;
-                }
+                if (Refused(s, refusal)) return;
                 p.Gold -= (long)Tables.Num(need, "NeedGold");
                 for (int k = 1; k <= 2; k++)
                 {
@@ -224,9 +230,7 @@ namespace Server
                 card.Exp = 0;
             }
             SendItems(s, p, items);
-            SendCards(s, p, given, CardListResponseInfo.DoTypeValue.CardDel);
-            SendCards(s, p, new[] { card }, CardListResponseInfo.DoTypeValue.CardAdd);
-            SendProfile(s, p);
+            SendChanged(s, p, given, card);
             Dictionary<byte, object> r = new Dictionary<byte, object>();
             new HeroCardReliveRequestInfo(req.rid, given.ConvertAll(m => m.Rid), s.Account.Key).ToDictionary(ref r);
             s.SendEvent((byte)OperationCode.Relive, r);
@@ -254,18 +258,12 @@ namespace Server
                 else if (InLineup(p, giver)) refusal = ErrCodeEnum.CardTroopNoStrength;
                 else if (giver.Talents[slot] == 0 || taker.Talents[slot] == 0) refusal = ErrCodeEnum.HaveNoTalent;
                 else if (p.Silver < TalentCost[slot]) refusal = ErrCodeEnum.SilverLow;
-                if (refusal != ErrCodeEnum.NULL)
-                {
-                    SendError(s, refusal);
-                    return;
-                }
+                if (Refused(s, refusal)) return;
                 p.Silver -= TalentCost[slot];
                 taker.Talents[slot] = giver.Talents[slot];
                 p.Cards.Remove(giver);
             }
-            SendCards(s, p, new[] { giver }, CardListResponseInfo.DoTypeValue.CardDel);
-            SendCards(s, p, new[] { taker }, CardListResponseInfo.DoTypeValue.CardAdd);
-            SendProfile(s, p);
+            SendChanged(s, p, new List<OwnedCard> { giver }, taker);
             Dictionary<byte, object> r = new Dictionary<byte, object>();
             new TalentTransRequestInfo(req.userName, req.srcRid, req.desRid, req.select, s.Account.Key).ToDictionary(ref r);
             s.SendEvent((byte)OperationCode.TalentTransfer, r);

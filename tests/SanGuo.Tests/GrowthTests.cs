@@ -36,9 +36,9 @@ public class GrowthTests
         PlayerHost.Click(Views + "StrengthBag(Clone)/okBtn");
     }
 
-    static UIItem Chooser(string name)
+    static UIItem Chooser(string name, string list = "StrengthBag(Clone)/itemList")
     {
-        GameObject grid = GameObject.Find(Views + "StrengthBag(Clone)/itemList/uiGrid");
+        GameObject grid = GameObject.Find(Views + list + "/uiGrid");
         if (grid != null)
             foreach (UIItem item in grid.GetComponentsInChildren<UIItem>())
                 if (item.mLblName.text == name) return item;
@@ -117,8 +117,13 @@ public class GrowthTests
         Owned(p, 1410010).Level = 10;
         p.Gold = 1500;
         int tokens = p.Items[4200001];
-        StrengthenXuChu("grow153");
-        PlayerHost.Click(Views + "Strength(Clone)/btnList1");
+        // The card bag's star-up button opens the relive tab on the card.
+        Harness.EnterGame("grow153");
+        PlayerHost.Click("UIManager/m_gbMainBtnBar/Btn_Menu");
+        PlayerHost.Click(Views + "Menu(Clone)/m_Table/Btn_NormalBag");
+        UIItem card = null;
+        Assert.True(Harness.RunUntil(() => (card = Chooser("XuChu", "NormalBag(Clone)/mBagObject/itemList")) != null));
+        PlayerHost.Click(card.btnStarUp);
         Assert.True(Harness.RunUntil(() => GameObject.Find(Relive + "mLevel") != null && Harness.Label(Relive + "mLevel") == "10/10"));
         // Stage 0 of StageNeed: 1000 gold and a token.
         Assert.Equal("1000", Harness.Label(Relive + "mGold"));
@@ -133,6 +138,8 @@ public class GrowthTests
         Assert.Equal(500, p.Gold);
         Assert.Equal(tokens - 1, p.Items[4200001]);
         Assert.Equal((tokens - 1) + "/1", Harness.Label(Relive + "mItemNeed"));
+        PlayerHost.Click(Views + "Strength(Clone)/btnBack");
+        Assert.Equal(SanGuo.Common.GameUIType.NormalBag, UIManager.GetIns().CurShowUI);
     }
 
     [Fact]
