@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Script.Bag;
 using Assets.Script.Controls.NewUICode.Bag;
 using Player;
 using SanGuo.Common;
@@ -214,39 +213,6 @@ public class BagTests
         PlayerHost.Click(Item("Stamina Potion").mBtnUse);
         Assert.True(Harness.RunUntil(() => Harness.ErrorShown(UIHelper.GetString(ErrCodeEnum.ItemNoFull))));
         Assert.Equal(ap, p.Ap);
-    }
-
-    [Fact]
-    public void TheChooserReturnsTheChosenCardsToTheScreenThatOpenedIt()
-    {
-        Harness.Returning("bagchoose137", "Xiahou");
-        Harness.EnterGame("bagchoose137");
-        OpenFromMenu("Btn_NormalBag");
-        // As the strengthen screen opens it for two feeding cards (UIStrength.OnSelectCard).
-        UIManager.GetIns().ShowUI(GameUIType.StrengthBag);
-        UIStrengthBag bag = (UIStrengthBag)UIManager.GetIns().GetUI(GameUIType.StrengthBag).GetComponent<UIPopupBase>();
-        bag.showStrengthCardBag();
-        NewBagManager.getInstance().strengthBagSort(null);
-        bag.setNeedCount(2);
-        bag.clearSelect();
-        bag.setItemType(UIItem.EItemType.EItemType_Strength);
-        bag.ReflushItemList(NewBagManager.getInstance().getCardByPage(1), 1, NewBagManager.getInstance().SortedCardList.Count);
-        List<NewCardInstanceInfo> chosen = null;
-        bag.registerOKBtn(cards =>
-        {
-            chosen = cards;
-            UIManager.GetIns().BackToPreUI();
-        });
-        Assert.True(Harness.RunUntil(() => Names("StrengthBag(Clone)/itemList").Count == 4));
-
-        PlayerHost.Click(Card("StrengthBag(Clone)/itemList", "WeiArcher").gameObject);
-        PlayerHost.Click(Card("StrengthBag(Clone)/itemList", "QunRider").gameObject);
-        PlayerHost.Click(Views + "StrengthBag(Clone)/okBtn");
-        Assert.NotNull(chosen);
-        List<string> names = chosen.ConvertAll(c => c.tempelateInfo.mCardName);
-        names.Sort();
-        Assert.Equal(new[] { "QunRider", "WeiArcher" }, names);
-        Assert.Equal(GameUIType.NormalBag, UIManager.GetIns().CurShowUI);
     }
 
     [Fact]

@@ -377,12 +377,10 @@ namespace Assets.Script.Item
                 {
 				    UnityEngine.Debug.LogError ("@@@@"+info.propType+":::"+info.idlist[i]);
                     itemList.Add(info.idlist[i], item);
-                    // The count table gets a value only the first time a template id is seen. A
-                    // later add for an id already in itemList changes only that entry's count.
-                    if (!itemCountList.ContainsKey(item.getItem().tableId))
-                    {
-                        itemCountList.Add(item.getItem().tableId, info.numlist[i] + 0);
-                    }                   
+                    // The count table takes the added item's count, also over the count a full
+                    // refresh left from before. A later add for an id already in itemList changes
+                    // only that entry's count.
+                    itemCountList[item.getItem().tableId] = info.numlist[i] + 0;
                 }
                 else
                 {                   
