@@ -553,7 +553,7 @@ public class ChatTargetInfoWindow : MonoBehaviour
 
         // Start runs once per instance, so this button wiring reflects friendship at the time the
         // popup was created, not at later refills.
-        if (FriendMgr.GetInst().IsFriend(roleId))
+        if (!FriendMgr.GetInst().IsFriend(roleId))
         {
             UIDebug.LogWarning("roleId==" + roleId);
             UIEventListener.Get(addFriendButton).onClick = ClickAddFriendButton;
@@ -582,6 +582,7 @@ public class ChatTargetInfoWindow : MonoBehaviour
         ChatManager.instance.SetPrivateTarget(name.text, roleId);
         // uiWindow must be open here, and it is, because the popup is only opened from a window
         // row.
+        ChatManager.instance.curChannel = ChatChannel.Self;
         ChatManager.instance.uiWindow.ChangeChannel(ChatChannel.Self);
         CloseWindow();
 
@@ -637,20 +638,17 @@ public class ChatWindow : UIPopupBase
 
 
     /// <summary>
-    /// Instance is set in Awake, so OpenWindow can read it right after ShowUI has instantiated the
-    /// prefab.
+    /// Instance and the list of lines are set in Awake, so OpenWindow can read the one and add to
+    /// the other right after ShowUI has instantiated the prefab.
     /// </summary>
     private void Awake()
     {
         Instance = this;
+        sententces = new List<UIChatSentence>();
     }
 
     void Start()
     {
-
-        sententces = new List<UIChatSentence>();
-
-
         transform.localScale = Vector3.one;
         transform.localPosition = new Vector3(0, 0, -1000);
 

@@ -6,6 +6,7 @@ using CardGame.Enums;
 using SanGuo.Common;
 using Assets.Script.Bag;
 using Assets.Script.CombatSystem;
+using Assets.Script.Friend;
 using Assets.Script.Item;
 using Assets.Script.Strength;
 using WSInterface.Model;
@@ -636,6 +637,15 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
 
             case OperationCode.TalkRoleMessage:
                 ChatManager.instance.ReceiveTargetPlayerInfo(new TalkRoleMessage(dict));
+                break;
+
+            case OperationCode.GetRoleFriendInfo:
+            case OperationCode.RequestFriends:
+                FriendMgr.GetInst().RefFriends(dict, code == OperationCode.GetRoleFriendInfo);
+                break;
+
+            case OperationCode.FightFriends:
+                FriendMgr.GetInst().RefFightFriends(dict);
                 break;
 
             default:

@@ -295,10 +295,11 @@ public class MailManager
                 localPagesFriend.Add(nPageFriend);
         }
         
-        // Mails are appended without checking for duplicates. Each page is fetched only once, but
-        // the same mail id can still be added twice if the same page is loaded again.
+        // A mail already held (pushed before its page was fetched) is not added again.
         for (int i = 0; i < info.sId.Length; i++)
         {
+            if (GetMailById(byMailType, info.sId[i]) != null)
+                continue;
             MailInfo mail = new MailInfo();
             mail.SId = info.sId[i];
             mail.SName = info.sName[i];

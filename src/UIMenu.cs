@@ -38,8 +38,13 @@ public class UIMenu : UIPopupBase
     void ButtonUI(GameObject obj)
     {
         Assets.Script.Controls.NewUICode.Main.UIShowUIType ss = obj.GetComponent<Assets.Script.Controls.NewUICode.Main.UIShowUIType>();
-        // Every button must carry UIShowUIType; an Unknow button falls back to the home page.
-        if (ss.uiType != SanGuo.Common.GameUIType.Unknow)
+        // Every button must carry UIShowUIType; an Unknow button falls back to the home page. The
+        // chat window is opened by the chat's own opener, which fills it.
+        if (ss.uiType == SanGuo.Common.GameUIType.ChatWindow)
+        {
+            ChatManager.instance.OpenWindow();
+        }
+        else if (ss.uiType != SanGuo.Common.GameUIType.Unknow)
         {
             UIManager.GetIns().ShowUI(ss.uiType, null);
         }

@@ -45,6 +45,9 @@ namespace Server
                 case 9: // Exp, levelling up by Data/PlayerInfo's experience per level
                     AddExp(p, a1);
                     break;
+                case 13: // Mail: a system mail to the player
+                    GmMail(p, cmd);
+                    return;
                 case 22: // BroadCast: a notice to every player
                     BroadcastNotice(cmd.strParams[0]);
                     return;

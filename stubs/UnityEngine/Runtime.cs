@@ -160,7 +160,8 @@ namespace UnityEngine
             }
         }
 
-        public static string dataPath { get { return EnginePaths.ResourcesPath; } }
+        /// <summary>The program's own folder, where the chat log writes: the data folder, so that no run writes into the sources.</summary>
+        public static string dataPath { get { return persistentDataPath; } }
         public static string streamingAssetsPath { get { return Path.Combine(EnginePaths.ResourcesPath, "StreamingAssets"); } }
         public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }

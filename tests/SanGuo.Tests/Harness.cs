@@ -54,6 +54,13 @@ static class Harness
         // A new run's notices, already seen: the game scene opens on the home page (notice tests show them).
         typeof(NoticeManager).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         NoticeManager.GetInstance().IsFirstShowNoticePanel = false;
+        // Mail, chat and friends are kept for the game's process: a test's player starts with none.
+        const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
+        typeof(MailManager).GetField("mm", statics).SetValue(null, new MailManager());
+        typeof(MailManager).GetField("Evn_MailList", statics).SetValue(null, null);
+        typeof(ChatManager).GetField("_instance", statics).SetValue(null, Activator.CreateInstance(typeof(ChatManager), true));
+        typeof(ChatTargetInfoWindow).GetField("instance", statics).SetValue(null, null);
+        typeof(Assets.Script.Friend.FriendMgr).GetField("instance", statics).SetValue(null, new Assets.Script.Friend.FriendMgr());
         SanGuoC_.loginConfig = new SanGuoLoginConfig();
         SanGuoLogin.UserID = -1;
         SanGuoLogin.UserName = SanGuoLogin.Key = SanGuoLogin.IPAddress = string.Empty;

@@ -1,16 +1,18 @@
 using System.Collections.Generic;
 using CardGame.Enums;
+using SanGuo.Common;
 
 namespace Assets.Script.Friend
 {
     /// <summary>
-    /// The player's friends by player id, filled from the friend list answers, and the friend
-    /// requests (keys of FriendOnePageResult).
+    /// The player's friends by player id, filled from the friend list answers, the friends who can
+    /// help in a fight, and the friend requests (keys of FriendOnePageResult).
     /// </summary>
     public class FriendMgr
     {
         private static FriendMgr instance = new FriendMgr();
         private Dictionary<long, FriendInfo> mFirendDictionary = new Dictionary<long, FriendInfo>();
+        private List<FriendInfo> mFightFriends = new List<FriendInfo>();
 
         public static FriendMgr GetInst()
         {
@@ -61,6 +63,63 @@ namespace Assets.Script.Friend
             Dictionary<byte, object> dicData = NewRequest(0);
             dicData[(byte)FriendOnePageResult.ID] = page;
             SanGuoClient.GetActiveInst().Request((int)OperationCode.FightFriends, dicData, true, 0, false, false);
+        }
+
+        /// <summary> The friends who can help in a fight, from the last FightFriends answer. </summary>
+        public List<FriendInfo> FightFriendList
+        {
+            get { return mFightFriends; }
+        }
+
+        /// <summary> Friend rows of an answer: the whole list (GetRoleFriendInfo) replaces the friends, a new friend (RequestFriends) is added. </summary>
+        public void RefFriends(Dictionary<byte, object> dict, bool bWholeList)
+        {
+            if (bWholeList)
+            {
+                mFirendDictionary.Clear();
+            }
+            foreach (FriendInfo info in ReadFriends(dict))
+            {
+                mFirendDictionary[info.PlayerId] = info;
+            }
+        }
+
+        /// <summary>
+        /// The friends who can help in a fight; the fight's lineup screen opens with the first of
+        /// them as the helper (none: LeadId 0, as when the friend step is locked).
+        /// </summary>
+        public void RefFightFriends(Dictionary<byte, object> dict)
+        {
+            mFightFriends = ReadFriends(dict);
+            FriendInfo helper = mFightFriends.Count > 0 ? mFightFriends[0] : new FriendInfo();
+            UIManager.GetIns().ShowUI(GameUIType.Fight_StartOK, new object[] { helper });
+        }
+
+        private static List<FriendInfo> ReadFriends(Dictionary<byte, object> dict)
+        {
+            List<FriendInfo> list = new List<FriendInfo>();
+            if (!dict.ContainsKey((byte)FriendOnePageResult.ID))
+            {
+                return list;
+            }
+            long[] ids = (long[])dict[(byte)FriendOnePageResult.ID];
+            string[] names = (string[])dict[(byte)FriendOnePageResult.Name];
+            int[] levels = (int[])dict[(byte)FriendOnePageResult.Level];
+            int[] leaders = (int[])dict[(byte)FriendOnePageResult.ChiefID];
+            long[] leaderRids = (long[])dict[(byte)FriendOnePageResult.LeaderRID];
+            int[] leaderLevels = (int[])dict[(byte)FriendOnePageResult.LeaderLevel];
+            for (int i = 0; i < ids.Length; i++)
+            {
+                FriendInfo info = new FriendInfo();
+                info.PlayerId = ids[i];
+                info.PlayerName = names[i];
+                info.PlayerLevel = levels[i];
+                info.LeadId = leaders[i];
+                info.LeadRId = leaderRids[i];
+                info.LeaderLV = leaderLevels[i];
+                list.Add(info);
+            }
+            return list;
         }
 
         private Dictionary<byte, object> NewRequest(byte doType)
