@@ -1186,7 +1186,7 @@ public class ChatXML
             sentenceEle.AppendChild(recerverID);
 
             XmlElement receiverName = doc.CreateElement("receiverName");
-            receiverName.InnerText = sentence.senderName;
+            receiverName.InnerText = sentence.recerverName;
             sentenceEle.AppendChild(receiverName);
 
 

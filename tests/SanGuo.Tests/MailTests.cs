@@ -140,4 +140,20 @@ public class MailTests
         PlayerHost.Click(MailView + "panelObjReply/btnSend");
         Assert.True(Harness.RunUntil(() => Harness.ErrorShown("No player has that ID")));
     }
+
+    [Fact]
+    public void TheGmMailCommandSendsASystemMailWithItsAward()
+    {
+        Harness.Returning("lvmeng236", "Ziming");
+        Harness.EnterGame("lvmeng236");
+        GmTests.OpenTheGmPanel();
+        PlayerHost.Type("SuperGMUI(Clone)/scrInputGM", "mail 2 4 4200004 potions drink");
+        PlayerHost.Click("SuperGMUI(Clone)/btnGMSubmit");
+        Assert.True(Harness.RunUntil(() => MailManager.GetInstance().mailsListSystem.Count == 1));
+        MailInfo mail = MailManager.GetInstance().mailsListSystem[0];
+        Assert.Equal("potions", mail.SName);
+        Assert.Equal("drink", mail.SContent);
+        DialogAwardInfo award = UIHelper.GetRewardInfo(mail.SAttment)[0];
+        Assert.Equal(new long[] { (long)AwardType.Item, 4200004, 2 }, new[] { (long)award.mType, award.mID, award.mCount });
+    }
 }
