@@ -21,7 +21,7 @@ public class UILineUpHeadPopup : UIPopupBase
         // ShowControls runs on every show, so each handler is removed before it is attached.
         for (int i = 0; i < mHeadList.Count; i++)
         {
-            InitDragItem(mHeadList[i], i);
+            InitDragItem(mHeadList[i], i, NewDragItem.EDragItemType.EmTeamHero);
             mHeadList[i].EvnDragItemDrop -= OnDropHead;
             mHeadList[i].EvnDragItemDrop += OnDropHead;
         }
@@ -38,8 +38,8 @@ public class UILineUpHeadPopup : UIPopupBase
         TeamConfigManager.Evn_RefLineUp -= RefreshLineUp;
     }
 
-    /// <summary>Gives the item its index in its list and makes it draggable.</summary>
-    protected void InitDragItem(NewDragItem item, int index)
+    /// <summary>Gives the item its index in its list and makes it draggable onto items of its type.</summary>
+    protected void InitDragItem(NewDragItem item, int index, NewDragItem.EDragItemType type)
     {
         UIUserData data = item.UserData;
         if (data == null)
@@ -48,6 +48,7 @@ public class UILineUpHeadPopup : UIPopupBase
         }
         data.Index = index;
         item.IsDragable = true;
+        item.DragItemType = type;
     }
 
     /// <summary>Shows each head with its hero's icon, or hides it when its grid has no hero.</summary>

@@ -1,11 +1,17 @@
 using System.Collections.Generic;
 using UnityEngine;
+using SanGuo.Common;
 using Assets.Script.Bag;
 using Assets.Script.CombatSystem;
+using Assets.Script.Controls.NewUICode.Bag;
+using Assets.Script.Controls.NewUICode.TeamContent;
 
 /// <summary>
 /// Lineup screen: the six lineup heads (drag one onto another to swap them) and the tactic-book
 /// slots; the selected hero is published to the second-hero panels through Evn_RefSecondRole.
+/// Its TeamFirst tab shows the selected hero, the lineup's leadership and fighting power, and
+/// opens the card chooser to put a card into the lineup, replace the selected hero or choose the
+/// leader.
 /// </summary>
 public class UITeamFormation : UILineUpHeadPopup
 {
@@ -18,6 +24,18 @@ public class UITeamFormation : UILineUpHeadPopup
     public static GameObject gob;
 
     public List<NewDragItem> mBinFaList = new List<NewDragItem>();
+
+    /// <summary>One mark a head, shown on the leader's.</summary>
+    public List<GameObject> mLeaderMarkList = new List<GameObject>();
+    public UITeamRoleInfo mRoleInfo;
+    public UILabel mLbLeadership;
+    public UILabel mLbFight;
+    /// <summary>TeamFirst's buttons: a card into the lineup, another card in place of the selected hero, the selected hero out, the leader, the selected hero's second heroes.</summary>
+    public GameObject mBtnAdd;
+    public GameObject mBtnChange;
+    public GameObject mBtnDown;
+    public GameObject mBtnLeader;
+    public GameObject mBtnSecondHero;
 
     // Set by the newbie guide: while on, only the named bingfa pair can be dragged.
     public bool leadBtnBinFaDisable = false;
@@ -38,10 +56,15 @@ public class UITeamFormation : UILineUpHeadPopup
         }
         for (int i = 0; i < mBinFaList.Count; i++)
         {
-            InitDragItem(mBinFaList[i], i);
+            InitDragItem(mBinFaList[i], i, NewDragItem.EDragItemType.EmWarcraftBook);
             mBinFaList[i].EvnDragItemDrop -= OnDropBinFa;
             mBinFaList[i].EvnDragItemDrop += OnDropBinFa;
         }
+        UIEventListener.Get(mBtnAdd).onClick = go => OpenHeroChange(new NewCardInstanceInfo());
+        UIEventListener.Get(mBtnChange).onClick = OnClickChange;
+        UIEventListener.Get(mBtnDown).onClick = OnClickDown;
+        UIEventListener.Get(mBtnLeader).onClick = OnClickLeader;
+        UIEventListener.Get(mBtnSecondHero).onClick = OnClickSecondHero;
     }
 
     /// <summary>
@@ -85,20 +108,128 @@ public class UITeamFormation : UILineUpHeadPopup
         }
     }
 
+    /// <summary>The heads, the leader's mark, the lineup's leadership and fighting power; the selected hero, or the first when its place is empty.</summary>
     protected override void RefreshLineUp()
     {
         base.RefreshLineUp();
-        SelectHero(mSelectIndex);
+        TeamConfigManager team = TeamConfigManager.GetIns();
+        for (int i = 0; i < mLeaderMarkList.Count && i < team.TeamGrids.Length; i++)
+        {
+            mLeaderMarkList[i].SetActive(team.TeamGrids[i].MajorCardID != 0 && team.TeamGrids[i].IsLeader);
+        }
+        mLbLeadership.text = team.GetTeamLeader() + "/" + CharacterManager.GetInst().mCharacterInfo.mMaxLeader;
+        mLbFight.text = team.GetTeamFightAfterAdd().ToString();
+        int index = mSelectIndex;
+        for (int i = 0; i < mHeadList.Count && GetHeroRid(index) == 0; i++)
+        {
+            index = i;
+        }
+        SelectHero(index);
     }
 
     private void SelectHero(int index)
     {
         mSelectIndex = index;
         NewCardInstanceInfo card = NewBagManager.getInstance().getCard(GetHeroRid(index));
+        mRoleInfo.gameObject.SetActive(card != null);
+        if (card != null)
+        {
+            mRoleInfo.initContent(card);
+        }
         if (card != null && Evn_RefSecondRole != null)
         {
             Evn_RefSecondRole(card);
         }
+    }
+
+    private void OnClickChange(GameObject go)
+    {
+        NewCardInstanceInfo card = NewBagManager.getInstance().getCard(GetHeroRid(mSelectIndex));
+        if (card != null)
+        {
+            OpenHeroChange(card);
+        }
+    }
+
+    /// <summary>The chooser of a card to go into the lineup in place of this one (a blank card: into an empty place).</summary>
+    private void OpenHeroChange(NewCardInstanceInfo outCard)
+    {
+        UIItem.mSelectCard = outCard;
+        OpenBag(UIItem.EItemType.EItemType_HeroChange, OnHeroChosen);
+        NewBagManager.getInstance().heroChangeBagSort(outCard);
+        ShowBagPage(1);
+    }
+
+    private void OnHeroChosen(List<NewCardInstanceInfo> cardList)
+    {
+        NewCardInstanceInfo outCard = UIItem.mSelectCard;
+        if (cardList.Count > 0 && cardList[0].rid != outCard.rid && !TeamConfigManager.GetIns().CheckCardIsInTeam(cardList[0], outCard))
+        {
+            return;
+        }
+        UIManager.GetIns().BackToPreUI();
+        if (cardList.Count > 0 && cardList[0].rid != outCard.rid)
+        {
+            // Destination type 1 is the major card: operation 2 adds the card to the lineup, 1 puts
+            // it in place of the other.
+            TeamConfigManager.GetIns().RequestGridOperat(cardList[0].rid, outCard.rid, 1, outCard.rid == 0 ? 2 : 1);
+        }
+    }
+
+    private void OnClickDown(GameObject go)
+    {
+        long rid = GetHeroRid(mSelectIndex);
+        if (rid != 0)
+        {
+            // Operation 0 removes the card from its own place.
+            TeamConfigManager.GetIns().RequestGridOperat(rid, rid, 1, 0);
+        }
+    }
+
+    /// <summary>The chooser of the lineup's cards, the leader ticked, for the new leader.</summary>
+    private void OnClickLeader(GameObject go)
+    {
+        OpenBag(UIItem.EItemType.EItemType_SetLead, OnLeaderChosen);
+        NewBagManager.getInstance().setLeaderBagSort();
+        ShowBagPage(1);
+    }
+
+    private void OnLeaderChosen(List<NewCardInstanceInfo> cardList)
+    {
+        UIManager.GetIns().BackToPreUI();
+        if (cardList.Count > 0)
+        {
+            TeamConfigManager.GetIns().RequestLeader(cardList[0].rid);
+        }
+    }
+
+    /// <summary>The second-hero screen, told the selected hero once it shows.</summary>
+    private void OnClickSecondHero(GameObject go)
+    {
+        if (GetHeroRid(mSelectIndex) != 0)
+        {
+            UIManager.GetIns().ShowUI(GameUIType.SecondHero);
+            SelectHero(mSelectIndex);
+        }
+    }
+
+    /// <summary>The card chooser for one card, opened over the TeamFirst tab.</summary>
+    private void OpenBag(UIItem.EItemType itemType, UIStrengthBag.Delegate_OneParam onChosen)
+    {
+        UIManager.GetIns().ShowUI(GameUIType.StrengthBag);
+        UIStrengthBag bag = (UIStrengthBag)UIManager.GetIns().GetUI(GameUIType.StrengthBag).GetComponent<UIPopupBase>();
+        bag.showStrengthCardBag();
+        bag.setNeedCount(1);
+        bag.clearSelect();
+        bag.setItemType(itemType);
+        bag.registerShowPage(ShowBagPage);
+        bag.registerOKBtn(onChosen);
+    }
+
+    private void ShowBagPage(int page)
+    {
+        UIStrengthBag bag = (UIStrengthBag)UIManager.GetIns().GetUI(GameUIType.StrengthBag).GetComponent<UIPopupBase>();
+        bag.ReflushItemList(NewBagManager.getInstance().getCardByPage(page), page, NewBagManager.getInstance().SortedCardList.Count);
     }
 
     private void OnClickHead(GameObject go)

@@ -95,6 +95,34 @@ namespace Player
             EngineHost.PointerTarget = null;
         }
 
+        /// <summary>A press on one object, a move and a release over the other, as a finger drags the first onto the second.</summary>
+        public static bool Drag(string from, string to)
+        {
+            GameObject source = GameObject.Find(from), target = GameObject.Find(to);
+            if (source == null || target == null) { Console.WriteLine("no active object " + (source == null ? from : to)); return false; }
+            Drag(source, target);
+            return true;
+        }
+
+        /// <summary>A drag of one object onto another, as Drag(path, path) does.</summary>
+        public static void Drag(GameObject source, GameObject target)
+        {
+            foreach (GameObject go in new[] { source, target })
+                if (go.GetComponent<Collider>() == null) go.AddComponent<BoxCollider>();
+            Camera cam = UICamera.mainCamera;
+            Vector2 start = cam != null ? (Vector2)cam.WorldToScreenPoint(source.transform.position) : Vector2.zero;
+            Input.SimulateMouse(start);
+            EngineHost.PointerTarget = source;
+            Input.SimulateKeyDown(KeyCode.Mouse0);
+            EngineHost.Step(FrameTime);
+            Input.SimulateMouse(start + new Vector2(20f, 20f));
+            EngineHost.PointerTarget = target;
+            EngineHost.Step(FrameTime);
+            Input.SimulateKeyUp(KeyCode.Mouse0);
+            EngineHost.Step(FrameTime);
+            EngineHost.PointerTarget = null;
+        }
+
         /// <summary>
         /// A stroke of the pointer on the screen, touching nothing: a press at the first point, a
         /// frame at each point after it and a release at the last, as a finger or the mouse draws it.

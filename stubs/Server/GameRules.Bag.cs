@@ -102,9 +102,9 @@ namespace Server
         }
 
         /// <summary>
-        /// The cards as RoleCardListInfo's parallel lists. A card in the lineup has its place (1 to
-        /// 6) as index and use 1 for the leader, 2 for the others (NewCardManager.GetArmyState); the
-        /// talents travel in the basic hp, speed and attack lists, where the client reads them.
+        /// The cards as RoleCardListInfo's parallel lists, with their places in the lineup
+        /// (LineupFields); the talents travel in the basic hp, speed and attack lists, where the
+        /// client reads them.
         /// </summary>
         RoleCardListInfo CardListInfo(PlayerState p, List<OwnedCard> cards)
         {
@@ -123,12 +123,10 @@ namespace Server
                 for (int i = 0; i < n; i++)
                 {
                     OwnedCard c = cards[i];
-                    int place = Array.IndexOf(p.Lineup, c.Rid);
                     int[] stats = CardStats(c);
                     info.ridlist[i] = c.Rid;
                     info.idlist[i] = c.CardId;
-                    info.indexList[i] = (short)(place + 1);
-                    info.usedlist[i] = (byte)(place < 0 ? 0 : c.Rid == p.Lineup[2] ? 1 : 2);
+                    LineupFields(p, c, info, i);
                     info.levelList[i] = c.Level;
                     info.expList[i] = c.Exp;
                     info.hpList[i] = stats[0];
@@ -275,8 +273,8 @@ namespace Server
         /// <summary>
         /// Sells the player's cards for the silver the bag shows: a hero's special price, else the
         /// sale table's price for its level and star (NewCardInstanceInfo.GetCardGiveSilver);
-        /// equipment for its SellMoney. A card in the lineup refuses the whole sale (CardTroopNoSale);
-        /// a card that is not the player's is left out.
+        /// equipment for its SellMoney. A card in the lineup, or a second hero under one, refuses the
+        /// whole sale (CardTroopNoSale); a card that is not the player's is left out.
         /// </summary>
         [Op(OperationCode.SaleCards)]
         void SaleCards(GameSession s, Dictionary<byte, object> d)
@@ -289,7 +287,7 @@ namespace Server
             {
                 foreach (long rid in req.nCardIds)
                 {
-                    if (Array.IndexOf(p.Lineup, rid) >= 0)
+                    if (Array.IndexOf(p.Lineup, rid) >= 0 || IsSecond(p, rid))
                     {
                         SendError(s, ErrCodeEnum.CardTroopNoSale);
                         return;

@@ -226,17 +226,5 @@ namespace Server
                 catch (Exception) { }
             }
         }
-
-        [Op(OperationCode.GetQueueInfo)]
-        void QueueInfo(GameSession s, Dictionary<byte, object> d)
-        {
-            PlayerState p = Player(s);
-            if (p == null) return;
-            TroopInfoRequest troop = new TroopInfoRequest(new[] { 0, 0, 0, 0 }, new[] { 0, 0 }, 30, p.Lineup[2], s.Account.Key);
-            Array.Copy(p.Lineup, troop.MajorList, Math.Min(p.Lineup.Length, troop.MajorList.Length));
-            Dictionary<byte, object> r = new Dictionary<byte, object>();
-            troop.ToDictionary(ref r);
-            s.SendEvent((byte)OperationCode.GetQueueInfo, r);
-        }
     }
 }

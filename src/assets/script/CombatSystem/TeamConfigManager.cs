@@ -368,11 +368,9 @@ namespace Assets.Script.CombatSystem
             int value = 0;
             for (int i = 0; i < 6; i++)
             {
-                if (TeamGrids[i] != null)
+                NewCardInstanceInfo mInfo = Assets.Script.Bag.NewBagManager.getInstance().getCard(TeamGrids[i].MajorCardID);
+                if (mInfo != null)
                 {
-                    // Assumes every grid's leader card is in the bag. An empty slot or an unknown
-                    // ID makes mInfo null and throws.
-                    NewCardInstanceInfo mInfo = Assets.Script.Bag.NewBagManager.getInstance().getCard(TeamGrids[i].MajorCardID);
                     value += mInfo.GetCardInstanceActualFighting();
                 }
 
@@ -874,12 +872,10 @@ namespace Assets.Script.CombatSystem
             //是否重复ID
             for (int i = 0; i < TeamGrids.Length; i++)
             {
-                // Assumes every slot holds a card in the bag. An empty slot makes nInfo null and
-                // throws.
                 NewCardInstanceInfo nInfo = NewBagManager.getInstance().getCard(TeamGrids[i].MajorCardID);
                 // Cards with the same base card ID count as duplicates, except the card being
                 // replaced.
-                if (UIHelper.GetCardID(nInfo.tempelateInfo.mCardID) == UIHelper.GetCardID(inTeamInfo.tempelateInfo.mCardID) && nInfo.rid != downTeamInfo.rid) 
+                if (nInfo != null && UIHelper.GetCardID(nInfo.tempelateInfo.mCardID) == UIHelper.GetCardID(inTeamInfo.tempelateInfo.mCardID) && nInfo.rid != downTeamInfo.rid) 
                 {
                     UIPopupErrorManager.GetInst().ShowClientError(UIHelper.GetString(ErrCodeEnum.ZhenRongHaveExit, inTeamInfo.tempelateInfo.mCardName), DialogType.Error);
                     return false;
