@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using SanGuo.Common;
@@ -218,12 +219,29 @@ public class UITeamFormation : UILineUpHeadPopup
     {
         UIManager.GetIns().ShowUI(GameUIType.StrengthBag);
         UIStrengthBag bag = (UIStrengthBag)UIManager.GetIns().GetUI(GameUIType.StrengthBag).GetComponent<UIPopupBase>();
-        bag.showStrengthCardBag();
         bag.setNeedCount(1);
         bag.clearSelect();
         bag.setItemType(itemType);
+        if (!bag.itemList.isReady)
+        {
+            bag.StartCoroutine(SetItemTypeWhenReady(bag, itemType));
+        }
         bag.registerShowPage(ShowBagPage);
         bag.registerOKBtn(onChosen);
+    }
+
+    /// <summary>
+    /// On the chooser's first opening its own Awake sets the strengthen mode too, once its list has
+    /// its cards, maybe after this screen's: the mode is set again after that.
+    /// </summary>
+    private static IEnumerator SetItemTypeWhenReady(UIStrengthBag bag, UIItem.EItemType itemType)
+    {
+        while (!bag.itemList.isReady)
+        {
+            yield return null;
+        }
+        yield return new WaitForSeconds(GameCommonData.WAIT_TIME * 2);
+        bag.setItemType(itemType);
     }
 
     private void ShowBagPage(int page)

@@ -91,6 +91,9 @@ public class LineupTests
         // Into the first empty place, from the chooser of the cards that may join.
         PlayerHost.Click(Tab + "mBtnAdd");
         Assert.Equal(GameUIType.StrengthBag, UIManager.GetIns().CurShowUI);
+        // Each card with its leadership; the lineup's cannot be ticked.
+        Assert.True(Harness.RunUntil(() => Chooser("WeiArcher").mLblTypeContent.text == "[ffffff]Leadership:2[-]"));
+        Assert.False(Chooser("XuChu").mSelectBox.gameObject.activeSelf);
         PlayerHost.Click(Chooser("WeiArcher").gameObject);
         Assert.Equal(GameUIType.TeamFirst, UIManager.GetIns().CurShowUI);
         Assert.True(Harness.RunUntil(() => p.Lineup[2] == archer && Agrees(p) && GameObject.Find(Lineup + "mHeadList2") != null));
