@@ -160,6 +160,7 @@ public class CTableManage : MonoBehaviour
         ActivitiesManager.GetInstance().LoadTreasureHuntGiftTable("Data/XpbkInfo");
         ActivitiesManager.GetInstance().LoadExploreSpendTable("Data/PrayPrice");
         ActivitiesManager.GetInstance().LoadExploreRewardTable("Data/CardPray");
+        OfficersManger.GetInstance().LoadOfficersExplore("Data/OfficersExplore");
 
         ReliveManager.GetInst().LoadRelive("Data/StageNeed");
         NoticeManager.GetInstance().LoadNotice("Data/Notice");

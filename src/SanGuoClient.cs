@@ -461,6 +461,10 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
                 BroadCast(MsgEvent.UIMsg_HeroOfficersPiece, new CombinePiecesCardRequestInfo(dict));
                 break;
 
+            case OperationCode.SearchCard:
+                BroadCast(MsgEvent.UIMsg_OfficersExplore, new SearchCardRequestInfo(dict));
+                break;
+
             case OperationCode.EquipmentStrength:
                 BroadCast(MsgEvent.UIMsg_EquipStrengthSuc, new EquipmentStrengthRequestInfo(dict));
                 break;
