@@ -365,7 +365,7 @@ public class EquipManager
     /// 当前武器移动的唯一标志
     public long selectTeamCardId;
     public bool m_bShowBackBtnInStovePanel = false;
-	public bool isSelectBag = true;
+	public bool isSelectBag = false;
 	public bool isSelectTreasure = false;
 	public SortType m_SortType;
 

@@ -469,6 +469,15 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
                 BroadCast(MsgEvent.UIMsg_EquipRefineSuc, new EquipRefineRequestInfo(dict));
                 break;
 
+            case OperationCode.TreasureAppInfo:
+                // 开光面板按格子序号(从1起)播放特效
+                BroadCast(MsgEvent.UIMsg_TreasureOpenLightSuc, new TreasureAppInfoRequest(dict).treAttNum);
+                break;
+
+            case OperationCode.EquipFuse:
+                StoveEquipManager.GetInst().currInfo = new EquipFuseRequestInfo(dict);
+                break;
+
             case OperationCode.TimeToEnd:
                 BroadCast(MsgEvent.UIMsg_RecoverTime, new TimeToEndInfo(dict));
                 break;

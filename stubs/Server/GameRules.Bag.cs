@@ -104,8 +104,9 @@ namespace Server
 
         /// <summary>
         /// The cards as RoleCardListInfo's parallel lists. A card in the lineup has its place (1 to
-        /// 6) as index and use 1 for the leader, 2 for the others (NewCardManager.GetArmyState); the
-        /// talents travel in the basic hp, speed and attack lists, where the client reads them.
+        /// 6) as index and use 1 for the leader, 2 for the others (NewCardManager.GetArmyState), a piece
+        /// of equipment the place wearing it; the talents travel in the basic hp, speed and attack
+        /// lists, where the client reads them.
         /// </summary>
         RoleCardListInfo CardListInfo(PlayerState p, List<OwnedCard> cards)
         {
@@ -128,7 +129,7 @@ namespace Server
                     int[] stats = CardStats(c);
                     info.ridlist[i] = c.Rid;
                     info.idlist[i] = c.CardId;
-                    info.indexList[i] = (short)(place + 1);
+                    info.indexList[i] = (short)(IsEquipment(c.CardId) ? c.Place : place + 1);
                     info.usedlist[i] = (byte)(place < 0 ? 0 : c.Rid == p.Lineup[2] ? 1 : 2);
                     info.levelList[i] = c.Level;
                     info.expList[i] = c.Exp;
@@ -138,20 +139,18 @@ namespace Server
                     info.basicHPList[i] = c.Talents[0];
                     info.basicSpeedList[i] = c.Talents[1];
                     info.basicAttackList[i] = c.Talents[2];
-                    info.treasureInfoList[i] = string.Empty;
+                    info.refineLevelList[i] = c.Refine;
+                    info.costList[i] = c.Spent;
+                    info.treasureInfoList[i] = Lights(c);
                 }
             }
             return info;
         }
 
-        /// <summary>Hp, attack and speed: a hero's table minimum grown by its scale for each level above 1 (NewCardManager.GetNewCardHp), equipment's table values.</summary>
+        /// <summary>Hp, attack and speed: a hero's table minimum grown by its scale for each level above 1 (NewCardManager.GetNewCardHp), equipment's as it grew (GameRules.Equip.cs).</summary>
         static int[] CardStats(OwnedCard c)
         {
-            if (IsEquipment(c.CardId))
-            {
-                Dictionary<string, string> e = Tables.Row("EquipInfo", "ID", c.CardId);
-                return new[] { (int)Tables.Num(e, "HP"), (int)Tables.Num(e, "Attack"), (int)Tables.Num(e, "Speed") };
-            }
+            if (IsEquipment(c.CardId)) return EquipStats(c);
             Dictionary<string, string> r = Tables.Row("NewCardInfo", "cardid", c.CardId);
             return new[] { Grow(r, "minHP", "hpScale", c.Level), Grow(r, "minAtk", "atkScale", c.Level), Grow(r, "minSpeed", "speedScale", c.Level) };
         }
@@ -276,7 +275,7 @@ namespace Server
         /// <summary>
         /// Sells the player's cards for the silver the bag shows: a hero's special price, else the
         /// sale table's price for its level and star (NewCardInstanceInfo.GetCardGiveSilver);
-        /// equipment for its SellMoney. A card in the lineup refuses the whole sale (CardTroopNoSale);
+        /// equipment for its SellMoney and the silver spent strengthening it. A card in the lineup refuses the whole sale (CardTroopNoSale);
         /// a card that is not the player's is left out.
         /// </summary>
         [Op(OperationCode.SaleCards)]
@@ -310,7 +309,7 @@ namespace Server
 
         static long SellPrice(OwnedCard c)
         {
-            if (IsEquipment(c.CardId)) return (long)Tables.Num(Tables.Row("EquipInfo", "ID", c.CardId), "SellMoney");
+            if (IsEquipment(c.CardId)) return (long)Tables.Num(Tables.Row("EquipInfo", "ID", c.CardId), "SellMoney") + c.Spent;
             long special = (long)Tables.Num(Tables.Row("NewCardInfo", "cardid", c.CardId), "specialmoney");
             return special > 0 ? special : (long)Tables.Num(Tables.Row("CardSellInfo", "Level", c.Level), StarSell[c.CardId % 10]);
         }

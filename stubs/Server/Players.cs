@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace Server
 {
-    public class OwnedCard
+    public partial class OwnedCard
     {
         public long Rid;
         public int CardId;
