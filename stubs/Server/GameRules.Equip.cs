@@ -59,6 +59,13 @@ namespace Server
         /// <summary>The piece's slot: 0 weapon, 1 armour, 2 horse, 3 treasure (EquipPosition).</summary>
         static int Pos(OwnedCard c) { return (int)Tables.Num(EquipRow(c), "Pos"); }
 
+        /// <summary>Where the stat the piece's slot grows sits in EquipStats: weapons attack (1), armour hp (0), horses speed (2).</summary>
+        static int SlotStat(OwnedCard c)
+        {
+            int pos = Pos(c);
+            return pos == 0 ? 1 : pos == 1 ? 0 : 2;
+        }
+
         static int Quality(OwnedCard c) { return (int)Tables.Num(EquipRow(c), "Quality"); }
 
         /// <summary>The pieces of the player, those of the ids that he owns.</summary>
@@ -71,6 +78,13 @@ namespace Server
                 if (EquipRow(c) != null && !pieces.Contains(c)) pieces.Add(c);
             }
             return pieces;
+        }
+
+        /// <summary>The player's treasure, or piece of other equipment, of that id; null for none.</summary>
+        static OwnedCard Piece(PlayerState p, long rid, bool treasure)
+        {
+            List<OwnedCard> piece = OwnedPieces(p, new[] { rid });
+            return piece.Count == 1 && (Pos(piece[0]) == 3) == treasure ? piece[0] : null;
         }
 
         /// <summary>
@@ -129,8 +143,7 @@ namespace Server
             OwnedCard c;
             lock (p)
             {
-                List<OwnedCard> piece = OwnedPieces(p, new[] { req.equipId });
-                c = piece.Count == 0 || Pos(piece[0]) > 2 ? null : piece[0];
+                c = Piece(p, req.equipId, false);
                 ErrCodeEnum refusal = ErrCodeEnum.NULL;
                 if (c == null) refusal = ErrCodeEnum.CardNoFind;
                 else if (c.Level >= p.Level * 2) refusal = ErrCodeEnum.CardLevelMax2;
@@ -147,9 +160,7 @@ namespace Server
                     c.Spent += pay;
                     c.Level++;
                     int[] stats = EquipStats(c);
-                    int pos = Pos(c);
-                    // Hp, attack and speed sit at 0, 1, 2; weapons grow attack, armour hp, horses speed.
-                    int stat = pos == 0 ? 1 : pos == 1 ? 0 : 2;
+                    int stat = SlotStat(c);
                     stats[stat] = (int)(stats[stat] + (LevelGrow(c, c.Level) + RefineGrow(c, c.Refine)) * (1 + RefineSkills(c)));
                     c.Grown = stats;
                     steps.Add(1);
@@ -211,8 +222,7 @@ namespace Server
             int item;
             lock (p)
             {
-                List<OwnedCard> piece = OwnedPieces(p, new[] { req.equipId });
-                c = piece.Count == 0 || Pos(piece[0]) > 2 ? null : piece[0];
+                c = Piece(p, req.equipId, false);
                 Dictionary<string, string> cost = c == null ? null : Tables.Row("PurifyCost", "Lv", c.Refine + 1);
                 item = (int)Tables.Num(cost, "NeedItemID");
                 int need = (int)Tables.Num(cost, "NeedNum");
@@ -228,7 +238,7 @@ namespace Server
                 }
                 p.Items[item] -= need;
                 int[] stats = EquipStats(c);
-                int pos = Pos(c), stat = pos == 0 ? 1 : pos == 1 ? 0 : 2;
+                int stat = SlotStat(c);
                 stats[stat] += (int)((RefineGrow(c, c.Refine + 1) - RefineGrow(c, c.Refine)) * (c.Level - 1));
                 c.Grown = stats;
                 c.Refine++;
@@ -259,8 +269,7 @@ namespace Server
             OwnedCard c;
             lock (p)
             {
-                List<OwnedCard> piece = OwnedPieces(p, new[] { req.indexSource });
-                c = piece.Count == 0 || Pos(piece[0]) != 3 ? null : piece[0];
+                c = Piece(p, req.indexSource, true);
                 fed = OwnedPieces(p, req.indexDeath ?? new long[0]);
                 int top = TreasureMax(c == null ? 0 : Quality(c));
                 long exp = 0;
@@ -342,8 +351,7 @@ namespace Server
             OwnedCard c;
             lock (p)
             {
-                List<OwnedCard> piece = OwnedPieces(p, new[] { req.treasureID });
-                c = piece.Count == 0 || Pos(piece[0]) != 3 ? null : piece[0];
+                c = Piece(p, req.treasureID, true);
                 int quality = c == null ? 0 : Quality(c), count = quality == 3 ? 3 : quality == 6 ? 4 : quality == 9 ? 5 : 0;
                 int i = req.treAttNum - 1, open = c == null ? 0 : Array.FindAll(c.LightOpen, x => x == 1).Length, locks = 0;
                 for (int k = 0; c != null && k < c.LightOpen.Length; k++) if (c.LightOpen[k] == 1 && c.LightLock[k] == 1) locks++;
