@@ -87,24 +87,29 @@ namespace Server
             return piece.Count == 1 && (Pos(piece[0]) == 3) == treasure ? piece[0] : null;
         }
 
-        /// <summary>
-        /// Puts an equipment card on the lineup place of the request (operation 2) or takes it off (0):
-        /// the piece of the same slot that the place wore comes off. Other cards are the lineup's own.
-        /// </summary>
         [Op(OperationCode.QueueOpration)]
-        void DressEquipment(GameSession s, Dictionary<byte, object> d)
+        void QueueEquipment(GameSession s, Dictionary<byte, object> d)
         {
             PlayerState p = Player(s);
-            TroopGridOperateRequest req = new TroopGridOperateRequest(d);
-            if (p == null) return;
+            if (p != null) DressEquipment(s, p, new TroopGridOperateRequest(d));
+        }
+
+        /// <summary>
+        /// Puts a piece of equipment on the lineup place of the request (operation 2) or takes it off
+        /// (0): the piece of the same slot that the place wore comes off; a place without a card is
+        /// refused. False for a card that is no piece of the player's, which is the lineup's own.
+        /// </summary>
+        bool DressEquipment(GameSession s, PlayerState p, TroopGridOperateRequest req)
+        {
             List<OwnedCard> changed = new List<OwnedCard>();
             lock (p)
             {
                 List<OwnedCard> piece = OwnedPieces(p, new[] { req.indexOfCard });
-                if (piece.Count == 0 || req.index01 < 1 || req.index01 > p.Lineup.Length || p.Lineup[req.index01 - 1] == 0)
+                if (piece.Count == 0) return false;
+                if (req.index01 < 1 || req.index01 > p.Lineup.Length || p.Lineup[req.index01 - 1] == 0)
                 {
                     SendError(s, ErrCodeEnum.CardNoFind);
-                    return;
+                    return true;
                 }
                 OwnedCard on = piece[0];
                 if (req.operation == 2)
@@ -124,6 +129,7 @@ namespace Server
                 changed.Add(on);
             }
             SendCards(s, p, changed, CardListResponseInfo.DoTypeValue.CardAdd);
+            return true;
         }
 
         /// <summary>
