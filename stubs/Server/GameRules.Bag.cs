@@ -97,16 +97,15 @@ namespace Server
                 foreach (OwnedCard c in cards) if (IsEquipment(c.CardId) == equipment) part.Add(c);
                 if (part.Count == 0) continue;
                 Dictionary<byte, object> r = new Dictionary<byte, object>();
-                new CardListResponseInfo(0, (byte)kind, CardListInfo(p, part), s.Account.Key).ToDictionary(r);
+                new CardListResponseInfo(0, (byte)kind, equipment ? EquipmentListInfo(p, part) : CardListInfo(p, part), s.Account.Key).ToDictionary(r);
                 s.SendEvent((byte)OperationCode.CardList, r);
             }
         }
 
         /// <summary>
         /// The cards as RoleCardListInfo's parallel lists. A card in the lineup has its place (1 to
-        /// 6) as index and use 1 for the leader, 2 for the others (NewCardManager.GetArmyState), a piece
-        /// of equipment the place wearing it; the talents travel in the basic hp, speed and attack
-        /// lists, where the client reads them.
+        /// 6) as index and use 1 for the leader, 2 for the others (NewCardManager.GetArmyState); the
+        /// talents travel in the basic hp, speed and attack lists, where the client reads them.
         /// </summary>
         RoleCardListInfo CardListInfo(PlayerState p, List<OwnedCard> cards)
         {
@@ -129,7 +128,7 @@ namespace Server
                     int[] stats = CardStats(c);
                     info.ridlist[i] = c.Rid;
                     info.idlist[i] = c.CardId;
-                    info.indexList[i] = (short)(IsEquipment(c.CardId) ? c.Place : place + 1);
+                    info.indexList[i] = (short)(place + 1);
                     info.usedlist[i] = (byte)(place < 0 ? 0 : c.Rid == p.Lineup[2] ? 1 : 2);
                     info.levelList[i] = c.Level;
                     info.expList[i] = c.Exp;
@@ -139,9 +138,9 @@ namespace Server
                     info.basicHPList[i] = c.Talents[0];
                     info.basicSpeedList[i] = c.Talents[1];
                     info.basicAttackList[i] = c.Talents[2];
-                    info.refineLevelList[i] = c.Refine;
-                    info.costList[i] = c.Spent;
-                    info.treasureInfoList[i] = Lights(c);
+                    info.chiefSkilllist[i] = c.ChiefSkill;
+                    info.refineLevelList[i] = c.RefineLevel;
+                    info.treasureInfoList[i] = string.Empty;
                 }
             }
             return info;

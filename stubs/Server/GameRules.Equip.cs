@@ -18,7 +18,6 @@ namespace Server
         public int Place;
         /// <summary>Equipment: hp, attack and speed as strengthening and refining grew them; null for its table's.</summary>
         public int[] Grown;
-        public long Refine;
         /// <summary>Equipment: the silver spent strengthening it (the card list's cost, which its sale gives back).</summary>
         public long Spent;
         /// <summary>A treasure's five lights: open, attribute (BlessInfo AttrID), value, locked.</summary>
@@ -39,6 +38,25 @@ namespace Server
             if (c.Grown != null) return (int[])c.Grown.Clone();
             Dictionary<string, string> e = Tables.Row("EquipInfo", "ID", c.CardId);
             return new[] { (int)Tables.Num(e, "HP"), (int)Tables.Num(e, "Attack"), (int)Tables.Num(e, "Speed") };
+        }
+
+        /// <summary>
+        /// Equipment as RoleCardListInfo's parallel lists (GameRules.CardListInfo), with the place
+        /// wearing each piece as its index, the silver spent as its cost and a treasure's lights.
+        /// </summary>
+        RoleCardListInfo EquipmentListInfo(PlayerState p, List<OwnedCard> pieces)
+        {
+            RoleCardListInfo info = CardListInfo(p, pieces);
+            lock (p)
+            {
+                for (int i = 0; i < pieces.Count; i++)
+                {
+                    info.indexList[i] = (short)pieces[i].Place;
+                    info.costList[i] = pieces[i].Spent;
+                    info.treasureInfoList[i] = Lights(pieces[i]);
+                }
+            }
+            return info;
         }
 
         /// <summary>A treasure's lights as NewBagManager reads them: "open#attribute#value#locked" joined by '|'.</summary>
@@ -167,7 +185,7 @@ namespace Server
                     c.Level++;
                     int[] stats = EquipStats(c);
                     int stat = SlotStat(c);
-                    stats[stat] = (int)(stats[stat] + (LevelGrow(c, c.Level) + RefineGrow(c, c.Refine)) * (1 + RefineSkills(c)));
+                    stats[stat] = (int)(stats[stat] + (LevelGrow(c, c.Level) + RefineGrow(c, c.RefineLevel)) * (1 + RefineSkills(c)));
                     c.Grown = stats;
                     steps.Add(1);
                 }
@@ -208,7 +226,7 @@ namespace Server
             for (int step = 1; step <= steps; step++)
             {
                 Dictionary<string, string> skill = Tables.Row("EquipPurify", "PurifyID", purify + step * 3);
-                if (Tables.Text(skill, "SkillType") == PurifySkill[Pos(c)] && Tables.Num(skill, "PurifyUnlockLv") < c.Refine) add += Tables.Num(skill, "Num1") / 100.0;
+                if (Tables.Text(skill, "SkillType") == PurifySkill[Pos(c)] && Tables.Num(skill, "PurifyUnlockLv") < c.RefineLevel) add += Tables.Num(skill, "Num1") / 100.0;
             }
             return add;
         }
@@ -229,13 +247,13 @@ namespace Server
             lock (p)
             {
                 c = Piece(p, req.equipId, false);
-                Dictionary<string, string> cost = c == null ? null : Tables.Row("PurifyCost", "Lv", c.Refine + 1);
+                Dictionary<string, string> cost = c == null ? null : Tables.Row("PurifyCost", "Lv", c.RefineLevel + 1);
                 item = (int)Tables.Num(cost, "NeedItemID");
                 int need = (int)Tables.Num(cost, "NeedNum");
                 ErrCodeEnum refusal = ErrCodeEnum.NULL;
                 if (c == null) refusal = ErrCodeEnum.CardNoFind;
                 else if (Quality(c) == 0) refusal = ErrCodeEnum.CQualityCardCannotRefine;
-                else if (c.Refine >= RefineMax(Quality(c)) || cost == null) refusal = ErrCodeEnum.RefineLvInMax;
+                else if (c.RefineLevel >= RefineMax(Quality(c)) || cost == null) refusal = ErrCodeEnum.RefineLvInMax;
                 else if (ItemCount(p, item) < need) refusal = ErrCodeEnum.NumberNotEnough;
                 if (refusal != ErrCodeEnum.NULL)
                 {
@@ -245,9 +263,9 @@ namespace Server
                 p.Items[item] -= need;
                 int[] stats = EquipStats(c);
                 int stat = SlotStat(c);
-                stats[stat] += (int)((RefineGrow(c, c.Refine + 1) - RefineGrow(c, c.Refine)) * (c.Level - 1));
+                stats[stat] += (int)((RefineGrow(c, c.RefineLevel + 1) - RefineGrow(c, c.RefineLevel)) * (c.Level - 1));
                 c.Grown = stats;
-                c.Refine++;
+                c.RefineLevel++;
             }
             SendItems(s, p, new[] { item });
             SendCards(s, p, new[] { c }, CardListResponseInfo.DoTypeValue.CardAdd);
@@ -438,7 +456,7 @@ namespace Server
                     SendError(s, ErrCodeEnum.HaveNotSelectEquip);
                     return;
                 }
-                if (melted.Count < req.equipIds.Length || melted.Exists(c => Pos(c) > 2 || Quality(c) < 3 || c.Place != 0 || c.Level > 1 || c.Refine > 0))
+                if (melted.Count < req.equipIds.Length || melted.Exists(c => Pos(c) > 2 || Quality(c) < 3 || c.Place != 0 || c.Level > 1 || c.RefineLevel > 0))
                 {
                     SendError(s, ErrCodeEnum.CantStove);
                     return;

@@ -14,6 +14,10 @@ namespace Server
         public long Exp;
         /// <summary>The card's three talents: TalentInfo ids, 0 for none.</summary>
         public int[] Talents = new int[3];
+        /// <summary>The card's lead skill (NewSkillInfo id, 0 for none).</summary>
+        public int ChiefSkill;
+        /// <summary>The client's refineLevel: equipment's refine level, the lead skill a hero has rolled to learn (UILeadSkill).</summary>
+        public long RefineLevel;
     }
 
     public partial class PlayerState

@@ -179,7 +179,7 @@ public class EquipTests
         Assert.True(Harness.RunUntil(() => Harness.Label(Refine + "m_ListPropLabel0") == "1/6"));
         Assert.Equal("50", Harness.Label(Refine + "m_ListPropLabel2"));
         Assert.Equal(4, p.Items[4200012]);
-        Assert.Equal(1, sword.Refine);
+        Assert.Equal(1, sword.RefineLevel);
         Assert.Equal(4, Assets.Script.Item.ItemManager.getInstance().getItem(4200012).getCount());
     }
 
