@@ -97,7 +97,7 @@ namespace Server
                 foreach (OwnedCard c in cards) if (IsEquipment(c.CardId) == equipment) part.Add(c);
                 if (part.Count == 0) continue;
                 Dictionary<byte, object> r = new Dictionary<byte, object>();
-                new CardListResponseInfo(0, (byte)kind, CardListInfo(p, part), s.Account.Key).ToDictionary(r);
+                new CardListResponseInfo(0, (byte)kind, equipment ? EquipmentListInfo(p, part) : CardListInfo(p, part), s.Account.Key).ToDictionary(r);
                 s.SendEvent((byte)OperationCode.CardList, r);
             }
         }
@@ -144,14 +144,10 @@ namespace Server
             return info;
         }
 
-        /// <summary>Hp, attack and speed: a hero's table minimum grown by its scale for each level above 1 (NewCardManager.GetNewCardHp), equipment's table values.</summary>
+        /// <summary>Hp, attack and speed: a hero's table minimum grown by its scale for each level above 1 (NewCardManager.GetNewCardHp), equipment's as it grew (GameRules.Equip.cs).</summary>
         static int[] CardStats(OwnedCard c)
         {
-            if (IsEquipment(c.CardId))
-            {
-                Dictionary<string, string> e = Tables.Row("EquipInfo", "ID", c.CardId);
-                return new[] { (int)Tables.Num(e, "HP"), (int)Tables.Num(e, "Attack"), (int)Tables.Num(e, "Speed") };
-            }
+            if (IsEquipment(c.CardId)) return EquipStats(c);
             Dictionary<string, string> r = Tables.Row("NewCardInfo", "cardid", c.CardId);
             return new[] { Grow(r, "minHP", "hpScale", c.Level), Grow(r, "minAtk", "atkScale", c.Level), Grow(r, "minSpeed", "speedScale", c.Level) };
         }
@@ -276,8 +272,9 @@ namespace Server
         /// <summary>
         /// Sells the player's cards for the silver the bag shows: a hero's special price, else the
         /// sale table's price for its level and star (NewCardInstanceInfo.GetCardGiveSilver);
-        /// equipment for its SellMoney. A card in the lineup, or a second hero under one, refuses the
-        /// whole sale (CardTroopNoSale); a card that is not the player's is left out.
+        /// equipment for its SellMoney and the silver spent strengthening it. A card in the lineup, or a
+        /// second hero under one, refuses the whole sale (CardTroopNoSale); a card that is not the
+        /// player's is left out.
         /// </summary>
         [Op(OperationCode.SaleCards)]
         void SaleCards(GameSession s, Dictionary<byte, object> d)
@@ -310,7 +307,7 @@ namespace Server
 
         static long SellPrice(OwnedCard c)
         {
-            if (IsEquipment(c.CardId)) return (long)Tables.Num(Tables.Row("EquipInfo", "ID", c.CardId), "SellMoney");
+            if (IsEquipment(c.CardId)) return (long)Tables.Num(Tables.Row("EquipInfo", "ID", c.CardId), "SellMoney") + c.Spent;
             long special = (long)Tables.Num(Tables.Row("NewCardInfo", "cardid", c.CardId), "specialmoney");
             return special > 0 ? special : (long)Tables.Num(Tables.Row("CardSellInfo", "Level", c.Level), StarSell[c.CardId % 10]);
         }

@@ -146,6 +146,8 @@ namespace Server
             PlayerState p = Player(s);
             if (p == null) return;
             CardStrengthRequestInfo req = new CardStrengthRequestInfo(d);
+            // Kind 1 is a treasure's strengthen (TreasureStrength), kind 0 a hero's.
+            if (req.strengthType == 1) { StrengthTreasure(s, p, req); return; }
             List<OwnedCard> fed;
             OwnedCard card;
             lock (p)

@@ -102,6 +102,8 @@ namespace Server
             PlayerState p = Player(s);
             if (p == null) return;
             TroopGridOperateRequest req = new TroopGridOperateRequest(d);
+            // A piece of equipment goes on (or off) a place instead (EquipmentBag's dressing).
+            if (DressEquipment(s, p, req)) return;
             int slots = p.Lineup.Length;
             ErrCodeEnum? refusal;
             lock (p)
