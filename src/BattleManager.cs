@@ -73,9 +73,10 @@ public class BattleManager
     }
 
     /// <summary>
-    /// The server's answer to a task fight (DoTask, BattleOp): a refusal shows its error; else the
-    /// progress and the level's times move on, and the fight plays on the fight screen or, for a
-    /// sweep (m_bIsSkipBattle), its result shows at once on the level screen.
+    /// The server's answer to a fight (a task's DoTask and BattleOp, a boss attack's GhostRequest):
+    /// a refusal shows its error; else the progress and, for a task, the level's times move on,
+    /// and the fight plays on the fight screen or, for a sweep (m_bIsSkipBattle), its result shows
+    /// at once on the level screen.
     /// </summary>
     public void ReceiveBattle(Dictionary<byte, object> dict)
     {
@@ -90,7 +91,8 @@ public class BattleManager
         }
         CharacterManager.GetInst().RefreshTaskProgress(msg.fightProgress);
         TaskLevelMonsterInfo level = TaskManager.GetInst().GetMonsterInfo(TaskManager.GetInst().m_iCurrentTaskID);
-        if (level != null && msg.result.result == FightResult.eRedWin)
+        BattleReason reason = (BattleReason)msg.fightType;
+        if (level != null && msg.result.result == FightResult.eRedWin && (reason == BattleReason.Battle_ForTask || reason == BattleReason.Battle_ForMasTask))
         {
             level.nCurClearCount += System.Math.Max(1, msg.nQuickCount);
         }
@@ -124,7 +126,34 @@ public class BattleManager
                 settle.gameObject.SetActive(true);
                 settle.UpdateUI(m_BattleMsg);
                 break;
+            case BattleReason.Battle_ForBoss:
+                ShowBossEnd();
+                break;
         }
+    }
+
+    /// <summary>
+    /// A boss attack's result screen: the boss as the server sent it before the fight (its hp now)
+    /// and what the attack did and gave; the boss list when the boss has gone meanwhile.
+    /// </summary>
+    private void ShowBossEnd()
+    {
+        BIBossInfo boss = BossInvadeManager.GetInstance().GetBossInfo(m_BattleMsg.bossID);
+        if (boss == null)
+        {
+            UIManager.GetIns().ShowUI(GameUIType.BossInvadeList, BIListType.Boss);
+            return;
+        }
+        BIAttackBossInfo attack = new BIAttackBossInfo();
+        attack.m_BossId = boss.m_BossId;
+        attack.m_ExcelId = boss.m_ExcelId;
+        attack.m_InitId = boss.m_InitId;
+        attack.m_SurHp = boss.m_Hp;
+        attack.m_IsKill = boss.m_Hp <= 0;
+        attack.m_AttackHp = m_BattleMsg.rewardResult.fightBossHP;
+        attack.m_AttackPoint = m_BattleMsg.rewardResult.rwBossPoint;
+        attack.m_AttackSoul = m_BattleMsg.rewardResult.rwBossSoul;
+        UIManager.GetIns().ShowUI(GameUIType.BossInvadeEnd, attack);
     }
 
     public TaskBattleRequest GetBattleMsg()

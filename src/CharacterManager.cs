@@ -697,6 +697,10 @@ public class CharacterManager
 
         // Treasure fields are optional in the reply and updated before the core profile fields.
         UpdateTreasure(dic);
+        if (dic.ContainsKey((byte)ParameterSubCode.BossPai))
+        {
+            mCharacterInfo.mBossPaiPoint = (int)dic[(byte)ParameterSubCode.BossPai];
+        }
         
         mCharacterInfo.mId = accountId;
         mCharacterInfo.mName = name;

@@ -23,4 +23,5 @@ public enum ParameterSubCode : byte
     TreasureGrabLeaveTimes,
     TreasureGrabRecoverLeaveTime,
     TreasureGrabAdoidAttackTime,
+    BossPai,
 }

@@ -426,6 +426,11 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
                 TeamConfigManager.GetIns().RefreshWarcraftInfo(new TroopWarCard(dict));
                 break;
 
+            case OperationCode.warCardComInfo:
+                // A combine is answered: the pieces may be combined again.
+                ItemManager.getInstance().SetWarcraftPieceProduceState(true);
+                break;
+
             case OperationCode.Strength:
                 BroadCast(MsgEvent.UIMsg_StrengthSuc, new CardStrengthRequestInfo(dict));
                 break;
@@ -605,6 +610,11 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
 
             case OperationCode.SSendMail:
                 MailManager.GetInstance().RefSeachMail(new MailSystemSend(dict));
+                break;
+
+            case OperationCode.GhostRequest:
+                // The fight of an attack on a boss (GhostRequest.RequestType_AttackBoss).
+                BattleManager.GetInst().ReceiveBattle(dict);
                 break;
 
             case OperationCode.SBossList:

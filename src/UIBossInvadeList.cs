@@ -831,6 +831,7 @@ public class UIBossInvadeList : UIPopupBase
 			itemObject.transform.localPosition = new Vector3(itemObject.transform.localPosition.x + 50, itemObject.transform.localPosition.y - (i + 1) * friendAttackItemGap, -10);
 			friendScript = itemObject.GetComponent<UIBossInvadeItemFriend>();
 			friendScript.InitControls(friendAttackList[i]);
+			UIEventListener.Get(itemObject).onClick = OnClickFriendObject;
 			//弹出底为最下方的一个
 			if (i == 0)
 			{

@@ -98,6 +98,7 @@ public class UIBossStartFight : UIPopupBase
             UIEventListener.Get(mBackBtn).onClick = OnClickBack;
         }       
         UIEventListener.Get(mStartFightBtn).onClick = OnClickStartFightBtn;
+        UIEventListener.Get(mLineupBtn).onClick = OnClickLineupBtn;
         AddDropListenter();
     }
 

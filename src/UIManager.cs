@@ -33,6 +33,7 @@ public class UIManager : MonoBehaviour
         { GameUIType.ShopVip, "商店" },
         { GameUIType.Recharge, "商店" },
         { GameUIType.TeamFirst, "阵容" },
+        { GameUIType.Embattle, "阵容" },
         { GameUIType.Task, "TaskMain" },
         { GameUIType.TaskAmla, "TaskMain" },
         { GameUIType.Wlvr, "TaskMain" },

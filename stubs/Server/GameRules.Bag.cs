@@ -315,7 +315,8 @@ namespace Server
         /// <summary>
         /// Uses one of the player's items: it must be a usable prop of ItemTable that he holds, with
         /// the items its cost names (costID, count and id); it gives its ItemOdds row (randomRange),
-        /// every award of an independent row, else one drawn. An item without a row is refused
+        /// every award of an independent row, else one drawn (a boss order calls a boss instead,
+        /// GameRules.Boss.cs). An item without a row is refused
         /// (HaveNoThisTYpeItem), as is a card award with the hero bag full (BagMaxFull). The counts
         /// and gains go out before the reply, which lists the awards for the client's award dialog.
         /// </summary>
@@ -326,6 +327,11 @@ namespace Server
             if (p == null) return;
             UsePropRequestInfo req = new UsePropRequestInfo(d);
             Dictionary<string, string> item = Tables.Row("ItemTable", "goodsID", req.UsePropID);
+            if (Tables.Text(item, "itemType") == GoodsType.DP_BossOrder.ToString())
+            {
+                UseBossOrder(s, p, req);
+                return;
+            }
             List<int[]> costs = new List<int[]> { new[] { 1, req.UsePropID } };
             foreach (string cost in Tables.Text(item, "costID").Split('|'))
             {

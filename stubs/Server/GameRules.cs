@@ -149,6 +149,8 @@ namespace Server
             SendGmSwitches(s);
             SendNotices(s);
             SendBags(s, p);
+            SendWarArts(s, p);
+            SendBossInvade(s, p);
             s.SendEvent((byte)OperationCode.NEWBIE_STEP, new Dictionary<byte, object> { { 0, p.LeadStep }, { 1, 0 } });
         }
 
@@ -173,6 +175,7 @@ namespace Server
             r[(byte)ParameterSubCode.Protect] = 0;
             r[(byte)ParameterSubCode.MaxRolePack] = 50;
             r[(byte)ParameterSubCode.MaxEquipPack] = 50;
+            r[(byte)ParameterSubCode.BossPai] = p.BossPai;
             s.SendEvent((byte)OperationCode.PlayerInfo, r);
         }
 
