@@ -618,8 +618,8 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
                 break;
 
             case OperationCode.SBossList:
+                // The page asked for; the pushes below tell the list to ask again.
                 BossInvadeManager.GetInstance().RefBossList(new GhostBossReply(dict));
-                BroadCast(MsgEvent.UIMsg_BossInvadeBossListUpdate, null);
                 break;
 
             case OperationCode.SSendBossInfo:

@@ -73,4 +73,122 @@ public class BossTests
         PlayerHost.Click(Ready + "mBtnCancel");
         Assert.Equal(GameUIType.ItemBag, UIManager.GetIns().CurShowUI);
     }
+
+    /// <summary>A returning player with a boss of the first 103BossInfo row (HuaXiong, 10000 hp).</summary>
+    static Boss PlayerWithBoss(string name, out PlayerState p)
+    {
+        p = Harness.Returning(name, name);
+        return Harness.Server.Rules.CallBoss(p, 1);
+    }
+
+    /// <summary>The boss list from the home page of the invasion; the boss's row once it shows.</summary>
+    static UIBossInvadeListItemBoss OpenBossList(string bossId)
+    {
+        OpenFromMenu("Btn_BossInvade");
+        PlayerHost.Click(Views + "BossInvadeMain(Clone)/mBtnBoss");
+        UIBossInvadeListItemBoss row = null;
+        Assert.True(Harness.RunUntil(() => (row = Row<UIBossInvadeListItemBoss>("m_UIDraggablePanelBoss", r => r.mBossInfo != null && r.mBossInfo.m_BossId == bossId)) != null));
+        return row;
+    }
+
+    /// <summary>From the boss's row to its fight, skipped (F12) to the result screen.</summary>
+    static void Attack(UIBossInvadeListItemBoss row)
+    {
+        PlayerHost.Click(row.mBtnAttack);
+        PlayerHost.Click(Ready + "mBtnNormalAttack");
+        Assert.Equal(GameUIType.Fight_StartBoss, UIManager.GetIns().CurShowUI);
+        PlayerHost.Click(Start + "mStartFightBtn");
+        Assert.True(Harness.RunUntil(() => UIManager.GetIns().CurShowUI == GameUIType.FightScene, 15f));
+        Harness.RunUntil(() => FightSimulator.GetInstance().mArrayComponents.Count > 0);
+        Input.SimulateKeyDown(KeyCode.F12);
+        EngineHost.Step(PlayerHost.FrameTime);
+        Input.SimulateKeyUp(KeyCode.F12);
+        EngineHost.Step(PlayerHost.FrameTime);
+        Assert.True(Harness.RunUntil(() => UIManager.GetIns().CurShowUI == GameUIType.BossInvadeEnd, 30f));
+    }
+
+    [Fact]
+    public void ABossOfTheListIsAttackedWithTheLineupAndTheServerKeepsItsHpAndThePoints()
+    {
+        PlayerState p;
+        Boss b = PlayerWithBoss("boss02", out p);
+        Harness.EnterGame("boss02");
+        UIBossInvadeListItemBoss row = OpenBossList(b.Id);
+        Assert.Equal("HuaXiong", row.mLblBossName.text);
+        Assert.Equal("10000/10000", row.mLblHp.text);
+        Attack(row);
+
+        int damage = 10000 - b.Hp;
+        Assert.InRange(damage, 1, 9999);
+        Assert.Equal(damage.ToString(), Harness.Label(End + "mLblAttackHp"));
+        Assert.Equal(b.Hp.ToString(), Harness.Label(End + "mLblSurHp"));
+        Assert.Equal("10", Harness.Label(End + "mLblAttackPoint"));
+        Assert.Equal("5", Harness.Label(End + "mLblAttackSoul"));
+        // One point of force a normal attack of the first kind, its points in boss points and tokens.
+        Assert.Equal(19, p.Hp);
+        Assert.Equal(10, p.BossPoint);
+        Assert.Equal(10, p.BossPai);
+        Assert.Equal(1, b.Attacks[p.Account.UserId]);
+        // The first attack shares the boss with the friends.
+        Assert.True(Harness.RunUntil(() => b.Shared));
+
+        PlayerHost.Click(End + "mBtnConfirm");
+        Assert.Equal(GameUIType.BossInvadeList, UIManager.GetIns().CurShowUI);
+        Assert.True(Harness.RunUntil(() => row.mLblHp.text == b.Hp + "/10000"));
+
+        // The rank lists the player with his points.
+        PlayerHost.Click(List + "mBtnClose");
+        PlayerHost.Click(Views + "BossInvadeMain(Clone)/mBtnRank");
+        UIBossInvadeListItemRank rank = null;
+        Assert.True(Harness.RunUntil(() => (rank = Row<UIBossInvadeListItemRank>("m_UIDraggablePanelRank", r => r.mLblPlayerName.text == "boss02")) != null));
+        Assert.Equal("10", rank.mLblPlayerBossPoint.text);
+    }
+
+    /// <summary>The friend's client attacks the boss as the fight start screen does; the answer's fields.</summary>
+    static Dictionary<byte, object> FriendAttacks(RawPlayer friend, Boss b)
+    {
+        Dictionary<byte, object> d = new Dictionary<byte, object>();
+        new GhostRequest(friend.State.Nick, (int)SweepType.CommonAR, b.Id, GhostRequest.RequestType.RequestType_AttackBoss, friend.State.Account.Key).ToDictionary(ref d);
+        friend.Send(OperationCode.GhostRequest, d);
+        return friend.Next(OperationCode.GhostRequest);
+    }
+
+    [Fact]
+    public void AFriendsAttacksOnASharedBossShowUnderItsRowAndItsFallTakesItFromTheList()
+    {
+        PlayerState p;
+        Boss b = PlayerWithBoss("boss03", out p);
+        b.Shared = true;
+        RawPlayer friend = new RawPlayer("boss03f", "Fengxian03");
+        p.Friends.Add(friend.Id);
+        friend.State.Friends.Add(p.Account.UserId);
+        Harness.EnterGame("boss03");
+        UIBossInvadeListItemBoss row = OpenBossList(b.Id);
+
+        Assert.Equal(0, (int)FriendAttacks(friend, b)[0]);
+        Assert.True(b.Hp < 10000);
+        // The owner hears of it; his boss's row opens the friends' attacks on it.
+        Assert.True(Harness.RunUntil(() => row.mLblHp.text == b.Hp + "/10000"));
+        PlayerHost.Click(row.gameObject);
+        UIBossInvadeItemFriend attacker = null;
+        Assert.True(Harness.RunUntil(() => (attacker = Row<UIBossInvadeItemFriend>("m_UIDraggablePanelBoss", f => f.mLblFriendName.text == "Fengxian03")) != null));
+        Assert.Equal((10000 - b.Hp).ToString(), attacker.mLblFriendAttackHp.text);
+        Assert.Equal("1", attacker.mLblFriendAttackCount.text);
+        // His row shows his lineup.
+        PlayerHost.Click(attacker.gameObject);
+        Assert.Equal(GameUIType.BattleLineup, UIManager.GetIns().CurShowUI);
+        Assert.True(Harness.RunUntil(() => Harness.Label(Views + "BattleLineup(Clone)/mLblPalyerName") == "Fengxian03"));
+        Assert.Equal("XuChu", Harness.Label(Views + "BattleLineup(Clone)/heroList0/LblName"));
+        PlayerHost.Click(Views + "BattleLineup(Clone)/mBtnEnter");
+        Assert.Equal(GameUIType.BossInvadeList, UIManager.GetIns().CurShowUI);
+
+        // The friend brings it down: it goes from the owner's list and cannot be attacked again.
+        b.Hp = 1;
+        Assert.Equal(0, (int)FriendAttacks(friend, b)[0]);
+        Assert.Equal(0, b.Hp);
+        Assert.True(Harness.RunUntil(() => BossInvadeManager.GetInstance().GetBossInfo(b.Id) == null));
+        Assert.True(Harness.RunUntil(() => Row<UIBossInvadeListItemBoss>("m_UIDraggablePanelBoss", r => r.mBossInfo != null && r.mBossInfo.m_BossId == b.Id) == null));
+        Assert.Equal((int)ErrCodeEnum.CantFindAttackObj, (int)FriendAttacks(friend, b)[0]);
+        friend.Leave();
+    }
 }
