@@ -191,4 +191,156 @@ public class BossTests
         Assert.Equal((int)ErrCodeEnum.CantFindAttackObj, (int)FriendAttacks(friend, b)[0]);
         friend.Leave();
     }
+
+    [Fact]
+    public void BossPointsTakeAPointAwardOnceAndBossTokensBuyAHeroOfTheShop()
+    {
+        PlayerState p = Harness.Returning("boss04", "boss04");
+        p.BossPoint = 150;
+        p.BossPai = 60;
+        Harness.EnterGame("boss04");
+        OpenFromMenu("Btn_BossInvade");
+        // The home page marks an award the points reach.
+        Assert.True(Harness.RunUntil(() => Active(Views + "BossInvadeMain(Clone)/mBtnAwardTips")));
+        Assert.Equal("150", Harness.Label(Views + "BossInvadeMain(Clone)/mLblValue"));
+        PlayerHost.Click(Views + "BossInvadeMain(Clone)/mBtnAward");
+        UIBossInvadeListItemAward award = null;
+        Assert.True(Harness.RunUntil(() => (award = Row<UIBossInvadeListItemAward>("m_UIDraggablePanelAward", a => a.mAwardInfo.m_Id == 1)) != null));
+        Assert.Equal("100", award.mLblNeedPoint.text);
+        PlayerHost.Click(award.mBtnReceive);
+        Assert.True(Harness.RunUntil(() => Active(Dialogs + "mDialogList3/mBtnEnter")));
+        Assert.Equal(1, p.Items[BossOrder]);
+        PlayerHost.Click(Dialogs + "mDialogList3/mBtnEnter");
+        // Taken, it leaves the list; the server does not give it twice.
+        Assert.True(Harness.RunUntil(() => Row<UIBossInvadeListItemAward>("m_UIDraggablePanelAward", a => a.mAwardInfo.m_Id == 1) == null));
+        BossInvadeManager.GetInstance().RequestList(GhostRequest.RequestType.RequestType_ReceiveReward, 1);
+        Assert.True(Harness.RunUntil(() => Harness.ErrorShown(UIHelper.GetString(ErrCodeEnum.DBErrorAwardUp))));
+        Assert.Equal(1, p.Items[BossOrder]);
+
+        PlayerHost.Click(List + "mBtnClose");
+        PlayerHost.Click(Views + "BossInvadeMain(Clone)/mBtnChange");
+        UIBossInvadeListItemShop hero = null;
+        Assert.True(Harness.RunUntil(() => (hero = Row<UIBossInvadeListItemShop>("m_UIDraggablePanelShop", r => r.mShopInfo.mChangeID == 1360010)) != null));
+        Assert.Equal("HuaXiong", hero.mLblCardName.text);
+        Assert.Equal("50", hero.mLblNeedBossPai.text);
+        Assert.Equal("60", Harness.Label(List + "mlblValue"));
+        PlayerHost.Click(hero.mBtnChange);
+        Assert.True(Harness.RunUntil(() => Active(Dialogs + "mDialogList3/mBtnEnter")));
+        Assert.Equal(10, p.BossPai);
+        OwnedCard bought = p.Cards.Find(c => c.CardId == 1360010);
+        Assert.True(Harness.RunUntil(() => Harness.Label(List + "mlblValue") == "10"));
+        Assert.NotNull(Assets.Script.Bag.NewBagManager.getInstance().getCard(bought.Rid));
+    }
+
+    /// <summary>The war-art screen from the boss fight start's first war-art place.</summary>
+    static void OpenWarArts(Boss b)
+    {
+        PlayerHost.Click(OpenBossList(b.Id).mBtnAttack);
+        PlayerHost.Click(Ready + "mBtnNormalAttack");
+        PlayerHost.Click(Start + "mWarcraftList0");
+        Assert.Equal(GameUIType.Warcraft, UIManager.GetIns().CurShowUI);
+    }
+
+    static UIBagItem WarArt(string name)
+    {
+        GameObject grid = GameObject.Find(Wars + "mGrid");
+        return grid == null ? null : System.Array.Find(grid.GetComponentsInChildren<UIBagItem>(), i => i.mLblName.text == name);
+    }
+
+    [Fact]
+    public void AWarArtDraggedOntoAPlaceGoesIntoTheLineupAndShowsOnTheFightStart()
+    {
+        PlayerState p;
+        Boss b = PlayerWithBoss("boss05", out p);
+        p.Items[4300002] = 2;
+        Harness.EnterGame("boss05");
+        OpenWarArts(b);
+        Assert.True(Harness.RunUntil(() => WarArt("Burn World") != null));
+        Assert.Equal("2", WarArt("Burn World").mLblCount.text);
+        Assert.Equal("0", WarArt("Holy Bolt").mLblCount.text);
+
+        // One the player does not hold stays where it is.
+        PlayerHost.Drag(WarArt("Holy Bolt").gameObject, GameObject.Find(Wars + "mPlaceList0"));
+        PlayerHost.Drag(WarArt("Burn World").gameObject, GameObject.Find(Wars + "mPlaceList0"));
+        Assert.True(Harness.RunUntil(() => Harness.Label(Wars + "mPlaceAmountList0") == "x2"));
+        Assert.Equal(new[] { 4300002, 0, 0 }, p.WarArts);
+        Assert.Equal(4300002, TeamConfigManager.GetIns().WarcraftGrid[0].nWarcraftId);
+
+        PlayerHost.Click(Wars + "mBtnBack");
+        Assert.Equal(GameUIType.Fight_StartBoss, UIManager.GetIns().CurShowUI);
+        Assert.Equal("x2", Harness.Label(Start + "mWarcraftAmountList0"));
+        // The fight start moves it from place to place.
+        PlayerHost.Drag(GameObject.Find(Start + "mWarcraftList0"), GameObject.Find(Start + "mWarcraftList2"));
+        Assert.True(Harness.RunUntil(() => Harness.Label(Start + "mWarcraftAmountList2") == "x2"));
+        Assert.Equal(new[] { 0, 0, 4300002 }, p.WarArts);
+    }
+
+    [Fact]
+    public void PiecesMakeTheirWarArtInTheItemBagAndWarArtsAreBoughtForGold()
+    {
+        PlayerState p;
+        Boss b = PlayerWithBoss("boss06", out p);
+        p.Items[4400001] = 5;
+        Harness.EnterGame("boss06");
+        OpenFromMenu("Btn_ItemBag");
+        PlayerHost.Click(Views + "ItemBag(Clone)/mBtnWar");
+        CUIWarcraftPiece piece = null;
+        Assert.True(Harness.RunUntil(() => (piece = System.Array.Find(GameObject.Find(Views + "ItemBag(Clone)/mUIPanel/mUIGrid").GetComponentsInChildren<CUIWarcraftPiece>(), x => x.itemName.text == "Holy Bolt Piece")) != null));
+        Assert.Equal("[00ff00]5/5", piece.itemCount.text);
+        PlayerHost.Click(piece.btnProduce);
+        Assert.True(Harness.RunUntil(() => p.Items[4400001] == 0 && p.Items[4300001] == 1));
+        // The war art shows in the tab, and the next pieces may be combined.
+        Assert.True(Harness.RunUntil(() => System.Array.Exists(GameObject.Find(Views + "ItemBag(Clone)/mUIPanel/mUIGrid").GetComponentsInChildren<UIBagItem>(), x => x.mLblName.text == "Holy Bolt" && x.mLblCount.text == "1")));
+        Assert.True(Harness.RunUntil(() => ItemManager.getInstance().GetWarcraftPieceProduceState()));
+
+        OpenFromMenu("Btn_BossInvade");
+        OpenWarArts(b);
+        Assert.True(Harness.RunUntil(() => WarArt("Burn World") != null));
+        PlayerHost.Click(WarArt("Burn World").gameObject);
+        Assert.True(Active(Wars + "mBuyWarcraft"));
+        PlayerHost.Click(Wars + "mBuyWarcraft/btnAddOne");
+        Assert.Equal("20", Harness.Label(Wars + "mBuyWarcraft/lbUsedMoney"));
+        PlayerHost.Click(Wars + "mBuyWarcraft/btnBuy");
+        Assert.True(Harness.RunUntil(() => WarArt("Burn World").mLblCount.text == "2"));
+        Assert.Equal(180, p.Gold);
+        Assert.Equal(2, p.Items[4300002]);
+        Assert.True(Harness.RunUntil(() => Harness.Label("UIManager/m_gbMainInfoUI/Label_PlayerInfo_Gold") == "180"));
+    }
+
+    [Fact]
+    public void TheFormationButtonOfTheBossFightStartShowsTheLineupAsTheFormationScreen()
+    {
+        PlayerState p;
+        Boss b = PlayerWithBoss("boss07", out p);
+        Harness.EnterGame("boss07");
+        PlayerHost.Click(OpenBossList(b.Id).mBtnAttack);
+        PlayerHost.Click(Ready + "mBtnNormalAttack");
+        PlayerHost.Click(Start + "mLineupBtn");
+        Assert.Equal(GameUIType.Embattle, UIManager.GetIns().CurShowUI);
+        Assert.True(Harness.RunUntil(() => Active(Views + "阵容(Clone)/mHeadList0") && Active(Views + "阵容(Clone)/mHeadList1")));
+    }
+
+    [Fact]
+    public void AnAttackWithoutTheForceItNeedsIsRefusedByTheBossScreenAndByTheServer()
+    {
+        PlayerState p;
+        Boss b = PlayerWithBoss("boss08", out p);
+        p.Hp = 0;
+        p.RecoverSince = System.DateTime.UtcNow;
+        Harness.EnterGame("boss08");
+        PlayerHost.Click(OpenBossList(b.Id).mBtnAttack);
+        PlayerHost.Click(Ready + "mBtnNormalAttack");
+        Assert.True(Active(Dialogs + "mDialogList7"));
+        Assert.Equal(GameUIType.BossInvade, UIManager.GetIns().CurShowUI);
+        PlayerHost.Click(Dialogs + "mDialogList7/mBtnCancel");
+
+        // A client that counts more force than the server holds is refused by the server.
+        CharacterManager.GetInst().GetCharacterInfo().mHp = 20;
+        PlayerHost.Click(Ready + "mBtnNormalAttack");
+        PlayerHost.Click(Start + "mStartFightBtn");
+        Assert.True(Harness.RunUntil(() => Harness.ErrorShown(UIHelper.GetString(ErrCodeEnum.HPLow))));
+        Assert.Equal(GameUIType.Fight_StartBoss, UIManager.GetIns().CurShowUI);
+        Assert.Equal(0, p.Hp);
+        Assert.Equal(10000, b.Hp);
+    }
 }

@@ -63,6 +63,8 @@ static class Harness
         typeof(ChatManager).GetField("_instance", statics).SetValue(null, Activator.CreateInstance(typeof(ChatManager), true));
         typeof(ChatTargetInfoWindow).GetField("instance", statics).SetValue(null, null);
         typeof(Assets.Script.Friend.FriendMgr).GetField("instance", statics).SetValue(null, new Assets.Script.Friend.FriendMgr());
+        // The boss lists of the previous test's screen are gone with it.
+        BossInvadeManager.GetInstance().onFindPage = null;
         SanGuoC_.loginConfig = new SanGuoLoginConfig();
         SanGuoLogin.UserID = -1;
         SanGuoLogin.UserName = SanGuoLogin.Key = SanGuoLogin.IPAddress = string.Empty;
