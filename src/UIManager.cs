@@ -13,7 +13,8 @@ public class UIManager : MonoBehaviour
     /// <summary>
     /// Types whose screen lives in a view not named after the type: views the game's code names
     /// (CgPanel, ChatManager's chat_system, the big views ResourceManager preloads), the tabs
-    /// that live in their parent screen's view and the assistant, a popup on the home page.
+    /// that live in their parent screen's view, the formation (Embattle), which is the lineup's
+    /// screen, and the assistant, a popup on the home page.
     /// </summary>
     static readonly Dictionary<GameUIType, string> m_dicViewName = new Dictionary<GameUIType, string>
     {

@@ -79,7 +79,7 @@ namespace Server
             lock (m_Random) row = Int(rows[m_Random.Next(rows.Count)], "ID");
             b = CallBoss(p, row);
             SendItems(s, p, new[] { req.UsePropID });
-            SendBosses(s, p, OperationCode.SSendBossInfo, new List<Boss> { b }, 1);
+            SendBosses(s, p, OperationCode.SSendBossInfo, new List<Boss> { b }, VisibleBosses(p).Count);
             UsePropRequestInfo reply = new UsePropRequestInfo(req.UsePropID, req.userName, s.Account.Key) { GetType = new[] { 0 }, GetID = new[] { long.Parse(b.Id) }, GetNum = new[] { 1 } };
             Dictionary<byte, object> r = new Dictionary<byte, object>();
             reply.ToDictionary(ref r);

@@ -32,7 +32,7 @@ public class BagTests
         return p;
     }
 
-    static void OpenFromMenu(string button)
+    internal static void OpenFromMenu(string button)
     {
         PlayerHost.Click("UIManager/m_gbMainBtnBar/Btn_Menu");
         PlayerHost.Click(Views + "Menu(Clone)/m_Table/" + button);
@@ -65,7 +65,7 @@ public class BagTests
         return null;
     }
 
-    static void PressPageUp()
+    internal static void PressPageUp()
     {
         Input.SimulateKeyDown(KeyCode.PageUp);
         EngineHost.Step(PlayerHost.FrameTime);

@@ -19,12 +19,6 @@ public class BossTests
     const string Wars = Views + "Warcraft(Clone)/";
     const int BossOrder = 5400006;
 
-    static void OpenFromMenu(string button)
-    {
-        PlayerHost.Click("UIManager/m_gbMainBtnBar/Btn_Menu");
-        PlayerHost.Click(Views + "Menu(Clone)/m_Table/" + button);
-    }
-
     static bool Active(string path) { return GameObject.Find(path) != null; }
 
     static T Row<T>(string panel, System.Func<T, bool> which) where T : Component
@@ -36,14 +30,6 @@ public class BossTests
         return null;
     }
 
-    static void PressPageUp()
-    {
-        Input.SimulateKeyDown(KeyCode.PageUp);
-        EngineHost.Step(PlayerHost.FrameTime);
-        Input.SimulateKeyUp(KeyCode.PageUp);
-        EngineHost.Step(PlayerHost.FrameTime);
-    }
-
     [Fact]
     public void ABossOrderUsedFromTheItemBagCallsABossWhoseScreenShowsItsHp()
     {
@@ -51,8 +37,8 @@ public class BossTests
         p.Items[BossOrder] = 1;
         Harness.EnterGame("boss01");
         // The order waits for the task lock, lifted by the lock key (GlobalUI).
-        PressPageUp();
-        OpenFromMenu("Btn_ItemBag");
+        BagTests.PressPageUp();
+        BagTests.OpenFromMenu("Btn_ItemBag");
         UIBagItem order = null;
         Assert.True(Harness.RunUntil(() => (order = System.Array.Find(GameObject.Find(Views + "ItemBag(Clone)/mUIPanel/mUIGrid").GetComponentsInChildren<UIBagItem>(), i => i.mLblName.text == "Boss Order")) != null));
         PlayerHost.Click(order.mBtnUse);
@@ -84,7 +70,7 @@ public class BossTests
     /// <summary>The boss list from the home page of the invasion; the boss's row once it shows.</summary>
     static UIBossInvadeListItemBoss OpenBossList(string bossId)
     {
-        OpenFromMenu("Btn_BossInvade");
+        BagTests.OpenFromMenu("Btn_BossInvade");
         PlayerHost.Click(Views + "BossInvadeMain(Clone)/mBtnBoss");
         UIBossInvadeListItemBoss row = null;
         Assert.True(Harness.RunUntil(() => (row = Row<UIBossInvadeListItemBoss>("m_UIDraggablePanelBoss", r => r.mBossInfo != null && r.mBossInfo.m_BossId == bossId)) != null));
@@ -199,7 +185,7 @@ public class BossTests
         p.BossPoint = 150;
         p.BossPai = 60;
         Harness.EnterGame("boss04");
-        OpenFromMenu("Btn_BossInvade");
+        BagTests.OpenFromMenu("Btn_BossInvade");
         // The home page marks an award the points reach.
         Assert.True(Harness.RunUntil(() => Active(Views + "BossInvadeMain(Clone)/mBtnAwardTips")));
         Assert.Equal("150", Harness.Label(Views + "BossInvadeMain(Clone)/mLblValue"));
@@ -282,7 +268,7 @@ public class BossTests
         Boss b = PlayerWithBoss("boss06", out p);
         p.Items[4400001] = 5;
         Harness.EnterGame("boss06");
-        OpenFromMenu("Btn_ItemBag");
+        BagTests.OpenFromMenu("Btn_ItemBag");
         PlayerHost.Click(Views + "ItemBag(Clone)/mBtnWar");
         CUIWarcraftPiece piece = null;
         Assert.True(Harness.RunUntil(() => (piece = System.Array.Find(GameObject.Find(Views + "ItemBag(Clone)/mUIPanel/mUIGrid").GetComponentsInChildren<CUIWarcraftPiece>(), x => x.itemName.text == "Holy Bolt Piece")) != null));
@@ -293,7 +279,7 @@ public class BossTests
         Assert.True(Harness.RunUntil(() => System.Array.Exists(GameObject.Find(Views + "ItemBag(Clone)/mUIPanel/mUIGrid").GetComponentsInChildren<UIBagItem>(), x => x.mLblName.text == "Holy Bolt" && x.mLblCount.text == "1")));
         Assert.True(Harness.RunUntil(() => ItemManager.getInstance().GetWarcraftPieceProduceState()));
 
-        OpenFromMenu("Btn_BossInvade");
+        BagTests.OpenFromMenu("Btn_BossInvade");
         OpenWarArts(b);
         Assert.True(Harness.RunUntil(() => WarArt("Burn World") != null));
         PlayerHost.Click(WarArt("Burn World").gameObject);
