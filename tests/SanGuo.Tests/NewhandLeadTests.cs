@@ -43,9 +43,17 @@ public class NewhandLeadTests
         PlayerHost.Click(Story + "m_UILeadStory");
         Assert.Equal(BattleReason.Battle_ForNewIntro1, BattleManager.GetInst().GetBattleReason());
 
-        // The story fight plays on the fight screen (not built yet), whose FightManager broadcasts the
-        // settle when the fight ends.
-        MsgEventCenter.GetIns().BroadCastEvent(MsgEvent.UIMsg_BattleSettle, null);
+        // The story fight plays on the fight screen; its formations stop for the story dialog's
+        // lines (stories 2 to 5), each clicked once it is typed out, and its end shows the last line.
+        Assert.True(Harness.RunUntil(() => UIManager.GetIns().CurShowUI == GameUIType.FightScene));
+        Assert.True(Shows(Story + "m_UILeadStory/m_GObjLabelSay/labSay", "Story 2: the enemy is near."));
+        Assert.True(Harness.RunUntil(() =>
+        {
+            GameObject say = GameObject.Find(Story + "m_UILeadStory/m_GObjLabelSay/labSay");
+            if (say != null && say.GetComponent<TypewriterEffect>().m_isEnd && say.GetComponent<UILabel>().text != "")
+                PlayerHost.Click(Story + "m_UILeadStory");
+            return GameObject.Find(Story + "m_objectTextContent/m_LabelContent4") != null;
+        }, 90f));
         Assert.True(Shows(Story + "m_objectTextContent/m_LabelContent4", "The rebels are beaten. Your city waits for you."));
         // A click while the line still types finishes it; the next one closes the story.
         for (int i = 0; i < 3 && GameObject.Find(Story + "m_objectTextContent") != null; i++)
