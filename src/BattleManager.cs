@@ -93,6 +93,12 @@ public class BattleManager
         if (level != null && msg.result.result == FightResult.eRedWin)
         {
             level.nCurClearCount += System.Math.Max(1, msg.nQuickCount);
+            // The day's buy log, which the buy dialog of a level's tries reads, counts from the level's first win.
+            Dictionary<int, int> log = CharacterManager.GetInst().GetCharacterInfo().mDictTaskBuyLog;
+            if (!log.ContainsKey(TaskManager.GetInst().m_iCurrentTaskID))
+            {
+                log[TaskManager.GetInst().m_iCurrentTaskID] = 0;
+            }
         }
         if (m_bIsSkipBattle)
         {
@@ -103,6 +109,26 @@ public class BattleManager
         {
             PlayBattle(msg);
         }
+    }
+
+    /// <summary>
+    /// The gold shop's answer to a buy of a level's tries (kind 6): the day's buy log counts it and
+    /// the level gets back the tries the buy dialog names.
+    /// </summary>
+    public void ReceiveTaskTries(int nTaskID)
+    {
+        CharacterManager.GetInst().GetCharacterInfo().mDictTaskBuyLog[nTaskID]++;
+        TaskLevelMonsterInfo level = TaskManager.GetInst().GetMonsterInfo(nTaskID);
+        level.nCurClearCount = System.Math.Max(0, level.nCurClearCount - TaskTries(level.byAnchor));
+    }
+
+    /// <summary>
+    /// The tries one buy gives a level (UIHelper.ShowTaskDialogSelect's text): twenty for a blue boss
+    /// level, ten for a purple one, else one.
+    /// </summary>
+    public static int TaskTries(byte byAnchor)
+    {
+        return byAnchor == (byte)E_TaskMonsterType.BlueBoss ? 20 : byAnchor == (byte)E_TaskMonsterType.PurpleBoss ? 10 : 1;
     }
 
     private void OnBattleSettle(MsgEventParam param)

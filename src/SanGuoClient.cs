@@ -549,12 +549,14 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
                 {
                     // 金币购买成功: 记下购买次数 (体力的次数随每日数据而来), 随后的玩家信息刷新商店
                     CharacterManager.CharacterInfo info = CharacterManager.GetInst().GetCharacterInfo();
-                    switch (new GoldShopRequestInfo(dict).nBuyType)
+                    GoldShopRequestInfo bought = new GoldShopRequestInfo(dict);
+                    switch (bought.nBuyType)
                     {
                         case 2: info.mBuyHPCount++; break;
                         case 3: info.mBuyBagCount++; break;
                         case 4: info.mBuyFriendCount++; break;
                         case 5: info.MMonthCard = 1; break;
+                        case 6: BattleManager.GetInst().ReceiveTaskTries(bought.nTaskId); break;
                     }
                 }
                 break;

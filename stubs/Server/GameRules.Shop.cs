@@ -118,8 +118,9 @@ namespace Server
         /// The gold shop, by kind (GoldShopRequestInfo): 1 stamina refilled, at BuyConductPrice's
         /// price of the day's next buy (task 3) and as many times a day as the VIP level's power 2
         /// (VIPPower); 2 force refilled, at CharacterInfo.BuyHPNeedMoney's price; 3 bag space, 4
-        /// friend space and 5 the month card at UIShop's price. The reply comes before the profile,
-        /// as the client counts the buy before the refresh shows it. Task tries (6) are the tasks'.
+        /// friend space and 5 the month card at UIShop's price; 6 a task level's tries
+        /// (GameRules.Task.cs). The reply comes before the profile, as the client counts the buy
+        /// before the refresh shows it.
         /// </summary>
         [Op(OperationCode.GoldShop)]
         void GoldShop(GameSession s, Dictionary<byte, object> d)
@@ -127,7 +128,7 @@ namespace Server
             PlayerState p = Player(s);
             if (p == null) return;
             GoldShopRequestInfo req = new GoldShopRequestInfo(d);
-            if (req.nBuyType < 1 || req.nBuyType > 5) return;
+            if (req.nBuyType < 1 || req.nBuyType > 6) return;
             ErrCodeEnum refusal = ErrCodeEnum.NULL;
             lock (p)
             {
@@ -138,7 +139,7 @@ namespace Server
                     case 1:
                         price = (long)Tables.Num(Tables.Row("BuyConductPrice", "TaskID", (long)CardTask.ENUM_CARD_TASK_TYPE.ENUM_CARD_TASK_TYPE_BUYAP), "BuyTime" + (p.ApBought + 1));
                         if (p.Ap >= p.MaxAp) refusal = ErrCodeEnum.PowerEnoughDontBuy;
-                        else if (p.ApBought >= ApBuyMax(p)) refusal = ErrCodeEnum.BuyCountUseUp;
+                        else if (p.ApBought >= VipPowerNum(p, E_PowerType.BuyPhysicalPower)) refusal = ErrCodeEnum.BuyCountUseUp;
                         break;
                     case 2:
                         price = Math.Max(50, (p.HpBought + 1) / 2 * 50);
@@ -153,6 +154,9 @@ namespace Server
                     case 5:
                         if (p.MonthCard) refusal = ErrCodeEnum.MonthCardFull;
                         break;
+                    case 6:
+                        price = TaskTriesPrice(p, req.nTaskId, ref refusal);
+                        break;
                 }
                 if (refusal == ErrCodeEnum.NULL && p.Gold < price) refusal = ErrCodeEnum.HaveNoEnoughYuanBao;
                 if (refusal == ErrCodeEnum.NULL)
@@ -165,6 +169,7 @@ namespace Server
                         case 3: p.BagBought++; break;
                         case 4: p.FriendBought++; break;
                         case 5: p.MonthCard = true; break;
+                        case 6: BuyTaskTries(p, req.nTaskId); break;
                     }
                 }
             }
@@ -180,11 +185,11 @@ namespace Server
             SendProfile(s, p);
         }
 
-        /// <summary>How many times a day the player's VIP level lets him buy stamina: PowerNum1 of its VIPPower row of that power.</summary>
-        static int ApBuyMax(PlayerState p)
+        /// <summary>How many times a day the player's VIP level lets him use a power (buy stamina, side-story tries): PowerNum1 of its VIPPower row of that power.</summary>
+        static int VipPowerNum(PlayerState p, E_PowerType type)
         {
             int vip = VipLevel(p);
-            Dictionary<string, string> power = Tables.Rows("VIPPower").Find(r => Tables.Num(r, "VIPLevel") == vip && Tables.Num(r, "PowerType") == (int)E_PowerType.BuyPhysicalPower);
+            Dictionary<string, string> power = Tables.Rows("VIPPower").Find(r => Tables.Num(r, "VIPLevel") == vip && Tables.Num(r, "PowerType") == (int)type);
             return (int)Tables.Num(power, "PowerNum1");
         }
 

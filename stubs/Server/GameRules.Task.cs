@@ -1,6 +1,7 @@
 // Server stand-in, the tasks: story levels (difficulty 1), elite levels (2) and side stories (3) of
 // Data/TaskInfo, fought with the player's lineup against the level's monsters (GameRules.Fight) or
-// swept, with the stamina, times a day, stars, progress and rewards the tables give.
+// swept, with the stamina, times a day, stars, progress and rewards the tables give; more tries of a
+// level bought with gold (the gold shop's kind 6, BuyConductPrice).
 using System;
 using System.Collections.Generic;
 using Assets.Script.Common;
@@ -15,6 +16,8 @@ namespace Server
         public readonly Dictionary<int, int> TaskStars = new Dictionary<int, int>();
         /// <summary>The times each task level was won today.</summary>
         public readonly Dictionary<int, int> TaskClears = new Dictionary<int, int>();
+        /// <summary>The times each task level's tries were bought today (the gold shop's kind 6).</summary>
+        public readonly Dictionary<int, int> TaskBought = new Dictionary<int, int>();
     }
 
     public partial class GameRules
@@ -232,6 +235,33 @@ namespace Server
                 p.Level++;
                 p.MaxExp = Int(next, "NeedEXP");
             }
+        }
+
+        /// <summary>The buys of a level's tries a day that CharacterInfo.GetTaskBuyMaxCount allows story and elite levels.</summary>
+        const int TaskBuyMax = 5;
+
+        /// <summary>
+        /// The price of a level's next buy of tries (BuyConductPrice, BuyTime of the buy's number),
+        /// or the refusal: a level with no price, or no buy left today (side stories: as many as the
+        /// VIP level's BuyWaiZhuan power).
+        /// </summary>
+        long TaskTriesPrice(PlayerState p, int taskId, ref ErrCodeEnum refusal)
+        {
+            Dictionary<string, string> price = Tables.Row("BuyConductPrice", "TaskID", taskId);
+            int bought;
+            p.TaskBought.TryGetValue(taskId, out bought);
+            if (price == null || Tables.Row("TaskInfo", "ID", taskId) == null) refusal = ErrCodeEnum.TaskTypeError;
+            else if (bought >= (taskId / TaskManager.TASK_DIGIT == 3 ? VipPowerNum(p, E_PowerType.BuyWaiZhuan) : TaskBuyMax)) refusal = ErrCodeEnum.BuyCountUseUp;
+            return refusal == ErrCodeEnum.NULL ? Int(price, "BuyTime" + (bought + 1)) : 0;
+        }
+
+        /// <summary>A bought buy of a level's tries: counted, and the level's wins of the day lowered by the tries bought.</summary>
+        void BuyTaskTries(PlayerState p, int taskId)
+        {
+            Add(p.TaskBought, taskId, 1);
+            int clears;
+            p.TaskClears.TryGetValue(taskId, out clears);
+            p.TaskClears[taskId] = Math.Max(0, clears - BattleManager.TaskTries((byte)Int(Tables.Row("TaskInfo", "ID", taskId), "anchor")));
         }
 
         /// <summary>A table row's element as a whole number (Tables.Num).</summary>

@@ -148,6 +148,56 @@ public class TaskFightTests
     }
 
     [Fact]
+    public void ALevelWhoseTriesAreUsedUpBuysMoreAtTheTablesPrice()
+    {
+        PlayerState p = Player("taskfight06");
+        p.TaskProgress1 = 1010105;
+        p.TaskStars[1010105] = 3;
+        // VIP 1 sweeps a level's tries left at once.
+        p.GoldAll = 100;
+        Harness.EnterGame("taskfight06");
+        PlayerHost.Click("UIManager/m_gbMainBtnBar/Btn_Task");
+        Assert.True(Harness.RunUntil(() => Active(Task + "objPanels0/Panel/m_itemParent/Charpter_001(Clone)")));
+        PlayerHost.Click(Task + "objPanels0/Panel/m_itemParent/Charpter_001(Clone)");
+        Transform markers = null;
+        Assert.True(Harness.RunUntil(() => (markers = GameObject.Find(Lev + "mMapLayerParent/Task_1010101(Clone)/m_monsterItemLayer")?.transform) != null && markers.childCount == 5));
+        ClickObject(markers.GetChild(4).gameObject);
+        Assert.True(Harness.RunUntil(() => Active(Frame + "m_LabelTitle") && Harness.Label(Frame + "m_LabelTitle") == "Hua Xiong"));
+        Assert.Equal("3/3", Harness.Label(Frame + "m_LabelRemainTimes"));
+        PlayerHost.Click(Frame + "m_GObjsSaoDang/mGObjMoreTimesSaoDangBtn");
+        Assert.True(Harness.RunUntil(() => Active(Lev + "m_SettleParent/TaskSettle"), 15f));
+        Assert.Equal(3, p.TaskClears[1010105]);
+        PlayerHost.Click(Lev + "m_SettleParent/TaskSettle/mBtnClose");
+
+        // The tries used up, the fight button offers one more at BuyConductPrice's first price.
+        ClickObject(markers.GetChild(4).gameObject);
+        Assert.True(Harness.RunUntil(() => Active(Frame + "m_btnStartFight")));
+        Assert.Equal("0/3", Harness.Label(Frame + "m_LabelRemainTimes"));
+        PlayerHost.Click(Frame + "m_btnStartFight");
+        const string Ask = "UIPopupErrorManager/mDialogList1/";
+        Assert.True(Harness.RunUntil(() => Active(Ask + "mBtnEnter")));
+        Assert.Equal("Spend 10 gold for 1 more try? Bought today: 0", Harness.Label(Ask + "mLblContent"));
+        PlayerHost.Click(Ask + "mBtnEnter");
+        Assert.True(Harness.RunUntil(() => p.Gold == 190 && Harness.Label("UIManager/m_gbMainInfoUI/Label_PlayerInfo_Gold") == "190", 15f));
+        Assert.Equal(2, p.TaskClears[1010105]);
+        Assert.Equal(2, TaskManager.GetInst().GetMonsterInfo(1010105).nCurClearCount);
+
+        // The try bought is swept; the next buy costs the table's second price.
+        Harness.RunUntil(() => false, 3.2f);
+        ClickObject(markers.GetChild(4).gameObject);
+        Assert.True(Harness.RunUntil(() => Active(Frame + "m_GObjsSaoDang/mGObjSaoDangBtn") && Harness.Label(Frame + "m_LabelRemainTimes") == "1/3"));
+        PlayerHost.Click(Frame + "m_GObjsSaoDang/mGObjSaoDangBtn");
+        Assert.True(Harness.RunUntil(() => Active(Lev + "m_SettleParent/TaskSettle"), 15f));
+        Assert.Equal(3, p.TaskClears[1010105]);
+        PlayerHost.Click(Lev + "m_SettleParent/TaskSettle/mBtnClose");
+        ClickObject(markers.GetChild(4).gameObject);
+        Harness.RunUntil(() => false, 1.2f);
+        PlayerHost.Click(Frame + "m_btnStartFight");
+        Assert.True(Harness.RunUntil(() => Active(Ask + "mBtnEnter")));
+        Assert.Equal("Spend 20 gold for 1 more try? Bought today: 1", Harness.Label(Ask + "mLblContent"));
+    }
+
+    [Fact]
     public void AnEliteLevelWonWithThreeStarsGivesItsStarBoxAndItsStars()
     {
         PlayerState p = Player("taskfight04");
