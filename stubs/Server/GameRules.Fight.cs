@@ -44,7 +44,8 @@ namespace Server
     public partial class GameRules
     {
         const int MaxMp = 100;
-        const byte ResultMiss = 1, ResultCrit = 2;
+        /// <summary>An attack's result as the client's attacks play it (NormalAttackNew, HitResult): 1 a hit, 2 a critical hit, 3 a miss.</summary>
+        const byte ResultHit = 1, ResultCrit = 2, ResultMiss = 3;
 
         /// <summary>
         /// Fights red against blue (six slots each, null for an empty slot) and returns the result
@@ -147,7 +148,7 @@ namespace Server
         /// <summary>One attack: a miss when the roll passes hit rate less dodge rate, else attack less armor (at least 1), doubled on a critical hit (critical rate less toughness).</summary>
         static void Attack(BinaryWriter w, Random rng, int round, int srcId, int tgtId, Fighter src, Fighter tgt)
         {
-            byte outcome = 0;
+            byte outcome = ResultHit;
             int damage = 0;
             if (rng.Next(100) >= Math.Max(5, src.HitRate - tgt.DodgeRate)) outcome = ResultMiss;
             else

@@ -74,6 +74,8 @@ public class TaskFightTests
         Assert.Equal("100", Harness.Label(Fight + "mFightTop/mLabelDropMoney"));
         Assert.Equal("1", Harness.Label(Fight + "mFightTop/mLabelDropItem"));
         Assert.True(Active(Fight + "mSettleParent/TaskSettle/mRewardRoot/DialogAwardList(Clone)/AwardItem(Clone)_0"));
+        // Each blow's damage number faded out and went.
+        Assert.DoesNotContain(GameObject.Find(Fight).GetComponentsInChildren<Transform>(true), t => t.name == "Normal_Number_Hp");
 
         Assert.Equal(55, p.Ap);
         Assert.Equal(silver + 300, p.Silver);

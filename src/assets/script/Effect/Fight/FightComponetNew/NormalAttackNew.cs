@@ -379,7 +379,7 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
             }
 
             Dictionary<Byte, Object> dic = new Dictionary<byte, object>();
-            dic[(byte)FightEffectParam.FEParam_Duration] = 1.0f;
+            dic[(byte)FightEffectParamPDF.paramWaitTime] = 1.0f;
             FightEffectBase feBase = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Wait, mTargetPlayerB, dic);
             feBase.EvnFightEffectDone += this.HitEnd;
         }
@@ -447,12 +447,12 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
             mNumberObj.name = sNumberHp;
 
             Dictionary<Byte, Object> dicDamage = new Dictionary<byte, object>();
-            dicDamage[(byte)FightEffectParam.FEParam_AssetPath] = "Fight/TX_hit_tiaozi";
-            dicDamage[(byte)FightEffectParam.FEParam_TargetName] = obj;
+            dicDamage[(byte)FightEffectParamPDF.paramRes] = "Fight/TX_hit_tiaozi";
+            dicDamage[(byte)FightEffectParamPDF.paramFather] = obj;
             FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Ani, obj, dicDamage);
 
             Dictionary<Byte, Object> dic2 = new Dictionary<byte, object>();
-            dic2[(byte)FightEffectParam.FEParam_Duration] = 0.6f;
+            dic2[(byte)FightEffectParamPDF.paramWaitTime] = 0.6f;
             FightEffectBase feBase2 = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Wait, mNumberObj, dic2);
 
             Dictionary<Byte, Object> dic3 = new Dictionary<byte, object>();
@@ -528,7 +528,7 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
             }
 
             Dictionary<Byte, Object> dic = new Dictionary<byte, object>();
-            dic[(byte)FightEffectParam.FEParam_Duration] = 1.0f;
+            dic[(byte)FightEffectParamPDF.paramWaitTime] = 1.0f;
             FightEffectBase feBase = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Wait, mTargetPlayerB, dic);
             feBase.EvnFightEffectDone += this.blockRedEnd;
         }

@@ -17,7 +17,7 @@ namespace Assets.Script.Effect.Fight.FightEvent
 		/// in the order NormalAttackNew tests them (the data carries no names).</summary>
 		public class AttackNormal { public enum State { Normal = 0, ForbidAttack, Death, Dizz, Sleep } }
 
-		public int mResult = 0;	    //==>1:miss, 2:暴击, 3:格挡
+		public int mResult = 0;	    //==>1: hit, 2: critical hit (played as a block), 3: miss (NormalAttackNew plays 0 and 3 as a dodge)
 		public List<int> mValueList = new List<int> ();
 		public List<int> mSp100List = new List<int> ();
 		public int nFanJiValue = 0;
