@@ -820,6 +820,7 @@ public class BossInvadeManager
     //加载boss兑换商店信息
     public void LoadBossChangeShopInfo(string strFileName)
     {
+        mBossChangeInfoList.Clear();
         XmlNode xmlNode = this.ReadXml(strFileName);
         while (xmlNode != null)
         {

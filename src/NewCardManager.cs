@@ -818,6 +818,7 @@ public void GetListCardId(int[] nArry)
     }
     public void LoadCardLevelInfo(string strFileName)
     {
+        mDicCardLevel.Clear();
         TextAsset t = (TextAsset)Resources.Load(strFileName, typeof(TextAsset));
         XmlDocument doc = new XmlDocument();
         doc.Load(new StringReader(t.text));
@@ -907,6 +908,7 @@ public void GetListCardId(int[] nArry)
     private Dictionary<int, CardPartnerInfoItem> mDicCardPartnerInfo = new Dictionary<int, CardPartnerInfoItem>();
     public void LoadPartnerInfo(string strFileName)
     {
+        mDicCardPartnerInfo.Clear();
         TextAsset t = (TextAsset)Resources.Load(strFileName, typeof(TextAsset));
         XmlDocument doc = new XmlDocument();
         doc.Load(new StringReader(t.text));

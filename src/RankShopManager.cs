@@ -32,6 +32,7 @@ public class RankShopManager
 
     public void Load(string strFileName)
     {
+        allList.Clear();
         XmlNode root = ReadXml(strFileName);
         // Walks the sibling entries under the first child of the document root; each entry's child
         // element names select a field, and unknown names are ignored.
@@ -74,7 +75,6 @@ public class RankShopManager
                 }
                 node = node.NextSibling;
             }
-            // Load appends without clearing, so calling it twice duplicates allList.
             allList.Add(goodsItem);
             AddItem(goodsItem.ID, goodsItem);
             root = root.NextSibling;

@@ -130,6 +130,7 @@ public class RelationManager
     /// </summary>
     public void LoadRelation(string strFileName)
     {
+        mRelationList.Clear();
         // Resources.Load returns null for a missing asset, and text.text then throws.
         TextAsset text = (TextAsset)Resources.Load(strFileName, typeof(TextAsset));
 

@@ -114,6 +114,7 @@ public class TaskManager
     /// <param name="strFileName"></param>
     public void LoadTaskChapterInfo(string strFileName)
     {
+        WlvrManager.GetInstance().MChapterList.Clear();
         TextAsset lv = (TextAsset)Resources.Load(strFileName, typeof(TextAsset));
         XmlDocument a = new XmlDocument();
         a.Load(new StringReader(lv.text));

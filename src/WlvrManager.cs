@@ -194,6 +194,8 @@ public class WlvrManager
     /// </summary>
     public void LoadHeroMassInfo(string strFileName)
     {
+        // The side-story levels start again here; the task table (LoadBigTable, after this) adds its own.
+        mWlvrLevelList.Clear();
         for (XmlNode node = this.ReadXml(strFileName); node != null; node = node.NextSibling)
         {
             XmlNode tempNode = node.FirstChild;

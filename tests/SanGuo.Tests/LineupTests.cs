@@ -19,10 +19,6 @@ public class LineupTests
     static void EnterTheLineup(string name)
     {
         Harness.EnterGame(name);
-        // The game scene's table loader stops at the first table the managers keep from the load
-        // before the tests (Harness.Fresh), ahead of the stand positions it keeps itself; the host's
-        // first entering loads them.
-        CTableManage.GetTableMng().GetTableStandPos().LoadRelation("Data/AideLevelUpInfo");
         PlayerHost.Click("UIManager/m_gbMainBtnBar/Btn_ZhenRong");
         Assert.Equal(GameUIType.TeamFirst, UIManager.GetIns().CurShowUI);
         Assert.True(Harness.RunUntil(() => GameObject.Find(Tab + "mRoleInfo/mName") != null));

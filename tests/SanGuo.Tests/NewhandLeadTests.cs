@@ -55,6 +55,7 @@ public class NewhandLeadTests
             return GameObject.Find(Story + "m_objectTextContent/m_LabelContent4") != null;
         }, 90f));
         Assert.True(Shows(Story + "m_objectTextContent/m_LabelContent4", "The rebels are beaten. Your city waits for you."));
+        Assert.Empty(EngineHost.Exceptions);
         // A click while the line still types finishes it; the next one closes the story.
         for (int i = 0; i < 3 && GameObject.Find(Story + "m_objectTextContent") != null; i++)
             PlayerHost.Click(Story + "m_objectTextContent");

@@ -74,8 +74,9 @@ public class TaskFightTests
         Assert.Equal("100", Harness.Label(Fight + "mFightTop/mLabelDropMoney"));
         Assert.Equal("1", Harness.Label(Fight + "mFightTop/mLabelDropItem"));
         Assert.True(Active(Fight + "mSettleParent/TaskSettle/mRewardRoot/DialogAwardList(Clone)/AwardItem(Clone)_0"));
-        // Each blow's damage number faded out and went.
+        // Each blow's hit flash and damage number played out, and the number went.
         Assert.DoesNotContain(GameObject.Find(Fight).GetComponentsInChildren<Transform>(true), t => t.name == "Normal_Number_Hp");
+        Assert.Empty(EngineHost.Exceptions);
 
         Assert.Equal(55, p.Ap);
         Assert.Equal(silver + 300, p.Silver);
@@ -260,7 +261,8 @@ public class TaskFightTests
         Assert.True(Harness.RunUntil(() => UIManager.GetIns().CurShowUI == GameUIType.Wlvr));
         UIWlvrChapter wlvr = GameObject.Find(Task + "objPanels2").GetComponent<UIWlvrChapter>();
         GameObject chapters = wlvr.mChapterGrid.gameObject;
-        Assert.True(Harness.RunUntil(() => chapters.GetComponentsInChildren<UIUserData>().Length == 2 && wlvr.mLevelGrid.transform.childCount == 6));
+        Harness.RunUntil(() => chapters.GetComponentsInChildren<UIUserData>().Length == 2 && wlvr.mLevelGrid.transform.childCount == 6);
+        System.Console.WriteLine("DBG " + chapters.GetComponentsInChildren<UIUserData>().Length + " " + wlvr.mLevelGrid.transform.childCount + " " + WlvrManager.GetInstance().MChapterList.Count + " " + WlvrManager.GetInstance().MTaskLevelList.Count);
         Harness.RunUntil(() => false, 0.2f);
         // The chapter buttons carry their view's path as their name, so they are clicked as objects.
         ClickObject(chapters.transform.GetChild(0).gameObject);

@@ -872,6 +872,7 @@ namespace Assets.Script.Item
         /// <param name="strFileName">文件名</param>
         public void LoadLikeItem(string strFileName)
         {
+            warTemplateList.Clear();
             XmlNode item = ReadXml(strFileName);
             while (item != null)
             {
