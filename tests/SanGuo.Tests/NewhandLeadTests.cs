@@ -11,7 +11,8 @@ public class NewhandLeadTests
     const string Lead = "UI Root/UIPanel/NewhandLead/";
     const string Bar = "UIManager/m_gbMainBtnBar/";
 
-    /// <summary>A new player registers and makes his role; the game scene opens on the story.</summary>
+    /// <summary>A new player registers and makes his role; the game scene opens on the story. The nickname, like the
+    /// account name, is one no other test gives (the server stand-in refuses a taken one).</summary>
     static PlayerState NewPlayer(string name, string nick)
     {
         Harness.LoginSceneWithServer();
@@ -91,7 +92,7 @@ public class NewhandLeadTests
     [Fact]
     public void SkippingTheStorySavesTheStopStepAndGoesHomeForGood()
     {
-        PlayerState p = NewPlayer("pangtong022", "Shiyuan");
+        PlayerState p = NewPlayer("pangtong022", "Fengchu");
         PlayerHost.Click(Lead + "skipBtn");
         Assert.True(Harness.RunUntil(() => GameObject.Find("UI Root/UIPanel/CgPanel(Clone)") == null && p.LeadStep == 100000));
         Assert.Equal(GameUIType.HomePage, UIManager.GetIns().CurShowUI);

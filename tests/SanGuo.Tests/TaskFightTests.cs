@@ -50,6 +50,9 @@ public class TaskFightTests
 
     static bool Active(string path) { return GameObject.Find(path) != null; }
 
+    /// <summary>Whether the level's start button takes clicks again (a click disables it for a second of game time).</summary>
+    static bool StartFightLive() { return GameObject.Find(Frame + "m_btnStartFight").GetComponent<Collider>().enabled; }
+
     [Fact]
     public void ALevelIsFoughtFromTheTaskScreenToTheResultAndTheServerKeepsWhatWasWon()
     {
@@ -113,7 +116,7 @@ public class TaskFightTests
 
         // A client that counts more stamina than the server holds is refused by the server.
         CharacterManager.GetInst().GetCharacterInfo().mAp = 60;
-        Harness.RunUntil(() => false, 1.2f);
+        Assert.True(Harness.RunUntil(() => StartFightLive()));
         PlayerHost.Click(Frame + "m_btnStartFight");
         Assert.True(Harness.RunUntil(() => Harness.ErrorShown(UIHelper.GetString(ErrCodeEnum.PowerLessForDo)), 15f));
         Assert.Equal(3, p.Ap);
@@ -194,7 +197,7 @@ public class TaskFightTests
         Assert.Equal(3, p.TaskClears[1010105]);
         PlayerHost.Click(Lev + "m_SettleParent/TaskSettle/mBtnClose");
         ClickObject(markers.GetChild(4).gameObject);
-        Harness.RunUntil(() => false, 1.2f);
+        Assert.True(Harness.RunUntil(() => StartFightLive()));
         PlayerHost.Click(Frame + "m_btnStartFight");
         Assert.True(Harness.RunUntil(() => Active(Ask + "mBtnEnter")));
         Assert.Equal("Spend 20 gold for 1 more try? Bought today: 1", Harness.Label(Ask + "mLblContent"));
@@ -263,7 +266,6 @@ public class TaskFightTests
         GameObject chapters = wlvr.mChapterGrid.gameObject;
         Harness.RunUntil(() => chapters.GetComponentsInChildren<UIUserData>().Length == 2 && wlvr.mLevelGrid.transform.childCount == 6);
         System.Console.WriteLine("DBG " + chapters.GetComponentsInChildren<UIUserData>().Length + " " + wlvr.mLevelGrid.transform.childCount + " " + WlvrManager.GetInstance().MChapterList.Count + " " + WlvrManager.GetInstance().MTaskLevelList.Count);
-        Harness.RunUntil(() => false, 0.2f);
         // The chapter buttons carry their view's path as their name, so they are clicked as objects.
         ClickObject(chapters.transform.GetChild(0).gameObject);
         string levels = Task + "objPanels2/mLevelUIPanel/mLevelGrid/";
