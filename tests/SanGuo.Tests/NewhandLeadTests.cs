@@ -11,7 +11,8 @@ public class NewhandLeadTests
     const string Lead = "UI Root/UIPanel/NewhandLead/";
     const string Bar = "UIManager/m_gbMainBtnBar/";
 
-    /// <summary>A new player registers and makes his role; the game scene opens on the story.</summary>
+    /// <summary>A new player registers and makes his role; the game scene opens on the story. The nickname, like the
+    /// account name, is one no other test gives (the server stand-in refuses a taken one).</summary>
     static PlayerState NewPlayer(string name, string nick)
     {
         Harness.LoginSceneWithServer();
@@ -43,10 +44,19 @@ public class NewhandLeadTests
         PlayerHost.Click(Story + "m_UILeadStory");
         Assert.Equal(BattleReason.Battle_ForNewIntro1, BattleManager.GetInst().GetBattleReason());
 
-        // The story fight plays on the fight screen (not built yet), whose FightManager broadcasts the
-        // settle when the fight ends.
-        MsgEventCenter.GetIns().BroadCastEvent(MsgEvent.UIMsg_BattleSettle, null);
+        // The story fight plays on the fight screen; its formations stop for the story dialog's
+        // lines (stories 2 to 5), each clicked once it is typed out, and its end shows the last line.
+        Assert.True(Harness.RunUntil(() => UIManager.GetIns().CurShowUI == GameUIType.FightScene));
+        Assert.True(Shows(Story + "m_UILeadStory/m_GObjLabelSay/labSay", "Story 2: the enemy is near."));
+        Assert.True(Harness.RunUntil(() =>
+        {
+            GameObject say = GameObject.Find(Story + "m_UILeadStory/m_GObjLabelSay/labSay");
+            if (say != null && say.GetComponent<TypewriterEffect>().m_isEnd && say.GetComponent<UILabel>().text != "")
+                PlayerHost.Click(Story + "m_UILeadStory");
+            return GameObject.Find(Story + "m_objectTextContent/m_LabelContent4") != null;
+        }, 90f));
         Assert.True(Shows(Story + "m_objectTextContent/m_LabelContent4", "The rebels are beaten. Your city waits for you."));
+        Assert.Empty(EngineHost.Exceptions);
         // A click while the line still types finishes it; the next one closes the story.
         for (int i = 0; i < 3 && GameObject.Find(Story + "m_objectTextContent") != null; i++)
             PlayerHost.Click(Story + "m_objectTextContent");
@@ -82,7 +92,7 @@ public class NewhandLeadTests
     [Fact]
     public void SkippingTheStorySavesTheStopStepAndGoesHomeForGood()
     {
-        PlayerState p = NewPlayer("pangtong022", "Shiyuan");
+        PlayerState p = NewPlayer("pangtong022", "Fengchu");
         PlayerHost.Click(Lead + "skipBtn");
         Assert.True(Harness.RunUntil(() => GameObject.Find("UI Root/UIPanel/CgPanel(Clone)") == null && p.LeadStep == 100000));
         Assert.Equal(GameUIType.HomePage, UIManager.GetIns().CurShowUI);

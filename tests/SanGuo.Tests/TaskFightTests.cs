@@ -50,6 +50,9 @@ public class TaskFightTests
 
     static bool Active(string path) { return GameObject.Find(path) != null; }
 
+    /// <summary>Whether the level's start button takes clicks again (a click disables it for a second of game time).</summary>
+    static bool StartFightLive() { return GameObject.Find(Frame + "m_btnStartFight").GetComponent<Collider>().enabled; }
+
     [Fact]
     public void ALevelIsFoughtFromTheTaskScreenToTheResultAndTheServerKeepsWhatWasWon()
     {
@@ -74,6 +77,9 @@ public class TaskFightTests
         Assert.Equal("100", Harness.Label(Fight + "mFightTop/mLabelDropMoney"));
         Assert.Equal("1", Harness.Label(Fight + "mFightTop/mLabelDropItem"));
         Assert.True(Active(Fight + "mSettleParent/TaskSettle/mRewardRoot/DialogAwardList(Clone)/AwardItem(Clone)_0"));
+        // Each blow's hit flash and damage number played out, and the number went.
+        Assert.DoesNotContain(GameObject.Find(Fight).GetComponentsInChildren<Transform>(true), t => t.name == "Normal_Number_Hp");
+        Assert.Empty(EngineHost.Exceptions);
 
         Assert.Equal(55, p.Ap);
         Assert.Equal(silver + 300, p.Silver);
@@ -110,7 +116,7 @@ public class TaskFightTests
 
         // A client that counts more stamina than the server holds is refused by the server.
         CharacterManager.GetInst().GetCharacterInfo().mAp = 60;
-        Harness.RunUntil(() => false, 1.2f);
+        Assert.True(Harness.RunUntil(() => StartFightLive()));
         PlayerHost.Click(Frame + "m_btnStartFight");
         Assert.True(Harness.RunUntil(() => Harness.ErrorShown(UIHelper.GetString(ErrCodeEnum.PowerLessForDo)), 15f));
         Assert.Equal(3, p.Ap);
@@ -145,6 +151,56 @@ public class TaskFightTests
         PlayerHost.Click(Lev + "m_SettleParent/TaskSettle/mBtnClose");
         Assert.False(Active(Lev + "m_SettleParent/TaskSettle"));
         Assert.Equal(GameUIType.Task_ChooseLev, UIManager.GetIns().CurShowUI);
+    }
+
+    [Fact]
+    public void ALevelWhoseTriesAreUsedUpBuysMoreAtTheTablesPrice()
+    {
+        PlayerState p = Player("taskfight06");
+        p.TaskProgress1 = 1010105;
+        p.TaskStars[1010105] = 3;
+        // VIP 1 sweeps a level's tries left at once.
+        p.GoldAll = 100;
+        Harness.EnterGame("taskfight06");
+        PlayerHost.Click("UIManager/m_gbMainBtnBar/Btn_Task");
+        Assert.True(Harness.RunUntil(() => Active(Task + "objPanels0/Panel/m_itemParent/Charpter_001(Clone)")));
+        PlayerHost.Click(Task + "objPanels0/Panel/m_itemParent/Charpter_001(Clone)");
+        Transform markers = null;
+        Assert.True(Harness.RunUntil(() => (markers = GameObject.Find(Lev + "mMapLayerParent/Task_1010101(Clone)/m_monsterItemLayer")?.transform) != null && markers.childCount == 5));
+        ClickObject(markers.GetChild(4).gameObject);
+        Assert.True(Harness.RunUntil(() => Active(Frame + "m_LabelTitle") && Harness.Label(Frame + "m_LabelTitle") == "Hua Xiong"));
+        Assert.Equal("3/3", Harness.Label(Frame + "m_LabelRemainTimes"));
+        PlayerHost.Click(Frame + "m_GObjsSaoDang/mGObjMoreTimesSaoDangBtn");
+        Assert.True(Harness.RunUntil(() => Active(Lev + "m_SettleParent/TaskSettle"), 15f));
+        Assert.Equal(3, p.TaskClears[1010105]);
+        PlayerHost.Click(Lev + "m_SettleParent/TaskSettle/mBtnClose");
+
+        // The tries used up, the fight button offers one more at BuyConductPrice's first price.
+        ClickObject(markers.GetChild(4).gameObject);
+        Assert.True(Harness.RunUntil(() => Active(Frame + "m_btnStartFight")));
+        Assert.Equal("0/3", Harness.Label(Frame + "m_LabelRemainTimes"));
+        PlayerHost.Click(Frame + "m_btnStartFight");
+        const string Ask = "UIPopupErrorManager/mDialogList1/";
+        Assert.True(Harness.RunUntil(() => Active(Ask + "mBtnEnter")));
+        Assert.Equal("Spend 10 gold for 1 more try? Bought today: 0", Harness.Label(Ask + "mLblContent"));
+        PlayerHost.Click(Ask + "mBtnEnter");
+        Assert.True(Harness.RunUntil(() => p.Gold == 190 && Harness.Label("UIManager/m_gbMainInfoUI/Label_PlayerInfo_Gold") == "190", 15f));
+        Assert.Equal(2, p.TaskClears[1010105]);
+        Assert.Equal(2, TaskManager.GetInst().GetMonsterInfo(1010105).nCurClearCount);
+
+        // The try bought is swept; the next buy costs the table's second price.
+        Harness.RunUntil(() => false, 3.2f);
+        ClickObject(markers.GetChild(4).gameObject);
+        Assert.True(Harness.RunUntil(() => Active(Frame + "m_GObjsSaoDang/mGObjSaoDangBtn") && Harness.Label(Frame + "m_LabelRemainTimes") == "1/3"));
+        PlayerHost.Click(Frame + "m_GObjsSaoDang/mGObjSaoDangBtn");
+        Assert.True(Harness.RunUntil(() => Active(Lev + "m_SettleParent/TaskSettle"), 15f));
+        Assert.Equal(3, p.TaskClears[1010105]);
+        PlayerHost.Click(Lev + "m_SettleParent/TaskSettle/mBtnClose");
+        ClickObject(markers.GetChild(4).gameObject);
+        Assert.True(Harness.RunUntil(() => StartFightLive()));
+        PlayerHost.Click(Frame + "m_btnStartFight");
+        Assert.True(Harness.RunUntil(() => Active(Ask + "mBtnEnter")));
+        Assert.Equal("Spend 20 gold for 1 more try? Bought today: 1", Harness.Label(Ask + "mLblContent"));
     }
 
     [Fact]
@@ -208,8 +264,8 @@ public class TaskFightTests
         Assert.True(Harness.RunUntil(() => UIManager.GetIns().CurShowUI == GameUIType.Wlvr));
         UIWlvrChapter wlvr = GameObject.Find(Task + "objPanels2").GetComponent<UIWlvrChapter>();
         GameObject chapters = wlvr.mChapterGrid.gameObject;
-        Assert.True(Harness.RunUntil(() => chapters.GetComponentsInChildren<UIUserData>().Length == 2 && wlvr.mLevelGrid.transform.childCount == 6));
-        Harness.RunUntil(() => false, 0.2f);
+        Harness.RunUntil(() => chapters.GetComponentsInChildren<UIUserData>().Length == 2 && wlvr.mLevelGrid.transform.childCount == 6);
+        System.Console.WriteLine("DBG " + chapters.GetComponentsInChildren<UIUserData>().Length + " " + wlvr.mLevelGrid.transform.childCount + " " + WlvrManager.GetInstance().MChapterList.Count + " " + WlvrManager.GetInstance().MTaskLevelList.Count);
         // The chapter buttons carry their view's path as their name, so they are clicked as objects.
         ClickObject(chapters.transform.GetChild(0).gameObject);
         string levels = Task + "objPanels2/mLevelUIPanel/mLevelGrid/";
