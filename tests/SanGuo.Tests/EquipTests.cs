@@ -180,7 +180,8 @@ public class EquipTests
         Assert.Equal("50", Harness.Label(Refine + "m_ListPropLabel2"));
         Assert.Equal(4, p.Items[4200012]);
         Assert.Equal(1, sword.RefineLevel);
-        Assert.Equal(4, Assets.Script.Item.ItemManager.getInstance().getItem(4200012).getCount());
+        // The stones come in their own push, after the pieces' removal that cleared the label.
+        Assert.True(Harness.RunUntil(() => Assets.Script.Item.ItemManager.getInstance().getItem(4200012).getCount() == 4));
     }
 
     [Fact]
@@ -286,7 +287,8 @@ public class EquipTests
         Assert.True(Harness.RunUntil(() => Harness.Label(Stove + "m_ListStoveItem1/labCount") == "0"));
         Assert.Equal(4, p.Items[4200012]);
         Assert.DoesNotContain(spear, p.Cards);
-        Assert.Equal(4, Assets.Script.Item.ItemManager.getInstance().getItem(4200012).getCount());
+        // The stones come in their own push, after the pieces' removal that cleared the label.
+        Assert.True(Harness.RunUntil(() => Assets.Script.Item.ItemManager.getInstance().getItem(4200012).getCount() == 4));
 
         PlayerHost.Click(Stove + "m_GObjBackBtn");
         Assert.Equal(GameUIType.EquipBag, UIManager.GetIns().CurShowUI);
