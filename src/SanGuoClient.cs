@@ -492,6 +492,8 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
                 break;
 
             case OperationCode.TimeCheck:
+                // 服务器时间的接收者 (TimeManager) 在首次使用时才注册
+                TimeManager.GetIns();
                 MsgEventCenter.GetIns().BroadCastEvent(MsgEvent.Msg_ServerTimeChange, new MsgEventParam(new TimeCheckInfo(dict).timeCheck, null));
                 break;
 
@@ -524,9 +526,9 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
 
             case OperationCode.RewardNumInfo:
                 {
-                    // Reward: 0为7天签到, 1为30天登陆
+                    // FlagReward: 1为7天签到 (其登录标记), 0为30天登陆; Reward: 0为今日已领 (RewardByDayManager按此读取)
                     RewardNumInfoRequest info = new RewardNumInfoRequest(dict);
-                    if (info.Reward == 0)
+                    if (info.FlagReward == 1)
                     {
                         RewardByDayManager.GetInst().SetValue7(info);
                     }
@@ -539,6 +541,22 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
 
             case OperationCode.RewardDayAgree:
                 ItemManager.getInstance().ShowAward(new RewardAgreeRequest(dict));
+                break;
+
+            case OperationCode.RewardDayTimes:
+                {
+                    // 各任务奖励的进度 (RewardManager.AWARD_END以上为已领取)
+                    RewardTimesRequest info = new RewardTimesRequest(dict);
+                    for (int i = 0; info.rewardID != null && i < info.rewardID.Length; i++)
+                    {
+                        RewardManager.GameRewardInfo reward = RewardManager.getInstance().GetReward(info.rewardID[i]);
+                        if (reward != null)
+                        {
+                            reward.m_nCurProgress = info.doTimes[i];
+                        }
+                    }
+                    MsgEventCenter.GetIns().BroadCastEvent(MsgEvent.UIMsg_RewardStateChange);
+                }
                 break;
 
             case OperationCode.GamblingRole:
@@ -657,7 +675,13 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
                 break;
 
             case OperationCode.SaveGirl:
+                // 0: 今日已参加的时段 (按位)
+                ActivitiesManager.GetInstance().MJoinCount = (int)dict[(byte)0];
                 BroadCast(MsgEvent.UIMsg_ActivitiesRescueDiaoChan, null);
+                break;
+
+            case OperationCode.SchoolTimes:
+                SchoolFieldManger.GetInstance().UpdateSchool(dict);
                 break;
 
             case OperationCode.SPVPReply:

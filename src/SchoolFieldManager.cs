@@ -107,10 +107,11 @@ public class GameSchoolFieldInfo
     }
 
     /// <summary>
-    /// Returns 0 for every index; it reads none of the m_need_N fields.
+    /// The merit of the level after level index (its m_need_N field); 0 past the last level.
     /// </summary>
     public int GetNeedValue(int index)
     {
-        return 0;
+        System.Reflection.FieldInfo field = typeof(GameSchoolFieldInfo).GetField("m_need_" + (index + 1));
+        return field == null ? 0 : (int)field.GetValue(this);
     }
 }

@@ -246,6 +246,31 @@ public class SchoolFieldManger
         SanGuoClient.GetActiveInst().Request((int)OperationCode.SchoolTimes, dicData, true, 0, false, false);
     }
 
+    /// <summary>
+    /// The school as the server keeps it (SchoolTimes): 1 the rows' ids, 2 their levels, 3 the
+    /// merit held, 4 the merit spent; the school's screens show it.
+    /// </summary>
+    public void UpdateSchool(Dictionary<byte, object> dict)
+    {
+        int[] ids = (int[])dict[1];
+        int[] levels = (int[])dict[2];
+        for (int i = 0; i < ids.Length; i++)
+        {
+            foreach (SchoolType type in Enum.GetValues(typeof(SchoolType)))
+            {
+                GameSchoolFieldInfo info;
+                if (GetGroupList(type).TryGetValue(ids[i], out info))
+                {
+                    info.m_now_Level = levels[i];
+                }
+            }
+        }
+        CharacterManager.GetInst().mCharacterInfo.mSchoolPoint = (int)dict[3];
+        CharacterManager.GetInst().mCharacterInfo.mSchoolPointAll = (int)dict[4];
+        MsgEventCenter.GetIns().BroadCastEvent(MsgEvent.UIMsg_SchoolInfoChange, null);
+        MsgEventCenter.GetIns().BroadCastEvent(MsgEvent.UIMsg_RefreshMainPlayerInfo, null);
+    }
+
     private Dictionary<int, GameSchoolFieldInfo> GetGroupList(SchoolType schoolType)
     {
         switch (schoolType)

@@ -47,4 +47,66 @@ public class UIRewardVipWeal : UIChildPopup
     public UINumber numExp2;
 	public UIFilledSprite filExp;
     public GameObject objAwardFather;
+
+    void Start()
+    {
+        UIEventListener.Get(btnRecharge).onClick = OnClickRecharge;
+        UIEventListener.Get(btnGetWeal).onClick = OnClickGetWeal;
+    }
+
+    void OnEnable()
+    {
+        base.OnEnable();
+        ShowWeal();
+        MsgEventCenter.GetIns().RegisterEvent(MsgEvent.UIMsg_RewardVip, OnGetWeal);
+    }
+
+    void OnDisable()
+    {
+        MsgEventCenter.GetIns().UnRegisterEvent(MsgEvent.UIMsg_RewardVip, OnGetWeal);
+    }
+
+    /// <summary>
+    /// 当前VIP等级的经验与福利礼包内容; 领取按钮在VIP1以上且今日福利未领时可用
+    /// </summary>
+    void ShowWeal()
+    {
+        long expCur = 0;
+        long expMax = 0;
+        VipManager.GetInstance().GetExpValue(ref expCur, ref expMax);
+        labExp.text = expCur + "/" + expMax;
+        filExp.fillAmount = expMax > 0 ? (float)expCur / expMax : 1f;
+        List<DialogAwardInfo> awards = UIHelper.GetAwardListByVipLevel(VipManager.GetInstance().VipLevel, false);
+        UIHelper.SetDialogAward(objAwardFather, awards ?? new List<DialogAwardInfo>());
+        UIHelper.SetBtnEnable(btnGetWeal, VipManager.GetInstance().VipLevel > 0 && !CharacterManager.GetInst().GetCharacterInfo().mVIPRecord[13]);
+    }
+
+    void OnClickRecharge(GameObject go)
+    {
+        UIManager.GetIns().ShowUI(SanGuo.Common.GameUIType.Recharge);
+    }
+
+    void OnClickGetWeal(GameObject go)
+    {
+        VipWearManager.GetInst().RequestGetWeal(VipManager.GetInstance().VipLevel);
+    }
+
+    /// <summary>
+    /// 领取结果: 成功时显示所得的福利礼包
+    /// </summary>
+    void OnGetWeal(MsgEventParam param)
+    {
+        CardGame.Enums.VIPGiftBuyRequest info = VipWearManager.GetInst().currInfo;
+        if (info.errorCode == 0)
+        {
+            VipFunctionInfo vip = VipManager.GetInstance().GetVipFunctionInfo(info.resId);
+            List<DialogAwardInfo> awards = new List<DialogAwardInfo> { new DialogAwardInfo(AwardType.Item, vip.VIPGiftID, 1) };
+            UIPopupErrorManager.GetInst().ShowClientError(UIHelper.GetString(ErrCodeEnum.GetAwardSuccess), DialogType.Award, null, null, awards);
+        }
+        else
+        {
+            UIPopupErrorManager.GetInst().ShowClientError((ErrCodeEnum)info.errorCode, DialogType.Error);
+        }
+        ShowWeal();
+    }
 }

@@ -45,6 +45,10 @@ namespace Server
                 case 9: // Exp, levelling up by Data/PlayerInfo's experience per level
                     AddExp(p, a1);
                     break;
+                case 10: // SchoolPt (jg): military merit for the school field
+                    lock (p) p.SchoolPoint = System.Math.Max(0, p.SchoolPoint + a1);
+                    SendSchool(s, p);
+                    return;
                 case 13: // Mail: a system mail to the player
                     GmMail(p, cmd);
                     return;

@@ -72,9 +72,11 @@ namespace Server
                         gains.Items.Add(req.cardID * 10 + k);
                     }
                     Give(p, AwardType.Card, req.cardID, 1, gains);
+                    CountDone(p, RewardTypeByProperties.EAwd_Combine, 1);
                 }
             }
             SendGains(s, p, gains);
+            if (reply.errorCode == 0) SendRewardTimes(s, p);
             Dictionary<byte, object> r = new Dictionary<byte, object>();
             reply.ToDictionary(ref r);
             s.SendEvent((byte)OperationCode.CombinePiecesCard, r);

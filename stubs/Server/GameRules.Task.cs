@@ -53,6 +53,7 @@ namespace Server
             if (reply.errorCode != 0) return;
             SendProfile(s, p);
             SendTaskStars(s, p);
+            SendRewardTimes(s, p);
         }
 
         /// <summary>
@@ -117,10 +118,12 @@ namespace Server
                     return dropped;
                 });
                 p.Ap -= power;
+                CountDone(p, RewardTypeByProperties.EAwd_APCost, power);
                 if (sweep) p.Items[SweepItem] = --tokens;
                 if (reply.result.result != FightResult.eRedWin) continue;
 
                 p.TaskClears[taskId] = ++clears;
+                CountDone(p, RewardTypeByProperties.EAwd_FightWin, 1);
                 reward.rwExp += Int(level, "dropExp");
                 int won = reply.result.fightSource;
                 bool firstThreeStars = won >= TaskManager.Task_Star_Max && stars < TaskManager.Task_Star_Max;

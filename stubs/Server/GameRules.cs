@@ -130,7 +130,7 @@ namespace Server
 
         /// <summary>
         /// The profile; the first time a connection asks (the game scene entering), also the
-        /// recovery timers, the server time, the day's role data, the VIP and the new-hand lead step.
+        /// recovery timers, the server time, the day's role data, the VIP, the rewards and the new-hand lead step.
         /// </summary>
         [Op(OperationCode.PlayerInfo)]
         void PlayerInfo(GameSession s, Dictionary<byte, object> d)
@@ -143,12 +143,13 @@ namespace Server
             s.Entered = true;
             SendTimers(s, p);
             SendTaskStars(s, p);
-            s.SendEvent((byte)OperationCode.TimeCheck, new Dictionary<byte, object> { { (byte)PARMS.ATTRIBUTE_TYPE, DateTime.Now.Ticks } });
+            s.SendEvent((byte)OperationCode.TimeCheck, new Dictionary<byte, object> { { (byte)PARMS.ATTRIBUTE_TYPE, Now.Ticks } });
             SendDay(s, p);
             SendVip(s, p);
             SendGmSwitches(s);
             SendNotices(s);
             SendBags(s, p);
+            SendRewards(s, p);
             s.SendEvent((byte)OperationCode.NEWBIE_STEP, new Dictionary<byte, object> { { 0, p.LeadStep }, { 1, 0 } });
         }
 

@@ -55,6 +55,8 @@ static class Harness
         typeof(LoginServer).GetField("sLoginServer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new LoginServer());
         // A new run's notices, already seen: the game scene opens on the home page (notice tests show them).
         typeof(NoticeManager).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        // The server time's listener (made when first asked) registers with the new event centre.
+        typeof(SanGuo.Common.TimeManager).GetField("mInstans", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         NoticeManager.GetInstance().IsFirstShowNoticePanel = false;
         // Mail, chat and friends are kept for the game's process: a test's player starts with none.
         const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;

@@ -16,7 +16,7 @@ public class TaskFightTests
     const string Fight = Views + "FightScene(Clone)/";
 
     /// <summary>A returning player whose lineup's front formation is two strong cards of the table.</summary>
-    static PlayerState Player(string name)
+    internal static PlayerState Player(string name)
     {
         PlayerState p = Harness.Returning(name, name);
         p.Lineup[0] = Harness.Server.Rules.Players.AddCard(p, 1510089).Rid;
@@ -25,7 +25,7 @@ public class TaskFightTests
     }
 
     /// <summary>The campaign from the main bar, the first chapter's map and its first level's panel.</summary>
-    static void OpenFirstLevel()
+    internal static void OpenFirstLevel()
     {
         PlayerHost.Click("UIManager/m_gbMainBtnBar/Btn_Task");
         Assert.True(Harness.RunUntil(() => GameObject.Find(Task + "objPanels0/Panel/m_itemParent/Charpter_001(Clone)") != null));
