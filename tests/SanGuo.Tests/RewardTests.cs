@@ -83,7 +83,7 @@ public class RewardTests
 
         // The day's sign sent again, as the sign's button sends it.
         RewardByDayManager.GetInst().SendClickDay(2);
-        Assert.True(Harness.RunUntil(() => Harness.ErrorShown("Today's award is taken")));
+        Assert.True(Harness.RunUntil(() => Harness.ErrorShown("Today's award is claimed")));
         Assert.Equal(1, p.SignedDays[0]);
         Assert.Equal(silver + 1000, p.Silver);
         Assert.False(Active(Activities + "RewardLogin/reward7Panel/mBtnGets1/1 Geted"));
@@ -172,7 +172,7 @@ public class RewardTests
         Assert.True(CharacterManager.GetInst().GetCharacterInfo().mVIPRecord[13]);
         // Once a day: the server refuses a second welfare.
         VipWearManager.GetInst().RequestGetWeal(1);
-        Assert.True(Harness.RunUntil(() => Harness.ErrorShown("Already taken")));
+        Assert.True(Harness.RunUntil(() => Harness.ErrorShown("Already claimed")));
         Assert.Equal(gifts + 1, p.Items[5400021]);
     }
 
