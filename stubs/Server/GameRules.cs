@@ -130,7 +130,7 @@ namespace Server
 
         /// <summary>
         /// The profile; the first time a connection asks (the game scene entering), also the
-        /// recovery timers, the server time, the day's role data, the VIP, the rewards and the new-hand lead step.
+        /// recovery timers, the server time, the day's role data, the VIP and the new-hand lead step.
         /// </summary>
         [Op(OperationCode.PlayerInfo)]
         void PlayerInfo(GameSession s, Dictionary<byte, object> d)
