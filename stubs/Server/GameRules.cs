@@ -143,7 +143,7 @@ namespace Server
             s.Entered = true;
             SendTimers(s, p);
             SendTaskStars(s, p);
-            s.SendEvent((byte)OperationCode.TimeCheck, new Dictionary<byte, object> { { (byte)PARMS.ATTRIBUTE_TYPE, DateTime.Now.Ticks } });
+            s.SendEvent((byte)OperationCode.TimeCheck, new Dictionary<byte, object> { { (byte)PARMS.ATTRIBUTE_TYPE, Now.Ticks } });
             SendDay(s, p);
             SendVip(s, p);
             SendGmSwitches(s);
@@ -151,6 +151,7 @@ namespace Server
             SendBags(s, p);
             SendWarArts(s, p);
             SendBossInvade(s, p);
+            SendRewards(s, p);
             s.SendEvent((byte)OperationCode.NEWBIE_STEP, new Dictionary<byte, object> { { 0, p.LeadStep }, { 1, 0 } });
         }
 
