@@ -39,6 +39,13 @@ public class BattleManager
 
     private TaskBattleRequest m_BattleMsg = null;
     private BattleQueueInfo m_CurrentBattle = null;
+    /// <summary>The result of the last grab (SPlunderPVPResult), which comes before its fight.</summary>
+    private PlunderPVPResult m_PlunderResult = null;
+
+    public void SetPlunderResult(PlunderPVPResult result)
+    {
+        m_PlunderResult = result;
+    }
 
     /// <summary>
     /// Takes the battle reply (read by TaskBattleRequest.ToFightResult) and builds its line-up.
@@ -73,9 +80,10 @@ public class BattleManager
     }
 
     /// <summary>
-    /// The server's answer to a task fight (DoTask, BattleOp): a refusal shows its error; else the
-    /// progress and the level's times move on, and the fight plays on the fight screen or, for a
-    /// sweep (m_bIsSkipBattle), its result shows at once on the level screen.
+    /// The server's answer to a fight (a task's DoTask, BattleOp; the PVP list's, the grab's and the
+    /// ladder's): a refusal shows its error; else a task's progress and its level's times move on,
+    /// and the fight plays on the fight screen or, for a sweep (m_bIsSkipBattle), its result shows
+    /// at once on the level screen.
     /// </summary>
     public void ReceiveBattle(Dictionary<byte, object> dict)
     {
@@ -90,7 +98,8 @@ public class BattleManager
         }
         CharacterManager.GetInst().RefreshTaskProgress(msg.fightProgress);
         TaskLevelMonsterInfo level = TaskManager.GetInst().GetMonsterInfo(TaskManager.GetInst().m_iCurrentTaskID);
-        if (level != null && msg.result.result == FightResult.eRedWin)
+        BattleReason reason = (BattleReason)msg.fightType;
+        if (level != null && msg.result.result == FightResult.eRedWin && (reason == BattleReason.Battle_ForTask || reason == BattleReason.Battle_ForMasTask))
         {
             level.nCurClearCount += System.Math.Max(1, msg.nQuickCount);
         }
@@ -123,6 +132,17 @@ public class BattleManager
                 UITaskSettle settle = parent.GetComponentsInChildren<UITaskSettle>(true)[0];
                 settle.gameObject.SetActive(true);
                 settle.UpdateUI(m_BattleMsg);
+                break;
+            case BattleReason.Battle_ForPVP:
+            case BattleReason.Battle_ForPLunder:
+                UIPVPSettle pvpSettle = parent.GetComponentsInChildren<UIPVPSettle>(true)[0];
+                pvpSettle.gameObject.SetActive(true);
+                pvpSettle.UpdateUI(m_BattleMsg, m_PlunderResult);
+                break;
+            case BattleReason.Battle_ForLadder:
+                UIRankStory rankSettle = parent.GetComponentsInChildren<UIRankStory>(true)[0];
+                rankSettle.gameObject.SetActive(true);
+                rankSettle.UpdateUI(m_BattleMsg, null);
                 break;
         }
     }

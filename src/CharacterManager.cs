@@ -697,6 +697,7 @@ public class CharacterManager
 
         // Treasure fields are optional in the reply and updated before the core profile fields.
         UpdateTreasure(dic);
+        UpdatePVP(dic);
         
         mCharacterInfo.mId = accountId;
         mCharacterInfo.mName = name;
@@ -796,6 +797,18 @@ public class CharacterManager
         }
     }
     
+    /// <summary>
+    /// The PVP fields, each applied only if its key is present: the PVP list's points and the day's
+    /// fights of it (BattleStoryOveCount), the day's ladder fights and the ladder's points.
+    /// </summary>
+    public void UpdatePVP(IDictionary<byte, object> dic)
+    {
+        if (dic.ContainsKey((byte)ParameterSubCode.PVPPoint)) mCharacterInfo.mPVPoint = (int)dic[(byte)ParameterSubCode.PVPPoint];
+        if (dic.ContainsKey((byte)ParameterSubCode.BattleStoryCount)) mCharacterInfo.mBattleStoryCount = (int)dic[(byte)ParameterSubCode.BattleStoryCount];
+        if (dic.ContainsKey((byte)ParameterSubCode.RankCount)) mCharacterInfo.mRankCount = (int)dic[(byte)ParameterSubCode.RankCount];
+        if (dic.ContainsKey((byte)ParameterSubCode.CreditPoint)) mCharacterInfo.mCreditPoint = (int)dic[(byte)ParameterSubCode.CreditPoint];
+    }
+
     public void refQueueInfo(TroopInfoRequest info)
     {
         mCharacterInfo.mMaxLeader = info.maxLeadership;

@@ -23,4 +23,8 @@ public enum ParameterSubCode : byte
     TreasureGrabLeaveTimes,
     TreasureGrabRecoverLeaveTime,
     TreasureGrabAdoidAttackTime,
+    PVPPoint,
+    BattleStoryCount,
+    RankCount,
+    CreditPoint,
 }

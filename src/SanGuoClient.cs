@@ -101,6 +101,7 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
         CombineManager.GetInst().SetPeer(peer);
         OfficersManger.GetInstance().SetPeer(peer);
         PVPManager.GetIns().SetPeer(peer);
+        PVPManager.GetIns().Init();
         BossInvadeManager.GetInstance().SetPeer(peer);
         MailManager.GetInstance().SetPeer(peer);
         MallManager.GetInst().SetPeer(peer);
@@ -478,6 +479,10 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
                 BroadCast(MsgEvent.UIMsg_EquipRefineSuc, new EquipRefineRequestInfo(dict));
                 break;
 
+            case OperationCode.TreasureCombine:
+                BroadCast(MsgEvent.UIMsg_TreasurePieceComposeSuc, new CombinePiecesCardRequestInfo(dict));
+                break;
+
             case OperationCode.TreasureAppInfo:
                 // 开光面板按格子序号(从1起)播放特效
                 BroadCast(MsgEvent.UIMsg_TreasureOpenLightSuc, new TreasureAppInfoRequest(dict).treAttNum);
@@ -505,6 +510,10 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
 
             case OperationCode.DoTask:
             case OperationCode.BattleOp:
+            case OperationCode.CRequestPVP:
+            case OperationCode.CPlunderPVP:
+            case OperationCode.LadderInfo:
+                // 武斗、夺宝、天梯的挑战与任务战斗同一回复
                 BattleManager.GetInst().ReceiveBattle(dict);
                 break;
 
@@ -666,6 +675,16 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
 
             case OperationCode.SPlunderPVPReply:
                 BroadCast(MsgEvent.UIMsg_RefreshGrabPlayerList, new PVPSystemReply(dict));
+                UIManager.GetIns().ShowUI(GameUIType.GrabTreasure);
+                break;
+
+            case OperationCode.SPlunderPVPResult:
+                // 夺宝结果, 随后的战斗回复结算时显示
+                BattleManager.GetInst().SetPlunderResult(new PlunderPVPResult(dict));
+                break;
+
+            case OperationCode.LadderList:
+                UIManager.GetIns().ShowUI(GameUIType.Rank, new MsgEventParam(new LadderListRequest(dict)));
                 break;
 
             case OperationCode.LadderCardList:

@@ -137,6 +137,11 @@ public class UIBattleStoryFightStart : UIPopupBase
         for (int i = 0; i < m_PVPRoleInfo.m_iArrayTroop.Length; i++)
         {
             NewCardInfo tempCard = NewCardManager.GetInst().GetCard(m_PVPRoleInfo.m_iArrayTroop[i]);
+            // An empty slot of the opponent's lineup (card 0) shows no card.
+            if (tempCard == null)
+            {
+                continue;
+            }
             mEnemyCardList.Add(tempCard);
 
             HeadInfo hi = NewCardManager.GetInst().GetCardHeadInfo(tempCard);

@@ -39,10 +39,15 @@ public class UIMenu : UIPopupBase
     {
         Assets.Script.Controls.NewUICode.Main.UIShowUIType ss = obj.GetComponent<Assets.Script.Controls.NewUICode.Main.UIShowUIType>();
         // Every button must carry UIShowUIType; an Unknow button falls back to the home page. The
-        // chat window is opened by the chat's own opener, which fills it.
+        // chat window and the ranking are opened by their own openers, which fill them.
         if (ss.uiType == SanGuo.Common.GameUIType.ChatWindow)
         {
             ChatManager.instance.OpenWindow();
+        }
+        else if (ss.uiType == SanGuo.Common.GameUIType.Rank)
+        {
+            // The ranking opens on the ladder's list, which its request brings (LadderList).
+            CharacterManager.GetInst().RequestRankList();
         }
         else if (ss.uiType != SanGuo.Common.GameUIType.Unknow)
         {

@@ -59,6 +59,7 @@ namespace Server
                 List<string> record = new List<string>();
                 foreach (KeyValuePair<int, int> bought in p.PropBought) record.Add(bought.Key + "," + bought.Value);
                 day.propShopRecord = string.Join("|", record);
+                day.ladderShopRecord = LadderRecord(p);
             }
             Dictionary<byte, object> r = new Dictionary<byte, object>();
             day.ToDictionary(new List<byte> { (byte)ERoleDataDayType.EReplyType_PropShop, (byte)ERoleDataDayType.EReplyType_BuyAPNum, (byte)ERoleDataDayType.EReplyType_LadderShop }, ref r);

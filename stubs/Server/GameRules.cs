@@ -173,6 +173,7 @@ namespace Server
             r[(byte)ParameterSubCode.Protect] = 0;
             r[(byte)ParameterSubCode.MaxRolePack] = 50;
             r[(byte)ParameterSubCode.MaxEquipPack] = 50;
+            AddPvpProfile(p, r);
             s.SendEvent((byte)OperationCode.PlayerInfo, r);
         }
 

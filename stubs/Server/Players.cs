@@ -80,6 +80,12 @@ namespace Server
             return c;
         }
 
+        /// <summary>Every player the stand-in holds.</summary>
+        public List<PlayerState> All()
+        {
+            lock (m_Players) return new List<PlayerState>(m_Players.Values);
+        }
+
         public bool NickTaken(string nick)
         {
             lock (m_Players)
