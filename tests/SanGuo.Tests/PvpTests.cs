@@ -69,7 +69,9 @@ public class PvpTests
     [Fact]
     public void ThePvpListFromTheMenuShowsThePlayersNearTheRank()
     {
-        PlayerState a = Weak("pvplist01a"), b = Strong("pvplist01b"), c = Weak("pvplist01c");
+        Weak("pvplist01a");
+        Strong("pvplist01b");
+        Weak("pvplist01c");
         Strong("pvplist01");
         Harness.EnterGame("pvplist01");
         OpenMenu("Btn_PVP");
@@ -106,6 +108,7 @@ public class PvpTests
         int rankOfA = LadderRank(a);
         OpenMenu("Btn_PVP");
         Assert.True(Harness.RunUntil(() => PvpRow("pvpfight01a") != null, 15f));
+        Assert.False(PvpRow("pvpfight01a").spHitten.activeSelf);
         PlayerHost.Click(PvpRow("pvpfight01a").btnBattle);
         Assert.Equal(GameUIType.Fight_StartPK, UIManager.GetIns().CurShowUI);
         Assert.Equal("pvpfight01a", Harness.Label(Start + "m_LabelEnmeyPName"));
@@ -142,22 +145,22 @@ public class PvpTests
     {
         PlayerState a = Weak("pvprank01a");
         PlayerState me = Strong("pvprank01");
-        PlayerState c = Player("pvprank01c", 3, 1210010, 1260010, 1320010);
-        c.Level = 7;
+        PlayerState below = Player("pvprank01c", 3, 1210010, 1260010, 1320010);
+        below.Level = 7;
         Harness.EnterGame("pvprank01");
         OpenMenu("Btn_Rank");
         Assert.True(Harness.RunUntil(() => UIManager.GetIns().CurShowUI == GameUIType.Rank && RankRow("pvprank01c") != null, 15f));
         // The one above may be challenged, the one below's lineup seen; the player's own row is marked.
-        UIRankroleInfo above = RankRow("pvprank01a"), own = RankRow("pvprank01"), below = RankRow("pvprank01c");
+        UIRankroleInfo above = RankRow("pvprank01a"), own = RankRow("pvprank01"), lower = RankRow("pvprank01c");
         Assert.Equal(LadderRank(a).ToString(), above.rankNum.text);
         Assert.Equal(LadderRank(me).ToString(), own.rankNum.text);
         Assert.True(above.fightBtn.activeSelf);
         Assert.True(own.myRank.activeSelf);
         Assert.False(own.fightBtn.activeSelf);
-        Assert.True(below.SeeBtn.activeSelf);
-        Assert.Equal("7", below.nLevel.text);
+        Assert.True(lower.SeeBtn.activeSelf);
+        Assert.Equal("7", lower.nLevel.text);
 
-        PlayerHost.Click(below.SeeBtn);
+        PlayerHost.Click(lower.SeeBtn);
         string lineup = "DialogTopObject/listEndMeg(Clone)/";
         Assert.True(Harness.RunUntil(() => GameObject.Find(lineup + "mNameList2") != null, 15f));
         Assert.Equal("WeiArcher", Harness.Label(lineup + "mNameList0"));
