@@ -60,9 +60,21 @@ public class UIBuyPanel : UIDialogTopBase
         return cost;
     }
 
+    /// <summary>What the player pays with: his gold.</summary>
+    protected virtual long Held()
+    {
+        return CharacterManager.GetInst().GetCharacterInfo().mGold;
+    }
+
+    /// <summary>Too little to pay: the offer to recharge.</summary>
+    protected virtual void TooLittle()
+    {
+        UIHelper.ShowDialogSelect();
+    }
+
     void Refresh()
     {
-        long gold = CharacterManager.GetInst().GetCharacterInfo().mGold;
+        long gold = Held();
         long cost = GetTotalCost();
         labCount.text = mBuyCount.ToString();
         labGoldMy.text = gold.ToString();
@@ -83,9 +95,9 @@ public class UIBuyPanel : UIDialogTopBase
 
     void OnClickBuy(GameObject go)
     {
-        if (CharacterManager.GetInst().GetCharacterInfo().mGold < GetTotalCost())
+        if (Held() < GetTotalCost())
         {
-            UIHelper.ShowDialogSelect();
+            TooLittle();
             return;
         }
         OnClickCancel(null);

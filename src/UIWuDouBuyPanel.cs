@@ -1,77 +1,31 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The buy dialog of the battle story shop (DialogType.WuDouBuyPanel): how many of a row to buy
-/// for the PVP points the player holds; the buy goes to the server through PVPManager.RequestBuy.
+/// The buy dialog of the battle story shop (DialogType.WuDouBuyPanel): the count chooser of a shop
+/// buy, paid with the PVP points the player holds; the buy goes to the server through
+/// PVPManager.RequestBuy.
 /// </summary>
-public class UIWuDouBuyPanel : UIDialogTopBase
+public class UIWuDouBuyPanel : UIBuyPanel
 {
-    /// <summary>Buttons whose UIUserData.nData is the count step, such as -10, -1, 1, 10.</summary>
-    public List<GameObject> btnChangeCount = new List<GameObject>();
-    public GameObject btnBuy;
-    public GameObject btnClose;
-    public UILabel labCount;
-    public UILabel labPointMy;
-    public UILabel labPointCost;
-
-    private int mItemId;
-    private int mPrice;
-    private int mBuyCount;
-
-    void Start()
-    {
-        UIEventListener.Get(btnBuy).onClick = OnClickBuy;
-        UIEventListener.Get(btnClose).onClick = OnClickCancel;
-        foreach (GameObject btn in btnChangeCount)
-        {
-            UIEventListener.Get(btn).onClick = OnClickChangeCount;
-        }
-    }
-
-    /// <summary>param is int[] { shop row id, its image id, its price in points }, as UIBattleStory opens it.</summary>
+    /// <summary>param is int[] { shop row id, its image id, its price in points }, as UIBattleStory opens it: as many as the points pay for.</summary>
     public override void SetParam(object param)
     {
         int[] values = (int[])param;
-        mItemId = values[0];
-        mPrice = Mathf.Max(1, values[2]);
-        mBuyCount = 1;
-        BattleShopItem item = BattleStoryShopManager.GetIns().GetShopItem(mItemId);
+        int itemId = values[0], price = Mathf.Max(1, values[2]);
+        base.SetParam(new int[] { price, 0, (int)(Held() / price), itemId });
+        BattleShopItem item = BattleStoryShopManager.GetIns().GetShopItem(itemId);
         mLblTitle.text = item == null ? string.Empty : item.szName;
         mLblContent.text = item == null ? string.Empty : item.szDesc;
-        Refresh();
+        RegisterEventBuy(count => PVPManager.GetIns().RequestBuy(itemId, count));
     }
 
-    void Refresh()
+    protected override long Held()
     {
-        int points = CharacterManager.GetInst().GetCharacterInfo().mPVPoint;
-        labCount.text = mBuyCount.ToString();
-        labPointMy.text = points.ToString();
-        labPointCost.text = (mPrice * mBuyCount).ToString();
-        labPointCost.color = points >= mPrice * mBuyCount ? Color.white : Color.red;
+        return CharacterManager.GetInst().GetCharacterInfo().mPVPoint;
     }
 
-    /// <summary>The count moves by the button's step, from one to as many as the points pay for.</summary>
-    void OnClickChangeCount(GameObject go)
+    protected override void TooLittle()
     {
-        UIUserData data = go.GetComponent<UIUserData>();
-        if (data == null)
-        {
-            return;
-        }
-        int most = Mathf.Max(1, CharacterManager.GetInst().GetCharacterInfo().mPVPoint / mPrice);
-        mBuyCount = Mathf.Clamp(mBuyCount + data.nData, 1, most);
-        Refresh();
-    }
-
-    void OnClickBuy(GameObject go)
-    {
-        if (CharacterManager.GetInst().GetCharacterInfo().mPVPoint < mPrice * mBuyCount)
-        {
-            UIPopupErrorManager.GetInst().ShowClientError(ErrCodeEnum.PVPPointLow);
-            return;
-        }
-        OnClickCancel(null);
-        PVPManager.GetIns().RequestBuy(mItemId, mBuyCount);
+        UIPopupErrorManager.GetInst().ShowClientError(ErrCodeEnum.PVPPointLow);
     }
 }

@@ -250,7 +250,7 @@ public class PvpTests
         string buy = "DialogTopObject/BuyPnel_WD(Clone)/";
         Assert.True(Harness.RunUntil(() => GameObject.Find(buy + "btnBuy") != null));
         Assert.Equal("Dragon Blade Piece", Harness.Label(buy + "mLblTitle"));
-        Assert.Equal("100", Harness.Label(buy + "labPointMy"));
+        Assert.Equal("100", Harness.Label(buy + "labGoldMy"));
         PlayerHost.Click(buy + "btnBuy");
         Assert.True(Harness.RunUntil(() => Harness.Label(Pvp + "m_LblPVPPoint2") == "40", 15f));
         Assert.Equal(40, me.PvpPoint);
