@@ -223,7 +223,7 @@ public class ShopTests
     [Fact]
     public void VipPrivilegesShowThePlayersLevelAndWhatEachLevelGives()
     {
-        EnterTheShop("shopvipinfo188", "Shiyuan", 200, 150);
+        EnterTheShop("shopvipinfo188", "Zhongda", 200, 150);
         PlayerHost.Click(Shop + "BtnRecharge");
         PlayerHost.Click(Shop + "Recharge/mBtnVip");
         const string Panel = "DialogTopObject/VipPrivilege(Clone)/";
