@@ -208,7 +208,8 @@ public class TaskFightTests
         Assert.True(Harness.RunUntil(() => UIManager.GetIns().CurShowUI == GameUIType.Wlvr));
         UIWlvrChapter wlvr = GameObject.Find(Task + "objPanels2").GetComponent<UIWlvrChapter>();
         GameObject chapters = wlvr.mChapterGrid.gameObject;
-        Assert.True(Harness.RunUntil(() => chapters.GetComponentsInChildren<UIUserData>().Length == 2 && wlvr.mLevelGrid.transform.childCount == 6));
+        // Every level the manager lists is built, a few a frame (each game scene's table load lists them again).
+        Assert.True(Harness.RunUntil(() => chapters.GetComponentsInChildren<UIUserData>().Length == 2 && wlvr.mLevelGrid.transform.childCount == WlvrManager.GetInstance().MTaskLevelList.Count));
         Harness.RunUntil(() => false, 0.2f);
         // The chapter buttons carry their view's path as their name, so they are clicked as objects.
         ClickObject(chapters.transform.GetChild(0).gameObject);
