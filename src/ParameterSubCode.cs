@@ -24,4 +24,8 @@ public enum ParameterSubCode : byte
     TreasureGrabRecoverLeaveTime,
     TreasureGrabAdoidAttackTime,
     BossPai,
+    PVPPoint,
+    BattleStoryCount,
+    RankCount,
+    CreditPoint,
 }

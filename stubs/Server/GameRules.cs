@@ -177,6 +177,7 @@ namespace Server
             r[(byte)ParameterSubCode.MaxRolePack] = 50;
             r[(byte)ParameterSubCode.MaxEquipPack] = 50;
             r[(byte)ParameterSubCode.BossPai] = p.BossPai;
+            AddPvpProfile(p, r);
             s.SendEvent((byte)OperationCode.PlayerInfo, r);
         }
 

@@ -264,8 +264,7 @@ public class TaskFightTests
         Assert.True(Harness.RunUntil(() => UIManager.GetIns().CurShowUI == GameUIType.Wlvr));
         UIWlvrChapter wlvr = GameObject.Find(Task + "objPanels2").GetComponent<UIWlvrChapter>();
         GameObject chapters = wlvr.mChapterGrid.gameObject;
-        Harness.RunUntil(() => chapters.GetComponentsInChildren<UIUserData>().Length == 2 && wlvr.mLevelGrid.transform.childCount == 6);
-        System.Console.WriteLine("DBG " + chapters.GetComponentsInChildren<UIUserData>().Length + " " + wlvr.mLevelGrid.transform.childCount + " " + WlvrManager.GetInstance().MChapterList.Count + " " + WlvrManager.GetInstance().MTaskLevelList.Count);
+        Assert.True(Harness.RunUntil(() => chapters.GetComponentsInChildren<UIUserData>().Length == 2 && wlvr.mLevelGrid.transform.childCount == 6));
         // The chapter buttons carry their view's path as their name, so they are clicked as objects.
         ClickObject(chapters.transform.GetChild(0).gameObject);
         string levels = Task + "objPanels2/mLevelUIPanel/mLevelGrid/";
