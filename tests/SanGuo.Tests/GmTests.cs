@@ -9,7 +9,7 @@ public class GmTests
     const string Info = "UIManager/m_gbMainInfoUI/";
 
     /// <summary>Once the server has opened the GM tools, the GM gesture: a stroke right and down, then up and to the right of its start, within a second.</summary>
-    public static void OpenTheGmPanel()
+    internal static void OpenTheGmPanel()
     {
         Assert.True(Harness.RunUntil(() => SuperGMManager.Instance.IsOpen(SuperGMManager.OpenType.TypeGM)));
         PlayerHost.Swipe(new Vector2(100, 300), new Vector2(200, 200), new Vector2(300, 400));
