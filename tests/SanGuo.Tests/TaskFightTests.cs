@@ -101,6 +101,42 @@ public class TaskFightTests
     }
 
     [Fact]
+    public void WithTheLocksLiftedALevelsStartShowsTheLineupAndTheHelperAndTheLineupsStartSendsTheFight()
+    {
+        PlayerState p = Player("taskfight07");
+        PlayerState friend = Harness.Returning("taskfight07f", "Yunchang07");
+        p.Friends.Add(friend.Account.UserId);
+        friend.Friends.Add(p.Account.UserId);
+        Harness.EnterGame("taskfight07");
+        OpenFirstLevel();
+        // The lock key lifts the task locks (GlobalUI): the start asks for the helpers first.
+        BagTests.PressPageUp();
+        try
+        {
+            PlayerHost.Click(Frame + "m_btnStartFight");
+            const string Start = Views + "Fight_StartOK(Clone)/";
+            Assert.True(Harness.RunUntil(() => UIManager.GetIns().CurShowUI == GameUIType.Fight_StartOK, 15f));
+            Assert.Equal("Yunchang07", FightManager.GetInst().CurFriendInfo.PlayerName);
+            // The lineup's two cards; its empty places hide.
+            Assert.True(Harness.RunUntil(() => Active(Start + "mHeadList0") && Active(Start + "mHeadList1")));
+            Assert.False(Active(Start + "mHeadList2"));
+            Assert.Equal(60, p.Ap);
+
+            PlayerHost.Click(Start + "mBtnStart");
+            Assert.True(Harness.RunUntil(() => UIManager.GetIns().CurShowUI == GameUIType.FightScene, 15f));
+            Assert.True(Harness.RunUntil(() => Active(Fight + "mSettleParent/TaskSettle"), 90f));
+            Assert.True(Active(Fight + "mSettleParent/TaskSettle/mWin"));
+            Assert.Empty(EngineHost.Exceptions);
+            Assert.Equal(55, p.Ap);
+            Assert.Equal(1010102, p.TaskProgress1);
+        }
+        finally
+        {
+            BagTests.PressPageUp();
+        }
+    }
+
+    [Fact]
     public void TooLittleStaminaIsRefusedByTheLevelScreenAndByTheServer()
     {
         PlayerState p = Player("taskfight02");
