@@ -520,7 +520,8 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
             case OperationCode.CRequestPVP:
             case OperationCode.CPlunderPVP:
             case OperationCode.LadderInfo:
-                // 武斗、夺宝、天梯的挑战与任务战斗同一回复
+            case OperationCode.GhostRequest:
+                // 武斗、夺宝、天梯的挑战与攻打BOSS (GhostRequest.RequestType_AttackBoss) 与任务战斗同一回复
                 BattleManager.GetInst().ReceiveBattle(dict);
                 break;
 
@@ -639,11 +640,6 @@ public class SanGuoClient : MonoBehaviour, IPhotonPeerListener
 
             case OperationCode.SSendMail:
                 MailManager.GetInstance().RefSeachMail(new MailSystemSend(dict));
-                break;
-
-            case OperationCode.GhostRequest:
-                // The fight of an attack on a boss (GhostRequest.RequestType_AttackBoss).
-                BattleManager.GetInst().ReceiveBattle(dict);
                 break;
 
             case OperationCode.SBossList:
