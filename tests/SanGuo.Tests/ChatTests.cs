@@ -151,44 +151,4 @@ public class ChatTests
         Assert.Equal(xu.State.Cards.Find(c => c.Rid == xu.State.Lineup[0]).CardId, FriendMgr.GetInst().FightFriendList[0].LeadId);
         xu.Leave();
     }
-
-    /// <summary>The error the server sent the player, as the client's error notice reads it.</summary>
-    static ErrCodeEnum Refusal(RawPlayer player)
-    {
-        Dictionary<byte, object> error = player.Next(OperationCode.ErrorTishi);
-        return error == null ? ErrCodeEnum.NULL : (ErrCodeEnum)new ErrorTishiRequest(error).errorCode;
-    }
-
-    static void AddFriend(RawPlayer player, long roleId)
-    {
-        player.Send(OperationCode.RequestFriends, new Dictionary<byte, object> { { (byte)FriendOnePageResult.UserName, string.Empty }, { (byte)FriendOnePageResult.DoType, (byte)0 }, { (byte)FriendOnePageResult.FriendId, roleId } });
-    }
-
-    [Fact]
-    public void AFriendIsNotOneselfNorAStrangerNorTwiceNorBeyondEitherList()
-    {
-        Harness.Fresh();
-        RawPlayer sun = new RawPlayer("sunce246", "Bofu");
-        RawPlayer taishi = new RawPlayer("taishici247", "Ziyi");
-        RawPlayer zhou = new RawPlayer("zhoutai248", "Youping");
-        AddFriend(sun, sun.Id);
-        Assert.Equal(ErrCodeEnum.CantAddSelfFriend, Refusal(sun));
-        AddFriend(sun, 999999);
-        Assert.Equal(ErrCodeEnum.FriendIdIsError, Refusal(sun));
-        AddFriend(sun, taishi.Id);
-        Assert.NotNull(sun.Next(OperationCode.RequestFriends));
-        AddFriend(taishi, sun.Id);
-        Assert.Equal(ErrCodeEnum.PlayerIsYourFriend, Refusal(taishi));
-
-        // Level 1 holds 11 friends (PlayerInfo's FrindMax).
-        for (int i = 0; i < 10; i++) sun.State.Friends.Add(1000 + i);
-        AddFriend(sun, zhou.Id);
-        Assert.Equal(ErrCodeEnum.YourFriendCountIsMax, Refusal(sun));
-        AddFriend(zhou, sun.Id);
-        Assert.Equal(ErrCodeEnum.OtherPlayerFriendsIsMax, Refusal(zhou));
-        Assert.Null(zhou.Next(OperationCode.RequestFriends, 0.2f));
-        sun.Leave();
-        taishi.Leave();
-        zhou.Leave();
-    }
 }

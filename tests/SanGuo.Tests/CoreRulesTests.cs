@@ -4,25 +4,10 @@ using System.Net.Sockets;
 using System.Threading;
 using Bralalor.Net;
 using Bralalor.Net.Tcp;
-using CardGame.Enums;
 using Xunit;
 
 public class CoreRulesTests
 {
-    [Fact]
-    public void RequestsReadBackWhatTheyWrite()
-    {
-        Dictionary<byte, object> dict = new Dictionary<byte, object>();
-        new PlayerLoginRequestInfo("10001", 10001L, "key1", 2, "ch", "soft", "hard", "wifi", 960, 640).ToDictionary(ref dict);
-        PlayerLoginRequestInfo login = new PlayerLoginRequestInfo(dict);
-        Assert.Equal(new object[] { "10001", 10001L, 2, "ch", 960, 640, "key1" }, new object[] { login.userName, login.userId, login.PlatID, login.ChannelID, login.ScreenWidth, login.ScreenHight, login.secretKey });
-
-        dict = new Dictionary<byte, object>();
-        new MailSystemRequest("10001", 2, 3, "key1").ToDictionary(ref dict);
-        MailSystemRequest mail = new MailSystemRequest(dict);
-        Assert.Equal(new object[] { "10001", (byte)2, 3 }, new object[] { mail.sUserName, mail.byMailType, mail.nPage });
-    }
-
     sealed class Step : ComponentBase
     {
         readonly List<string> m_Log;

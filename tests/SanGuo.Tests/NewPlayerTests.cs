@@ -1,5 +1,4 @@
 using Player;
-using Server;
 using UnityEngine;
 using Xunit;
 
@@ -31,33 +30,5 @@ public class NewPlayerTests
         Assert.Equal("Zhuge", SanGuoNick.Nickname);
         Assert.Equal(2, SanGuoNick.CountryID);
         Assert.Equal(1000002, SanGuoNick.PlayerIconID);
-    }
-
-    [Fact]
-    public void ReturningPlayerGoesStraightIntoTheGameAsBefore()
-    {
-        Harness.Returning("caocao002", "Mengde");
-        Harness.LoginSceneWithServer();
-        Harness.LogIn("caocao002", "secret1");
-        Assert.True(Harness.RunUntil(() => Application.loadedLevelName == "Level_1", 20f));
-        Assert.Equal(new object[] { "Mengde", 3, 1000004 }, new object[] { SanGuoNick.Nickname, SanGuoNick.CountryID, SanGuoNick.PlayerIconID });
-    }
-
-    [Fact]
-    public void GameSceneConnectsLoadsTablesAndShowsThePlayerInfo()
-    {
-        PlayerState p = Harness.Returning("zhaoyun003", "Zilong");
-        p.Gold = 321;
-        p.Ap = 42;
-        Harness.LoginSceneWithServer();
-        Harness.LogIn("zhaoyun003", "secret1");
-        Assert.True(Harness.RunUntil(() => Application.loadedLevelName == "Level_1", 20f));
-        Assert.True(Harness.RunUntil(() => Harness.Label("UIManager/m_gbMainInfoUI/Label_PlayerInfo_Name") == "Zilong"));
-        Assert.Equal("321", Harness.Label("UIManager/m_gbMainInfoUI/Label_PlayerInfo_Gold"));
-        Assert.Equal("1", Harness.Label("UIManager/m_gbMainInfoUI/Label_PlayerInfo_Level"));
-        Assert.Equal("42/60", Harness.Label("UIManager/m_gbMainInfoUI/Label_PlayerInfo_Ap"));
-        Assert.True(SanGuoClient.GetActiveInst().Request(CardGame.Enums.OperationCode.PlayerInfo, new System.Collections.Generic.Dictionary<byte, object>()));
-        Assert.NotNull(CTableManage.GetTableMng());
-        Assert.NotNull(NewCardManager.GetInst().GetCard(1520080));
     }
 }

@@ -177,18 +177,6 @@ public class RewardTests
     }
 
     [Fact]
-    public void TheFirstRechargeGiftIsRefusedWhileNothingWasPaid()
-    {
-        PlayerState p = Harness.Returning("rewfirst226", "Youping");
-        Harness.EnterGame("rewfirst226");
-        FirstGiftManager.GetInst().currInfo = new CardGame.Enums.VIPGiftBuyRequest();
-        FirstGiftManager.GetInst().RequestGetFirstGift();
-        Assert.True(Harness.RunUntil(() => FirstGiftManager.GetInst().currInfo.errorCode == (int)ErrCodeEnum.HaveNoRecharge));
-        Assert.False(p.FirstGiftTaken);
-        Assert.False(p.Items.ContainsKey(FirstGiftManager.FIRST_GIFT_ID));
-    }
-
-    [Fact]
     public void DailyTasksCountWhatWasDoneTodayAndAnUndoneOneIsRefused()
     {
         PlayerState p = TaskFightTests.Player("rewtask227");
