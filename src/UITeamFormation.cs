@@ -10,9 +10,10 @@ using Assets.Script.Controls.NewUICode.TeamContent;
 /// <summary>
 /// Lineup screen: the six lineup heads (drag one onto another to swap them) and the tactic-book
 /// slots; the selected hero is published to the second-hero panels through Evn_RefSecondRole.
-/// Its TeamFirst tab shows the selected hero, the lineup's leadership and fighting power, and
-/// opens the card chooser to put a card into the lineup, replace the selected hero or choose the
-/// leader.
+/// Its TeamFirst tab shows the selected hero with his equipment slots (an empty one chooses a piece
+/// in the equipment bag, a worn one opens its detail), the lineup's leadership and fighting power,
+/// and opens the card chooser to put a card into the lineup, replace the selected hero or choose
+/// the leader.
 /// </summary>
 public class UITeamFormation : UILineUpHeadPopup
 {
@@ -37,6 +38,8 @@ public class UITeamFormation : UILineUpHeadPopup
     public GameObject mBtnDown;
     public GameObject mBtnLeader;
     public GameObject mBtnSecondHero;
+    /// <summary>The selected hero's equipment and treasure slots, one per slot type (kuangType).</summary>
+    public List<UIEquipment> mEquipList = new List<UIEquipment>();
 
     // Set by the newbie guide: while on, only the named bingfa pair can be dragged.
     public bool leadBtnBinFaDisable = false;
@@ -66,6 +69,10 @@ public class UITeamFormation : UILineUpHeadPopup
         UIEventListener.Get(mBtnDown).onClick = OnClickDown;
         UIEventListener.Get(mBtnLeader).onClick = OnClickLeader;
         UIEventListener.Get(mBtnSecondHero).onClick = OnClickSecondHero;
+        for (int i = 0; i < mEquipList.Count; i++)
+        {
+            mEquipList[i].RegisterClickToBag(OnClickEmptyEquip);
+        }
     }
 
     /// <summary>
@@ -86,6 +93,33 @@ public class UITeamFormation : UILineUpHeadPopup
     public void RecordSelectHero()
     {
         mRecordHeroRid = GetHeroRid(mSelectIndex);
+        // The bag's rows show their relation to this hero.
+        EquipManager.GetInst().selectTeamCardId = mRecordHeroRid;
+    }
+
+    /// <summary>
+    /// An empty slot has opened the equipment bag in its choosing state: it offers the pieces of the
+    /// slot's type, one to choose, which goes on the selected hero.
+    /// </summary>
+    private void OnClickEmptyEquip(GameObject go)
+    {
+        EquipPosition pos = go.GetComponent<UIEquipment>().kuangType;
+        RecordSelectHero();
+        DressUI bag = (DressUI)UIManager.GetIns().GetUI(GameUIType.EquipBag).GetComponent<UIPopupBase>();
+        bag.SetUIType(pos);
+        bag.RegisterBtnOK(OnEquipChosen);
+        bag.SetNeedCount(1);
+        // Nothing is chosen yet: a mark left by an earlier choosing is cleared.
+        List<NewCardInstanceInfo> none = new List<NewCardInstanceInfo>();
+        NewBagManager.getInstance().EquipSortTeam(pos, none);
+        NewBagManager.getInstance().TreasureSort(none);
+        bag.RefreshList();
+    }
+
+    private void OnEquipChosen(List<NewCardInstanceInfo> cardList)
+    {
+        UIManager.GetIns().ShowUI(GameUIType.TeamFirst);
+        ShowTreasureStrength(cardList);
     }
 
     /// <summary>
@@ -140,6 +174,20 @@ public class UITeamFormation : UILineUpHeadPopup
         if (card != null && Evn_RefSecondRole != null)
         {
             Evn_RefSecondRole(card);
+        }
+        // The pieces worn at a place carry its number (1 to 6) as their index.
+        List<NewCardInstanceInfo> worn = NewBagManager.getInstance().GetEquipInfoByPosition(index + 1);
+        foreach (UIEquipment slot in mEquipList)
+        {
+            NewCardInstanceInfo piece = worn.Find(e => e.equipTemplate.pos == slot.kuangType);
+            if (piece != null)
+            {
+                slot.InitEquipIconLv(piece);
+            }
+            else
+            {
+                slot.ClearData();
+            }
         }
     }
 

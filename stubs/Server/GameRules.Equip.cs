@@ -108,7 +108,8 @@ namespace Server
         /// <summary>
         /// Puts a piece of equipment on the lineup place of the request (operation 2) or takes it off
         /// (0): the piece of the same slot that the place wore comes off; a place without a card is
-        /// refused. False for a card that is no piece of the player's, which is the lineup's own.
+        /// refused. The changed pieces go out, then the lineup, as after the lineup's other changes.
+        /// False for a card that is no piece of the player's, which is the lineup's own.
         /// </summary>
         bool DressEquipment(GameSession s, PlayerState p, TroopGridOperateRequest req)
         {
@@ -140,6 +141,7 @@ namespace Server
                 changed.Add(on);
             }
             SendCards(s, p, changed, CardListResponseInfo.DoTypeValue.CardAdd);
+            SendQueue(s, p);
             return true;
         }
 
