@@ -543,6 +543,10 @@ public class DressUI : UIPopupBase
                 Assets.Script.Bag.NewBagManager.getInstance().bagSort(uiBagSort.GetSortType, true, true);
                 scrTreasure.RefreshList(1);
             }
+            // The rows now show other pieces: the ticks go back onto the chosen ones, as after a
+            // page turn.
+            ClearSelect(false, false);
+            SetSelectCard();
             SetPanelSort();
         }
         else
