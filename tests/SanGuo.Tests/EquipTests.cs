@@ -17,6 +17,7 @@ public class EquipTests
     const string Light = Views + "OpeningTheLightPanel(Clone)/";
     const string Stove = Views + "StoveEquip(Clone)/";
     const string Detail = "DialogTopObject/装备详情界面(Clone)/";
+    const string Lineup = Views + "阵容(Clone)/TeamFirst/";
 
     /// <summary>The returning player enters the game and opens the equipment bag from the menu, on its equipment tab.</summary>
     static void EnterTheEquipBag(string name)
@@ -65,7 +66,7 @@ public class EquipTests
     }
 
     [Fact]
-    public void TheBagListsThePiecesAndTheDetailAndALineupPlaceDressesACard()
+    public void TheBagListsThePiecesAndTheDetailAndTheLineupsSlotsDressAHero()
     {
         PlayerState p = Harness.Returning("equipdress171", "Yunchang");
         OwnedCard sword = p.Cards.Find(c => c.CardId == 2010003);
@@ -86,24 +87,52 @@ public class EquipTests
         PlayerHost.Click(Detail + "m_GObjGoBackBtn");
         Assert.Null(GameObject.Find(Detail + "m_LabelName"));
 
-        // The lineup puts the blade on its first place's card, then the sword, which takes the
-        // blade's slot (UITeamFormation.ShowTreasureStrength's call): the card's attack grows by the
-        // piece's, and by the blade's pairing with XuChu (EquipCollocation 24: a fifth of his table
-        // attack), as the client computes it.
-        long hero = p.Lineup[0];
-        NewCardInstanceInfo card = NewBagManager.getInstance().getCard(hero);
+        // On the lineup XuChu (the first place) wears nothing: his empty weapon slot opens the bag
+        // choosing among the weapons, where a piece goes on him: the slot shows it, his attack as the
+        // client computes it and the lineup's fighting power grow by its 40.
+        NewCardInstanceInfo card = NewBagManager.getInstance().getCard(p.Lineup[0]);
         int bare = card.GetCardInstanceActualATK(true);
         int before = card.GetCardInstanceActualATK();
-        TeamConfigManager.GetIns().RequestGridOperat(blade.Rid, hero, 1, 2);
-        Assert.True(Harness.RunUntil(() => NewBagManager.getInstance().getCard(blade.Rid).index == 1));
-        Assert.Equal(1, blade.Place);
+        PlayerHost.Click("UIManager/m_gbMainBtnBar/Btn_ZhenRong");
+        Assert.True(Harness.RunUntil(() => GameObject.Find(Lineup + "mRoleInfo/mName") != null));
+        int fight = int.Parse(Harness.Label(Lineup + "mLbFight"));
+        UIEquipment weapon = GameObject.Find(Lineup + "mEquipList0").GetComponent<UIEquipment>();
+        PlayerHost.Click(weapon.gameObject);
+        Assert.Equal(GameUIType.EquipBag, UIManager.GetIns().CurShowUI);
+        Assert.True(Harness.RunUntil(() => Equip("Short Sword") != null && Equip("Dragon Blade") != null));
+        Assert.Null(Equip("Leather Coat"));
+        PlayerHost.Click(Equip("Short Sword").gameObject);
+        Assert.Equal(GameUIType.TeamFirst, UIManager.GetIns().CurShowUI);
+        Assert.True(Harness.RunUntil(() => weapon.rID == sword.Rid));
+        Assert.Equal(1, sword.Place);
+        Assert.Equal(before + 40, card.GetCardInstanceActualATK());
+        Assert.Equal((fight + 40).ToString(), Harness.Label(Lineup + "mLbFight"));
+
+        // The worn piece's slot opens its detail, whose change button (over the lineup only) opens the
+        // bag on the weapons, the sword ticked and shown worn by XuChu; sorted by quality, the tick
+        // follows the sword. The blade takes its place, adding its pairing with XuChu too
+        // (EquipCollocation 24: a fifth of his table attack).
+        PlayerHost.Click(weapon.gameObject);
+        Assert.True(Harness.RunUntil(() => GameObject.Find(Detail + "m_LabelName") != null && Harness.Label(Detail + "m_LabelName") == "Short Sword"));
+        PlayerHost.Click(Detail + "m_GObjChangeEquipBtn");
+        Assert.True(Harness.RunUntil(() => Equip("Dragon Blade") != null && Equip("Short Sword").labEquipOn.text.Contains("XuChu")));
+        PlayerHost.Click(Bag + "bagObj/sortBtn");
+        PlayerHost.Click(Bag + "bagObj/sortPanel/sortBtnList0");
+        Assert.True(Harness.RunUntil(() => Equip("Short Sword").scrCheck.isChecked && !Equip("Dragon Blade").scrCheck.isChecked));
+        PlayerHost.Click(Equip("Dragon Blade").gameObject);
+        Assert.True(Harness.RunUntil(() => weapon.rID == blade.Rid));
+        Assert.Equal(0, sword.Place);
         Assert.Equal(before + 120 + 20, card.GetCardInstanceActualATK());
         Assert.Equal(bare, card.GetCardInstanceActualATK(true));
-        TeamConfigManager.GetIns().RequestGridOperat(sword.Rid, hero, 1, 2);
-        Assert.True(Harness.RunUntil(() => NewBagManager.getInstance().getCard(blade.Rid).index == 0));
-        Assert.Equal(1, NewBagManager.getInstance().getCard(sword.Rid).index);
-        Assert.Equal(before + 40, card.GetCardInstanceActualATK());
-        Assert.True(Harness.RunUntil(() => Equip("Short Sword").labEquipOn.text != Equip("Dragon Blade").labEquipOn.text));
+
+        // A piece no longer the player's (the bag still lists it) is refused.
+        lock (p) p.Cards.Remove(sword);
+        PlayerHost.Click(weapon.gameObject);
+        PlayerHost.Click(Detail + "m_GObjChangeEquipBtn");
+        Assert.True(Harness.RunUntil(() => Equip("Short Sword") != null));
+        PlayerHost.Click(Equip("Short Sword").gameObject);
+        Assert.True(Harness.RunUntil(() => Harness.ErrorShown("No such card")));
+        Assert.Equal(1, blade.Place);
     }
 
     [Fact]
