@@ -71,10 +71,47 @@ namespace Player
             }
         }
 
+        /// <summary>
+        /// The active object at a path, as GameObject.Find takes it, where a part "Name#2" is the second
+        /// active object of that name among its siblings (in the first part, among the scene's objects).
+        /// </summary>
+        public static GameObject Find(string path)
+        {
+            if (!System.Text.RegularExpressions.Regex.IsMatch(path, "#[0-9]+(/|$)")) return GameObject.Find(path);
+            string[] parts = path.TrimStart('/').Split('/');
+            int n, seen = 0;
+            string name = Part(parts[0], out n);
+            foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+            {
+                if (go.name != name || path.StartsWith("/") && go.transform.parent != null || n > 0 && ++seen != n) continue;
+                Transform t = go.transform;
+                for (int i = 1; i < parts.Length && t != null; i++)
+                {
+                    int m, count = 0;
+                    string child = Part(parts[i], out m);
+                    Transform next = null;
+                    foreach (Transform c in t)
+                        if (c.name == child && c.gameObject.activeInHierarchy && ++count == Math.Max(m, 1)) { next = c; break; }
+                    t = next;
+                }
+                if (t != null) return t.gameObject;
+                if (n > 0) return null;
+            }
+            return null;
+        }
+
+        /// <summary>A path's part: the name, and the number after '#' (0 when it has none).</summary>
+        static string Part(string part, out int n)
+        {
+            int hash = part.LastIndexOf('#');
+            if (hash < 0 || !int.TryParse(part.Substring(hash + 1), out n) || n < 1) { n = 0; return part; }
+            return part.Substring(0, hash);
+        }
+
         /// <summary>A press and release on the object, delivered through NGUI's UICamera as a touch.</summary>
         public static bool Click(string path)
         {
-            GameObject target = GameObject.Find(path);
+            GameObject target = Find(path);
             if (target == null) { Console.WriteLine("no active object " + path); return false; }
             Click(target);
             return true;
@@ -98,14 +135,25 @@ namespace Player
         /// <summary>A press on one object, a move and a release over the other, as a finger drags the first onto the second.</summary>
         public static bool Drag(string from, string to)
         {
-            GameObject source = GameObject.Find(from), target = GameObject.Find(to);
+            GameObject source = Find(from), target = Find(to);
             if (source == null || target == null) { Console.WriteLine("no active object " + (source == null ? from : to)); return false; }
             Drag(source, target);
             return true;
         }
 
+        /// <summary>A press on the object, a move by that offset (screen pixels) and a release there, as a finger drags it.</summary>
+        public static bool Drag(string path, Vector2 offset)
+        {
+            GameObject source = Find(path);
+            if (source == null) { Console.WriteLine("no active object " + path); return false; }
+            Drag(source, source, offset);
+            return true;
+        }
+
         /// <summary>A drag of one object onto another, as Drag(path, path) does.</summary>
-        public static void Drag(GameObject source, GameObject target)
+        public static void Drag(GameObject source, GameObject target) { Drag(source, target, new Vector2(20f, 20f)); }
+
+        static void Drag(GameObject source, GameObject target, Vector2 offset)
         {
             foreach (GameObject go in new[] { source, target })
                 if (go.GetComponent<Collider>() == null) go.AddComponent<BoxCollider>();
@@ -115,9 +163,14 @@ namespace Player
             EngineHost.PointerTarget = source;
             Input.SimulateKeyDown(KeyCode.Mouse0);
             EngineHost.Step(FrameTime);
-            Input.SimulateMouse(start + new Vector2(20f, 20f));
+            // At most 20 pixels a frame, as a finger moves.
+            int steps = Math.Max(1, Mathf.CeilToInt(Mathf.Max(Mathf.Abs(offset.x), Mathf.Abs(offset.y)) / 20f));
             EngineHost.PointerTarget = target;
-            EngineHost.Step(FrameTime);
+            for (int i = 1; i <= steps; i++)
+            {
+                Input.SimulateMouse(start + offset * i / steps);
+                EngineHost.Step(FrameTime);
+            }
             Input.SimulateKeyUp(KeyCode.Mouse0);
             EngineHost.Step(FrameTime);
             EngineHost.PointerTarget = null;
@@ -141,10 +194,19 @@ namespace Player
             EngineHost.Step(FrameTime);
         }
 
+        /// <summary>A key goes down and comes up, over a frame each, as a key pressed on the keyboard.</summary>
+        public static void Key(KeyCode key)
+        {
+            Input.SimulateKeyDown(key);
+            EngineHost.Step(FrameTime);
+            Input.SimulateKeyUp(key);
+            EngineHost.Step(FrameTime);
+        }
+
         /// <summary>Sets an input field's text (or a label's, where the field is a bare label).</summary>
         public static bool Type(string path, string text)
         {
-            GameObject target = GameObject.Find(path);
+            GameObject target = Find(path);
             if (target == null) { Console.WriteLine("no active object " + path); return false; }
             UIInput input = target.GetComponent<UIInput>() ?? target.GetComponentInChildren<UIInput>();
             if (input != null) input.text = text;
@@ -166,17 +228,29 @@ namespace Player
                 foreach (GameObject root in EngineHost.Roots()) Print(root.transform, 0, sb);
             else
             {
-                GameObject go = GameObject.Find(path);
+                GameObject go = Find(path);
                 if (go == null) return "no active object " + path + "\n";
                 Print(go.transform, 0, sb);
             }
             return sb.ToString();
         }
 
+        /// <summary>
+        /// The object's name as a path's part: "Name#n" where active objects of that name repeat among its
+        /// siblings (among the scene's objects for a root), as Find takes it.
+        /// </summary>
+        static string Numbered(Transform t)
+        {
+            List<Transform> same = new List<Transform>();
+            if (t.parent != null) { foreach (Transform c in t.parent) if (c.name == t.name && c.gameObject.activeInHierarchy) same.Add(c); }
+            else foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>()) if (go.name == t.name) same.Add(go.transform);
+            return same.Count > 1 ? t.name + "#" + (same.IndexOf(t) + 1) : t.name;
+        }
+
         static void Print(Transform t, int depth, StringBuilder sb)
         {
             if (!t.gameObject.activeInHierarchy) return;
-            sb.Append(' ', depth * 2).Append(t.name);
+            sb.Append(' ', depth * 2).Append(Numbered(t));
             UIInput input = t.GetComponent<UIInput>();
             if (input != null) sb.Append(" [input \"").Append(input.text).Append("\"]");
             UILabel label = t.GetComponent<UILabel>();

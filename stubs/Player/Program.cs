@@ -1,6 +1,6 @@
 // The program's start: starts the server stand-in on loopback (ports from Data/LoginConfig.xml), builds the first level and runs
-// frames in real time, reading the player's commands from standard input:
-//   tree [path] | click <path> | drag <path> <path> | type <path> <text> | swipe <x,y> <x,y> ... | wait <seconds> | quit
+// frames in real time, reading the player's commands from standard input (a path's part "Name#2" is the second of that name):
+//   tree [path] | click <path> | drag <path> <path|dx,dy> | key <KeyCode> | type <path> <text> | swipe <x,y> <x,y> ... | wait <seconds> | quit
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -68,12 +68,21 @@ namespace Player
             {
                 case "tree": Console.Write(PlayerHost.Tree(parts.Length > 1 ? command.Substring(5).Trim() : null)); break;
                 case "click": if (parts.Length > 1) PlayerHost.Click(command.Substring(6).Trim()); break;
-                case "drag": if (parts.Length > 2) PlayerHost.Drag(parts[1], parts[2]); break;
+                case "drag":
+                    if (parts.Length < 3) break;
+                    if (System.Text.RegularExpressions.Regex.IsMatch(parts[2], "^-?[0-9.]+,-?[0-9.]+$")) PlayerHost.Drag(parts[1], Point(parts[2]));
+                    else PlayerHost.Drag(parts[1], parts[2]);
+                    break;
+                case "key":
+                    KeyCode key;
+                    if (parts.Length > 1 && Enum.TryParse(parts[1], true, out key)) PlayerHost.Key(key);
+                    else Console.WriteLine("no key " + (parts.Length > 1 ? parts[1] : string.Empty));
+                    break;
                 case "type": if (parts.Length > 1) PlayerHost.Type(parts[1], parts.Length > 2 ? parts[2] : string.Empty); break;
                 case "swipe": if (parts.Length > 1) PlayerHost.Swipe(Array.ConvertAll(command.Substring(5).Split(' ', StringSplitOptions.RemoveEmptyEntries), Point)); break;
                 case "wait": PlayerHost.Wait(parts.Length > 1 ? float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) : 1f); break;
                 case "quit": return false;
-                default: Console.WriteLine("commands: tree [path] | click <path> | drag <path> <path> | type <path> <text> | swipe <x,y> <x,y> ... | wait <seconds> | quit"); break;
+                default: Console.WriteLine("commands: tree [path] | click <path> | drag <path> <path|dx,dy> | key <KeyCode> | type <path> <text> | swipe <x,y> <x,y> ... | wait <seconds> | quit"); break;
             }
             Console.Out.Flush();
             return true;
