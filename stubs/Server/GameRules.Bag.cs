@@ -149,12 +149,12 @@ namespace Server
         {
             if (IsEquipment(c.CardId)) return EquipStats(c);
             Dictionary<string, string> r = Tables.Row("NewCardInfo", "cardid", c.CardId);
-            return new[] { Grow(r, "minHP", "hpScale", c.Level), Grow(r, "minAtk", "atkScale", c.Level), Grow(r, "minSpeed", "speedScale", c.Level) };
+            return new[] { (int)Grow(r, "minHP", "hpScale", c.Level), (int)Grow(r, "minAtk", "atkScale", c.Level), (int)Grow(r, "minSpeed", "speedScale", c.Level) };
         }
 
-        static int Grow(Dictionary<string, string> row, string min, string scale, int level)
+        static double Grow(Dictionary<string, string> row, string min, string scale, int level)
         {
-            return (int)(Math.Pow(Tables.Num(row, scale), level - 1) * Tables.Num(row, min));
+            return Math.Pow(Tables.Num(row, scale), level - 1) * Tables.Num(row, min);
         }
 
         /// <summary>

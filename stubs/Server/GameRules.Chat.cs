@@ -64,7 +64,7 @@ namespace Server
             }
         }
 
-        /// <summary>The lineup's fighting power, each card's as NewCardManager.GetNewCardFight counts it.</summary>
+        /// <summary>The lineup's fighting power, each card's as NewCardManager.GetNewCardFight counts it: a quarter of its hp, its attack and its speed.</summary>
         static int Fight(PlayerState p)
         {
             int fight = 0;
@@ -72,7 +72,8 @@ namespace Server
                 foreach (long rid in p.Lineup)
                 {
                     OwnedCard c = rid == 0 ? null : p.Cards.Find(x => x.Rid == rid);
-                    if (c != null) fight += NewCardManager.GetInst().GetNewCardFight(c.CardId, c.Level);
+                    Dictionary<string, string> r = c == null ? null : Tables.Row("NewCardInfo", "cardid", c.CardId);
+                    if (r != null) fight += (int)(Grow(r, "minHP", "hpScale", c.Level) / 4 + Grow(r, "minAtk", "atkScale", c.Level) + Grow(r, "minSpeed", "speedScale", c.Level));
                 }
             return fight;
         }

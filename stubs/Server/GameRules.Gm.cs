@@ -3,7 +3,6 @@
 // each GM command (GMCommand, GmCommandInfo: int slot 0 the command in GMEnum's order, then its
 // arguments) is applied to the player, whose profile, bag or notices show the change.
 using System.Collections.Generic;
-using Assets.Script.Item;
 using CardGame.Enums;
 
 namespace Server
@@ -28,13 +27,13 @@ namespace Server
             switch (cmd.intParams[0])
             {
                 case 0: // Card: a card or a piece of equipment of the tables
-                    if (NewCardManager.GetInst().GetCard(a1) != null || EquipManager.GetInst().GetEquipTemplateInfo(a1) != null) Give(p, IsEquipment(a1) ? AwardType.Equip : AwardType.Card, a1, 1, gains);
+                    if (Tables.Row("NewCardInfo", "cardid", a1) != null || Tables.Row("EquipInfo", "ID", a1) != null) Give(p, IsEquipment(a1) ? AwardType.Equip : AwardType.Card, a1, 1, gains);
                     break;
                 case 12: // Role: that many hero cards
-                    if (NewCardManager.GetInst().GetCard(a1) != null) Give(p, AwardType.Card, a1, a2, gains);
+                    if (Tables.Row("NewCardInfo", "cardid", a1) != null) Give(p, AwardType.Card, a1, a2, gains);
                     break;
                 case 6: // LikeProp: that many of an item of the item table
-                    if (ItemManager.getInstance().getItemTemplate(a1) != null && a2 > 0) Give(p, AwardType.Item, a1, a2, gains);
+                    if ((Tables.Row("LikeItem", "ID", a1) != null || Tables.Row("ItemTable", "goodsID", a1) != null) && a2 > 0) Give(p, AwardType.Item, a1, a2, gains);
                     break;
                 case 4: // Money: silver
                     p.Silver = System.Math.Max(0, p.Silver + a1);
@@ -42,9 +41,11 @@ namespace Server
                 case 19: // Gold
                     p.Gold = System.Math.Max(0, p.Gold + a1);
                     break;
-                case 9: // Exp, levelling up by Data/PlayerInfo's experience per level
-                    AddExp(p, a1);
-                    break;
+                case 9: // Exp, levelling up by Data/PlayerInfo's experience per level; the level gifts' progress follows
+                    lock (p) GainExp(p, a1);
+                    SendProfile(s, p);
+                    SendRewardTimes(s, p);
+                    return;
                 case 10: // SchoolPt (jg): military merit for the school field
                     lock (p) p.SchoolPoint = System.Math.Max(0, p.SchoolPoint + a1);
                     SendSchool(s, p);
@@ -60,19 +61,6 @@ namespace Server
             }
             SendGains(s, p, gains);
             SendProfile(s, p);
-        }
-
-        /// <summary>Adds experience; each time it reaches the level's need (MaxExp) the player goes up a level, while the table has a next level.</summary>
-        void AddExp(PlayerState p, long exp)
-        {
-            p.Exp = System.Math.Max(0, p.Exp + exp);
-            LevelConfigInfo next;
-            while (p.Exp >= p.MaxExp && (next = CharacterManager.GetInst().GetLevelConfigInfo(p.Level + 1)) != null)
-            {
-                p.Exp -= p.MaxExp;
-                p.Level++;
-                p.MaxExp = next.mNeedExp;
-            }
         }
     }
 }

@@ -226,9 +226,9 @@ namespace Server
         }
 
         /// <summary>Adds exp; each level's NeedEXP (Data/PlayerInfo) of exp passed raises the level, the rest carrying over.</summary>
-        static void GainExp(PlayerState p, int exp)
+        static void GainExp(PlayerState p, long exp)
         {
-            p.Exp += exp;
+            p.Exp = Math.Max(0, p.Exp + exp);
             while (true)
             {
                 Dictionary<string, string> row = Tables.Row("PlayerInfo", "level", p.Level);
