@@ -398,6 +398,7 @@ namespace Server
             SendBosses(s, p, OperationCode.SSendBossInfo, new List<Boss> { b }, VisibleBosses(p).Count);
             SendBossPoints(s, p);
             SendProfile(s, p);
+            SendTimers(s, p);
             reply.ToDictionary(ref r);
             s.SendEvent((byte)OperationCode.GhostRequest, r);
             TellViewers(b, p, b.Hp <= 0 ? OperationCode.SDelBoss : OperationCode.SSendBossInfo);

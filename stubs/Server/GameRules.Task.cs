@@ -55,6 +55,7 @@ namespace Server
             s.SendEvent((byte)code, r);
             if (reply.errorCode != 0) return;
             SendProfile(s, p);
+            SendTimers(s, p);
             SendTaskStars(s, p);
             SendRewardTimes(s, p);
         }
