@@ -158,8 +158,9 @@ namespace Server
         }
 
         /// <summary>
-        /// Pushes the counts of these items (LikePropInfo): held ones as count updates, grouped by
-        /// kind so the warcraft screens hear of theirs, used-up ones as removals.
+        /// Pushes the counts of these items (LikePropInfo): used-up ones as removals, then held ones
+        /// as count updates, grouped by kind so the warcraft screens hear of theirs (and redraw
+        /// without the removed ones).
         /// </summary>
         public void SendItems(GameSession s, PlayerState p, IEnumerable<int> ids)
         {
@@ -174,10 +175,10 @@ namespace Server
                     else if (held.ContainsKey(kind)) held[kind].Add(id);
                     else held[kind] = new List<int> { id };
                 }
+                if (gone.Count > 0) SendItemList(s, gone, gone.ConvertAll(id => 0), 0, LikePropListResponseInfo.DoTypeValue.CardDel);
                 foreach (KeyValuePair<int, List<int>> group in held)
                     SendItemList(s, group.Value, group.Value.ConvertAll(id => p.Items[id]), group.Key, LikePropListResponseInfo.DoTypeValue.CardUp);
             }
-            if (gone.Count > 0) SendItemList(s, gone, gone.ConvertAll(id => 0), 0, LikePropListResponseInfo.DoTypeValue.CardDel);
         }
 
         /// <summary>All the player's items, replacing the client's (propType LPALL).</summary>
