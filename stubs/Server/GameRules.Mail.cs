@@ -59,7 +59,8 @@ namespace Server
 
         /// <summary>
         /// Opens, deletes or takes the attachment of one of the player's mails: an attachment is
-        /// given once (Give), then the mail holds "[]". The changed mail goes back as SSendMail.
+        /// given once (Give), then the mail holds "[]" and image 2 (taken, as UIItemInfo reads it). The
+        /// changed mail goes back as SSendMail.
         /// </summary>
         [Op(OperationCode.COpMail)]
         void OpMail(GameSession s, Dictionary<byte, object> d)
@@ -85,6 +86,7 @@ namespace Server
                     foreach (DialogAwardInfo a in UIHelper.GetRewardInfo(mail.Attachment)) Give(p, a.mType, a.mID, a.mCount, gains);
                     mail.Attachment = "[]";
                     mail.IsOpen = 1;
+                    mail.Image = 2;
                 }
                 else mail.IsOpen = 1;
             }
