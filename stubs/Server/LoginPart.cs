@@ -22,10 +22,12 @@ namespace Server
         readonly LoopbackListener m_Listener;
         readonly Accounts m_Accounts;
         readonly Func<int> m_GamePort;
+        readonly string m_GameIp;
         readonly List<GameServerEntry> m_Servers;
 
-        public LoginPart(int port, Accounts accounts, List<GameServerEntry> servers, Func<int> gamePort)
+        public LoginPart(int port, Accounts accounts, List<GameServerEntry> servers, string gameIp, Func<int> gamePort)
         {
+            m_GameIp = gameIp;
             m_Accounts = accounts;
             m_Servers = servers;
             m_GamePort = gamePort;
@@ -127,7 +129,7 @@ namespace Server
             MTReplyServerInfo reply = new MTReplyServerInfo();
             reply.SetMsgType(Net.MessageType.MT_ServerInfo);
             foreach (GameServerEntry s in m_Servers)
-                reply.mInfoList.Add(new MTReplyServerInfo.Info { nId = s.Id, sName = s.Name, sIp = "127.0.0.1", nPort = m_GamePort(), nState = s.State, bNewServer = s.IsNew });
+                reply.mInfoList.Add(new MTReplyServerInfo.Info { nId = s.Id, sName = s.Name, sIp = m_GameIp, nPort = m_GamePort(), nState = s.State, bNewServer = s.IsNew });
             return reply;
         }
     }

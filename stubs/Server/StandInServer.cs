@@ -29,7 +29,7 @@ namespace Server
             StandInServer server = new StandInServer();
             server.Game = new GamePart(gamePort ?? int.Parse(root["GamePort"].InnerText), server.Accounts);
             server.Rules = new GameRules(server.Game);
-            server.Login = new LoginPart(loginPort ?? int.Parse(root["GameIP"]["Port"].InnerText), server.Accounts, servers, () => server.Game.Port);
+            server.Login = new LoginPart(loginPort ?? int.Parse(root["GameIP"]["Port"].InnerText), server.Accounts, servers, root["GameIP"]["Ip"].InnerText, () => server.Game.Port);
             server.Notice = new NoticePart(noticePort ?? int.Parse(root["NoticeIP"]["Port"].InnerText));
             return server;
         }
