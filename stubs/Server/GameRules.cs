@@ -174,7 +174,7 @@ namespace Server
             r[(byte)ParameterSubCode.TaskProgress2] = p.TaskProgress2;
             r[(byte)ParameterSubCode.NewIntro] = 0;
             r[(byte)ParameterSubCode.Protect] = 0;
-            r[(byte)ParameterSubCode.MaxRolePack] = 50;
+            r[(byte)ParameterSubCode.MaxRolePack] = HeroBagMax(p);
             r[(byte)ParameterSubCode.MaxEquipPack] = 50;
             r[(byte)ParameterSubCode.BossPai] = p.BossPai;
             AddPvpProfile(p, r);
