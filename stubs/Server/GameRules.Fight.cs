@@ -161,7 +161,7 @@ namespace Server
             w.Write(round); w.Write(srcId); w.Write(tgtId);
             w.Write(0);                        // skill
             w.Write((byte)0);                  // state: a plain attack
-            w.Write((byte)1); w.Write(damage); // values
+            w.Write((byte)1); w.Write(-damage); // values: the change of the target's hp
             foreach (Fighter f in new[] { src, tgt })
             {
                 w.Write(f.Hp); w.Write(f.MaxHp); w.Write(0); w.Write(MaxMp); w.Write(f.Speed);
