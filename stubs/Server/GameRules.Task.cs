@@ -48,12 +48,14 @@ namespace Server
         {
             Recover(p);
             TaskBattleRequest reply;
-            lock (p) reply = ResolveTask(p, taskId, code == OperationCode.BattleOp, quickCount);
+            Gains gains = new Gains();
+            lock (p) reply = ResolveTask(p, taskId, code == OperationCode.BattleOp, quickCount, gains);
             Dictionary<byte, object> r = new Dictionary<byte, object>();
             if (reply.errorCode != 0) r[0] = reply.errorCode;
             else reply.ToDictionary(ref r);
             s.SendEvent((byte)code, r);
             if (reply.errorCode != 0) return;
+            SendGains(s, p, gains);
             SendProfile(s, p);
             SendTimers(s, p);
             SendTaskStars(s, p);
@@ -64,9 +66,9 @@ namespace Server
         /// Checks the level (known, unlocked: story and elite levels up to the player's progress,
         /// side stories from their TaskEnterLv level), the times left today (clearNum, 0 for no
         /// limit), the stamina (power a time) and, for a sweep, the three stars and the sweep
-        /// tokens; then fights once, or each time of a sweep, and pays what was won.
+        /// tokens; then fights once, or each time of a sweep, and pays what was won, noting it in gains.
         /// </summary>
-        TaskBattleRequest ResolveTask(PlayerState p, int taskId, bool mayBeSweep, int quickCount)
+        TaskBattleRequest ResolveTask(PlayerState p, int taskId, bool mayBeSweep, int quickCount, Gains gains)
         {
             TaskBattleRequest reply = new TaskBattleRequest();
             Dictionary<string, string> level = Tables.Row("TaskInfo", "ID", taskId);
@@ -123,7 +125,7 @@ namespace Server
                 });
                 p.Ap -= power;
                 CountDone(p, RewardTypeByProperties.EAwd_APCost, power);
-                if (sweep) p.Items[SweepItem] = --tokens;
+                if (sweep) { p.Items[SweepItem] = --tokens; gains.Items.Add(SweepItem); }
                 if (reply.result.result != FightResult.eRedWin) continue;
 
                 p.TaskClears[taskId] = ++clears;
@@ -142,16 +144,16 @@ namespace Server
                     List<Dictionary<string, string>> boxes = Tables.Rows("EliteTaskBox").FindAll(b => Int(b, "TaskID") == taskId);
                     boxes.Sort((a, b) => Int(a, "BoxID").CompareTo(Int(b, "BoxID")));
                     // Every win gives the level's boxes but the last; the first three-star win gives the last too.
-                    for (int i = 0; i < boxes.Count - 1; i++) GiveBox(p, boxes[i], reward, roles, equips, props, false);
-                    if (firstThreeStars && boxes.Count > 0) GiveBox(p, boxes[boxes.Count - 1], reward, roles, equips, props, true);
+                    for (int i = 0; i < boxes.Count - 1; i++) GiveBox(p, boxes[i], reward, roles, equips, props, gains, false);
+                    if (firstThreeStars && boxes.Count > 0) GiveBox(p, boxes[boxes.Count - 1], reward, roles, equips, props, gains, true);
                     if (taskId == p.TaskProgress2 && Tables.Row("TaskInfo", "ID", taskId + TaskManager.TASKCHAPT_DIGIT) != null) p.TaskProgress2 = taskId + TaskManager.TASKCHAPT_DIGIT;
                 }
             }
 
             p.Silver += reward.rwSilver;
-            foreach (int id in roles) m_Players.AddCard(p, id);
-            foreach (int id in equips) m_Players.AddCard(p, id);
-            foreach (KeyValuePair<int, int> kv in props) Add(p.Items, kv.Key, kv.Value);
+            foreach (int id in roles) gains.Cards.Add(m_Players.AddCard(p, id));
+            foreach (int id in equips) gains.Cards.Add(m_Players.AddCard(p, id));
+            foreach (KeyValuePair<int, int> kv in props) { Add(p.Items, kv.Key, kv.Value); gains.Items.Add(kv.Key); }
             reward.rwRole = roles.ToArray();
             reward.rwEquip = equips.ToArray();
             List<IDNum> likeProps = new List<IDNum>();
@@ -185,15 +187,15 @@ namespace Server
         /// added to what the fight won; the first-pass box is given at once and told apart
         /// (strFirstKillWithThreeStar), its silver paid with the rest.
         /// </summary>
-        void GiveBox(PlayerState p, Dictionary<string, string> box, FightRewardResult reward, List<int> roles, List<int> equips, Dictionary<int, int> props, bool firstPass)
+        void GiveBox(PlayerState p, Dictionary<string, string> box, FightRewardResult reward, List<int> roles, List<int> equips, Dictionary<int, int> props, Gains gains, bool firstPass)
         {
             AwardType type = (AwardType)Int(box, "TypeID");
             int id = Int(box, "ItemID");
             int count = int.Parse(Tables.Text(box, "RandNum").Split('|')[0]);
             if (type == AwardType.Money) reward.rwSilver += count;
             else if (!firstPass) Won(type, id, count, roles, equips, props);
-            else if (type != AwardType.Card && type != AwardType.Equip) Add(p.Items, id, count);
-            else for (int i = 0; i < count; i++) m_Players.AddCard(p, id);
+            else if (type != AwardType.Card && type != AwardType.Equip) { Add(p.Items, id, count); gains.Items.Add(id); }
+            else for (int i = 0; i < count; i++) gains.Cards.Add(m_Players.AddCard(p, id));
             if (!firstPass) return;
             JsonData list = new JsonData();
             list.SetJsonType(JsonType.Array);

@@ -84,6 +84,8 @@ public class TaskFightTests
         Assert.Equal(55, p.Ap);
         Assert.Equal(silver + 300, p.Silver);
         Assert.Equal(tokens + 1, p.Items[4200004]);
+        // The dropped token reached the client's bag with the answer.
+        Assert.Equal(tokens + 1, ItemManager.getInstance().GetItemCount(4200004));
         // 90 + 50 exp pass level 1's 100: level 2 with 40 over.
         Assert.Equal(2, p.Level);
         Assert.Equal(40, p.Exp);
@@ -272,7 +274,10 @@ public class TaskFightTests
         Assert.True(Active(Fight + "mSettleParent/TaskSettle/mStarList2"));
         // The boxes but the last with every win, the last (the first-pass box) with the first three stars.
         Assert.Equal(tokens + 2, p.Items[4200004]);
-        Assert.Contains(p.Cards, c => c.CardId == 2010003);
+        // The first-pass box's Short Sword, a second one, reached the client's bag with the answer.
+        List<OwnedCard> swords = p.Cards.FindAll(c => c.CardId == 2010003);
+        Assert.Equal(2, swords.Count);
+        Assert.NotNull(Assets.Script.Bag.NewBagManager.getInstance().getCard(swords[1].Rid));
         Assert.Equal(2020101, p.TaskProgress2);
         Assert.Equal(3, TaskManager.GetInst().GetTaskStarState(2010101));
         // The settle lists the boxes' tokens and the first-pass box.
