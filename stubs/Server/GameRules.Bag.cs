@@ -149,17 +149,18 @@ namespace Server
         {
             if (IsEquipment(c.CardId)) return EquipStats(c);
             Dictionary<string, string> r = Tables.Row("NewCardInfo", "cardid", c.CardId);
-            return new[] { Grow(r, "minHP", "hpScale", c.Level), Grow(r, "minAtk", "atkScale", c.Level), Grow(r, "minSpeed", "speedScale", c.Level) };
+            return new[] { (int)Grow(r, "minHP", "hpScale", c.Level), (int)Grow(r, "minAtk", "atkScale", c.Level), (int)Grow(r, "minSpeed", "speedScale", c.Level) };
         }
 
-        static int Grow(Dictionary<string, string> row, string min, string scale, int level)
+        static double Grow(Dictionary<string, string> row, string min, string scale, int level)
         {
-            return (int)(Math.Pow(Tables.Num(row, scale), level - 1) * Tables.Num(row, min));
+            return Math.Pow(Tables.Num(row, scale), level - 1) * Tables.Num(row, min);
         }
 
         /// <summary>
-        /// Pushes the counts of these items (LikePropInfo): held ones as count updates, grouped by
-        /// kind so the warcraft screens hear of theirs, used-up ones as removals.
+        /// Pushes the counts of these items (LikePropInfo): used-up ones as removals, then held ones
+        /// as count updates, grouped by kind so the warcraft screens hear of theirs (and redraw
+        /// without the removed ones).
         /// </summary>
         public void SendItems(GameSession s, PlayerState p, IEnumerable<int> ids)
         {
@@ -174,10 +175,10 @@ namespace Server
                     else if (held.ContainsKey(kind)) held[kind].Add(id);
                     else held[kind] = new List<int> { id };
                 }
+                if (gone.Count > 0) SendItemList(s, gone, gone.ConvertAll(id => 0), 0, LikePropListResponseInfo.DoTypeValue.CardDel);
                 foreach (KeyValuePair<int, List<int>> group in held)
                     SendItemList(s, group.Value, group.Value.ConvertAll(id => p.Items[id]), group.Key, LikePropListResponseInfo.DoTypeValue.CardUp);
             }
-            if (gone.Count > 0) SendItemList(s, gone, gone.ConvertAll(id => 0), 0, LikePropListResponseInfo.DoTypeValue.CardDel);
         }
 
         /// <summary>All the player's items, replacing the client's (propType LPALL).</summary>
