@@ -707,6 +707,8 @@ public class EquipManager
         XmlNode RootNode = XmlDoc.DocumentElement;
         XmlNode attr = RootNode.FirstChild;
         AllEquipCollocationInfo.Clear();
+        EquipAllCollocationInfo.Clear();
+        EquipCollocationHeroKey.Clear();
         EquipCollocationInfo ei = null;
         while (attr != null)
         {

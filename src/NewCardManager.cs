@@ -1021,6 +1021,7 @@ public void GetListCardId(int[] nArry)
         XmlDocument doc = new XmlDocument();
         doc.Load(new StringReader(t.text));
         XmlNode root = doc.DocumentElement;
+        mDicCardEvaluationInfo.Clear();
         for (XmlNode myNode = root.FirstChild; myNode != null; myNode = myNode.NextSibling)
         {
             XmlNode node = myNode.FirstChild;

@@ -1876,6 +1876,7 @@ public class NewhandLeadManager
 
         SetParam();
         allNewHandLeadInfo = new Dictionary<int, NewhandLeadInfo>();
+        m_DicTittleLeadInfo.Clear();
         while (node != null)
         {
             XmlNode subNode = node.FirstChild;

@@ -92,6 +92,7 @@ public class OfficersManger
         // Each child of the root is one entry; unknown child tags are ignored and missing ones
         // leave the field at its default.
         XmlNode node = ReadXml(strFileName);
+        mDisOfficersExploreList.Clear();
         while (node != null)
         {
             XmlNode childNode = node.FirstChild;

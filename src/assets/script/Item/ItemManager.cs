@@ -873,6 +873,7 @@ namespace Assets.Script.Item
         public void LoadLikeItem(string strFileName)
         {
             warTemplateList.Clear();
+            m_DicTreasurePiece.Clear();
             XmlNode item = ReadXml(strFileName);
             while (item != null)
             {
