@@ -99,6 +99,12 @@ public class ChatManager
         }
     }
 
+    /// <summary>离开游戏: the next player's chat starts from his own log, with no target.</summary>
+    public static void LeaveGame()
+    {
+        instance = new ChatManager();
+    }
+
     /// <summary>
     /// 收到新的 私聊 消息时候，如果窗口没打开，就调用此方法，
     /// 窗口打开后，再设置为null

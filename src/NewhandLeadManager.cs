@@ -110,6 +110,12 @@ public class NewhandLeadManager
         return instance;
     }
 
+    /// <summary>离开游戏: the next entering starts the lead as the first of a run (SetNextStepStart).</summary>
+    public static void LeaveGame()
+    {
+        instance = null;
+    }
+
     private SanGuoPeer peer;
     //该脚本一直在NewHandLead节点上，用于重置UICamera
     private GameObject blackObj;

@@ -1,4 +1,6 @@
 using UnityEngine;
+using Assets.Script.Friend;
+using Assets.Script.Item;
 
 public class SystemUI : UIPopupBase
 {
@@ -81,8 +83,22 @@ public class SystemUI : UIPopupBase
     public static Dele_LeaveGame Even_LeaveGame;
 
 
+    /// <summary>
+    /// 离开游戏 (SanGuoClient.LevelGame): what the managers keep of the player goes, so that the next
+    /// entering, of the same player or another, works as the first of a run: the new-hand lead and
+    /// the notices of entering, the items, the treasure piece last shown, the mail, chat and friends.
+    /// </summary>
     private void LeaveGame()
     {
+        NewhandLeadManager.LeaveGame();
+        NoticeManager.GetInstance().IsFirstShowNoticePanel = true;
+        NoticeManager.GetInstance().SetState(true);
+        ItemManager.sItemManager = new ItemManager();
+        TreasureManager.GetInst().ITreasurePieceID = 0;
+        MailManager.LeaveGame();
+        ChatManager.LeaveGame();
+        FriendMgr.GetInst().FirendDictionary.Clear();
+        FriendMgr.GetInst().FightFriendList.Clear();
     }
 
 }

@@ -112,6 +112,8 @@ public class MailManager
 {
     private static MailManager mm = new MailManager();
     public static MailManager GetInstance() { return mm; }
+    /// <summary>离开游戏: the next player's mail is asked of the server, none served from here.</summary>
+    public static void LeaveGame() { mm = new MailManager(); }
     private SanGuoPeer peer;
     public byte byMailType;
 

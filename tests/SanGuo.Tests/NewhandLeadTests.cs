@@ -11,11 +11,11 @@ public class NewhandLeadTests
     const string Lead = "UI Root/UIPanel/NewhandLead/";
     const string Bar = "UIManager/m_gbMainBtnBar/";
 
-    /// <summary>A new player registers and makes his role; the game scene opens on the story. The nickname, like the
-    /// account name, is one no other test gives (the server stand-in refuses a taken one).</summary>
-    static PlayerState NewPlayer(string name, string nick)
+    /// <summary>A new player registers and makes his role (in a new run, or in the login scene left for); the game scene
+    /// opens on the story. The nickname, like the account name, is one no other test gives (the server stand-in refuses a taken one).</summary>
+    static PlayerState NewPlayer(string name, string nick, bool newRun = true)
     {
-        Harness.LoginSceneWithServer();
+        if (newRun) Harness.LoginSceneWithServer();
         Harness.Register(name, "secret1");
         Assert.True(Harness.RunUntil(() => GameObject.Find("SelectCountryAndHero") != null));
         PlayerHost.Click("SelectCountryAndHero/m_countrys1");
@@ -97,6 +97,9 @@ public class NewhandLeadTests
         Assert.True(Harness.RunUntil(() => GameObject.Find("UI Root/UIPanel/CgPanel(Clone)") == null && p.LeadStep == 100000));
         Assert.Equal(GameUIType.HomePage, UIManager.GetIns().CurShowUI);
         Assert.Null(GameObject.Find(Lead + "skipBtn"));
+        // Another new player, after leaving the game for the login scene, gets the story as the first of a run.
+        NoticeTests.Leave();
+        NewPlayer("xushu023", "Yuanzhi", false);
 
         Harness.EnterGame("pangtong022");
         Harness.RunUntil(() => false, 0.5f);

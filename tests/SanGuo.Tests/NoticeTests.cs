@@ -1,4 +1,5 @@
 using System.IO;
+using Assets.Script.Item;
 using Player;
 using SanGuo.Common;
 using UnityEngine;
@@ -6,13 +7,23 @@ using Xunit;
 
 public class NoticeTests
 {
-    const string Notices = "UIManager/m_gbAllUIParent/Notice(Clone)/";
+    const string Views = "UIManager/m_gbAllUIParent/";
+    const string Notices = Views + "Notice(Clone)/";
 
-    /// <summary>A new run: the player logs in and the notices show over the home page on entering.</summary>
-    static void EnterOntoTheNotices(string name)
+    /// <summary>Leaves the game from the system screen (Menu, Btn_System, btnHome) for the login scene, connected again.</summary>
+    internal static void Leave()
     {
-        Harness.LoginSceneWithServer();
-        NoticeManager.GetInstance().IsFirstShowNoticePanel = true;
+        PlayerHost.Click("UIManager/m_gbMainBtnBar/Btn_Menu");
+        PlayerHost.Click(Views + "Menu(Clone)/m_Table/Btn_System");
+        PlayerHost.Click(Views + "System(Clone)/btnHome");
+        Assert.True(Harness.RunUntil(() => GameObject.Find("LoginUI/mLoginPart") != null && UIPopupLogin.GetActiveInst().GetPeer() != null
+            && UIPopupLogin.GetActiveInst().GetPeer().PeerState == ExitGames.Client.Photon.PeerStateValue.Connected));
+    }
+
+    /// <summary>The player left the game and logs in again: the notices show over the home page, as on a run's first entering.</summary>
+    static void LeaveAndEnterOntoTheNotices(string name)
+    {
+        Leave();
         Harness.LogIn(name, "secret1");
         Assert.True(Harness.RunUntil(() => Application.loadedLevelName == "Level_1", 20f));
         Assert.True(Harness.RunUntil(() => UIManager.GetIns() != null && UIManager.GetIns().CurShowUI == GameUIType.Notice));
@@ -27,7 +38,8 @@ public class NoticeTests
     public void TheServersNoticesShowOnEnteringAndCloseForTheHomePage()
     {
         Harness.Returning("caopi241", "Zihuan");
-        EnterOntoTheNotices("caopi241");
+        Harness.EnterGame("caopi241");
+        LeaveAndEnterOntoTheNotices("caopi241");
         Assert.True(Harness.RunUntil(() => GameObject.Find(Notices + "mDraggablePanel/gridObj/NoticeItem(Clone)") != null));
         Assert.Equal("Welcome", Notice(0).Find("m_LabelTitle").GetComponent<UILabel>().text);
         Assert.Equal("Gift=100 gold", Notice(0).Find("m_LabelTitle1").GetComponent<UILabel>().text);
@@ -43,19 +55,25 @@ public class NoticeTests
     [Fact]
     public void AGmBroadcastRewritesTheNoticesThatTheNextEnteringShows()
     {
-        Harness.Returning("caozhi241", "Zijian");
+        Harness.Returning("caozhi241", "Zijian").Items[20400011] = 1;
         Harness.EnterGame("caozhi241");
+        // The game scene loaded the tables again: the treasure lists its two pieces once.
+        Assert.Equal(2, ItemManager.getInstance().GetTreasurePieceInfo(2040001).Count);
         GmTests.OpenTheGmPanel();
         PlayerHost.Type("SuperGMUI(Clone)/scrInputGM", "broadcast Luoyang_fair");
         PlayerHost.Click("SuperGMUI(Clone)/btnGMSubmit");
         Assert.True(Harness.RunUntil(() => NoticeManager.GetInstance().GetNoticeInfo().Exists(n => n.title == "luoyang_fair")));
         Assert.Contains("<content>luoyang_fair</content>", File.ReadAllText(Path.Combine(EnginePaths.PersistentDataPath, "Notice.xml")));
+        PlayerHost.Swipe(new Vector2(100, 300), new Vector2(200, 200), new Vector2(300, 400));
+        Assert.True(Harness.RunUntil(() => GameObject.Find("UIManager").transform.localScale == Vector3.one));
 
         Harness.Returning("caochong241", "Cangshu");
-        EnterOntoTheNotices("caochong241");
+        LeaveAndEnterOntoTheNotices("caochong241");
         Assert.True(Harness.RunUntil(() => GameObject.Find(Notices + "mDraggablePanel/gridObj").transform.childCount == 3));
         Assert.Equal("luoyang_fair", Notice(2).Find("m_LabelContent").GetComponent<UILabel>().text);
         Assert.False(Notice(2).Find("m_GObjBtn").gameObject.activeSelf);
+        // Nothing of the player who left stays, not his treasure piece.
+        Assert.Equal(0, ItemManager.getInstance().GetItemCount(20400011));
 
         // A notice's button shows the screen it names.
         PlayerHost.Click(Notices + "mDraggablePanel/gridObj/NoticeItem(Clone)/m_GObjBtn");
