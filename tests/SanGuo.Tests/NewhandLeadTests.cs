@@ -87,6 +87,9 @@ public class NewhandLeadTests
         PlayerHost.Click("UIManager/m_gbAllUIParent/Menu(Clone)/Btn_Close");
         Assert.True(Shows(Lead + "labelContent", "Set your lineup here."));
         Assert.True(Harness.RunUntil(() => p.LeadStep == 104));
+        // The lead's end is saved: the next start of the game has no step to resume.
+        PlayerHost.Click(Bar + "Btn_ZhenRong");
+        Assert.True(Harness.RunUntil(() => p.LeadStep == 105));
     }
 
     [Fact]
