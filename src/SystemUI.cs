@@ -93,7 +93,7 @@ public class SystemUI : UIPopupBase
         NewhandLeadManager.LeaveGame();
         NoticeManager.GetInstance().IsFirstShowNoticePanel = true;
         NoticeManager.GetInstance().SetState(true);
-        ItemManager.sItemManager = new ItemManager();
+        ItemManager.getInstance().LeaveGame();
         TreasureManager.GetInst().ITreasurePieceID = 0;
         MailManager.LeaveGame();
         ChatManager.LeaveGame();

@@ -102,7 +102,7 @@ public class NewhandLeadTests
         Assert.Null(GameObject.Find(Lead + "skipBtn"));
         // Another new player, after leaving the game for the login scene, gets the story as the first of a run.
         NoticeTests.Leave();
-        NewPlayer("xushu023", "Yuanzhi", false);
+        NewPlayer("xushu023", "Shanfu", false);
 
         Harness.EnterGame("pangtong022");
         Harness.RunUntil(() => false, 0.5f);

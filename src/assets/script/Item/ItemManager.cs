@@ -152,6 +152,14 @@ namespace Assets.Script.Item
             return sItemManager;
         }
 
+        /// <summary>离开游戏: the player's items and their counts go; the tables stay.</summary>
+        public void LeaveGame()
+        {
+            itemList.Clear();
+            itemCountList.Clear();
+            DividePropByItemType();
+        }
+
 
         /// <summary>
         /// 从模板表中读取道具模板信息
