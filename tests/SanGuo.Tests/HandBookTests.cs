@@ -7,6 +7,7 @@ public class HandBookTests
 {
     const string Book = "UIManager/m_gbAllUIParent/HandBookMain(Clone)/";
     const string Cards = Book + "objPanels0/panelObj/gridObj/";
+    const string Detail = "DialogTopObject/武将详情界面(Clone)/m_CardBaseInfo/";
 
     [Fact]
     public void HandbookPagesTheCardsByCountryAndStarsGreysTheUnownedAndItsTabsListTheEquipment()
@@ -28,6 +29,12 @@ public class HandBookTests
         Assert.Null(GameObject.Find(Cards + "itemsObj10/spriteCounty0"));
         // A card the player never owned is grey (CaoCao of two stars: no player starts with him).
         Assert.Equal(new Color(0.4f, 0.4f, 0.4f), GameObject.Find(Cards + "itemsObj1/spriteBase0").GetComponent<UISprite>().color);
+
+        // A slot's click opens the card's detail with every formation and strategist skill of its line.
+        PlayerHost.Click(Cards + "itemsObj0");
+        Assert.Equal("CaoCao Halo 3", Harness.Label(Detail + "m_ListTransform2/m_GObjZhenfaComponent_2/m_ListGObjZhenFaItems2/m_LabelZFName2"));
+        Assert.Equal("CaoCao Secret 5", Harness.Label(Detail + "m_ListTransform4/m_GObjMijiComponent_2/m_ListGObjMiJiItems4/m_LabelJSSkillName4"));
+        PlayerHost.Click("DialogTopObject/武将详情界面(Clone)/mBtnCancel");
 
         PlayerHost.Click(Book + "objBtns1");
         Assert.Equal(GameUIType.HandBookEquip, UIManager.GetIns().CurShowUI);
