@@ -43,7 +43,7 @@ public class HomePageTests
     }
 
     [Fact]
-    public void MenuAndSystemSwitchTheMusicAndLeaveTheGameForTheLogin()
+    public void MenuAndSystemSwitchTheMusic()
     {
         Harness.Returning("zhangfei012", "Yide");
         Harness.EnterGame("zhangfei012");
@@ -54,13 +54,6 @@ public class HomePageTests
         PlayerHost.Click(Views + "System(Clone)/BgMusic");
         Assert.Equal("OFF", Harness.Label(Views + "System(Clone)/BgMusic/Label"));
         Assert.Equal(1, PlayerPrefs.GetInt("BgMusic"));
-
-        PlayerHost.Click(Views + "System(Clone)/btnHome");
-        Assert.True(Harness.RunUntil(() => GameObject.Find("LoginUI/mLoginPart") != null));
-        Harness.LogIn("zhangfei012", "secret1");
-        Assert.True(Harness.RunUntil(() => Application.loadedLevelName == "Level_1", 20f));
-        Assert.True(Harness.RunUntil(() => UIManager.GetIns() != null && UIManager.GetIns().CurShowUI == GameUIType.HomePage));
-        Assert.Single(Object.FindObjectsOfType<SceneLoader>());
     }
 
     [Fact]

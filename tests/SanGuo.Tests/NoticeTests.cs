@@ -50,6 +50,8 @@ public class NoticeTests
         PlayerHost.Click(Notices + "m_BtnEnterGame");
         Assert.Equal(GameUIType.HomePage, UIManager.GetIns().CurShowUI);
         Assert.Null(GameObject.Find(Notices));
+        // The login scene left behind no scene loader of its own.
+        Assert.Single(Object.FindObjectsOfType<SceneLoader>());
     }
 
     [Fact]
