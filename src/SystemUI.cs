@@ -86,13 +86,15 @@ public class SystemUI : UIPopupBase
     /// <summary>
     /// 离开游戏 (SanGuoClient.LevelGame): what the managers keep of the player goes, so that the next
     /// entering, of the same player or another, works as the first of a run: the new-hand lead and
-    /// the notices of entering, the items, the treasure piece last shown, the mail, chat and friends.
+    /// the notices of entering, the levels' stars, the items, the treasure piece last shown, the mail,
+    /// chat and friends.
     /// </summary>
     private void LeaveGame()
     {
         NewhandLeadManager.LeaveGame();
         NoticeManager.GetInstance().IsFirstShowNoticePanel = true;
         NoticeManager.GetInstance().SetState(true);
+        TaskManager.GetInst().mTaskStarList.Clear();
         ItemManager.getInstance().LeaveGame();
         TreasureManager.GetInst().ITreasurePieceID = 0;
         MailManager.LeaveGame();

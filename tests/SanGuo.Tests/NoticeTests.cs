@@ -57,8 +57,11 @@ public class NoticeTests
     [Fact]
     public void AGmBroadcastRewritesTheNoticesThatTheNextEnteringShows()
     {
-        Harness.Returning("caozhi241", "Zijian").Items[20400011] = 1;
+        Server.PlayerState zijian = Harness.Returning("caozhi241", "Zijian");
+        zijian.Items[20400011] = 1;
+        zijian.TaskStars[1010101] = 3;
         Harness.EnterGame("caozhi241");
+        Assert.True(Harness.RunUntil(() => TaskManager.GetInst().GetTaskStarModel(1) != null));
         // The game scene loaded the tables again: the treasure lists its two pieces once.
         Assert.Equal(2, ItemManager.getInstance().GetTreasurePieceInfo(2040001).Count);
         GmTests.OpenTheGmPanel();
@@ -74,8 +77,9 @@ public class NoticeTests
         Assert.True(Harness.RunUntil(() => GameObject.Find(Notices + "mDraggablePanel/gridObj").transform.childCount == 3));
         Assert.Equal("luoyang_fair", Notice(2).Find("m_LabelContent").GetComponent<UILabel>().text);
         Assert.False(Notice(2).Find("m_GObjBtn").gameObject.activeSelf);
-        // Nothing of the player who left stays, not his treasure piece.
+        // Nothing of the player who left stays, not his treasure piece nor his level's stars.
         Assert.Equal(0, ItemManager.getInstance().GetItemCount(20400011));
+        Assert.Null(TaskManager.GetInst().GetTaskStarModel(1));
 
         // A notice's button shows the screen it names.
         PlayerHost.Click(Notices + "mDraggablePanel/gridObj/NoticeItem(Clone)/m_GObjBtn");
