@@ -124,8 +124,8 @@ public class AnimPanelItem : AnimPanelItemBase
 
             dis.x = Mathf.Abs(dis.x);
             dis.y = Mathf.Abs( dis.y );
-            // Done only while the item is still active and within 5 units on x and y. Once it has
-            // come to rest, it reports false.
+            // Done while the item is still active and within 5 units on x and y. Once it has
+            // come to rest, it reports true.
             if (dis.x < 5.0f && dis.y < 5.0f)
             {
                 return true;
@@ -133,7 +133,7 @@ public class AnimPanelItem : AnimPanelItemBase
 
         }
 
-        return false;
+        return !itemActive;
     }
 
 
