@@ -501,6 +501,7 @@ public class AtlasBagGridManager : MonoBehaviour {
                     mSendCommandUpward_Shu.buttonIndex = 50011;
                     mSendCommandUpward_Wu.buttonIndex = 50012;
                     mSendCommandUpward_Qun.buttonIndex = 50013;
+                    mLastSelectPageIndex = -1;
 
                     // This call passes through the same repeat check as a direct button press.
                     ChildButtonClicked(50010); 
@@ -515,6 +516,7 @@ public class AtlasBagGridManager : MonoBehaviour {
                     mSendCommandUpward_Shu.buttonIndex = 50021;
                     mSendCommandUpward_Wu.buttonIndex = 50022;
                     mSendCommandUpward_Qun.buttonIndex = 50023;
+                    mLastSelectPageIndex = -1;
                     ChildButtonClicked(50020); 
                 }
                 break;
@@ -527,6 +529,7 @@ public class AtlasBagGridManager : MonoBehaviour {
                     mSendCommandUpward_Shu.buttonIndex = 50031;
                     mSendCommandUpward_Wu.buttonIndex = 50032;
                     mSendCommandUpward_Qun.buttonIndex =  50033;
+                    mLastSelectPageIndex = -1;
                     ChildButtonClicked(50030); 
                 }
                 break;
@@ -539,6 +542,7 @@ public class AtlasBagGridManager : MonoBehaviour {
                     mSendCommandUpward_Shu.buttonIndex = 50041;
                     mSendCommandUpward_Wu.buttonIndex = 50042;
                     mSendCommandUpward_Qun.buttonIndex = 50043;
+                    mLastSelectPageIndex = -1;
                     ChildButtonClicked(50040); 
                 }
                 break;
@@ -551,6 +555,7 @@ public class AtlasBagGridManager : MonoBehaviour {
                     mSendCommandUpward_Shu.buttonIndex = 50051;
                     mSendCommandUpward_Wu.buttonIndex = 50052;
                     mSendCommandUpward_Qun.buttonIndex = 50053;
+                    mLastSelectPageIndex = -1;
                     ChildButtonClicked(50050); 
                 }
                 break;
