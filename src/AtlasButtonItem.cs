@@ -6,9 +6,9 @@ public class AtlasButtonItem : MonoBehaviour {
     Component GOUp;
     void Start()
     {
-        // Without includeInactive, only active children are found. If several share a name, the
+        // With includeInactive, inactive children are found as well. If several share a name, the
         // last one wins.
-        Component[] cps = GetComponentsInChildren<Component>();
+        Component[] cps = GetComponentsInChildren<Component>(true);
         foreach(Component i in cps)
         {
             if(i.name.CompareTo("Down") == 0)

@@ -24,9 +24,8 @@ public class ButtonState : MonoBehaviour
             return;
         }
 
-        // Only active children are searched, so both Up and Down must be active the first time
-        // this runs.
-        Component[] cps = GetComponentsInChildren<Component>();
+        // Inactive children are searched as well, so Up and Down are found whichever is shown.
+        Component[] cps = GetComponentsInChildren<Component>(true);
         foreach (Component i in cps)
         {
             if (i != null && i.name.CompareTo(mButtonName_Down) == 0)
