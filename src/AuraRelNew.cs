@@ -111,7 +111,7 @@ public class AuraRelNew : ComponentBase
         // an empty seat skips both its prefab and its texture.
         for (int i = 0; i < mLineupDisplay.mBlueRoleList.Count; i++)
         {
-            string path = "Fight/AuraRel/AuraRelBlue" + (i + 1);
+            string path = "Fight/AuraRel/AuraRelBlue" + (mLineupDisplay.mBlueRoleList.Count - i);
             NewCardInfo cardInfo = BattleManager.GetInst().GetCardData(i + 7);
             if (cardInfo == null)
             {
@@ -317,6 +317,12 @@ public class AuraRelNew : ComponentBase
                 continue;
             }
 
+            NewCardInfo cardInfo = BattleManager.GetInst().GetCardData(i + 1);
+            if (cardInfo == null)
+            {
+                continue;
+            }
+
             UIAuraRelRole roleContainer = roleNode.GetComponentInChildren<UIAuraRelRole>();
             if (roleContainer == null)
             {
@@ -335,12 +341,6 @@ public class AuraRelNew : ComponentBase
             }
 
             if (roleContainer == null)
-            {
-                continue;
-            }
-
-            NewCardInfo cardInfo = BattleManager.GetInst().GetCardData(i + 1);
-            if (cardInfo == null)
             {
                 continue;
             }
