@@ -476,8 +476,9 @@ public class BossInvadeManager
         {
             if (AwardCount <= 0)
             {
+                List<BIBossAwardInfo> pageList = GetAwaradPageList(page);
                 page = CheckISMaxPage(AwardCount, page);
-                OnFindPage(page, BIListType.Award, GetAwaradPageList(page));
+                OnFindPage(page, BIListType.Award, pageList);
             }
             else
             {
