@@ -35,7 +35,28 @@ namespace Bralalor
 		        string[] dllFiles = Directory.GetFiles(Path.GetDirectoryName(assembly.Location), "*.dll", SearchOption.TopDirectoryOnly);
 		        foreach(string dllFile in dllFiles)
 		        {
-		            LoadTypes(Assembly.LoadFile(dllFile), types);
+		            try
+		            {
+		                LoadTypes(Assembly.LoadFile(dllFile), types);
+		            }
+		            catch (BadImageFormatException)
+		            {
+		                // not a managed assembly
+		            }
+		            catch (ReflectionTypeLoadException)
+		            {
+		                // assembly types could not be enumerated
+		            }
+		            catch (FileLoadException)
+		            {
+		            }
+		            catch (FileNotFoundException)
+		            {
+		                // a dependency is missing
+		            }
+		            catch (TypeLoadException)
+		            {
+		            }
 		        }
 	        }
 	        return types;
