@@ -165,9 +165,9 @@ namespace Bralalor
         public static string TrimEnd(string target, string trimStr)
         {
             int pos = target.LastIndexOf(trimStr);
-            if (pos != -1)
+            if (pos != -1 && pos + trimStr.Length == target.Length)
             {
-                return target.Substring(0, pos + 1);
+                return target.Substring(0, pos);
             }
             return target;
         }
