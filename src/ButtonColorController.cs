@@ -77,10 +77,10 @@ public class ButtonColorController : MonoBehaviour {
         mInProgress = GameObject.Find("InProgress");
         mUnfinished = GameObject.Find("Unfinished");
 
-        // There is no null check here, so each of the three must exist.
-        mCompleted.SetActive(false);
-        mInProgress.SetActive(false);
-        mUnfinished.SetActive(false);                                        
+        // Any of the three not found, for example already hidden by another instance, stays null.
+        if (mCompleted != null) mCompleted.SetActive(false);
+        if (mInProgress != null) mInProgress.SetActive(false);
+        if (mUnfinished != null) mUnfinished.SetActive(false);
     }
 	
 	// Update is called once per frame
