@@ -54,9 +54,9 @@ public class ButtonStateContents : MonoBehaviour {
 			
 			string ImageName = UISlicedSpriteName + System.Convert.ToString(i);
 			
-			// Every component on a matching object has that object's name, so one object can be
-			// added several times. Indexes then count components, not objects.
-			Component[] childSprite = gameObject.GetComponentsInChildren<Component>();
+			// Only the Transform of each matching object is taken, so each object is added once.
+			// Indexes then count objects.
+			Component[] childSprite = gameObject.GetComponentsInChildren<Transform>();
 			
 			foreach(Component obj in childSprite)
 			{
