@@ -213,11 +213,15 @@ public class CSDKManager : MonoBehaviour
 
     public static CSDKManager GetSDKInstance()
     {
-        // Creates the instance with new rather than through AddComponent, so the Start, Init and
-        // coroutine paths of a scene-attached instance do not apply to it.
+        // Uses an instance already in the scene if there is one, otherwise adds the component to
+        // a new GameObject, so the Start, Init and coroutine paths apply to it.
         if (null == m_SDKManager)
         {
-            m_SDKManager = new CSDKManager();
+            m_SDKManager = FindObjectOfType<CSDKManager>();
+            if (null == m_SDKManager)
+            {
+                m_SDKManager = new GameObject("CSDKManager").AddComponent<CSDKManager>();
+            }
         }
         return m_SDKManager;		
     }
