@@ -170,9 +170,9 @@ public class CTimeManage : MonoBehaviour
 		UpdateExit();
 		if(m_bUpdateLocalTime)
 		{
-			// Dividing by timeScale makes the countdown follow real time while the game is slowed
-			// or sped up.
-			m_fTempTime -= Time.deltaTime/Time.timeScale;
+			// Using unscaled time makes the countdown follow real time while the game is slowed,
+			// sped up or paused.
+			m_fTempTime -= Time.unscaledDeltaTime;
 			if(m_fTempTime < 0)
 			{
 				// Ticks in one-second steps, so timers are updated at most once per second.

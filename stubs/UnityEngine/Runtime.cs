@@ -14,11 +14,12 @@ namespace UnityEngine
 
     public static class Time
     {
-        static float s_Time, s_DeltaTime, s_Realtime;
+        static float s_Time, s_DeltaTime, s_UnscaledDeltaTime, s_Realtime;
         static int s_FrameCount;
 
         public static float time { get { return s_Time; } }
         public static float deltaTime { get { return s_DeltaTime; } }
+        public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
         public static float smoothDeltaTime { get { return s_DeltaTime; } }
         public static float realtimeSinceStartup { get { return s_Realtime; } }
         public static int frameCount { get { return s_FrameCount; } }
@@ -32,13 +33,14 @@ namespace UnityEngine
         {
             s_FrameCount++;
             s_Realtime += realDelta;
-            s_DeltaTime = Mathf.Min(realDelta, maximumDeltaTime) * timeScale;
+            s_UnscaledDeltaTime = Mathf.Min(realDelta, maximumDeltaTime);
+            s_DeltaTime = s_UnscaledDeltaTime * timeScale;
             s_Time += s_DeltaTime;
         }
 
         internal static void Reset()
         {
-            s_Time = s_DeltaTime = 0f;
+            s_Time = s_DeltaTime = s_UnscaledDeltaTime = 0f;
             s_FrameCount = 0;
             timeScale = 1f;
         }
