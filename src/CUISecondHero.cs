@@ -100,9 +100,9 @@ public class CUISecondHero : UIPopupBase
     void RefAllInfo()
     {
         // This runs on every enable and every external refresh, so handlers can be added more than
-        // once; OnDisable removes only the UITeamFormation one, and the TeamConfigManager one is
-        // never removed here.
+        // once; the TeamConfigManager one is removed before it is added, and OnDisable removes both.
         UITeamFormation.Evn_RefSecondRole += refSecondHero;
+        TeamConfigManager.Evn_RefSecondHero -= RefreshSecondHeroByMsg;
         TeamConfigManager.Evn_RefSecondHero += RefreshSecondHeroByMsg;
         if (m_curMainHeroInfo != null)
         {
@@ -122,6 +122,7 @@ public class CUISecondHero : UIPopupBase
     void OnDisable()
     {
         UITeamFormation.Evn_RefSecondRole -= refSecondHero;
+        TeamConfigManager.Evn_RefSecondHero -= RefreshSecondHeroByMsg;
     }
 
     public void refSecondHero(NewCardInstanceInfo cardInfo)
