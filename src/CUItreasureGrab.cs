@@ -74,8 +74,13 @@ public class CUITreasureGrab : UIPopupBase
                 PVPRoleInfo m_RoleInf = PVPManager.GetIns().GetGrabPlayers()[i];
                 if (m_Item != null)
                 {
+                    m_Item.gameObject.SetActive(true);
                     m_Item.InitBaseData(m_RoleInf);
                 }
+            }
+            else if (m_Item != null)
+            {
+                m_Item.gameObject.SetActive(false);
             }
         }
 
