@@ -102,6 +102,7 @@ public class ChangeImage : IgnoreTimeScale
                 // sharedMaterial is changed, so every renderer sharing this material shows the new
                 // face.
                 mMeshRender.sharedMaterial.mainTexture = mTexture;
+                mMeshRender.enabled = true;
 
                 mHideEnable = true;
                 mHideTimer = 0;
