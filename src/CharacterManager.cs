@@ -232,9 +232,8 @@ public class CharacterManager
             {
                 return taskBuyPriceItem.m_iBuyTimeList[mDictTaskBuyLog[taskID]];
             }
-            // With no buy log entry for the task, the result comes from Mathf.Infinity instead of
-            // the price list.
-            return Mathf.FloorToInt(Mathf.Infinity);
+            // With no buy log entry for the task, the first price in the list applies.
+            return taskBuyPriceItem.m_iBuyTimeList[0];
         }
 
         public int BuyAPNeedMoney
