@@ -209,7 +209,12 @@ public class DLCManager : MonoBehaviour
             WWW www = new WWW(strPath);
             yield return www;
             if (www.error != null)
+            {
                 CommonToolScript.WriteLocalFile(www.error);
+                UIPopupErrorManager.GetInst().ShowClientError("Download fail!Can't connect server", DialogType.Error);
+                m_objectVersion.SetActive(false);
+                yield break;
+            }
             if (www.isDone && www.error == null)
             {
                 CommonToolScript.WriteLocalFile("DownloadRes Success!:" + strPath);
@@ -388,8 +393,8 @@ public class DLCManager : MonoBehaviour
             if (!data.ContainsKey(file))
             {
                 data.Add(file, num);
-                mDownloadFinishFiles.Add(szRealName, num);
-                DLCManager.mRMFileNameList.Add(szRealName, file);
+                mDownloadFinishFiles[szRealName] = num;
+                DLCManager.mRMFileNameList[szRealName] = file;
             }
         }
         UIDebug.Log("mDownloadFinishFiles count is:" + mDownloadFinishFiles.Count + ".path:" + fileName, UIDebugLogType.Debug);
