@@ -71,6 +71,7 @@ public class DragPage : IgnoreTimeScale
 	{
 		mTrans = transform;
 		mOldPos = mTrans.localPosition;
+		mTargetPos = mLastTargetPos = mOldPos;
 		// With the defaults RangeMax is 0, so the page count starts at 0.
 		mPageCount = Mathf.RoundToInt(RangeMax/PageValue);
 	}
@@ -277,6 +278,7 @@ public class DragPage : IgnoreTimeScale
 				GameObject go = GameObject.Find(c);
 				if(go != null)
 				{
+					go.name = string.Empty;
 					DestroyObject(go);
 				}
 			}
@@ -404,7 +406,7 @@ public class DragPage : IgnoreTimeScale
 						|| (RangeMin == CurrentPageIndex && eff_O <0)
 						|| (RangeMax == CurrentPageIndex && eff_O >0))
 					{
-						mLastTargetPos = mTargetPos;
+						mLastTargetPos = mOldPos;
 						mTargetPos = mOldPos;
 					}
 					else
