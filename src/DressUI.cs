@@ -332,10 +332,10 @@ public class DressUI : UIPopupBase
             UIPopupErrorManager.GetInst().ShowClientError(ErrCodeEnum.SelectSellCard, DialogType.Error);
             return;
         }
-        // This toggles the list. The loop below adds a fresh icon for every selected id on each
-        // call, so the grid holds one icon per selected card only while mSellItemList is empty at
-        // this point.
+        // This toggles the list. The old icons are cleared first, so the loop below leaves one
+        // icon per selected card in the grid.
         objSellList.SetActive(!objSellList.activeSelf);
+        DpsSellItem();
         // Recounted from zero on each open, so the warning reflects only the current selection.
         // For example, three selected cards of quality 5, 6 and 7 give a count of 2.
         m_iHighGualityCardCount = 0;
