@@ -27,9 +27,13 @@ public class Effect_Money : IgnoreTimeScale
 
     void Start()
     {
-        // Subscribes on a static event with no unsubscribe, so the handler stays attached after
-        // this object is destroyed.
+        // Subscribes on a static event; the handler is removed again in OnDestroy.
         OldTaskManager.EvnEffectMoney += new OldTaskManager.DelegateEffectMoney(StartEffectMoney);
+    }
+
+    void OnDestroy()
+    {
+        OldTaskManager.EvnEffectMoney -= new OldTaskManager.DelegateEffectMoney(StartEffectMoney);
     }
 
     void StartEffectMoney()
