@@ -249,6 +249,10 @@ public class EnemyInformation : UIDialogTopBase
         mSpeed.text = info.nSp.ToString(); 
         stars.GetComponent<StarUI>().InitStar(info.nStar, info.nStar);
         m_LabelLevel.text = info.nLevel.ToString();
+        if (info.cardPz == 1) cardPZ.spriteName = UIHelper.SetReliveMaxInfo(E_CardReliveMax.C);
+        else if (info.cardPz == 2) cardPZ.spriteName = UIHelper.SetReliveMaxInfo(E_CardReliveMax.B);
+        else if (info.cardPz == 3) cardPZ.spriteName = UIHelper.SetReliveMaxInfo(E_CardReliveMax.A);
+        else if (info.cardPz == 4) cardPZ.spriteName = UIHelper.SetReliveMaxInfo(E_CardReliveMax.S);
         
         ResourceManager.GetIns().SetImage(info.nRoleImageID, image, ResUse.EmNormal);
         //统率
