@@ -542,20 +542,20 @@ public class EquipDetailInfo : UIDialogTopBase
             switch ((E_SoldierProfessionType)(listEquipInfo[i].corpsType))
             {
                 case E_SoldierProfessionType.QiBing:
-                    SetLabelText(m_LabelLuckCardDes, UIHelper.GetString(ErrCodeEnum.MouLeiXingDeBingZhong,
-                        UIHelper.GetString(ErrCodeEnum.QiBing)));
+                    m_LabelLuckCardDes.text = UIHelper.GetString(ErrCodeEnum.MouLeiXingDeBingZhong,
+                        UIHelper.GetString(ErrCodeEnum.QiBing));
                     break;
                 case E_SoldierProfessionType.BuBing:
-                    SetLabelText(m_LabelLuckCardDes, UIHelper.GetString(ErrCodeEnum.MouLeiXingDeBingZhong,
-                        UIHelper.GetString(ErrCodeEnum.BuBing)));
+                    m_LabelLuckCardDes.text = UIHelper.GetString(ErrCodeEnum.MouLeiXingDeBingZhong,
+                        UIHelper.GetString(ErrCodeEnum.BuBing));
                     break;
                 case E_SoldierProfessionType.MouShi:
-                    SetLabelText(m_LabelLuckCardDes, UIHelper.GetString(ErrCodeEnum.MouLeiXingDeBingZhong,
-                        UIHelper.GetString(ErrCodeEnum.MouShi)));
+                    m_LabelLuckCardDes.text = UIHelper.GetString(ErrCodeEnum.MouLeiXingDeBingZhong,
+                        UIHelper.GetString(ErrCodeEnum.MouShi));
                     break;
                 case E_SoldierProfessionType.GongBing:
-                    SetLabelText(m_LabelLuckCardDes, UIHelper.GetString(ErrCodeEnum.MouLeiXingDeBingZhong,
-                        UIHelper.GetString(ErrCodeEnum.GongBing)));
+                    m_LabelLuckCardDes.text = UIHelper.GetString(ErrCodeEnum.MouLeiXingDeBingZhong,
+                        UIHelper.GetString(ErrCodeEnum.GongBing));
                     break;
             }
             // Items are only shown while the text label is hidden. It is hidden just before this
