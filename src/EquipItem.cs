@@ -107,6 +107,7 @@ public class EquipItem : EquipItemBase
 
             //用装备ID去查询相生相克的表格,得到对应的卡牌Combination
             List<EquipCollocationInfo> dicCombinationEquip = EquipManager.GetInst().GetEquipCollocationInfo(currEquipInfo.equipTemplate.id);
+            bool isRelation = false;
             if (dicCombinationEquip != null)
             {
                 foreach (var item in dicCombinationEquip)
@@ -123,15 +124,18 @@ public class EquipItem : EquipItemBase
                     {
                         labEquipRelation.text = UIHelper.GetString(ErrCodeEnum.RelationEquip);
                         labEquipRelation.color = Color.green;
-                        // Returning here skips the remaining steps of this method, so a suitable
-                        // equipment never gets the new-hand button names and ShowItem is not
-                        // called for that row.
-                        return;
+                        // Leaving the loop here keeps the relation text and still runs the
+                        // remaining steps of this method for that row.
+                        isRelation = true;
+                        break;
                     }
                 }
             }
-            labEquipRelation.text = UIHelper.GetString(ErrCodeEnum.RelationEquipNo);
-            labEquipRelation.color = Color.grey;
+            if (!isRelation)
+            {
+                labEquipRelation.text = UIHelper.GetString(ErrCodeEnum.RelationEquipNo);
+                labEquipRelation.color = Color.grey;
+            }
             //----<
 
             if (Index == 0)
