@@ -397,7 +397,7 @@ public class AttackEffect : MoveEffect
 
                     if (checkDir != -mSpeedDir)
                     {
-                        transform.localPosition = EndPos;
+                        transform.localPosition = StartPos;
                         Active = false;
                         FightEffectDone(mHashCode);
 
@@ -613,7 +613,7 @@ public class BezierPathEffect : MoveEffect
 
         if (mEffectTimer >= mEffectUpdateTime)
         {            
-            mEffectTime = 0;
+            mEffectTimer = 0f;
 
             for( int i = 0 ; i < 1 ; i ++ )
             {
