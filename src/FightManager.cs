@@ -169,7 +169,7 @@ public class FightManager : MonoBehaviour
     /// </summary>
     public bool LoadFightEventFile()
     {
-        if (System.IO.File.Exists(FightEventFileName))
+        if (System.IO.File.Exists(string.Format("{0}\\{1}", UnityEngine.Application.persistentDataPath, FightEventFileName)))
         {
             mSGFParser = new Parser(
                 string.Format("{0}\\{1}", UnityEngine.Application.persistentDataPath, "Assets_FightEvent.txt"));
@@ -360,6 +360,7 @@ public class FightManager : MonoBehaviour
         // Events are handed to FightSimulator in log order with no wait between them. Ordering and
         // timing are left to the simulator's components, so the order of the log is the order of
         // playback.
+        if (mSGFParser != null)
         foreach (FightEvent.FightEventData currData in mSGFParser.EventData)
         {
             // Null entries in the log are skipped silently.
@@ -769,7 +770,7 @@ public class FightManager : MonoBehaviour
                     else
                     {
                         redHp = BattleManager.GetInst().GetCurrentBattle().GetCardHp(BattleQueueInfo.BattleQueueInfoType.BQIT_Red, iTagCode - 1);
-                        redMaxHp = BattleManager.GetInst().GetCurrentBattle().GetCardHp(  BattleQueueInfo.BattleQueueInfoType.BQIT_Red, iTagCode - 1);
+                        redMaxHp = BattleManager.GetInst().GetCurrentBattle().GetCardMaxHp(BattleQueueInfo.BattleQueueInfoType.BQIT_Red, iTagCode - 1);
                         redMp = BattleManager.GetInst().GetCurrentBattle().GetCardMp(     BattleQueueInfo.BattleQueueInfoType.BQIT_Red, iTagCode - 1);
                         redMaxMp = BattleManager.GetInst().GetCurrentBattle().GetCardMpMax(BattleQueueInfo.BattleQueueInfoType.BQIT_Red, iTagCode - 1);
 
