@@ -8,7 +8,7 @@ public class LoadingGameController : MonoBehaviour
 	void Start ()
 	{
 
-		// Every confirm event spawns another overlay. The handler is never removed.
+		// Every confirm event spawns another overlay. The handler is removed on destroy.
 		PushButtonEvent.EvnBC_Login_Confirm += LoadPre;
 	}
 	public void LoadPre()
@@ -22,6 +22,10 @@ public class LoadingGameController : MonoBehaviour
 	void DesPre()
 	{
 		Destroy (LoadingPre);
+	}
+	void OnDestroy ()
+	{
+		PushButtonEvent.EvnBC_Login_Confirm -= LoadPre;
 	}
 	// Update is called once per frame
 	void Update ()
