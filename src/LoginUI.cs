@@ -536,7 +536,10 @@ public class LoginUI : MonoBehaviour
         }
 
         SanGuoLogin.ServerID = nServerId;
-        SanGuoLogin.ServerName = mInfo.sName;
+        if (mInfo != null)
+        {
+            SanGuoLogin.ServerName = mInfo.sName;
+        }
         mLoginPanel.SetActive(true);
         mChooseServerPanel.SetActive(false);
         // Only the id is passed on. SanGuoC_ keeps the recent-server list that
