@@ -670,9 +670,13 @@ public class NewCardInstanceInfo
             {
                 for (int i = 0; i < item.m_iArrayOpenLightSkillID.Length; i++)
                 {
-                    // The dictionary indexer throws KeyNotFoundException for any skill ID it
-                    // lacks, including unopened slots that still hold 0. The value is added
-                    // without checking m_iArrayOpenLightIsOpen.
+                    // Unopened slots and skill IDs missing from the table are skipped, so neither
+                    // adds a value.
+                    if (item.m_iArrayOpenLightIsOpen[i] != 1
+                        || !TreasureManager.GetInst().DictRandomSkillAndValue.ContainsKey(item.m_iArrayOpenLightSkillID[i]))
+                    {
+                        continue;
+                    }
                     var skill = TreasureManager.GetInst().DictRandomSkillAndValue[item.m_iArrayOpenLightSkillID[i]];
                     if (skill.m_sType == type.ToString())
                     {
