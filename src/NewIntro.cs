@@ -36,8 +36,7 @@ public class NewIntro : IgnoreTimeScale
 	// Use this for initialization
 	void Start () 
 	{
-        // Subscribed to static events and never removed here, so the handlers stay attached to
-        // these static events after this object is destroyed.
+        // Subscribed to static events; removed again in OnDestroy.
         NewIntroStep.EvnNewIntroStep += EndOneStep;
         NewIntroGo.EvnNewIntroGO += OnGoStep;
         NewIntroMgr.EvnNewIntroEnd += ServetOKNextStep;
@@ -48,6 +47,15 @@ public class NewIntro : IgnoreTimeScale
         InitCtrl();
         myPanel.SetActive(false);
 	}
+
+    void OnDestroy()
+    {
+        NewIntroStep.EvnNewIntroStep -= EndOneStep;
+        NewIntroGo.EvnNewIntroGO -= OnGoStep;
+        NewIntroMgr.EvnNewIntroEnd -= ServetOKNextStep;
+        NewIntroMgr.EvnNewIntroEndCheck -= EndOneStep;
+        NewIntroMgr.EvnNewIntroGoStep -= OnGoStep;
+    }
 
     void InitCtrl()
     {
@@ -127,11 +135,15 @@ public class NewIntro : IgnoreTimeScale
                 if (mNIArea == null)
                 {
 
-                    // Area 11 may not exist yet; going to step 10 is expected to create it before
-                    // it is read again.
+                    // Area 11 may not exist; going to step 10 creates no area, so if it is still
+                    // missing below nothing is recorded.
                     OnGoStep(10);
                 }
                 mNIArea = NewIntroMgr.GetInst().GetOneArea(11);
+                if (mNIArea == null)
+                {
+                    return;
+                }
                 // Progress is stored as a count from mBeginID, e.g. jump 15 with begin 11 gives
                 // mValue 5.
                 mNIArea.mValue = idBeg - mNIArea.mBeginID + 1;
@@ -272,7 +284,7 @@ public class NewIntro : IgnoreTimeScale
 	}
 
     /// <summary>
-    /// Shows step niStep using the hole of niStep and the text of the last completed entry.
+    /// Shows step niStep using the hole and the text of niStep.
     /// </summary>
     public void OnGoStep(int niStep)
     {
@@ -318,7 +330,7 @@ public class NewIntro : IgnoreTimeScale
         }
 
         SetBackPos(mNow.mhotX, mNow.mhotY, mNow.mhotW, mNow.mhotH);
-        SetHeadTxt(mNext.mHeadID, mNext.mHeadX, mNext.mHeadY, mNext.mSayName, mNext.mSayContent);
+        SetHeadTxt(mNow.mHeadID, mNow.mHeadX, mNow.mHeadY, mNow.mSayName, mNow.mSayContent);
 
         myPanel.SetActive(true);
 
