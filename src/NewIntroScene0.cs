@@ -46,6 +46,14 @@ public class NewIntroScene0 : IgnoreTimeScale
         myPanel.SetActive(false);
 	}
 
+    void OnDestroy()
+    {
+        NewIntroStep.EvnNewIntroStep -= EndOneStep;
+        UIPopupLogin.EvnNewsRegOK -= OnGoStep;
+        NewIntroMgr.EvnNewIntroEnd -= ServetOKNextStep;
+        UIPopupLogin.EvnNewsMsgOK -= EndOneStep;
+    }
+
     void InitCtrl()
     {
         if (!mInit || (spBack1 == null))
@@ -239,7 +247,7 @@ public class NewIntroScene0 : IgnoreTimeScale
         }
 
         SetBackPos(mNow.mhotX, mNow.mhotY, mNow.mhotW, mNow.mhotH);
-        SetHeadTxt(mNext.mHeadID, mNext.mHeadX, mNext.mHeadY, mNext.mSayName, mNext.mSayContent);
+        SetHeadTxt(mNow.mHeadID, mNow.mHeadX, mNow.mHeadY, mNow.mSayName, mNow.mSayContent);
         myPanel.SetActive(true);
 
         NewIntroMgr.GetInst().mCurID = mNow.mID;
