@@ -650,7 +650,7 @@ public class NewhandLeadManager
         // A step ends the lead when it is the highest ID in its GuideTittle group, except in group
         // 100, which runs through its last step. A disabled lead or STOP_ID also stops it; in
         // every stopping case the whole lead is torn down and false returned.
-        if (!isInstallLead || curStep == STOP_ID || (GetNewHandLeadInfo(allNewHandLeadInfo[curStep].mAllTittleType, EParamType.TypeEnd).mID == curStep && allNewHandLeadInfo[curStep].mAllTittleType != 100))
+        if (!isInstallLead || curStep == STOP_ID || (allNewHandLeadInfo.ContainsKey(curStep) && GetNewHandLeadInfo(allNewHandLeadInfo[curStep].mAllTittleType, EParamType.TypeEnd).mID == curStep && allNewHandLeadInfo[curStep].mAllTittleType != 100))
         {
             //0代表从服务端获取的
             StopNewhandLead();
@@ -805,7 +805,7 @@ public class NewhandLeadManager
             }
             else if (curNewHandLeadInfo.mUIObjType == 4 || curNewHandLeadInfo.mUIObjType == 15)
             {
-                FindBtnFromHero(true);
+                FindBtnFromHero(isAdd);
                 if (isAdd)
                 {
                     currentUIBtn.GetComponent<NewDragItem>().EvnDragItemDrop += LeadHeroHeadDrop;
@@ -817,7 +817,7 @@ public class NewhandLeadManager
             }
             else if (curNewHandLeadInfo.mUIObjType == 9 || curNewHandLeadInfo.mUIObjType == 8)
             {
-                FindBtnFromBinFa(true);
+                FindBtnFromBinFa(isAdd);
                 if (isAdd)
                 {
                     currentUIBtn.GetComponent<NewDragItem>().EvnDragItemDrop += BingFaDrop;
@@ -2156,6 +2156,7 @@ public class NewhandLeadManager
                 subNode = subNode.NextSibling;
             }
 
+            allGameStory[temp.mID] = temp;
             // When a story row repeats a Type and Id pair, the later row replaces the earlier one.
             if ((m_DicGameStoty.ContainsKey(temp.m_iType)))
             {
