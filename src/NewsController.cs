@@ -17,9 +17,13 @@ public class NewsController : MonoBehaviour {
 	public float DestroyTime = 2.0f;
 	// Use this for initialization
 	void Start () {
-		// Only the timeout notice is subscribed. The handler is never removed, so the static event
-		// keeps this object referenced after it is destroyed.
+		// Only the timeout notice is subscribed. The handler is removed in OnDestroy, so the static
+		// event does not keep this object referenced after it is destroyed.
 		UIPopupLogin.EvnNewsTimeoutDisconnect += new UIPopupLogin.Delegate_NewsTimeoutDisconnect(Great_NewsTimeoutDisconnect);
+	}
+	
+	void OnDestroy () {
+		UIPopupLogin.EvnNewsTimeoutDisconnect -= new UIPopupLogin.Delegate_NewsTimeoutDisconnect(Great_NewsTimeoutDisconnect);
 	}
 	
 	void Great_NewsConnect()
