@@ -205,7 +205,7 @@ public class NickInfoController : UIPopupBase
         if (Application.loadedLevel == 1 || peer == null)
             peer = SanGuoClient.GetActiveInst().CreateNewPeer();
 
-        CommonToolScript.WriteLocalFile("RequestSetNickInfo::::peer:::::" + peer + ":::::State::" + peer.PeerState);
+        CommonToolScript.WriteLocalFile("RequestSetNickInfo::::peer:::::" + peer + ":::::State::" + (peer != null ? peer.PeerState.ToString() : "null"));
         if (peer != null)
         {
             System.Collections.Generic.Dictionary<byte, object> dataDict = new System.Collections.Generic.Dictionary<byte, object>();
