@@ -48,11 +48,16 @@ public class NoticeUI : UIPopupBase
             else
             {
                 obj = GObjList[i];
+                obj.SetActive(true);
             }
             obj.transform.parent = gridObj.transform;
             obj.transform.localPosition = Vector3.zero;
             obj.transform.localScale = Vector3.one;
             obj.GetComponent<NoticeUIItem>().InitInfo(infoList[i]);
+        }
+        for (int i = infoList.Count; i < GObjList.Count; i++)
+        {
+            GObjList[i].SetActive(false);
         }
 
         // Positions depend on m_Vec2SelfLocalScale, which InitInfo has just set.
