@@ -59,20 +59,21 @@ public class OAnimPlayer : MonoBehaviour
 
     void Update()
     {
-        mDeltaTime += Time.deltaTime;
-
         if (Play)
         {
+            mDeltaTime += Time.deltaTime;
+
             // FPS of zero or less gives step 0, so every frame advances and the accumulator is
             // dropped.
             float step = FPS > 0 ? 1f / FPS : 0f;
 
             if (step < mDeltaTime)
             {
-                // Only the time beyond one step is kept and added to mTimer, so mTimer grows more
-                // slowly than real time; at 30 FPS a 0.05 s frame adds about 0.017.
+                // One step is consumed from the accumulator and added to mTimer; the time beyond
+                // it is kept for later frames.
+                float consumed = step > 0f ? step : mDeltaTime;
                 mDeltaTime = step > 0f ? mDeltaTime - step : 0f;
-                mTimer = mTimer + mDeltaTime;
+                mTimer = mTimer + consumed;
 
                 if ( ElapsedTime > -1f ){
                     if (mTimer > ElapsedTime)
@@ -81,7 +82,7 @@ public class OAnimPlayer : MonoBehaviour
 				
 				if( mLoopDone ) {
 					// handle for loop sleep
-					mLoopTimer += mDeltaTime;
+					mLoopTimer += consumed;
 					if( mLoopTimer >= SleepTime) {
 						mAnimActive = true;
 						mLoopDone = false;
