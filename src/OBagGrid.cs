@@ -152,8 +152,8 @@ public class OBagGrid : MonoBehaviour {
 
 		/// <summary>
 		/// Maps a visible slot to a bag index by adding one for every ignored id at or below it;
-		/// with ignored {2, 5}, slot 4 gives 5. Ids are compared against the slot, not the growing
-		/// result, so slot 3 with {2, 3} gives 5.
+		/// with ignored {2, 5}, slot 4 gives 6. Ids are compared against the growing result, so
+		/// slot 3 with {2, 3} gives 5.
 		/// </summary>
 		public int GetBagIndex(int idx){
 				mArrayIgoneIDs.Sort();
@@ -161,7 +161,7 @@ public class OBagGrid : MonoBehaviour {
 				for( int i = 0; i < mArrayIgoneIDs.Count; i++)
 				{
 						int val = mArrayIgoneIDs[i];
-						if( idx >= val){
+						if( idx + inc >= val){
 								inc++;
 						}
 				}
@@ -199,13 +199,12 @@ public class OBagGrid : MonoBehaviour {
 		
 		/// <summary>
 		/// An existing index returns its object unchanged. New objects are named tag plus the item
-		/// count at creation, which ClearItems uses later to find them.
+		/// count at creation.
 		/// </summary>
 		public Transform AddItem( int index, string tag)
 		{
 				Transform instObj = null;
-				// The tag is remembered for ClearItems and, when AddBorder runs afterward, for
-				// border names too.
+				// The tag is remembered for border names when AddBorder runs afterward.
 				mBagGridItemBorderTag = tag;
 				if( mHtblItem.Contains(index)){
 						instObj = mHtblItem[index] as Transform;
@@ -257,20 +256,18 @@ public class OBagGrid : MonoBehaviour {
 		return instObj;
 	}
 		/// <summary>
-		/// Objects are found by name across the whole scene, so another object with the same name
-		/// can be destroyed instead.
+		/// Objects are destroyed through the item table rather than found by name.
 		/// </summary>
 		public void ClearItems()
 	{
-		for(int i = 0; i < mHtblItem.Count; i++)
+		foreach( DictionaryEntry entry in mHtblItem)
 		{
-			string 	goName = mBagGridItemBorderTag + Convert.ToString(i);
-			GameObject instObj = GameObject.Find(goName);
+			Transform instObj = entry.Value as Transform;
 			if( instObj != null)
 			{
 				// DestroyImmediate lets a new item reuse the name right away; a deferred Destroy
 				// would leave the old object to be found.
-				DestroyImmediate(instObj);
+				DestroyImmediate(instObj.gameObject);
 			}
 		}
 		mHtblItem.Clear();
@@ -286,19 +283,17 @@ public class OBagGrid : MonoBehaviour {
 				DestroyImmediate(instObj);
 			}
 		}
-		// Clears the regular item table, not the equip name list, so names build up in the list
-		// over repeated calls.
-		mHtblItem.Clear();
+		// Clears the equip name list so names do not build up over repeated calls.
+		mEquipItemNameList.Clear();
 	}
 	public void ClearEqBorder()
 	{
-		for(int i = 0; i < mHtblEqBorder.Count; i++)
+		foreach( DictionaryEntry entry in mHtblEqBorder)
 		{
-			string borderName = mBagGridEquipBorderTag + Convert.ToString(i);
-			GameObject instObj = GameObject.Find(borderName);
+			Transform instObj = entry.Value as Transform;
 			if( instObj != null)
 			{
-				DestroyImmediate(instObj);
+				DestroyImmediate(instObj.gameObject);
 			}
 		}
 		mHtblEqBorder.Clear();
@@ -457,31 +452,31 @@ public class OBagGrid : MonoBehaviour {
 				}
 				
 				idx = 0;
-				// Stops at the first empty slot when borders are off. When on, idx only advances
-				// when a border is added, so an occupied slot ends the filling.
+				// Stops at the first empty slot when borders are off. When on, every empty slot
+				// gets a border.
 				for( int k = 0; k < mHtblPos.Count; k++)
 				{
-						if( !mHtblItem.Contains(idx))
+						if( !mHtblItem.Contains(k))
 						{
 								if( AddBorderSwitch)
 								{
-										AddBorder(idx++);
+										AddBorder(k);
 								} else {
-										return;
+										break;
 								}
 						}
 				}
 				
 				idx = 0;
-		// Hashtable order is not the key order, so borders and items get positions by enumeration
-		// order, not by their own index.
+		// Hashtable order is not the key order, so borders and items get positions by their own
+		// index.
 		IDictionaryEnumerator idEnume = mHtblBorder.GetEnumerator();
 		while( idEnume.MoveNext())
 		{
 			Transform  bgTf = idEnume.Value as Transform;
 			if( bgTf != null)
 			{
-								Vector3 curPosition = new Vector3(GetPos(idx).x + PosOffset.x,GetPos(idx).y + PosOffset.y, transform.localPosition.z + PosOffset.z);
+								Vector3 curPosition = new Vector3(GetPos((int)idEnume.Key).x + PosOffset.x,GetPos((int)idEnume.Key).y + PosOffset.y, transform.localPosition.z + PosOffset.z);
 								bgTf.localPosition = curPosition;
 				bgTf.localScale = mScale;
 								idx++;
@@ -495,7 +490,7 @@ public class OBagGrid : MonoBehaviour {
 						Transform tf = idEnumeItem.Value as Transform;
 						if( tf != null)
 						{
-								Vector3 curPosition = new Vector3(GetPos(idx).x + PosOffset.x,GetPos(idx).y + PosOffset.y,transform.localPosition.z + PosOffset.z);
+								Vector3 curPosition = new Vector3(GetPos((int)idEnumeItem.Key).x + PosOffset.x,GetPos((int)idEnumeItem.Key).y + PosOffset.y,transform.localPosition.z + PosOffset.z);
 								tf.localPosition = curPosition;
 				tf.localScale = mScale;
 								idx++;
