@@ -131,8 +131,8 @@ public class OBagListItem : MonoBehaviour {
 		set{
 			mIndex = value;
 			InitCtrls();
-			// The use and sale buttons come from GameObject.Find, which searches the whole scene,
-			// so on a second item they may be the same objects already renamed by the first.
+			// The use and sale buttons are looked up among this item's own children,
+			// so each item renames only its own buttons.
 			if(mButton_Use != null)
 				mButton_Use.name += System.Convert.ToString(mIndex);
 			
@@ -339,8 +339,8 @@ public class OBagListItem : MonoBehaviour {
 			
 			mStarLevel = this.GetComponentInChildren<OStarLevel>();
 			
-			mButton_Use = GameObject.Find(mButtonName_Use);
-			mButton_Sale = GameObject.Find(mButtonName_Sale);
+			mButton_Use = FindChildByName(mButtonName_Use);
+			mButton_Sale = FindChildByName(mButtonName_Sale);
 			
 			// The strength button has no component of its own to search for, so every component
 			// under this item is scanned and its game object name compared.
@@ -405,6 +405,14 @@ public class OBagListItem : MonoBehaviour {
 		}
 	}
 	
+	
+	private GameObject FindChildByName(string childName){
+		foreach(Transform child in this.GetComponentsInChildren<Transform>()){
+			if(child != null && child.name.CompareTo(childName) == 0)
+				return child.gameObject;
+		}
+		return null;
+	}
 	
 	public void SetMasterLevelSpriteEnable(bool bEnable){
 		if(mSprite_MasterLevel != null){
