@@ -250,9 +250,8 @@ public class OBloodBar : IgnoreTimeScale
         }
         else
         {
-            // Without animation the clip is set to length times size, which is the reverse of the
-            // animated target used above.
-            curClipRange = curFillSize;
+            // Without animation the clip is set straight to the animated target used above.
+            curClipRange = fillSize;
             curValue = mValue;
             mDirty = false;
 
