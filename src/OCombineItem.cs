@@ -212,6 +212,11 @@ public class OCombineItem : MonoBehaviour {
             }
         }
 
+        if (this.mLabelItemName != null)
+        {
+            this.mLabelItemName.text = itemName;
+        }
+
         this.mCount = count;
         this.mItemID = id;
     }
