@@ -107,6 +107,7 @@ public class OGoodsItem : IgnoreTimeScale
         get { return mCDTime; }
         set
         {
+            InitCtrls();
             mCDTime = value;
             UpdateRealTimeDelta();
             mTimer = 0;
@@ -130,7 +131,7 @@ public class OGoodsItem : IgnoreTimeScale
 		{
             // Children are matched by exact GameObject name; a renamed child leaves its field null
             // and its setter does nothing.
-            UILabel[] mLabels = this.GetComponentsInChildren<UILabel>();
+            UILabel[] mLabels = this.GetComponentsInChildren<UILabel>(true);
 
             foreach (UILabel label in mLabels)
             {
@@ -179,7 +180,7 @@ public class OGoodsItem : IgnoreTimeScale
                 }
             }
 
-            UISprite[] mSprites = this.GetComponentsInChildren<UISprite>();
+            UISprite[] mSprites = this.GetComponentsInChildren<UISprite>(true);
             foreach (UISprite sprite in mSprites)
 			{
 				if( sprite != null )
@@ -191,7 +192,7 @@ public class OGoodsItem : IgnoreTimeScale
 				}
 			}
            
-            ODynamicImage[] mDynImgs = this.GetComponentsInChildren<ODynamicImage>();
+            ODynamicImage[] mDynImgs = this.GetComponentsInChildren<ODynamicImage>(true);
             foreach (ODynamicImage image in mDynImgs)
             {
                
@@ -211,7 +212,7 @@ public class OGoodsItem : IgnoreTimeScale
 
             // Every component is visited, so a button object is matched once per component it
             // carries; the result is the same object.
-            Component[] mButtons = this.gameObject.GetComponentsInChildren<Component>();
+            Component[] mButtons = this.gameObject.GetComponentsInChildren<Component>(true);
             foreach (Component button in mButtons)
             {
                 if (button != null)
