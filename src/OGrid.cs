@@ -107,25 +107,24 @@ public class OGrid : MonoBehaviour
             {
                 switch (smode)
                 {                   
-                    // The clip offset is absolute (start + index * Scroll_H), but the panel moves
-                    // only one Scroll_H per call whatever the index; e.g. index 3, Scroll_H 100
-                    // gives clip start+300 but moves the panel by 100.
+                    // Clip offset and panel position are both set from their start values plus
+                    // index * Scroll_H.
                     case ScrollMode.SM_Horz:
                         float clipX = mClipRangeX + (index * Scroll_H);
                         Vector3 pos = mUIPanel.transform.localPosition;
-                        pos.x = pos.x + Scroll_H;
+                        pos.x = mInitPosX + Scroll_H * (float)index;
                         mUIPanel.transform.localPosition = pos;
                             
                         Vector4 targetx = mUIPanel.clipRange;
                         targetx.x = clipX;
                         mUIPanel.clipRange = targetx;
                         break;
-                    // Here both clip and position scale with index, but the position is added to
-                    // the current value, so repeated calls keep moving it.
+                    // Clip offset and panel position are both set from their start values plus
+                    // index * Scroll_V.
                     case ScrollMode.SM_Vert:
                         float clipY = mClipRangeY + (index * Scroll_V);
                         Vector3 posv = mUIPanel.transform.localPosition;
-                        posv.y = posv.y + Scroll_V * (float)index;
+                        posv.y = mInitPosY + Scroll_V * (float)index;
                         mUIPanel.transform.localPosition = posv;
 
                         Vector4 targety = mUIPanel.clipRange;
@@ -251,8 +250,7 @@ public class OGrid : MonoBehaviour
     /// </summary>
     public void UpdateItems()
     {
-        // Hashtable order is not index order, so items get consecutive cells in enumeration order
-        // and may not land in the cell of their key.
+        // Each bag item and level item is placed in the cell of its key.
         int index = 0;
         IDictionaryEnumerator enu = mArrayBagItems.GetEnumerator();
         while (enu.MoveNext())
@@ -260,7 +258,8 @@ public class OGrid : MonoBehaviour
             OBagItem item = enu.Value as OBagItem;
             if (item != null)
             {
-                Vector3 pos = new Vector3(GetPos(index).x + PosOffset.x, GetPos(index).y + PosOffset.y, this.transform.localPosition.z-5f);
+                int cell = (int)enu.Key;
+                Vector3 pos = new Vector3(GetPos(cell).x + PosOffset.x, GetPos(cell).y + PosOffset.y, this.transform.localPosition.z-5f);
                 item.transform.localPosition = pos;
                 item.transform.localScale = new Vector3(Scale, Scale, Scale);
                 index++;
@@ -274,7 +273,8 @@ public class OGrid : MonoBehaviour
             OLevelItem item = enuLevel.Value as OLevelItem;
             if (item != null)
             {
-                Vector3 pos = new Vector3(GetPos(index).x + PosOffset.x, GetPos(index).y + PosOffset.y, this.transform.localPosition.z - 5f);
+                int cell = (int)enuLevel.Key;
+                Vector3 pos = new Vector3(GetPos(cell).x + PosOffset.x, GetPos(cell).y + PosOffset.y, this.transform.localPosition.z - 5f);
                 item.transform.localPosition = pos;
                 item.transform.localScale = new Vector3(Scale, Scale, Scale);
                 index++;
@@ -351,9 +351,9 @@ public class OGrid : MonoBehaviour
             item.RefreshData(info);
             item.SetCheckable(checkable);
             item.SetParentBag(this);
-            // Each call adds the handler again, so an item set up N times raises the changed event
-            // N times per check.
+            // The handler is removed before it is added, so it stays attached only once.
             item.SetActive(false);
+            item.EvnBagItemCheckedChanged -= new OBagItem.Delegate_BagItem_CheckedChenaged(BagItemCheckedChanged);
             item.EvnBagItemCheckedChanged += new OBagItem.Delegate_BagItem_CheckedChenaged(BagItemCheckedChanged);
         }
         
@@ -424,14 +424,11 @@ public class OGrid : MonoBehaviour
             item.SetIndex(index);            
             item.SetTitle(title);
             item.SetProgress(progressCurrent, progressTotal);
-            // The enable value passed in is overwritten by SetEnable(false) just below, so the
-            // background always ends up disabled.
             item.SetEnable(enable);
             item.SetStory(story);
-            item.SetEnable(false);     
             item.SetCostAp(iCostAp);     
-            // Adds a handler on every call, same as bag items, so re-setting a level fires
-            // OnLevelSelected more than once.
+            // The handler is removed before it is added, so OnLevelSelected fires once per press.
+            item.EvnItemPressed -= new OLevelItem.DelegateLevelItemOnPressed(OldTaskManager.GetInst().OnLevelSelected);
             item.EvnItemPressed += new OLevelItem.DelegateLevelItemOnPressed(OldTaskManager.GetInst().OnLevelSelected);
         }
 
