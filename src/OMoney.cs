@@ -94,7 +94,7 @@ public class OMoney : MonoBehaviour
     /// </summary>
     void CheckImageCtrlCheckChanged(OCheckableImage sender)
     {
-        if (sender != null)
+        if (sender != null && (sender == image1 || sender == image2 || sender == image3))
         {
             if (sender.IsChecked())
             {
@@ -107,17 +107,17 @@ public class OMoney : MonoBehaviour
             }
         }
 
-        // image1 to image3 are dereferenced here without the null checks used in Start and Run.
+        // image1 to image3 are null-checked here as in Start and Run.
         int count = 0;
-        if (image1.IsChecked())
+        if (image1 != null && image1.IsChecked())
         {
             count++;
         }
-        if (image2.IsChecked())
+        if (image2 != null && image2.IsChecked())
         {
             count++;
         }
-        if (image3.IsChecked())
+        if (image3 != null && image3.IsChecked())
         {
             count++;
         }
