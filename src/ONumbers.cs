@@ -117,10 +117,9 @@ public class ONumbers : IgnoreTimeScale
             }
         }
         float start = width / -2;
-        enumerator.Reset();
-        while (enumerator.MoveNext())
+        for (int i = 0; i < mHbtlNumbers.Count; i++)
         {
-            NumData data = enumerator.Value as NumData;
+            NumData data = mHbtlNumbers[i] as NumData;
             if (data != null)
             {
                 data.sn.SetNumPos(start + data.sn.Width / 2, 0);
