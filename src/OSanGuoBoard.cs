@@ -240,12 +240,13 @@ public class OSanGuoBoard : IgnoreTimeScale
                 int times = 1;
                 DateTime start = new DateTime(info.StartTime[i]);
                 DateTime end = new DateTime(info.EndTime[i]);
-                // Only the hour, minute and second fields are subtracted, so dates are ignored.
+                // The whole span from start to end is used, dates included.
                 // For example, 10:00 to 11:30 with a gap of 600 gives 5400 / 600 = 9 showings. A
                 // zero gap throws and falls back to 1.
-                int hour = end.Hour - start.Hour;
-                int minute = end.Minute - start.Minute;
-                int second = end.Second - start.Second;
+                TimeSpan span = end - start;
+                int hour = (int)span.TotalHours;
+                int minute = span.Minutes;
+                int second = span.Seconds;
                 try
                 {
                     times = (hour * 60 * 60 + minute * 60 + second) / info.Gap[i];
@@ -282,9 +283,10 @@ public class OSanGuoBoard : IgnoreTimeScale
                         int times = 1;
                         DateTime start = new DateTime(info.StartTime[i]);
                         DateTime end = new DateTime(info.EndTime[i]);
-                        int hour = end.Hour - start.Hour;
-                        int minute = end.Minute - start.Minute;
-                        int second = end.Second - start.Second;
+                        TimeSpan span = end - start;
+                        int hour = (int)span.TotalHours;
+                        int minute = span.Minutes;
+                        int second = span.Seconds;
                         try
                         {
                             times = (hour * 60 * 60 + minute * 60 + second) / info.Gap[i];
