@@ -286,6 +286,12 @@ public class OldResourcesManger
                             case "fightHeadCoordinate":
                                 _image.mImageFightCoordinate = System.Convert.ToString(childNode.InnerText);
                                 break;
+                            case "headCoordinate":
+                                _image.mImageHeadCoordinate = System.Convert.ToString(childNode.InnerText);
+                                break;
+                            case "imageCoordinate":
+                                _image.mImageCoordinate = System.Convert.ToString(childNode.InnerText);
+                                break;
                             case "headAtlas":
                                 _image.mHeadAtlas = System.Convert.ToString(childNode.InnerText);
                                 break;
