@@ -127,8 +127,13 @@ public class PageUtils
     /// </summary>
     public int GetItemOnLastPage()
     {
-        // Yields 0 when the total divides evenly into pages.
-        return this.totalItem % this.itemPerPage;
+        // Yields a full page when the total divides evenly into pages, and 0 when there are no items.
+        int remainder = this.totalItem % this.itemPerPage;
+        if (remainder == 0 && this.totalItem > 0)
+        {
+            return this.itemPerPage;
+        }
+        return remainder;
     }
     public int GetTotalItem()
     {
