@@ -57,6 +57,7 @@ public class ParticleEffect : FightEffectBase
 
     GameObject mEffectPrefab;
     private string mDesStringNmae = string.Empty;
+    private GameObject mParticleInstance = null;
     /// <summary>
     /// Goes false once the prefab has been spawned, so it is instantiated at most once. If loading
     /// returns null, loading is tried again on every tick.
@@ -229,11 +230,11 @@ public class ParticleEffect : FightEffectBase
         {
             // A trigger time of -1 turns off the timed trigger. In that case mTriggerDone never
             // becomes true and the normal end below is never reached.
-            if (mParticleTriggerTime != -1.0f &&
+            if (!mTriggerDone && mParticleTriggerTime != -1.0f &&
                           (mDeltaTime + mAddTime - mParticleTriggerTime) >= 0.001f)
             {
-                // The chained effects are activated again on every tick after the trigger time,
-                // because nothing stops this block from repeating. A listed id of -1 is skipped.
+                // The chained effects are activated once, at the trigger time. A listed id of -1
+                // is skipped.
                 if (mDictEvent.ContainsKey((byte)EffectEvent.EE_ParticleTriggerTime))
                 {
                     List<int> effectIds = mDictEvent[(byte)EffectEvent.EE_ParticleTriggerTime];
@@ -278,10 +279,11 @@ public class ParticleEffect : FightEffectBase
                     goPartile.transform.localScale = ParticleScale;
                     //给新生成的特效对象起个名字
                     string strParentNmae = goPartile.transform.parent.name;
-                    // The name "parent_particle" is how the instance is found again at the end, so
-                    // two instances with the same name under one parent would clash.
+                    // The instance is named "parent_particle"; it is found again at the end by
+                    // the stored reference.
                     goPartile.name = strParentNmae + "_" + mParticleName;
                     mDesStringNmae = goPartile.name;
+                    mParticleInstance = goPartile;
 
                     if(EvnParticleEffectLoad != null)
                     {
@@ -376,9 +378,9 @@ public class ParticleEffect : FightEffectBase
             }
             else if (mTriggerDone && (mDeltaTime + mAddTime) >= ParticleTime)
             {
-                // The instance is looked up again by the stored name. If it has already been
+                // The instance is taken from the stored reference. If it has already been
                 // destroyed elsewhere, the effect still ends normally.
-                GameObject go = UIHelper.GetChildByName(ParticleParent, mDesStringNmae, false);
+                GameObject go = mParticleInstance;
                 if (go != null)
                 {
                     if (mEndPause)

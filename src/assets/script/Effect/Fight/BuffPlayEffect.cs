@@ -27,6 +27,7 @@ namespace Assets.Script.Effect.Fight
         private float mAddTime;
         private bool mParticleSwitch = true;
         private string mDesStringNmae = string.Empty;
+        private GameObject mParticleObj;
         private string mParticleName = string.Empty;
         private float mParticleTime = 1f;
         private Vector3 mParticlePos = Vector3.zero;
@@ -121,12 +122,13 @@ namespace Assets.Script.Effect.Fight
                 {
                     GameObject particleObj = (GameObject)Object.Instantiate(mEffectPrefab, transform.localPosition, transform.localRotation);
                     // ParticleParent must be set through the parameters before this runs. The
-                    // object's name is built from the parent's name so it can be found again later
-                    // with GameObject.Find.
+                    // object's name is built from the parent's name; it is removed later through
+                    // the stored reference.
                     particleObj.transform.parent = ParticleParent.transform;
                     string parentName = particleObj.transform.parent.name;
                     particleObj.name = parentName + "_" + mParticleName;
                     mDesStringNmae = particleObj.name;
+                    mParticleObj = particleObj;
                     particleObj.transform.localPosition = ParticlePos;
                     particleObj.transform.localScale = ParticleScale;
                     mParticleSwitch = false;
@@ -154,11 +156,11 @@ namespace Assets.Script.Effect.Fight
                 return;
             }
 
-            // Because the object is found by name, it may remove another object with the same
-            // parent and effect name.
+            // The stored instance is removed, not another object with the same parent and
+            // effect name.
             if (mDeltaTime + mAddTime >= ParticleTime)
             {
-                GameObject particleObj = GameObject.Find(mDesStringNmae);
+                GameObject particleObj = mParticleObj;
                 if (particleObj != null)
                     Object.DestroyImmediate(particleObj);
 
