@@ -122,9 +122,8 @@ public class PlayBuffEffect:PlayBase
     /** 播放非触发特效. */
     protected void PlayEffect(GameObject mTargetParent, string sEffect, float fTime, bool isContinue, bool isAddTFDel, int nWord)
     {
-        // An empty effect name returns without calling OnEffectDone, so the step's done callback
-        // never fires on this path.
-        if (sEffect.Length == 0) return;
+        // An empty effect name completes the step at once, so playback does not stall.
+        if (sEffect.Length == 0) { OnEffectDone(0); return; }
 
         // The effect is parented under the target's "BuffEffect" child.
         GameObject kBase = UIHelper.GetChildByName(mTargetParent, "BuffEffect", false, false);
