@@ -13,6 +13,7 @@ public class PlayCheckBuff : PlayBase
 {
     protected FightEnum.BufferAction mBuffAction;
     protected List<BuffEvent> mEventList = new List<BuffEvent>();
+    private bool mHandled;
     
     public PlayCheckBuff() { }
 
@@ -44,6 +45,7 @@ public class PlayCheckBuff : PlayBase
     protected override void PlayEffect()
     {
         bool bPlay = false;
+        mHandled = false;
 
         foreach(BuffEvent mBuff in mEventList)
         {
@@ -52,7 +54,7 @@ public class PlayCheckBuff : PlayBase
             if (kInfo != null)
             {
                 // bPlay is set once any info is found, even if no branch then matches. In that
-                // case no done callback is fired.
+                // case the done callback is fired below.
                 bPlay = true;
                 // An action of 1 (add) plays only when the buff's triggerPos matches the current
                 // phase.
@@ -113,7 +115,7 @@ public class PlayCheckBuff : PlayBase
             }
         }
 
-        if (!bPlay) OnEffectDone(0);
+        if (!bPlay || !mHandled) OnEffectDone(0);
     }
 
     /** 播放动画结束回调. */
@@ -129,16 +131,17 @@ public class PlayCheckBuff : PlayBase
     {
         if (buffEvent.nBuffAction == 1)
         {
-            // Add and update play only if the info's name check passes. Otherwise no callback
-            // fires.
-            if (buffInfo.IsNameRight(BuffEffectInfo.BuffEffectType.TypeAdd)) HandleMgr.getInstance().AddBuffEffect(buffEvent, buffInfo, buffInfo.fAddWaitTime, OnEffectDone);
+            // Add and update play only if the info's name check passes. Otherwise no callback is
+            // registered here, and PlayEffect fires the done callback unless another buff did.
+            if (buffInfo.IsNameRight(BuffEffectInfo.BuffEffectType.TypeAdd)) { mHandled = true; HandleMgr.getInstance().AddBuffEffect(buffEvent, buffInfo, buffInfo.fAddWaitTime, OnEffectDone); }
         }
         else if (buffEvent.nBuffAction == 2)
         {
-            if (buffInfo.IsNameRight(BuffEffectInfo.BuffEffectType.TypeUpdate)) HandleMgr.getInstance().UpdateBuffEffect(buffEvent, buffInfo, buffInfo.fUpdateWaitTime, OnEffectDone);
+            if (buffInfo.IsNameRight(BuffEffectInfo.BuffEffectType.TypeUpdate)) { mHandled = true; HandleMgr.getInstance().UpdateBuffEffect(buffEvent, buffInfo, buffInfo.fUpdateWaitTime, OnEffectDone); }
         }
         else if (buffEvent.nBuffAction == 3)
         {
+            mHandled = true;
             HandleMgr.getInstance().DelBuffEffect(buffEvent, buffInfo, buffInfo.fDelWaitTime, OnEffectDone);
         }
     }
