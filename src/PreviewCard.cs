@@ -63,6 +63,11 @@ public class PreviewCard : IgnoreTimeScale
 		alphaEffect.Visible = false;
 	}
 	
+	void OnDestroy()
+	{
+		PushButtonEvent.EvnBC_CardPreview_Confirm -= new PushButtonEvent.Delegate_ButtonClicked_CardPreview_Confirm( OnCardViewConfirmClicked );
+	}
+	
 	void AlphaEffectStop( float fTargetAlpha )
 	{
 		// Only a completed fade to fully transparent resets the position and colour; fades toward
