@@ -321,8 +321,8 @@ public class Ranking : UIPopupBase
 
         if (myRank >= 4)
         {
-            // The new localPosition is built from world-space position components.
-            RscrDrag.transform.localPosition = new Vector3(RscrDrag.transform.position.x, RscrDrag.transform.position.y + number, RscrDrag.transform.position.z);
+            // The new localPosition is offset from the current localPosition.
+            RscrDrag.transform.localPosition = new Vector3(RscrDrag.transform.localPosition.x, RscrDrag.transform.localPosition.y + number, RscrDrag.transform.localPosition.z);
             RscrDrag.GetComponent<UIPanel>().clipRange = new Vector4(RscrDrag.GetComponent<UIPanel>().clipRange.x, RscrDrag.GetComponent<UIPanel>().clipRange.y - (myRank - 3) * 140, RscrDrag.GetComponent<UIPanel>().clipRange.z, RscrDrag.GetComponent<UIPanel>().clipRange.w);
         }
         rankGrid.repositionNow = true;
