@@ -97,8 +97,8 @@ public class RewardByDayManager
     public UIRewardByDay GetScriptDay()
     {
         myObject = GameObject.Find("7DaySign(Clone)");
-        // When the guide is leading and no panel exists, myObject stays null and the later
-        // GetChild call will throw unless myScript was cached earlier.
+        // When the guide is leading and no panel exists, myObject stays null and null is
+        // returned unless myScript was cached earlier.
         if (!myObject && !CUINewUserGuideManage.GetInstance().GetCurrentIsLead())
         {
             myObject = Object.Instantiate(Resources.Load("NewUIPrefab/7DaySign")) as GameObject;
@@ -116,7 +116,7 @@ public class RewardByDayManager
             myScript = myObject.GetComponent<UIRewardByDay>();
         }
         // Some prefab layouts keep the script on the first child instead of the root.
-        if (!myScript && myObject.transform.GetChild(0) != null)
+        if (!myScript && myObject != null && myObject.transform.GetChild(0) != null)
         {
             myScript = myObject.transform.GetChild(0).GetComponent<UIRewardByDay>();
         }
