@@ -173,6 +173,7 @@ namespace SGFParser
                                 fSkillAttack.iEventTypeID = (int)FightEventType.FET_FIGHTING_ATTACK_SKILL;
                                 fSkillAttack.Deserialize(br);
                                 mFightEventData.Add(fSkillAttack);
+                                mCurrentSkillAttackEvent = fSkillAttack;
                             }
                             break;
 
@@ -183,6 +184,7 @@ namespace SGFParser
                                 fSkillAttack.iEventTypeID = (int)FightEventType.FET_FIGHTING_ATTACK_SP100;
                                 fSkillAttack.Deserialize(br);
                                 mFightEventData.Add(fSkillAttack);
+                                mCurrentSkillAttackEvent = fSkillAttack;
                             }
                             break;
 
@@ -219,6 +221,7 @@ namespace SGFParser
                                 fEvent.iEventTypeID = 8;
                                 fEvent.Deserialize(br);
                                 mFightEventData.Add(fEvent);
+                                mCurrentBuffEvent = fEvent;
                             }
                             break;
 
@@ -228,6 +231,7 @@ namespace SGFParser
                                 fSkillAttack.iEventTypeID = (int)FightEventType.FET_FIGHTING_ATTACK_NORMAL;
                                 fSkillAttack.Deserialize(br);
                                 mFightEventData.Add(fSkillAttack);
+                                mCurrentSkillAttackEvent = fSkillAttack;
                             }
                             break;
 
@@ -339,9 +343,9 @@ namespace SGFParser
                                         break;
                                     case BattleSkill.SkillEffectType.SET_SKILL:
                                         {
-                                            // Nothing in this class ever sets
-                                            // mCurrentSkillAttackEvent, so this branch only runs
-                                            // if that field is assigned somewhere else. When it is
+                                            // mCurrentSkillAttackEvent is set by the attack
+                                            // records above, so this branch runs only when an
+                                            // attack came directly before. When it is
                                             // null, the nine fields have still been read and the
                                             // record is simply dropped, which keeps the stream
                                             // aligned.
