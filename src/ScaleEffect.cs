@@ -112,6 +112,8 @@ public class ScaleEffect : FightEffectBase
     /// just short of the end.
     /// </summary>
     private bool mTriggerDone							= false;
+
+    private bool mEffectTimeEventDone					= false;
     #endregion
 
     #region 属性
@@ -238,11 +240,11 @@ public class ScaleEffect : FightEffectBase
         {
             if (mTriggerTime != -1.0f)
             {
-                // Once the time is reached, this re-runs on every tick that follows, so linked
-                // effects are activated again each tick until the scale finishes.
+                // Once the time is reached, linked effects are activated on the first such tick
+                // only.
                 if (mDeltaTime + mAddTime - mTriggerTime >= 0.001f)
                 {
-                    if (mDictEvent.ContainsKey((byte)EffectEvent.EE_ScaleTimeTrigger))
+                    if (!mTriggerDone && mDictEvent.ContainsKey((byte)EffectEvent.EE_ScaleTimeTrigger))
                     {
                         List<int> arrLinkEffectIDs = mDictEvent[(byte)EffectEvent.EE_ScaleTimeTrigger];
                         foreach (int id in arrLinkEffectIDs)
@@ -391,13 +393,14 @@ public class ScaleEffect : FightEffectBase
         }
         if (Active)
         {
-            // When mEffectTime is positive, event 2 is raised on every frame once elapsed time
-            // passes it, while the effect stays active.
+            // When mEffectTime is positive, event 2 is raised once when elapsed time passes it,
+            // while the effect stays active.
             if (mEffectTime > 0.0f)
             {
-                if (mDeltaTime-mEffectTime >= 0.0001f)
+                if (!mEffectTimeEventDone && mDeltaTime-mEffectTime >= 0.0001f)
                 {
                     ActiveEventEffect(2);
+                    mEffectTimeEventDone = true;
                 }
             }
         }
@@ -408,6 +411,9 @@ public class ScaleEffect : FightEffectBase
         base.StartEffect();
         // Resets accumulated time so a restarted effect begins from zero.
         mAddTime    = 0.0f;
+        mPow        = 0;
+        mTriggerDone = false;
+        mEffectTimeEventDone = false;
     }
     #endregion
 }
