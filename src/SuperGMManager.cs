@@ -141,7 +141,7 @@ public class SuperGMManager
     /// </summary>
     string GetSpell(string myChar)
     {
-        byte[] arrCN = System.Text.Encoding.Default.GetBytes(myChar);
+        byte[] arrCN = System.Text.Encoding.GetEncoding("GB2312").GetBytes(myChar);
         if (arrCN.Length > 1)
         {
             //高位字节

@@ -32,6 +32,9 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested;
 
+        // Unity's runtime carries the code-page encodings, such as GB2312, that the scripts ask for.
+        static EngineHost() { System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance); }
+
         internal static void Register(GameObject go) { s_Objects.Add(go); }
 
         internal static IEnumerable<GameObject> SceneObjects()
