@@ -32,6 +32,11 @@ public class TaskListTransformController : IgnoreTimeScale {
 		NewTaskManager.EvnSetTaskTrans += new NewTaskManager.Delegate_SetTaskTrans(SetItemTransform);
 	}
 
+	void OnDestroy()
+	{
+		NewTaskManager.EvnSetTaskTrans -= new NewTaskManager.Delegate_SetTaskTrans(SetItemTransform);
+	}
+
 	void InitContro()
 	{
 		if(mInit)return;
