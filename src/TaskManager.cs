@@ -454,7 +454,7 @@ public class TaskManager
                 }
 
                 //列表不够长就加，让怪物配置表中的怪物可以按大小地图来填满这个列表
-                if (m_nMonsterList[nDiffcult][nCharpter].Count < nSortId)
+                while (m_nMonsterList[nDiffcult][nCharpter].Count < nSortId)
                 {
                     List<int> lev = new List<int>();
                     m_nMonsterList[nDiffcult][nCharpter].Add(lev);
