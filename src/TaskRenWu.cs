@@ -87,10 +87,9 @@ public class HandleHelp
             return BattleManager.GetInst().GetCurrentBattle().GetCardProfessionIndex(BattleQueueInfo.BattleQueueInfoType.BQIT_Red,
                 mEvent.iSourcePlayerID - 1);
         }
-        // This uses the target id even though the attacker here is blue, so the index comes from
-        // iTargetPlayerID and not from iSourcePlayerID.
+        // The attacker here is blue, so the index comes from iSourcePlayerID.
         return BattleManager.GetInst().GetCurrentBattle().GetCardProfessionIndex(BattleQueueInfo.BattleQueueInfoType.BQIT_Blue,
-            mEvent.iTargetPlayerID - 7);
+            mEvent.iSourcePlayerID - 7);
     }
 
     public int GetDefendeProfession(FightEvent.FightEventData mEvent)
@@ -101,7 +100,7 @@ public class HandleHelp
                 mEvent.iTargetPlayerID - 7);
         }
         return BattleManager.GetInst().GetCurrentBattle().GetCardProfessionIndex(BattleQueueInfo.BattleQueueInfoType.BQIT_Red,
-                       mEvent.iSourcePlayerID - 1);
+                       mEvent.iTargetPlayerID - 1);
     }
 
     public float GetEffectSpeed()
