@@ -137,8 +137,8 @@ public class TextEffect : IgnoreTimeScale
                     break;
             }
 
-            // Each call to Init adds one more handler, so calling it twice reports completion
-            // twice.
+            // Only one handler is kept registered, however many times Init is called.
+            FightEffectManager.GetInst().EvnEffectDone -= OnEffectDone;
             FightEffectManager.GetInst().EvnEffectDone += OnEffectDone;
 
         }
@@ -161,6 +161,11 @@ public class TextEffect : IgnoreTimeScale
             }
         }
      }
+
+    void OnDestroy()
+    {
+        FightEffectManager.GetInst().EvnEffectDone -= OnEffectDone;
+    }
 
     void OnEffectDone(int hc)
     {
