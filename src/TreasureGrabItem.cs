@@ -18,6 +18,9 @@ public class TreasureGrabItem : MonoBehaviour
 
     private PVPRoleInfo m_PVPInfo;
 
+    // Row whose grab button opened the item-use dialog.
+    private static TreasureGrabItem s_GrabTarget;
+
     // 颜色值的一些变量
     string[] mColorStr = new string[]
 	{
@@ -52,9 +55,10 @@ public class TreasureGrabItem : MonoBehaviour
         UsePropRequestInfo info = (UsePropRequestInfo)param.objParam;
         Assets.Script.Item.Model.BaseItem itemTemp = ItemManager.getInstance().getItemTemplate(info.UsePropID);
         // Every enabled row receives this event. Only a plunder-order item resends the Pirate PVP
-        // request for this row's player.
-        if (itemTemp.goodsType == GoodsType.DP_BPOrder)
+        // request, and only from the row that opened the item-use dialog.
+        if (itemTemp.goodsType == GoodsType.DP_BPOrder && s_GrabTarget == this)
         {
+            s_GrabTarget = null;
             Dictionary<byte, object> dic = new Dictionary<byte, object>();
             PVPRequest pvpRe = new PVPRequest(SanGuoLogin.UserName, m_PVPInfo.nIdx, PVPRequest.RequestType.Pirate, 0, null, SanGuoLogin.SSECRET_KEY);
             pvpRe.ToDictionary(ref dic);
@@ -79,6 +83,7 @@ public class TreasureGrabItem : MonoBehaviour
         {
             // 弹出掠夺符使用框
             // 一定是掠夺符
+            s_GrabTarget = this;
             CUIDialogItemUse.EItemType itemType = CUIDialogItemUse.EItemType.TypeJunHao;
             UIPopupErrorManager.GetInst().ShowClientError(string.Empty, DialogType.TipItemUse, null, string.Empty, itemType);  
         }
