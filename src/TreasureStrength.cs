@@ -296,6 +296,7 @@ public class TreasureStrength : UIPopupBase
         m_iSpendMoneyNum = 0;
         mAddExpBar.fillAmount = 0;
         mExpBar.fillAmount = 0;
+        m_bIsLockStrengthBtn = false;
 
         m_ListDeathCards.Clear();
         m_ListNeedCards.Clear();
@@ -391,7 +392,7 @@ public class TreasureStrength : UIPopupBase
     /// <param name="sender"></param>
     private void OnClickStrength(GameObject sender)
     {
-        if (IsCanStrength(true))
+        if (!m_bIsLockStrengthBtn && IsCanStrength(true))
         {
             long[] rids = new long[m_ListDeathCards.Count];
             int index = 0;
@@ -399,8 +400,8 @@ public class TreasureStrength : UIPopupBase
             {
                 rids[index++] = cardInfo.rid;
             }
-            // Set before the request is sent, and cleared only in EffectEnd after the success
-            // effect.
+            // Set before the request is sent, and cleared in EffectEnd after the success effect or
+            // by ClearData when the popup opens on a treasure.
             m_bIsLockStrengthBtn = true;
             // Only runs if IsCanStrength(true) passes, so there is at least one material and
             // enough silver for m_iSpendMoneyNum.
@@ -512,7 +513,7 @@ public class TreasureStrength : UIPopupBase
         // material.
         AllCardList.Remove(m_CardInstanceInfo);
 
-        m_ListNeedCards.Clear();
+        m_ListNeedCards = new List<NewCardInstanceInfo>();
         int iTake = m_ListDeathCards.Count;
         if (m_ListDeathCards.Count > 0)
         {
