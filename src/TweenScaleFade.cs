@@ -16,7 +16,7 @@ public class TweenScaleFade : TweenScale
         }
         else
         {
-            scale = from * (factor * 2 - 1) + (2-factor) * to;
+            scale = from * (factor * 2 - 1) + (2 - factor * 2) * to;
         }
 	}
 }
