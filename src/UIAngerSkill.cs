@@ -48,8 +48,6 @@ public class UIAngerSkill : MonoBehaviour
         {
             return;
         }
-        image.material.mainTexture = tex2D;
-
         Material newMaterial = new Material(image.material);
         newMaterial.mainTexture = tex2D;
         image.material = newMaterial;
