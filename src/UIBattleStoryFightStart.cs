@@ -274,9 +274,9 @@ public class UIBattleStoryFightStart : UIPopupBase
     void AddDropListenter()
     {
         m_bHaveAddDropEvent = true;
-        // Assumes mCardList has at least as many entries as mHeroList, since each slot reads
+        // Only slots that hold a card get handlers, since each slot reads
         // mCardList[i].
-        int count = mHeroList.Count;
+        int count = Math.Min(mHeroList.Count, mCardList.Count);
         for (int i = 0; i < count; i++)
         {
             NewDragItem dragItem = mHeroList[i].GetComponent<NewDragItem>();
@@ -522,7 +522,7 @@ public class UIBattleStoryFightStart : UIPopupBase
     {
         for (int i = 0; i < mWarcraftList.Count; i++)
         {
-            if (CheckIsDropable(mWarcraftList[i].gameObject, dropPos))
+            if (go != mWarcraftList[i].gameObject && CheckIsDropable(mWarcraftList[i].gameObject, dropPos))
             {
                 return mWarcraftList[i].gameObject;
             }
