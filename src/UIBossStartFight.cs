@@ -347,9 +347,8 @@ public class UIBossStartFight : UIPopupBase
     private void AddDropListenter()
     {
         //添加拖动卡牌列表侦听
-        int mCount = mHeroList.Count;
-        // Each slot is bound to mCardList[i], so there must be at least as many cards as hero
-        // slots or this throws.
+        int mCount = Math.Min(mHeroList.Count, mCardList.Count);
+        // Each slot is bound to mCardList[i], so only slots that have a card are set up.
         for (int i = 0; i < mCount; i++)
         {
             NewDragItem newDragItemScript = mHeroList[i].GetComponent<NewDragItem>();
@@ -621,8 +620,6 @@ public class UIBossStartFight : UIPopupBase
         }
         int mFromIndex = (int)from.GetComponent<UIUserData>().fData;
         int mToIndex = (int)to.GetComponent<UIUserData>().fData;
-        // Unlike the hero drop, this can target the same slot, because the drop test does not skip
-        // the dragged object.
         TeamConfigManager.GetIns().RequestWarcraftEquip(mFromIndex, 1, mToIndex);
         return false;
     }
@@ -631,7 +628,7 @@ public class UIBossStartFight : UIPopupBase
     {
         for (int i = 0; i < mWarcraftList.Count; i++)
         {
-            if (CheckIsDropable(mWarcraftList[i].gameObject, dropPos))
+            if (go != mWarcraftList[i].gameObject && CheckIsDropable(mWarcraftList[i].gameObject, dropPos))
             {
                 return mWarcraftList[i].gameObject;
             }
