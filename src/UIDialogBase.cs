@@ -293,6 +293,7 @@ public class UIDialogBase : MonoBehaviour
         {
             mBtnLblList[i].text = m_ListString[i];
         }
+        m_ListString.Clear();
     }
 
     protected virtual void OnClose(SelectType selectType)
