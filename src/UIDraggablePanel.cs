@@ -731,8 +731,9 @@ public class UIDraggablePanel : IgnoreTimeScale
 	}
 
 	/// <summary>
-	/// instant, or any dragEffect other than MomentumAndSpring, snaps the content straight back and
-	/// clears momentum. Otherwise a spring is started at strength 13. It always returns true.
+	/// instant, or any dragEffect other than MomentumAndSpring, snaps the content straight back and,
+	/// when it was out of bounds, clears momentum. Otherwise a spring is started at strength 13. It
+	/// always returns true.
 	/// </summary>
 	public bool RestrictWithinBounds (bool instant)
 	{
@@ -785,8 +786,11 @@ public class UIDraggablePanel : IgnoreTimeScale
 		else
 		{
 			MoveRelative(constraint);
-			mMomentum = Vector3.zero;
-			mScroll = 0f;
+			if (constraint.magnitude > 0.001f)
+			{
+				mMomentum = Vector3.zero;
+				mScroll = 0f;
+			}
 		}
 		return true;
 	}
@@ -1332,6 +1336,9 @@ public class UIDraggablePanel : IgnoreTimeScale
 				if (index > m_iRightBorderPageIndex) {
 					m_iRightBorderPageIndex = index;
 					m_iLeftBorderPageIndex = m_iRightBorderPageIndex - m_iPagePointMaxCount + 1;
+				} else if (index < m_iLeftBorderPageIndex) {
+					m_iLeftBorderPageIndex = index;
+					m_iRightBorderPageIndex = m_iLeftBorderPageIndex + m_iPagePointMaxCount - 1;
 				}
 				UIDebug.LogError("@@@Left:::"+m_iRightBorderPageIndex);
 				//右
