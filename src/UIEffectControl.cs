@@ -20,10 +20,16 @@ public class UIEffectControl : MonoBehaviour
     // Use this for initialization
 	void Start () {
 
-        // Static events; this handler stays registered after the object is destroyed.
+        // Static events; the handlers are removed again in OnDestroy.
         AnimPanel.EvnUISpriteSwitch += ChangeUISpriteAnimationSwitch;
         AnimPanel.EvnUISpriteSwitchClose += ChangeUISpriteAnimationSwitchClose;
 
+    }
+
+    void OnDestroy()
+    {
+        AnimPanel.EvnUISpriteSwitch -= ChangeUISpriteAnimationSwitch;
+        AnimPanel.EvnUISpriteSwitchClose -= ChangeUISpriteAnimationSwitchClose;
     }
 
     void ChangeUISpriteAnimationSwitch(GameUIType type)
