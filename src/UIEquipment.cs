@@ -314,6 +314,11 @@ public class UIEquipment : MonoBehaviour
         if (isShow && isRegisterClickEvent)
         {
             UIEventListener.Get(btnClose).onClick = ClickClose;
+            BoxCollider activeCollider = btnClose.GetComponent<BoxCollider>();
+            if (null != activeCollider)
+            {
+                activeCollider.enabled = true;
+            }
         }
         else
         {
