@@ -265,9 +265,9 @@ public class UIHelper : MonoBehaviour
     public static void ShowChildOnly(GameObject go, string szChild)
     {
         List<GameObject> children = new List<GameObject>();
-        // This collects the whole hierarchy, not just direct children. Any node at any depth whose
-        // name differs from szChild is hidden, including ancestors of the matching node.
-        GetAllChildren(go, ref children, true);
+        // Only direct children are collected. Each direct child whose name differs from szChild
+        // is hidden, and deeper descendants keep their own visibility.
+        children = GetAllChildren(go);
         for (int i = 0; i < children.Count; ++i)
         {
             if (szChild == children[i].name)
@@ -765,7 +765,7 @@ public class UIHelper : MonoBehaviour
     public static void SetRoleTexture(UITexture tex, int nImgId, ResUse use = ResUse.EmNormal)
     {
         string szTex = OldResourcesManger.GetInst().GetImageName(nImgId, true);
-        SetRoleTexture(tex, szTex, ResUse.EmNormal);
+        SetRoleTexture(tex, szTex, use);
     }
 
     public static void SetRoleTexture(UITexture tex, string szRoleImage, ResUse use = ResUse.EmNormal)
