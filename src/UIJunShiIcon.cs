@@ -64,8 +64,11 @@ public class UIJunShiIcon : MonoBehaviour
             ChangeIcon(mReplaceIcon, mCurSkill.mIcon);
         }
         SetSkill(mSkillInfo);
-        // mSkillInfo is dereferenced here even though the check above allows null.
-        ChangeIcon(mCommonIcon, mSkillInfo.mIcon);
+        // mSkillInfo may be null; the common icon is only changed when a skill is given.
+        if (mSkillInfo != null)
+        {
+            ChangeIcon(mCommonIcon, mSkillInfo.mIcon);
+        }
         PlayChangeEffect();
         gameObject.SetActive(true);
     }
@@ -80,7 +83,10 @@ public class UIJunShiIcon : MonoBehaviour
       
         SetCurWarcraftInfo(mWarcraftInfo);
 
-        ChangeIcon(mCommonIcon, mWarcraftInfo.icon);
+        if (mWarcraftInfo != null)
+        {
+            ChangeIcon(mCommonIcon, mWarcraftInfo.icon);
+        }
         PlayChangeEffect();
         gameObject.SetActive(true);
     }
