@@ -234,7 +234,7 @@ public class UINewhandLead : MonoBehaviour
 
         // When animating, the full-screen collider blocks input and the circle stays hidden until
         // Update's delay runs out. Without animation the circle is shown at once.
-        if (isAnim)
+        if (isAnim && isShow)
         {
             m_BoxCollider.enabled = true;
             SetCircleState(false);
