@@ -78,8 +78,8 @@ public class UINumber : MonoBehaviour
                 {
                     // Right alignment fills sprites in reverse: for "123", sprite 0 gets '3',
                     // sprite 1 '2', sprite 2 '1', and they are laid out leftwards from x = 0.
-                    numberImages[arrNumberinput.Length - i - 1].spriteName = GetTrueSprite(arrNumberinput[i]);
-                    numberImages[arrNumberinput.Length - i - 1].gameObject.SetActive(true);
+                    numberImages[i].spriteName = GetTrueSprite(arrNumberinput[arrNumberinput.Length - i - 1]);
+                    numberImages[i].gameObject.SetActive(true);
                 }
                 else
                 {
