@@ -175,8 +175,8 @@ public class UIOfficersEffect : MonoBehaviour
     /// </summary>
     void StartPlay()
     {
-        // Screen input is locked for the whole animation. It is unlocked only in
-        // StartShowCardEffect, so an interrupted sequence leaves it locked.
+        // Screen input is locked for the whole animation. It is unlocked in
+        // StartShowCardEffect, or when the panel closes.
         NewhandLeadManager.GetInstance().GetLeadScript().CanControlScreen(false);
         StartHeadAlpha();
     }
@@ -554,6 +554,7 @@ public class UIOfficersEffect : MonoBehaviour
         // A non-null sender means the button closed the panel. This keeps the later OnDisable from
         // running the close again.
         m_bCloseThroughBtn = null != gameObjectCloseChipCompose;
+        NewhandLeadManager.GetInstance().GetLeadScript().CanControlScreen(true);
         HideOrShowObject(true);
         OnPlayEnd();
     }
