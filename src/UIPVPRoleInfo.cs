@@ -18,7 +18,7 @@ public class UIPVPRoleInfo : MonoBehaviour
 	
 	/// <summary>
 	/// Both arrays are indexed by nSlotType. mAwardPoint has only four entries, so a type of 4
-	/// overruns it.
+	/// uses its last entry.
 	/// </summary>
 	private string[] mColorStr = {"e47419","fef78d","65e738","2f960b","2f960b"};
 	private int[]	 mAwardPoint = { 30, 20, 15,10};
@@ -31,7 +31,7 @@ public class UIPVPRoleInfo : MonoBehaviour
 		
 		// The wrap is applied to the current text, so calling this twice nests the colour tags.
 		lbFightValue.text = "[" + mColorStr[type] + "]" + lbFightValue.text + "[-]";
-		lbScore.text = "[" + mColorStr[type] + "]" + mAwardPoint[type] + "[-]";
+		lbScore.text = "[" + mColorStr[type] + "]" + mAwardPoint[Mathf.Min(type, mAwardPoint.Length - 1)] + "[-]";
 		int maxTime = 1;
 		// Super-strong opponents can be attacked twice; all others once.
 		switch (type)
