@@ -161,13 +161,14 @@ public class UIPlayerGradeUp : UIActivitiesRenderBase
     }
 
     /// <summary>
-    /// After a table hot update the list is reloaded and one batch is built from the current start
-    /// index.
+    /// After a table hot update the list is reloaded and rebuilt in batches from the first row.
     /// </summary>
     void UpdateAllAwardData(MsgEventParam param)
     {
         SetRewardList();
 
+        m_iStartIdx = 0;
+        m_bIsCloneFinish = false;
         InitRewardList();
     }
 

@@ -77,6 +77,8 @@ public class UIRewardByMonth : UIChildPopup
     private void UpdateAllAwardData(MsgEventParam param)
 	{
         allAward = RewardByDayManager.GetInst().AllReward30;
+        m_iStartIdx = 0;
+        m_bIsCloneFinish = false;
         InitRewardList();
 	}
     void SendDayToServer(GameObject obj)
