@@ -79,15 +79,19 @@ public class UIPopupCardEdit : UIPopupBase
         switch (index)
         {
             case 0:
+                currentSelectIndex = 1;
                 ChildButtonClicked(203);
                 break;
             case 1:
+                currentSelectIndex = 2;
                 ChildButtonClicked(204);
                 break;
             case 2:
+                currentSelectIndex = 3;
                 ChildButtonClicked(205);
                 break;
             case 3:
+                currentSelectIndex = 4;
                 ChildButtonClicked(206);
                 break;
             default:
