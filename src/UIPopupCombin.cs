@@ -82,7 +82,11 @@ public class UIPopupCombin : IgnoreTimeScale
         {
             labelOwnGold.text = Convert.ToString(ownGold);
         }
-        // mVarNameMgr is only set in Start, so calling this before Start throws a null reference.
+        // mVarNameMgr is set in Start, or here when this is called before Start has run.
+        if (mVarNameMgr == null)
+        {
+            mVarNameMgr = SanGuo.Common.VariableNameManager.GetInst();
+        }
         mGridFormula = SanGuoClient.GetActiveInst().GetGridControl(
                     mVarNameMgr.GetVarName(SanGuo.Common.VariableNameManager.VerNameType.GridControl_CombinFormula));
     }
