@@ -283,6 +283,14 @@ public class UIPopupErrorManager : MonoBehaviour
                 }
             }
         }
+        // Pending queue entries are dropped along with the hidden dialogs, so the next queued dialog shows at once.
+        contentList.Clear();
+        typeList.Clear();
+        indexList.Clear();
+        btnTextList.Clear();
+        objectList.Clear();
+        titelStrList.Clear();
+        backgroundObj.SetActive(false);
         // This also hides the whole popup layer. DialogAddQueue turns it on again.
         this.gameObject.SetActive(false);
     }
