@@ -188,7 +188,7 @@ public class UIPopupLogin : MonoBehaviour, IPhotonPeerListener
 
         //如果网络状态改变，重新连接
         if (m_CurrentNetWork != Application.internetReachability
-            || Application.internetReachability == NetworkReachability.NotReachable)
+            || (Application.internetReachability == NetworkReachability.NotReachable && this.peer == null))
         {
             ReConnect();
         }
