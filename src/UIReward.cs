@@ -60,6 +60,9 @@ public class UIReward : UIPopupBase
 		// list.
 		MsgEventCenter.GetIns().RegisterEvent(MsgEvent.UIMsg_HotUdpateTable, UpdateRewardList);
 		MsgEventCenter.GetIns().RegisterEvent(MsgEvent.UIMsg_RewardStateChange, UpdateRewardList);
+		// A reopening starts from the untouched layout OnDisable left, so the default tab is opened again.
+		if (!mIsFirstShow)
+			StartCoroutine(WaitForDefaultPage());
 	}
 
     IEnumerator WaitForDefaultPage()
@@ -79,6 +82,8 @@ public class UIReward : UIPopupBase
 		// last tab's offsets.
 		mGrid.transform.parent.GetComponent<UIPanel>().transform.localPosition = oriPanelPos;
 		mGrid.transform.parent.GetComponent<UIPanel>().clipRange = oriPanelClipCenter;
+		// The layout is back to its untouched state, so no tab's offsets are applied any more.
+		curPageType = RewardType.NormalTask;
     }
 
 	/// <summary>

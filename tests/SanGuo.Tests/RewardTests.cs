@@ -212,6 +212,11 @@ public class RewardTests
         TakeAward(0);
         Assert.Equal(silver + 1500, p.Silver);
 
+        // Closed on the day tab and opened again, the list is clipped under the day's boxes again.
+        UIManager.GetIns().BackToPreUI();
+        PlayerHost.Click(Views + "Menu(Clone)/m_Table/Btn_Reward");
+        Assert.True(Harness.RunUntil(() => GameObject.Find(Views + "Reward(Clone)/mUIDragPanel").GetComponent<UIPanel>().clipRange.w == 495f));
+
         // The stamina task is not done: the server refuses it.
         RewardManager.getInstance().RequestReward(102);
         Assert.True(Harness.RunUntil(() => Harness.ErrorShown("The award could not be taken")));
