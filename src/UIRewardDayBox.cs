@@ -37,7 +37,7 @@ public class UIRewardDayBox : MonoBehaviour
 	{
 		// The item list is built as "type#id#num" entries joined by "|", and only entries with a
 		// non-zero count are included.
-		if (currState == RewardState.GroupNoDone)
+		if (currState == RewardState.GroupNoDone || currState == RewardState.Doing)
 		{
 			//弹出奖励信息
 			string data = string.Empty;
