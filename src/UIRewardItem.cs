@@ -26,7 +26,10 @@ public class UIRewardItem : MonoBehaviour
 
     void OnClickHead(GameObject obj)
     {
-        UIPopupErrorManager.GetInst().OpenAwardDetail(int.Parse(mInfo.m_nRewardItemId), mInfo.m_nRewardItemNum, (AwardType)mInfo.m_GiftType);
+        int itemId;
+        if (!int.TryParse(mInfo.m_nRewardItemId, out itemId))
+            return;
+        UIPopupErrorManager.GetInst().OpenAwardDetail(itemId, mInfo.m_nRewardItemNum, (AwardType)mInfo.m_GiftType);
 	}
 	
 	
