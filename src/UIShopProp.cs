@@ -105,10 +105,18 @@ public class UIShopProp : UIChildPopup
     /// </summary>
     void RefreshList(MsgEventParam param)
     {
-        for (int i = 0; i < objItems.Count; i++)
+        int count = Math.Max(objItems.Count, ShopPropManager.GetInst().AllShopPropInfo.Count);
+        for (int i = 0; i < count; i++)
         {
             if (i < ShopPropManager.GetInst().AllShopPropInfo.Count)
             {
+                if (i >= objItems.Count)
+                {
+                    GameObject item = UIHelper.GetItemShopProp(scrGrid.gameObject);
+                    item.transform.localPosition = new Vector3(0, -scrGrid.cellHeight * i, 0);
+                    objItems.Add(item);
+                }
+                objItems[i].SetActive(true);
                 objItems[i].GetComponent<UIItemShopProp>().InitInfo(ShopPropManager.GetInst().AllShopPropInfo[i + 1]);
             }
             else
