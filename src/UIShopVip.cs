@@ -116,6 +116,10 @@ public class UIShopVip : UIChildPopup
 	{
 		// Clamping with m_iOriginCount as the lower bound means the list never shrinks; slots
 		// already built are only re-filled, never removed.
+		if ( !m_bIsCloneFinish )
+		{
+			return;
+		}
 		int iCloneCount = Mathf.Clamp(VipManager.GetInstance().VipLevel + 3, m_iOriginCount, VipManager.GetInstance().AllVipFunctionInfo.Count);
 		int iNewOriginCount = m_iOriginCount;
 
