@@ -168,7 +168,7 @@ public class UITaskLev : UIPopupBase
 
         OnBossInvadeList();
         // When returning from a detail screen, the previously selected stage's panel is reopened.
-        if (mIsDetailBack)
+        if (mIsDetailBack && m_LastClickObj != null)
         {
             mIsDetailBack = false;
             OnClickMonster(m_LastClickObj);
@@ -319,9 +319,9 @@ public class UITaskLev : UIPopupBase
                     goEffect.transform.localPosition = pos;
 
                 }
-                // Keeps the object for the last-clicked stage so that OnEnable can reopen its
-                // details after a detail screen returns.
-                if (m_LastMonsterID == monsterInfo.nTeamId && mIsDetailBack == false)
+                // Keeps the object for the last-clicked stage so that its details can be reopened
+                // after a detail screen returns.
+                if (m_LastMonsterID == monsterInfo.nTeamId)
                 {
                     m_LastClickObj = monsterGo;
                 }
@@ -335,6 +335,13 @@ public class UITaskLev : UIPopupBase
 
         // The base popup is shown only after the whole map has been built.
         base.ShowControls();
+
+        if (mIsDetailBack)
+        {
+            mIsDetailBack = false;
+            if (m_LastClickObj != null)
+                OnClickMonster(m_LastClickObj);
+        }
     }
 
     private void RefreshRewardBox(MsgEventParam param)
@@ -862,8 +869,8 @@ public class UITaskLev : UIPopupBase
         {
             // Sweep count is capped at 10 and at the number of held 4200004 items, and never goes
             // below 0. Example: nClearNum 5, nCurClearCount 2, 7 items held gives min(3, 10) = 3.
-            // With nClearNum 0 the difference is 0 or negative, so the result is 0.
-            int maxCount = Math.Min(monster.nClearNum - monster.nCurClearCount, 10);
+            // With nClearNum 0 (unlimited clears) only the cap of 10 and the item count apply.
+            int maxCount = Math.Min(monster.nClearNum == 0 ? 10 : monster.nClearNum - monster.nCurClearCount, 10);
             //最大10次
             nCount = Mathf.Clamp(maxCount, 0, itemInfo.getCount());
         }

@@ -174,6 +174,8 @@ public class TaskFightTests
         ItemManager.getInstance().receiveMsg(new LikePropListResponseInfo { doType = 2, idlist = new[] { 4200004 }, numlist = new[] { p.Items[4200004] } });
         OpenFirstLevel();
         Assert.Equal("10", Harness.Label(Frame + "m_GObjsSaoDang/m_LabelSaoDangLinNum"));
+        // The level's clears are unlimited, so the multi-sweep's count is the tokens held, up to 10.
+        Assert.Equal("10", Harness.Label(Frame + "m_GObjsSaoDang/m_LabelSaoDangCounts"));
 
         PlayerHost.Click(Frame + "m_GObjsSaoDang/mGObjSaoDangBtn");
         Assert.True(Harness.RunUntil(() => Active(Lev + "m_SettleParent/TaskSettle"), 15f));
