@@ -45,6 +45,7 @@ public class UITaskMap : IgnoreTimeScale
 
     private Transform mTrans;
     private bool mPressed;
+    private Transform mPressedStageArt;
     private int mTouches;
     private Vector3 mMomentum                   = Vector3.zero;
     private float momentumAmount                = 12f;
@@ -276,6 +277,10 @@ public class UITaskMap : IgnoreTimeScale
     {
         Vector2 pos                             = UICamera.currentTouch.pos;
         GameObject monsterItem                  = IsClickOnMonster( pos );
+        if ( !pressed && mPressedStageArt != null ) {
+            mPressedStageArt.localScale             = Vector3.one;
+            mPressedStageArt                        = null;
+        }
         if ( monsterItem ) {
             Transform t                             = null;
             UIButtonScale uibs                      = null;
@@ -292,6 +297,7 @@ public class UITaskMap : IgnoreTimeScale
             uibs.isBig                              = true;
             if ( pressed ) {
                 t.localScale                            = new Vector3( 0.9f , 0.9f , 0.9f );
+                mPressedStageArt                        = t;
             } else {
                 t.localScale                            = Vector3.one;
             }
