@@ -217,7 +217,7 @@ public class VipManager
     //升级到下一级VIP需要多少元宝
     public long GradeUpToNextVIPLvNeedMoney(int curVipLevel)
     {
-        if(curVipLevel > 0 && curVipLevel < VipLevelMax)
+        if(curVipLevel >= 0 && curVipLevel < VipLevelMax)
         {
             // Thresholds 100 and 500 for levels 1 and 2 give 400 at level 1.
             return AllVipFunctionInfo[curVipLevel + 1].NeedYanbao - AllVipFunctionInfo[curVipLevel].NeedYanbao;
@@ -283,10 +283,10 @@ public class VipManager
                         vipFunctionInfo.VIPGiftID = System.Convert.ToInt32(xData.InnerText);
                         break;
                     case "VIPPowerID":
-                        // Only text containing "|" is split, so a single id with no separator
-                        // leaves VIPPowerID null. An empty piece, as from a trailing "|", makes
+                        // Empty text leaves VIPPowerID null; a single id with no separator gives
+                        // one entry. An empty piece, as from a trailing "|", makes
                         // int.Parse throw.
-                        if (xData.InnerText.Contains("|"))
+                        if (xData.InnerText.Length > 0)
                         {
                             string[] strId = xData.InnerText.Split('|');
                             vipFunctionInfo.VIPPowerID = new int[strId.Length];
