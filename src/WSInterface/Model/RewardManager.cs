@@ -599,8 +599,8 @@ public class RewardManager
     }
     public List<GameRewardInfo> GetNoDoneRewardList(RewardType type)
     {
-        Dictionary<int, GameRewardInfo> rewardDicUnFinish = new Dictionary<int, GameRewardInfo>();
-        Dictionary<int, GameRewardInfo> rewardDicFinish = new Dictionary<int, GameRewardInfo>();
+        Dictionary<long, GameRewardInfo> rewardDicUnFinish = new Dictionary<long, GameRewardInfo>();
+        Dictionary<long, GameRewardInfo> rewardDicFinish = new Dictionary<long, GameRewardInfo>();
         foreach (GameRewardInfo reward in m_dicRewardList.Values)
         {
             if (!IsBelongtoSelf(reward))
@@ -614,10 +614,9 @@ public class RewardManager
                 {
                     if (reward.m_byGroup == 0)
                     {
-                        // Ungrouped tasks share this dictionary with grouped ones, so a task whose
-                        // m_nId equals some other task's group number lands on the same key; Add
-                        // throws in that case.
-                        rewardDicUnFinish.Add(reward.m_nId, reward);
+                        // Ungrouped tasks share this dictionary with grouped ones, so they are keyed
+                        // below zero to stay apart from the group numbers.
+                        rewardDicUnFinish.Add(reward.m_nId - (1L << 32), reward);
                     }
                     else
                     {
@@ -650,7 +649,7 @@ public class RewardManager
                 {
                     if (reward.m_byGroup == 0)
                     {
-                        rewardDicFinish.Add(reward.m_nId, reward);
+                        rewardDicFinish.Add(reward.m_nId - (1L << 32), reward);
                     }
                     else if (!rewardDicFinish.ContainsKey(reward.m_byGroup))
                     {
