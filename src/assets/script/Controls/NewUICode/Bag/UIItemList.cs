@@ -38,7 +38,7 @@ namespace Assets.Script.Controls.NewUICode.Bag
         private Dictionary<E_SoldierProfessionType, CPosInfo> m_dicFriend = new Dictionary<E_SoldierProfessionType, CPosInfo>();
 
         /// <summary>
-        /// Keys are card rids. A repeated rid makes Add in WaitForRefresh throw.
+        /// Keys are card rids. A repeated rid in WaitForRefresh maps to the later card.
         /// </summary>
         private IDictionary<long, UIItem> itemMap = new Dictionary<long, UIItem>();      //key有可能重复
 
@@ -224,6 +224,9 @@ namespace Assets.Script.Controls.NewUICode.Bag
             // The rid map is rebuilt on every refresh, so mark calls only reach cards on the
             // current page.
             itemMap.Clear();
+            m_dicPos.Clear();
+            m_dicSkillPos.Clear();
+            m_dicFriend.Clear();
             for (int i = 0; i < itemList.Count; i++)
             {
                 if (i < cardList.Count)
@@ -231,7 +234,7 @@ namespace Assets.Script.Controls.NewUICode.Bag
                     NewCardInstanceInfo okCard = cardList[i];
                     if (okCard != null)
                     {
-                        itemMap.Add(okCard.rid, itemList[i]);
+                        itemMap[okCard.rid] = itemList[i];
                         itemList[i].setContent(okCard);
                         CPosInfo posInfo = new CPosInfo();
                         // Scroll offset for the tutorial. Slots 0 to 2 use one cell height, and
