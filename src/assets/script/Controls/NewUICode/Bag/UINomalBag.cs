@@ -322,6 +322,11 @@ namespace Assets.Script.Controls.NewUICode.Bag
             // Each selected id gets a pooled head placed in grid order, so mSellItemList[i]
             // matches mSellSelectList[i].
             mSellListObject.SetActive(!mSellListObject.activeSelf);
+            if (!mSellListObject.activeSelf)
+            {
+                DpsSellItem();
+                return;
+            }
             int i = 0;
             foreach (int cardId in mSellSelectList)
             {
@@ -491,6 +496,10 @@ namespace Assets.Script.Controls.NewUICode.Bag
             }
             else
             {
+                if (mSellListObject.activeSelf)
+                {
+                    OnClickDelItem(rdId, default(AwardType), 0, 0);
+                }
                 // Removing an id that is not in the list has no effect.
                 mSellSelectList.Remove(rdId);
             }
