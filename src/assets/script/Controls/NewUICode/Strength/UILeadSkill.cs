@@ -512,9 +512,12 @@ namespace Assets.Script.Controls.NewUICode.Strength
 
         private void OnTweenColorEnd1()
         {
-            AddTweenColor(mCurSkill, "OnTweenColorEnd2", 1, 1, 0.3f);
+            // When the current skill is empty, only the placeholder label is visible, so it
+            // carries the callback.
+            bool curEmpty = mCurSkillEmpty.activeSelf;
+            AddTweenColor(mCurSkill, curEmpty ? "" : "OnTweenColorEnd2", 1, 1, 0.3f);
             AddTweenColor(mCurSkillDes, "", 1, 1, 0.3f);
-            AddTweenColor(mCurSkillEmpty.GetComponent<UILabel>(), "", 1, 1, 0.3f);
+            AddTweenColor(mCurSkillEmpty.GetComponent<UILabel>(), curEmpty ? "OnTweenColorEnd2" : "", 1, 1, 0.3f);
         }
 
         private void OnTweenColorEnd2()
