@@ -137,7 +137,7 @@ namespace Server
         /// <summary>
         /// Strengthens a hero with the cards fed to it, as UIStrength shows: their exp, raised by the
         /// hero's exp talents, levels it by its grade's table up to its top level (a level is passed
-        /// once its exp is exceeded), for a fifth of the exp, no more than its way to the top needs,
+        /// once its exp is reached), for a fifth of the exp, no more than its way to the top needs,
         /// in silver, lowered by its pay talents. The fed cards, none of the lineup, leave the bag.
         /// </summary>
         [Op(OperationCode.Strength)]
@@ -173,7 +173,7 @@ namespace Server
                 p.Silver -= cost;
                 foreach (OwnedCard f in fed) p.Cards.Remove(f);
                 card.Exp += ByTalents(card, "V_CARDEXP", exp);
-                for (long need = LevelUpExp(row, card.Level); card.Level < top && need > 0 && card.Exp > need; need = LevelUpExp(row, card.Level))
+                for (long need = LevelUpExp(row, card.Level); card.Level < top && need > 0 && card.Exp >= need; need = LevelUpExp(row, card.Level))
                 {
                     card.Exp -= need;
                     card.Level++;

@@ -906,8 +906,8 @@ namespace Assets.Script.Controls.NewUICode.Strength
             {
                 cost = ((int)fullLevelExp) / 5;
             }
-            // The displayed cost is after the talent adjustment, but the silver checks compare
-            // against cost, the value before it.
+            // The displayed cost is after the talent adjustment, and cost takes that value once
+            // the label colour is chosen.
             int newCost = Assets.Script.Strength.TalentManager.getInstance().CalStrengthCost(strengthCard, cost);
             mGold.text = newCost.ToString();
             if(cost==newCost)
@@ -918,6 +918,7 @@ namespace Assets.Script.Controls.NewUICode.Strength
             {
                 mGold.color = Color.green;
             }
+            cost = newCost;
 
             // Replaced only after the cost is computed, so deathCards always matches the current
             // preview.
@@ -1000,7 +1001,7 @@ namespace Assets.Script.Controls.NewUICode.Strength
                     return nLevel;
                 }
                 lSum += lRes;
-                if (lSum >= lValue)
+                if (lSum > lValue)
                 {
                     lWaste = lSum - lValue;
                     break;
