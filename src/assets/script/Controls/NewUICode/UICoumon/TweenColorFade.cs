@@ -17,7 +17,7 @@ namespace Assets.Script.Controls.NewUICode.UICoumon
             }
             else
             {
-                color = from * (factor * 2 - 1) + (2 - factor) * to;
+                color = from * (factor * 2 - 1) + (2 - factor * 2) * to;
             }
         }
     }
