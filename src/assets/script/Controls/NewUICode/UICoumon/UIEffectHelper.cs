@@ -97,6 +97,10 @@ namespace Assets.Script.Controls.NewUICode.UICoumon
                 GameObject temper = obj.transform.GetChild(i).gameObject;
 
                 UISprite s = temper.GetComponent<UISprite>();
+                if (s == null)
+                {
+                    continue;
+                }
 
                 TweenColorFade af = temper.GetComponent<TweenColorFade>();
                 if (af == null)
