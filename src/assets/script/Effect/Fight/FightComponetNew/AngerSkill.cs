@@ -394,7 +394,7 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
             dataSet[3] = m_szHitEffect;
             dataSet[2] = mEffectPosB;
             dataSet[4] = 0.4f;
-            FightEffectBase feb = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Particle, mEffectPosB, dataSet, true, true);
+            FightEffectBase feb = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_Particle, mEffectPosB, dataSet, false, true);
             feb.EvnFightEffectStart += OnPlayHitEffect;
             feb.EvnFightEffectDone += HitEnd;
             return feb;
@@ -546,6 +546,10 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
             setPlayerTexture(mTargetPlayerA1, mPlayerTexture, mPlayerAlpha);
 
             mTargetPlayerA1.SetActive(true);
+            if ((mCardList.Count % 2) == 0)
+            {
+                MoveAlpha(mTargetPlayerA1, true);
+            }
             mTargetPlayerA2.SetActive(false);
             // A1 is placed on the spot the swaps used, so CardMoveToStart can slide it from there
             // back to mCardStart.
