@@ -346,6 +346,10 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
             // Clear the pending bits first. Each effect started below sets its own bit, and a
             // leftover bit would block the end step.
             nPlayLogo = 0;
+            if (this.mEffectInfo.attEffect1.Length != 0)
+            {
+                this.nPlayLogo |= (PlayLogo_Attack);
+            }
             nAddBuffIndex = -1;
             CheckBuffShot(null);
             StartAttack();
@@ -560,8 +564,8 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
                 skillEffect = FightEffectManager.GetInst().AddEffect(FightEffectManager.FightEffectType.FET_TextureAni, mEffectPosB, initParams, false);
             }
 
-            // Only a created effect is started and counted. Otherwise no Attack bit is set, so
-            // nothing waits for it.
+            // Only a created effect is started. The Attack bit is set in PlayAttack when
+            // attEffect1 is non-empty, so the end waits for it.
             if (skillEffect != null)
             {
                 skillEffect.EvnFightEffectDone += OnAttackEffectDone;
@@ -1195,7 +1199,7 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
 		}
 
 		/// <summary>
-		/// Mp needle slots report a loss of half the target's current rage. With integer division,
+		/// Mp needle slots report a loss of half the needle side's current rage. With integer division,
 		/// a current 7 sends -3.
 		/// </summary>
 		private void PlayEffectStart(int index)
@@ -1205,13 +1209,14 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
 			    || eType == EffectType.EffectType_TargetMpNeedle)
 			{
 				FightEventAttackNormal fightEventAttack = (FightEventAttackNormal)this.eventData;
-				OCardInfo pOCardInfo = fightEventAttack.iTargetPlayerID <= SkillManager.BaseTargetNum ? FightManager.GetInst().GetFightForm().GetRedCardInfo() : FightManager.GetInst().GetFightForm().GetBlueCardInfo();
+				int nNeedleTag = eType == EffectType.EffectType_AttackMpNeedle ? fightEventAttack.iSourcePlayerID : fightEventAttack.iTargetPlayerID;
+				OCardInfo pOCardInfo = nNeedleTag <= SkillManager.BaseTargetNum ? FightManager.GetInst().GetFightForm().GetRedCardInfo() : FightManager.GetInst().GetFightForm().GetBlueCardInfo();
 				if (pOCardInfo == null)
 				{
 					return;
 				}
 				
-				EvnAttChanged(fightEventAttack.iTargetPlayerID, -pOCardInfo.getCurMp() / 2, EffectType.EffectType_AttackMp);
+				EvnAttChanged(nNeedleTag, -pOCardInfo.getCurMp() / 2, EffectType.EffectType_AttackMp);
 			}
 		}
 
