@@ -38,9 +38,8 @@ namespace Assets.Script.Effect.Fight.FightEvent
 			nState = br.ReadChar();
 
 			int nValueCount = br.ReadChar();
-			// At most six values are read; if the server sends more, the extra bytes are left
-			// unread and misalign the rest.
-			for (int i = 0; i < nValueCount && i < 6; i++) {
+			// Every value in the count is read so the stream stays aligned for the rest.
+			for (int i = 0; i < nValueCount; i++) {
 
 				mValueList.Add (br.ReadInt32 ());
 

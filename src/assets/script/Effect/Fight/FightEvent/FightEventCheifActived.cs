@@ -24,9 +24,9 @@ namespace Assets.Script.Effect.Fight.FightEvent
             nCardId = br.ReadInt32();
 
             Int32 num_cur = br.ReadInt32();
-            // Only the first twelve ids are read; a larger count leaves the rest unread and
-            // misaligns the stream.
-            for (int i = 0; i < num_cur && i < 12; i++) {
+            // Every id in the count is read so the stream stays aligned for the
+            // following fields.
+            for (int i = 0; i < num_cur; i++) {
                 nCardList.Add(br.ReadInt32());
             }
         }

@@ -31,16 +31,16 @@ namespace Assets.Script.Effect.Fight.FightEvent
             nSkillId = br.ReadInt32();//技能ID
 
             int targets = br.ReadChar();//读取被施放的目标数
-            // At most 4 targets are stored, even when the count read is larger.
-            for (int i = 0; i < targets && i < 4; i++)
+            // Every target in the count is read so the stream stays aligned for the values.
+            for (int i = 0; i < targets; i++)
             {
                 int nTargetId = br.ReadInt32();//目标卡牌id
                 mTargetList.Add(nTargetId);
             }
 
             int values = br.ReadChar();//值的数量
-            // At most 24 values are stored, even when the count read is larger.
-            for (int i = 0; i < values && i < 24; i++)
+            // Every value in the count is read so the stream stays aligned for the actives.
+            for (int i = 0; i < values; i++)
             {
                 int nValue = br.ReadInt32();
                 mValueList.Add(nValue);
