@@ -79,6 +79,7 @@ namespace assets.script.bag
 				foreach(NewBagCardFilter cur in cardFilter){
 					if(cur.doFilter(filterValue, value)){
 						cardList.Add(value);
+						break;
 					}
 				}
 			}
