@@ -267,9 +267,9 @@ public class PvpTests
         Assert.True(Harness.RunUntil(() => GameObject.Find(buy + "btnBuy") != null));
         Assert.Equal("300", Harness.Label(buy + "labGoldMy"));
         PlayerHost.Click(buy + "btnBuy");
-        // Five tokens a buy; the day's buys of the row count down with the day's role data.
-        Assert.True(Harness.RunUntil(() => sweep.buyTimes.text == "4", 15f));
-        Assert.Equal("200", Harness.Label(Rank + "m_SWPoint"));
+        // Five tokens a buy; the day's buys of the row count down with the day's role data, the points
+        // with the profile that the server sends after it.
+        Assert.True(Harness.RunUntil(() => sweep.buyTimes.text == "4" && Harness.Label(Rank + "m_SWPoint") == "200", 15f));
         Assert.Equal(200, me.CreditPoint);
         Assert.Equal(tokens + 5, me.Items[4200004]);
     }
