@@ -87,12 +87,14 @@ static class Harness
         EngineHost.Step(0f);
     }
 
-    /// <summary>A fresh engine with the login scene loaded and run a moment; returns the data folder.</summary>
+    /// <summary>A fresh engine with the login scene loaded and run a moment, until the login server is connected (the scene
+    /// drops what is sent to it before); returns the data folder.</summary>
     public static string LoginScene()
     {
         string data = Fresh();
         Load("Level_0");
         RunUntil(() => false, 0.1f);
+        RunUntil(() => LoginServer.getInstance().GetNet().IsConnected);
         return data;
     }
 

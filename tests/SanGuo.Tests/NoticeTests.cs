@@ -10,14 +10,16 @@ public class NoticeTests
     const string Views = "UIManager/m_gbAllUIParent/";
     const string Notices = Views + "Notice(Clone)/";
 
-    /// <summary>Leaves the game from the system screen (Menu, Btn_System, btnHome) for the login scene, connected again.</summary>
+    /// <summary>Leaves the game from the system screen (Menu, Btn_System, btnHome) for the login scene, connected again to
+    /// the game server and to the login server, which drops a message sent before its connection is made.</summary>
     internal static void Leave()
     {
         PlayerHost.Click("UIManager/m_gbMainBtnBar/Btn_Menu");
         PlayerHost.Click(Views + "Menu(Clone)/m_Table/Btn_System");
         PlayerHost.Click(Views + "System(Clone)/btnHome");
         Assert.True(Harness.RunUntil(() => GameObject.Find("LoginUI/mLoginPart") != null && UIPopupLogin.GetActiveInst().GetPeer() != null
-            && UIPopupLogin.GetActiveInst().GetPeer().PeerState == ExitGames.Client.Photon.PeerStateValue.Connected));
+            && UIPopupLogin.GetActiveInst().GetPeer().PeerState == ExitGames.Client.Photon.PeerStateValue.Connected
+            && LoginServer.getInstance().GetNet().IsConnected));
     }
 
     /// <summary>The player left the game and logs in again: the notices show over the home page, as on a run's first entering.</summary>
