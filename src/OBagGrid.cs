@@ -451,7 +451,6 @@ public class OBagGrid : MonoBehaviour {
 						}
 				}
 				
-				idx = 0;
 				// Stops at the first empty slot when borders are off. When on, every empty slot
 				// gets a border.
 				for( int k = 0; k < mHtblPos.Count; k++)
@@ -467,7 +466,6 @@ public class OBagGrid : MonoBehaviour {
 						}
 				}
 				
-				idx = 0;
 		// Hashtable order is not the key order, so borders and items get positions by their own
 		// index.
 		IDictionaryEnumerator idEnume = mHtblBorder.GetEnumerator();
@@ -479,12 +477,10 @@ public class OBagGrid : MonoBehaviour {
 								Vector3 curPosition = new Vector3(GetPos((int)idEnume.Key).x + PosOffset.x,GetPos((int)idEnume.Key).y + PosOffset.y, transform.localPosition.z + PosOffset.z);
 								bgTf.localPosition = curPosition;
 				bgTf.localScale = mScale;
-								idx++;
 						}
 				}
 				
 				IDictionaryEnumerator idEnumeItem = mHtblItem.GetEnumerator();
-				idx =0;
 				while( idEnumeItem.MoveNext())
 				{
 						Transform tf = idEnumeItem.Value as Transform;
@@ -493,7 +489,6 @@ public class OBagGrid : MonoBehaviour {
 								Vector3 curPosition = new Vector3(GetPos((int)idEnumeItem.Key).x + PosOffset.x,GetPos((int)idEnumeItem.Key).y + PosOffset.y,transform.localPosition.z + PosOffset.z);
 								tf.localPosition = curPosition;
 				tf.localScale = mScale;
-								idx++;
 						}
 				}
 		}

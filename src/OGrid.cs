@@ -251,7 +251,6 @@ public class OGrid : MonoBehaviour
     public void UpdateItems()
     {
         // Each bag item and level item is placed in the cell of its key.
-        int index = 0;
         IDictionaryEnumerator enu = mArrayBagItems.GetEnumerator();
         while (enu.MoveNext())
         {
@@ -262,11 +261,9 @@ public class OGrid : MonoBehaviour
                 Vector3 pos = new Vector3(GetPos(cell).x + PosOffset.x, GetPos(cell).y + PosOffset.y, this.transform.localPosition.z-5f);
                 item.transform.localPosition = pos;
                 item.transform.localScale = new Vector3(Scale, Scale, Scale);
-                index++;
             }
         }
-    
-        index=0;
+
         IDictionaryEnumerator enuLevel = mArrayLevelItems.GetEnumerator();
         while (enuLevel.MoveNext())
         {
@@ -277,7 +274,6 @@ public class OGrid : MonoBehaviour
                 Vector3 pos = new Vector3(GetPos(cell).x + PosOffset.x, GetPos(cell).y + PosOffset.y, this.transform.localPosition.z - 5f);
                 item.transform.localPosition = pos;
                 item.transform.localScale = new Vector3(Scale, Scale, Scale);
-                index++;
             }
         }
 

@@ -56,7 +56,6 @@ public class ParticleEffect : FightEffectBase
     private bool mTriggerDone = false;
 
     GameObject mEffectPrefab;
-    private string mDesStringNmae = string.Empty;
     private GameObject mParticleInstance = null;
     /// <summary>
     /// Goes false once the prefab has been spawned, so it is instantiated at most once. If loading
@@ -282,7 +281,6 @@ public class ParticleEffect : FightEffectBase
                     // The instance is named "parent_particle"; it is found again at the end by
                     // the stored reference.
                     goPartile.name = strParentNmae + "_" + mParticleName;
-                    mDesStringNmae = goPartile.name;
                     mParticleInstance = goPartile;
 
                     if(EvnParticleEffectLoad != null)

@@ -44,7 +44,6 @@ public class PlayCheckBuff : PlayBase
     /** 播放Buff作用. */
     protected override void PlayEffect()
     {
-        bool bPlay = false;
         mHandled = false;
 
         foreach(BuffEvent mBuff in mEventList)
@@ -53,9 +52,6 @@ public class PlayCheckBuff : PlayBase
             if (mTestCallBack != null) mTestCallBack(ref kInfo);
             if (kInfo != null)
             {
-                // bPlay is set once any info is found, even if no branch then matches. In that
-                // case the done callback is fired below.
-                bPlay = true;
                 // An action of 1 (add) plays only when the buff's triggerPos matches the current
                 // phase.
                 if (mBuff.nBuffAction == 1 && kInfo.triggerPos == (int)mBuffAction)
@@ -115,7 +111,8 @@ public class PlayCheckBuff : PlayBase
             }
         }
 
-        if (!bPlay || !mHandled) OnEffectDone(0);
+        // Unless a buff registered a done callback, the step is done at once.
+        if (!mHandled) OnEffectDone(0);
     }
 
     /** 播放动画结束回调. */

@@ -264,10 +264,9 @@ public class UIHelper : MonoBehaviour
     /// </summary>
     public static void ShowChildOnly(GameObject go, string szChild)
     {
-        List<GameObject> children = new List<GameObject>();
         // Only direct children are collected. Each direct child whose name differs from szChild
         // is hidden, and deeper descendants keep their own visibility.
-        children = GetAllChildren(go);
+        List<GameObject> children = GetAllChildren(go);
         for (int i = 0; i < children.Count; ++i)
         {
             if (szChild == children[i].name)

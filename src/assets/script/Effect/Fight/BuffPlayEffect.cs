@@ -26,7 +26,6 @@ namespace Assets.Script.Effect.Fight
         private GameObject mEffectPrefab;
         private float mAddTime;
         private bool mParticleSwitch = true;
-        private string mDesStringNmae = string.Empty;
         private GameObject mParticleObj;
         private string mParticleName = string.Empty;
         private float mParticleTime = 1f;
@@ -127,7 +126,6 @@ namespace Assets.Script.Effect.Fight
                     particleObj.transform.parent = ParticleParent.transform;
                     string parentName = particleObj.transform.parent.name;
                     particleObj.name = parentName + "_" + mParticleName;
-                    mDesStringNmae = particleObj.name;
                     mParticleObj = particleObj;
                     particleObj.transform.localPosition = ParticlePos;
                     particleObj.transform.localScale = ParticleScale;
