@@ -121,12 +121,14 @@ public class UIAskCardResult : MonoBehaviour
         if (card.tempelateInfo.mProfession == (int)CardRace.EmChief)
         {
             mJunShiPanel.SetActive(true);
+            mNormalPanel.SetActive(false);
             mHaloSkillName.text = NewSkillManager.GetInst().GetSkillName(card.tempelateInfo.mFirstSkillID);
             mSecretName.text = NewSkillManager.GetInst().GetSkillName(card.tempelateInfo.mSecondSkillID);
         }
         else
         {
-            mNormalPanel.SetActive(false);
+            mJunShiPanel.SetActive(false);
+            mNormalPanel.SetActive(true);
             mSkillName.text = NewSkillManager.GetInst().GetSkillName(card.tempelateInfo.mFirstSkillID);
             mTalentName1.text = NewSkillManager.GetInst().GetSkillName(card.talent1);
             mTalentName2.text = NewSkillManager.GetInst().GetSkillName(card.talent2);

@@ -80,6 +80,9 @@ public class ShopTests
         {
             Assert.Contains("1," + drawn[i].CardId + ",1", pool);
             Assert.Equal(Tables.Row("NewCardInfo", "cardid", drawn[i].CardId)["cardname"], Harness.Label(Views + "AskCardResult(Clone)/mName"));
+            // No chief is in the pool: the skills and talents show, the chief's panel does not.
+            Assert.NotNull(GameObject.Find(Views + "AskCardResult(Clone)/mNormalPanel"));
+            Assert.Null(GameObject.Find(Views + "AskCardResult(Clone)/mJunShiPanel"));
             PlayerHost.Click(Views + "AskCardResult(Clone)");
         }
         Assert.Equal(GameUIType.AskCard, UIManager.GetIns().CurShowUI);
