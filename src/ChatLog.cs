@@ -1021,8 +1021,8 @@ public class ChatWindow : UIPopupBase
     }
 
     /// <summary>
-    /// Rows are matched by reference to their SentenceDate. Every row after the removed one moves
-    /// up by the removed row's height.
+    /// Rows are matched by reference to their SentenceDate. Every row of the same channel after the
+    /// removed one moves up by the removed row's height.
     /// </summary>
     public void DeleteSentence(SentenceDate date)
     {
@@ -1043,6 +1043,7 @@ public class ChatWindow : UIPopupBase
             sententces.Remove(sentence);
             for (int i = index; i < sententces.Count; i++)
             {
+                if (sententces[i].channel != sentence.channel) continue;
                 Vector3 nPos = sententces[i].transform.localPosition;
                 nPos.y = nPos.y + delHeight;
                 sententces[i].transform.localPosition = nPos;

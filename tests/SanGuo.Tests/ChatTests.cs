@@ -81,6 +81,13 @@ public class ChatTests
         ChatMessageList own = new ChatMessageList(guan.Next(OperationCode.TalkprivateMessage));
         Assert.Equal("Xuande", own.targetName[0]);
         Assert.Null(zhang.Next(OperationCode.TalkprivateMessage, 0.5f));
+
+        // The world list keeps its last 30 lines; the oldest one dropped moves up the world lines alone.
+        float privateY = Line("Elder brother", false).transform.localPosition.y;
+        for (int i = 3; i <= 31; i++) SayFrom(guan, ChatChannel.World, 0, "Line " + i);
+        Assert.True(Harness.RunUntil(() => Line("Line 31") != null, 10f));
+        Assert.Null(Line("We swear brotherhood"));
+        Assert.Equal(privateY, Line("Elder brother", false).transform.localPosition.y);
         guan.Leave();
         zhang.Leave();
     }
