@@ -103,10 +103,11 @@ public class UIChatSentence : MonoBehaviour
     public void SetContent(string str, RoleType bgType)
     {
         content.text = str;
-        // SetHeight and SetBgSize measure the label, so they must run after the text is set.
-        SetHeight();
+        // SetHeight and SetBgSize measure the label, so they must run after the text is set;
+        // SetHeight comes last, as SetBgSize may wrap the text onto more lines.
         SetBgColor(bgType);
         SetBgSize();
+        SetHeight();
     }
     //设置说话的人的名称
     public void SetNameAndChannel(string strName , ChatChannel channel)
