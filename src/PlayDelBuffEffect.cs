@@ -21,8 +21,8 @@ public class PlayDelBuffEffect : PlayBuffEffect
         //如果没有添加前摇，则删除特效
         if (!HandleDelAddBuff())
         {
-            // On this early path there is no shake, trigger or removal effect, and the done
-            // callback is never fired.
+            // On this early path there is no shake, trigger or removal effect; the step is done
+            // at once.
             if (mBuffEvent.nTargetId <= 6)
             {
                 FightManager.GetInst().GetFightForm().GetRedBuff().removeBuffIcon(BuffManager.getInstance().getBuffIconList(mBuffEvent.nTargetId));
@@ -34,6 +34,7 @@ public class PlayDelBuffEffect : PlayBuffEffect
 
             // The buff data is deleted only after its icon list has been read for removal.
             Assets.Script.Effect.Fight.BuffManager.getInstance().delBuff(mBuffEvent.nTargetId, mBuffEvent.nBuffId);
+            OnEffectDone(0);
             return;
         }
 
