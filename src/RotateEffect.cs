@@ -69,8 +69,7 @@ public class RotateEffect : FightEffectBase
                     if (EffectData != null && EffectData.FloatData != -1.0f)
                     {
                         float currentValue = EffectData.FloatData;
-                        // The lerp value is clamped to 1. The end check below therefore never sees
-                        // a value above 1, so this branch does not end the effect by itself.
+                        // The lerp value is clamped to 1, and the effect ends once it reaches 1.
                         if (currentValue - 1.0f >= 0.0001f)
                         {
                             currentValue = 1.0f;
@@ -85,7 +84,7 @@ public class RotateEffect : FightEffectBase
                         transform.Rotate(mAxis, rotateValue);
                         mLastRotateValue = rotateValue * (-1.0f);
 
-                        if (currentValue - 1.0f >= 0.0001f)
+                        if (1.0f - currentValue <= 0.0001f)
                         {
                             Active = false;
                             FightEffectDone(mHashCode);
@@ -133,15 +132,13 @@ public class RotateEffect : FightEffectBase
                             currentValue = 1.0f;
                         }
 
-                        // This uses the reciprocal of mRotateAngle times the lerp value, unlike
-                        // the own-axis branch, so mRotateAngle must be non-zero.
-                        float rotateValue = (1.0f / mRotateAngle) * currentValue;
+                        float rotateValue = mRotateAngle * currentValue * mDirection;
 
                         transform.RotateAround(Vector3.zero, -Vector3.forward, mLastRotateValue);
                         transform.RotateAround(Vector3.zero, -Vector3.forward, rotateValue);
                         mLastRotateValue = rotateValue * (-1.0f);
 
-                        if (currentValue - 1.0f >= 0.0001f)
+                        if (1.0f - currentValue <= 0.0001f)
                         {
                             Active = false;
                             FightEffectDone(mHashCode);
