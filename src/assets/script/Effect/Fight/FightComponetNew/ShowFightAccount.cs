@@ -6,7 +6,7 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
 {
     /// <summary>
     /// Gathers level, experience, gold, item rewards and the battle result into one summary when
-    /// the fight ends.
+    /// the fight ends, hands it to FightManager's account listeners and is then done.
     /// </summary>
     class ShowFightAccount : ComponentBase
     {
@@ -32,6 +32,8 @@ namespace Assets.Script.Effect.Fight.FightComponetNew
                 result.AddReward(item.m_nID, item.m_nCount, item.m_nItemType);
             }
             result.Result = BattleManager.GetInst().GetCurrentBattle().getResult();
+            FightManager.GetInst().showFightAccount(result);
+            onEffectEnd(mHashCode);
 
         }
         protected void onEffectEnd(int hashCode)
