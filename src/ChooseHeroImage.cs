@@ -17,8 +17,8 @@ public class ChooseHeroImage : MonoBehaviour {
         string imgPath = "image/MainPage/Head/关羽_玩家头像";
         ODyImage.SetTexture(imgPath);
         mUITex = GetComponentInChildren<UITexture>();
-        // Hero 3 is stored to match the portrait loaded just above.
-        NickInfoController.s_currentNickinfo.SetCurrentHero(3);
+        // Hero 1 is stored to match the portrait loaded just above.
+        NickInfoController.s_currentNickinfo.SetCurrentHero(1);
     }
 
     /// <summary>
@@ -44,8 +44,8 @@ public class ChooseHeroImage : MonoBehaviour {
     }
 
     /// <summary>
-    /// Item A to E store heroes 1 to 5. An unknown name changes neither the image nor the stored
-    /// hero.
+    /// Items A to E store heroes 2, 3, 1, 4 and 5, the numbers of the same portraits on the hero
+    /// buttons. An unknown name changes neither the image nor the stored hero.
     /// </summary>
     public void ChangeImage(string heroName)
     {
@@ -53,19 +53,19 @@ public class ChooseHeroImage : MonoBehaviour {
         {
             string imgPath = "image/MainPage/Head/周瑜_玩家头像";
             ODyImage.SetTexture(imgPath);
-            NickInfoController.s_currentNickinfo.SetCurrentHero(1);
+            NickInfoController.s_currentNickinfo.SetCurrentHero(2);
         }
         if (heroName == "CircleMenuItemB")
         {
             string imgPath = "image/MainPage/Head/张辽_玩家头像";
             ODyImage.SetTexture(imgPath);
-            NickInfoController.s_currentNickinfo.SetCurrentHero(2);
+            NickInfoController.s_currentNickinfo.SetCurrentHero(3);
         }
         if (heroName == "CircleMenuItemC")
         {
             string imgPath = "image/MainPage/Head/关羽_玩家头像";
             ODyImage.SetTexture(imgPath);
-            NickInfoController.s_currentNickinfo.SetCurrentHero(3);
+            NickInfoController.s_currentNickinfo.SetCurrentHero(1);
         }
         if (heroName == "CircleMenuItemD")
         {
