@@ -363,17 +363,10 @@ namespace SanGuo.Common
         /// </summary>
         AwardTimesLow = 920,
         AwardAlreadyGet = 921,
-        /// <summary>
-        /// ChiefRandTypeError sits at 930, while the chief errors below reuse 921 and 922.
-        /// </summary>
         ChiefRandTypeError = 930,
-        /// <summary>
-        /// Shares 921 with AwardAlreadyGet. A receiver sees one number, and ToString may print
-        /// either name.
-        /// </summary>
-        UpDayTimesChiefError = 921,
+        UpDayTimesChiefError = 931,
 
-        ChiefStudyIDError=922,
+        ChiefStudyIDError=932,
 
         /// <summary>
         /// Int error codes. NULL = 0 is the default, and success is 1, not 0.
