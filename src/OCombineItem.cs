@@ -227,12 +227,11 @@ public class OCombineItem : MonoBehaviour {
     }
 
     /// <summary>
-    /// Fires on both press and release, so a handler gets two calls per click; id stays -1 until
-    /// UpdateData runs.
+    /// Fires on release, once per click; id stays -1 until UpdateData runs.
     /// </summary>
     void OnPress(bool bPress)
     {
-        if (EvnOnItemClicked != null)
+        if (!bPress && EvnOnItemClicked != null)
         {
             EvnOnItemClicked(this.mItemID, this.mCount);
         }
