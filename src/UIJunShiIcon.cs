@@ -118,6 +118,7 @@ public class UIJunShiIcon : MonoBehaviour
         {
             return;
         }
+        if (Evn_ClickThis != null) Evn_ClickThis(mCurSkill);
 
 
         UnityEngine.Object mPrefabRes = Resources.Load("NewUIPrefab/JunShiDes");
