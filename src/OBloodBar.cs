@@ -181,9 +181,9 @@ public class OBloodBar : IgnoreTimeScale
         // true.
         if (mTexture_Fill == null) return;
 
-        // Fraction of the range, but Value is not offset by Min: with Min 0, Max 200, Value 50
-        // gives 0.25. Max equal to Min divides by zero.
-        float length = (float)(Value) / ((float)Max - (float)Min);
+        // Fraction of the range: with Min 0, Max 200, Value 50 gives 0.25. Max equal to Min
+        // divides by zero.
+        float length = (float)(Value - Min) / ((float)Max - (float)Min);
         float fillSize = 0;
         if (Orientation == BloodBarOrientation.Horizontal)
         {
