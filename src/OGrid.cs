@@ -320,8 +320,7 @@ public class OGrid : MonoBehaviour
             if (itemIns != null)
             {
                 mTag = tag;
-                // Items are named tag + running count, and ClearItems finds them again by that
-                // name, so the tag must stay the same for every item in one grid.
+                // Items are named tag + running count.
                 itemIns.name = mTag + Convert.ToString(mArrayBagItems.Count);
                 itemIns.parent = parent.transform;
                 itemIns.localScale = scale;
@@ -531,15 +530,11 @@ public class OGrid : MonoBehaviour
     /// </summary>
     public void ClearItems_Pieces()
     {
-        // Finds objects by tag + 0..Count-1 through a global scene search, so it relies on names
-        // from SetItem and can hit same-named objects elsewhere in the scene.
-        for (int i = 0; i < mArrayPiecesItems.Count; i++)
+        foreach (MonoBehaviour item in mArrayPiecesItems.Values)
         {
-            string name = mTag + Convert.ToString(i);
-            GameObject obj = GameObject.Find(name);
-            if (obj != null)
+            if (item != null)
             {
-                GameObject.DestroyObject(obj);
+                GameObject.DestroyObject(item.gameObject);
             }
         }
 
@@ -553,13 +548,11 @@ public class OGrid : MonoBehaviour
     /// </summary>
     public void ClearItems()
     {
-        for (int i = 0; i < mArrayBagItems.Count; i++)
+        foreach (MonoBehaviour item in mArrayBagItems.Values)
         {
-            string name = mTag + Convert.ToString(i);
-            GameObject obj = GameObject.Find(name);
-            if (obj != null)
+            if (item != null)
             {
-                GameObject.DestroyObject(obj);
+                GameObject.DestroyObject(item.gameObject);
             }
         }
 
