@@ -20,7 +20,7 @@ public class WlvrLevelInfo
 	{
         get
         {
-            return mTaskLevel.nCurClearCount;    
+            return WlvrManager.GetInstance().IsWlvrHeroMass(mLevelID) ? mHeroMassLevel.nCurClearCount : mTaskLevel.nCurClearCount;
         }
 	}
 
@@ -28,7 +28,7 @@ public class WlvrLevelInfo
     {
         get
         {
-            return mTaskLevel.nClearNum;
+            return WlvrManager.GetInstance().IsWlvrHeroMass(mLevelID) ? mHeroMassLevel.mLimit : mTaskLevel.nClearNum;
         }
     }
 
